@@ -107,7 +107,7 @@ namespace 服务器端群发消息插件
                 #region 创建文件夹
                 try
                 {
-                    Directory.CreateDirectory(Application.StartupPath + "\\Server_Plug_in\\Abet_File\\ServerMsgList\\");
+                    Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server_Plug_in", "Abet_File", "ServerMsgList"));
                 }
                 catch
                 {
@@ -115,7 +115,7 @@ namespace 服务器端群发消息插件
                 #endregion
 
                 #region 创建文件监控
-                this.Fsw = new FileSystemWatcher((Application.StartupPath + "\\Server_Plug_in\\Abet_File\\ServerMsgList\\"), "*.sisenmsg");
+                this.Fsw = new FileSystemWatcher(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server_Plug_in", "Abet_File", "ServerMsgList"), "*.sisenmsg");
                 this.Fsw.Created += new FileSystemEventHandler(Fsw_Created);
                 // Only newly created files raise events; files already in the folder at start-up
                 // are never sent.
@@ -169,12 +169,12 @@ namespace 服务器端群发消息插件
                     // handled one at a time, about a second apart.
                     Thread.Sleep(1000);
                     StreamReader read = null;
-                    PriteTix.SisenSendEventArgs se = null;
+                    PriteTix.CysabexSendEventArgs se = null;
                     bool failed = false;
                     try
                     {
                         read = new StreamReader(filepath, Encoding.UTF8);
-                        se = new SisenSendEventArgs();
+                        se = new CysabexSendEventArgs();
                         // File layout, one value per line: message flag, sender, recipient, group
                         // flag, then the content as the rest of the file. A missing or non-boolean
                         // flag line throws and the file is dropped without sending.
@@ -185,11 +185,11 @@ namespace 服务器端群发消息插件
                         bool b = bool.Parse(read.ReadLine());   //接受对象
                         if (b)
                         {
-                            se.SendToType = SisenSendtoType.Group;
+                            se.SendToType = CysabexSendtoType.SendToMsgGroup;
                         }
                         else
                         {
-                            se.SendToType = SisenSendtoType.Person;
+                            se.SendToType = CysabexSendtoType.SendToUser;
                         }
                         string seBytesype = read.ReadToEnd();   //发送的内容
                         if (se.IsMsg)

@@ -50,9 +50,9 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
     /// <param name="id">处理文件夹</param>
     private void LoadFileList(string userno, string sender, string id) {
         string UserFilePath;
-        UserFilePath = (((this.GetDocumentPath() + ("\\OutlineFiles\\" + userno)) 
-                    + ("\\" + sender)) 
-                    + ("\\" + id));
+        UserFilePath = (((this.GetDocumentPath() + (System.IO.Path.DirectorySeparatorChar + "OutlineFiles" + System.IO.Path.DirectorySeparatorChar + userno)) 
+                    + (System.IO.Path.DirectorySeparatorChar + sender)) 
+                    + (System.IO.Path.DirectorySeparatorChar + id));
         if ((this.IsUnderOutlineFiles(UserFilePath) == false)) {
             return;
         }
@@ -63,7 +63,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
         int DirCount;
         Dir = System.IO.Directory.GetDirectories(UserFilePath, "*.*", System.IO.SearchOption.AllDirectories);
         for (DirCount = 0; (DirCount < Dir.Length); DirCount = (DirCount + 1)) {
-            Dir[DirCount] = Dir[DirCount].Replace((UserFilePath + "\\"), "");
+            Dir[DirCount] = Dir[DirCount].Replace((UserFilePath + System.IO.Path.DirectorySeparatorChar), "");
         }
         for (int i = 0; (i < Dir.Length); i = (i + 1)) {
             string[] rootDir;
@@ -74,7 +74,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
             int fileIndex;
             System.IO.FileInfo fileInfo;
             System.Web.UI.WebControls.TreeNode fileNode;
-            rootDir = Dir[i].Split('\\');
+            rootDir = Dir[i].Split(System.IO.Path.DirectorySeparatorChar);
             parentNode = null;
             foreach (System.Web.UI.WebControls.TreeNode item in this.treeFolderList.Nodes) {
                 if ((item.ToolTip == rootDir[0])) {
@@ -106,7 +106,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
                 parentNode.SelectAction = System.Web.UI.WebControls.TreeNodeSelectAction.None;
                 parentNode.ImageUrl ="../Images/folder.png";
             }
-            subFileList = System.IO.Directory.GetFiles((UserFilePath + ("\\" + Dir[i])), "*.*", System.IO.SearchOption.TopDirectoryOnly);
+            subFileList = System.IO.Directory.GetFiles(System.IO.Path.Combine(UserFilePath, Dir[i]), "*.*", System.IO.SearchOption.TopDirectoryOnly);
             for (fileIndex = 0; (fileIndex < subFileList.Length); fileIndex = (fileIndex + 1)) {
                 fileInfo = new System.IO.FileInfo(subFileList[fileIndex]);
                 fileNode = new System.Web.UI.WebControls.TreeNode(fileInfo.Name);
@@ -134,10 +134,10 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
         System.Drawing.Icon icon;
         System.Drawing.Bitmap fileBitmap;
         fileExtension = System.IO.Path.GetExtension(filename).ToUpper();
-        tempFileName = ((this.Server.MapPath("..") + "\\Images\\Icon") 
+        tempFileName = System.IO.Path.Combine(this.Server.MapPath(".."), "Images", "Icon" 
                     + (fileExtension + ".bmp"));
         if ((System.IO.File.Exists(tempFileName) == false)) {
-            icon = SisenStudioClass.Drawing.SisenFileIcon.GetFileIcon(filename, SisenStudioClass.Drawing.SisenFileIcon.IconSize.ExtraLarge, false);
+            icon = CysabexStudioClass.Drawing.CysabexFileIcon.GetFileIcon(filename, CysabexStudioClass.Drawing.CysabexFileIcon.IconSize.ExtraLarge, false);
             fileBitmap = icon.ToBitmap();
             fileBitmap.Save(tempFileName);
             fileBitmap.Dispose();
@@ -161,8 +161,8 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
     
     private bool IsUnderOutlineFiles(string path) {
         try {
-            string basePath = System.IO.Path.GetFullPath(this.GetDocumentPath() + "\\OutlineFiles").TrimEnd('\\') + "\\";
-            string fullPath = System.IO.Path.GetFullPath(path).TrimEnd('\\') + "\\";
+            string basePath = System.IO.Path.GetFullPath(System.IO.Path.Combine(this.GetDocumentPath(), "OutlineFiles")).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            string fullPath = System.IO.Path.GetFullPath(path).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
             return fullPath.StartsWith(basePath, System.StringComparison.OrdinalIgnoreCase);
         }
         catch {
@@ -180,8 +180,8 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
         string ReturnValue;
         System.Data.DataTable documentConfig;
         BasePath = Server.MapPath("..");
-        BasePath = BasePath.Substring(0, BasePath.LastIndexOf("\\"));
-        XmlFile = (BasePath + "\\DocumentConfig\\DocumentConfig.xml");
+        BasePath = BasePath.Substring(0, BasePath.TrimEnd(System.IO.Path.DirectorySeparatorChar).LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+        XmlFile = System.IO.Path.Combine(BasePath, "DocumentConfig", "DocumentConfig.xml");
         ReturnValue = null;
         if ((System.IO.File.Exists(XmlFile) == false)) {
             return null;
@@ -207,7 +207,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
     protected void DownloadFile(string FilePath) {
         string filename;
         byte[] data;
-        filename = FilePath.Substring((FilePath.LastIndexOf('\\') + 1));
+        filename = FilePath.Substring((FilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1));
         using (System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open)) {
             int fsLen = ((int)(fs.Length));
             data = new byte[fsLen];

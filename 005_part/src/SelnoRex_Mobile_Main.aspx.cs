@@ -128,8 +128,8 @@ public partial class SelnoRex_Mobile_Main : System.Web.UI.Page
     public string GetConfig(string ItemName)
     {
         string CurrentPath = Server.MapPath(".");
-        CurrentPath = CurrentPath.Substring(0, CurrentPath.LastIndexOf("\\")); 
-        string filepath = CurrentPath + "\\Config.xml";
+        CurrentPath = CurrentPath.Substring(0, CurrentPath.TrimEnd(Path.DirectorySeparatorChar).LastIndexOf(Path.DirectorySeparatorChar)); 
+        string filepath = Path.Combine(CurrentPath, "Config.xml");
 
         string Config = null;
 
@@ -203,14 +203,14 @@ public partial class SelnoRex_Mobile_Main : System.Web.UI.Page
             switch (UsedataBase.ToUpper())
             {
                 case "SQL":
-                    UsedataBaseType = DataBaseType.SQL;
+                    UsedataBaseType = DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
-                    UsedataBaseType = DataBaseType.MYSQL;
+                    UsedataBaseType = DataBaseType.MySql;
                     break;
 
                 default:
-                    UsedataBaseType = DataBaseType.SQL;
+                    UsedataBaseType = DataBaseType.SQLServer;
                     break;
             }
 
@@ -271,14 +271,14 @@ public partial class SelnoRex_Mobile_Main : System.Web.UI.Page
             switch (UsedataBase.ToUpper())
             {
                 case "SQL":
-                    UsedataBaseType = DataBaseType.SQL;
+                    UsedataBaseType = DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
-                    UsedataBaseType = DataBaseType.MYSQL;
+                    UsedataBaseType = DataBaseType.MySql;
                     break;
 
                 default:
-                    UsedataBaseType = DataBaseType.SQL;
+                    UsedataBaseType = DataBaseType.SQLServer;
                     break;
             }
 

@@ -235,8 +235,8 @@ public partial class Msg_MsgList : System.Web.UI.Page
     public string GetConfig(string ItemName)
     {
         string temppath = Server.MapPath("..");
-        temppath = temppath.Substring(0, temppath.LastIndexOf("\\"));
-        string configpath = temppath + "\\Config.xml";
+        temppath = temppath.Substring(0, temppath.TrimEnd(Path.DirectorySeparatorChar).LastIndexOf(Path.DirectorySeparatorChar));
+        string configpath = Path.Combine(temppath, "Config.xml");
         string result = null;
         if (!File.Exists(configpath)) return null;
         DataTable fs = new DataTable();
@@ -284,13 +284,13 @@ public partial class Msg_MsgList : System.Web.UI.Page
             switch (userdbtype.ToUpper())
             {
                 case "SQL":
-                    dbt = MineVo.DataBaseType.Microsoft_SQL;
+                    dbt = MineVo.DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
-                    dbt = MineVo.DataBaseType.MySQL;
+                    dbt = MineVo.DataBaseType.MySql;
                     break;
                 default:
-                    dbt = MineVo.DataBaseType.Microsoft_SQL;
+                    dbt = MineVo.DataBaseType.SQLServer;
                     break;
             }
             MineVo.MineVo userdb = new MineVo.MineVo(userdbconnstr, dbt);
@@ -331,13 +331,13 @@ public partial class Msg_MsgList : System.Web.UI.Page
             switch (userdbtype.ToUpper())
             {
                 case "SQL":
-                    dbt = MineVo.DataBaseType.Microsoft_SQL;
+                    dbt = MineVo.DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
-                    dbt = MineVo.DataBaseType.MySQL;
+                    dbt = MineVo.DataBaseType.MySql;
                     break;
                 default:
-                    dbt = MineVo.DataBaseType.Microsoft_SQL;
+                    dbt = MineVo.DataBaseType.SQLServer;
                     break;
             }
             MineVo.MineVo userdb = new MineVo.MineVo(dbconnstr, dbt);
@@ -378,13 +378,13 @@ public partial class Msg_MsgList : System.Web.UI.Page
             switch (userdbtype.ToUpper())
             {
                 case "SQL":
-                    dbt = MineVo.DataBaseType.Microsoft_SQL;
+                    dbt = MineVo.DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
-                    dbt = MineVo.DataBaseType.MySQL;
+                    dbt = MineVo.DataBaseType.MySql;
                     break;
                 default:
-                    dbt = MineVo.DataBaseType.Microsoft_SQL;
+                    dbt = MineVo.DataBaseType.SQLServer;
                     break;
             }
             MineVo.MineVo userdb = new MineVo.MineVo(dbconnstr, dbt);

@@ -39,12 +39,12 @@ public partial class Msg_MsgShow : System.Web.UI.Page
             string filekey; 
             Guid tempGuid1 = Guid.NewGuid();
             filekey = tempGuid1.ToString("N");            
-            string basePath = Path.GetFullPath(GetDocumentPath() + "\\OutlineFiles\\");
-            string path = GetDocumentPath() + "\\OutlineFiles\\" + txt_UserNo.Value + "\\" + MyUserNo.Value + "\\" + filekey; 
+            string basePath = Path.GetFullPath(Path.Combine(GetDocumentPath(), "OutlineFiles") + Path.DirectorySeparatorChar);
+            string path = Path.Combine(GetDocumentPath(), "OutlineFiles", txt_UserNo.Value, MyUserNo.Value, filekey); 
             string fileName = Path.GetFileName(SendFileObj.FileName.ToString());
             if (string.IsNullOrEmpty(fileName)) return;
-            string filePath = Path.GetFullPath(path + "\\" + 
-                fileName); 
+            string filePath = Path.GetFullPath(Path.Combine(path, 
+                fileName)); 
             if (!filePath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase)) return;
             Directory.CreateDirectory(Path.GetDirectoryName(filePath)); 
             SendFileObj.SaveAs(filePath); 
@@ -63,8 +63,8 @@ public partial class Msg_MsgShow : System.Web.UI.Page
     private string GetDocumentPath()
     {
         string temppath = Server.MapPath("..");
-        temppath = temppath.Substring(0, temppath.LastIndexOf("\\"));
-        string configpath = temppath + "\\DocumentConfig\\DocumentConfig.xml";
+        temppath = temppath.Substring(0, temppath.TrimEnd(Path.DirectorySeparatorChar).LastIndexOf(Path.DirectorySeparatorChar));
+        string configpath = Path.Combine(temppath, "DocumentConfig", "DocumentConfig.xml");
         string result = null;
         if (!File.Exists(configpath)) return null;
         DataTable fs = new DataTable();

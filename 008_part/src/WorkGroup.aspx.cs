@@ -109,9 +109,9 @@ public class WorkGroup_WorkGroup : System.Web.UI.Page
         // MapPath("..") gives the folder above the page, and the trim removes one more segment.
         // For example, C:\site\SiMESSWU\WorkGroup maps to C:\site\SiMESSWU, which becomes C:\site,
         // so Config.xml is read from C:\site.
-        MainDir = MainDir.Substring(0, MainDir.LastIndexOf("\\"));
+        MainDir = MainDir.Substring(0, MainDir.TrimEnd(Path.DirectorySeparatorChar).LastIndexOf(Path.DirectorySeparatorChar));
 
-        string ConfigFile = MainDir + "\\Config.xml";
+        string ConfigFile = Path.Combine(MainDir, "Config.xml");
         string ResultStr = null;
 
         // When the file is missing the result is null. A file that fails to parse also gives null,
@@ -189,7 +189,7 @@ public class WorkGroup_WorkGroup : System.Web.UI.Page
                     DbType = MineVo.DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
-                    DbType = MineVo.DataBaseType.MySQL;
+                    DbType = MineVo.DataBaseType.MySql;
                     break;
                 default:
                     DbType = MineVo.DataBaseType.SQLServer;
@@ -251,7 +251,7 @@ public class WorkGroup_WorkGroup : System.Web.UI.Page
                     DbType = MineVo.DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
-                    DbType = MineVo.DataBaseType.MySQL;
+                    DbType = MineVo.DataBaseType.MySql;
                     break;
                 default:
                     DbType = MineVo.DataBaseType.SQLServer;
@@ -311,7 +311,7 @@ public class WorkGroup_WorkGroup : System.Web.UI.Page
                     DbType = MineVo.DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
-                    DbType = MineVo.DataBaseType.MySQL;
+                    DbType = MineVo.DataBaseType.MySql;
                     break;
                 default:
                     DbType = MineVo.DataBaseType.SQLServer;

@@ -125,8 +125,8 @@ public partial class Contact_ContactList : System.Web.UI.Page
     public string GetConfig(string ItemName)
     {
         string XmlRoot = Server.MapPath("..");
-        XmlRoot = XmlRoot.Substring(0, XmlRoot.LastIndexOf("\\"));
-        string xmlurl = XmlRoot + "\\Config.xml";
+        XmlRoot = XmlRoot.Substring(0, XmlRoot.TrimEnd(Path.DirectorySeparatorChar).LastIndexOf(Path.DirectorySeparatorChar));
+        string xmlurl = Path.Combine(XmlRoot, "Config.xml");
         string IValue = null;
         if (File.Exists(xmlurl) == false)
             return IValue;
@@ -171,13 +171,13 @@ public partial class Contact_ContactList : System.Web.UI.Page
             switch (DataType.ToUpper())
             {
                 case "SQL":
-                    dataBaseType = DataBaseType.SqlDataBase;
+                    dataBaseType = DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
                     dataBaseType = DataBaseType.MySql;
                     break;
                 default:
-                    dataBaseType = DataBaseType.SqlDataBase;
+                    dataBaseType = DataBaseType.SQLServer;
                     break;
             }
             MineVo.MineVo _DbClass = new MineVo.MineVo(ConnStr, dataBaseType);
@@ -215,13 +215,13 @@ public partial class Contact_ContactList : System.Web.UI.Page
             switch (DataType.ToUpper())
             {
                 case "SQL":
-                    dataBaseType = DataBaseType.SqlDataBase;
+                    dataBaseType = DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
                     dataBaseType = DataBaseType.MySql;
                     break;
                 default:
-                    dataBaseType = DataBaseType.SqlDataBase;
+                    dataBaseType = DataBaseType.SQLServer;
                     break;
             }
             MineVo.MineVo _DbClass = new MineVo.MineVo(ConnStr, dataBaseType);
@@ -259,13 +259,13 @@ public partial class Contact_ContactList : System.Web.UI.Page
             switch (DataType.ToUpper())
             {
                 case "SQL":
-                    dataBaseType = DataBaseType.SqlDataBase;
+                    dataBaseType = DataBaseType.SQLServer;
                     break;
                 case "MYSQL":
                     dataBaseType = DataBaseType.MySql;
                     break;
                 default:
-                    dataBaseType = DataBaseType.SqlDataBase;
+                    dataBaseType = DataBaseType.SQLServer;
                     break;
             }
             MineVo.MineVo _DbClass = new MineVo.MineVo(ConnStr, dataBaseType);

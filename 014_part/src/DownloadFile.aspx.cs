@@ -42,8 +42,8 @@ public class Documents_DownloadFile : System.Web.UI.Page
 
     private void LoadFileList(string userno, string sender, string id)
     {
-        string basePath = Server.MapPath(".") + "\\" + "OutlineFiles";
-        string path = basePath + "\\" + userno + "\\" + sender + "\\" + id;
+        string basePath = Path.Combine(Server.MapPath("."), "OutlineFiles");
+        string path = basePath + Path.DirectorySeparatorChar + userno + Path.DirectorySeparatorChar + sender + Path.DirectorySeparatorChar + id;
         if (!IsInsideFolder(basePath, path))
         {
             return;
@@ -55,7 +55,7 @@ public class Documents_DownloadFile : System.Web.UI.Page
     {
         try
         {
-            string fullBase = Path.GetFullPath(baseFolder).TrimEnd('\\') + "\\";
+            string fullBase = Path.GetFullPath(baseFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             string fullPath = Path.GetFullPath(path);
             return fullPath.StartsWith(fullBase, StringComparison.OrdinalIgnoreCase);
         }
@@ -67,8 +67,8 @@ public class Documents_DownloadFile : System.Web.UI.Page
 
     private void LoadMsgGroupDocument(string msgGroupId)
     {
-        string basePath = Server.MapPath(".") + "\\" + "MsgGroupDocuments";
-        string path = basePath + "\\" + msgGroupId;
+        string basePath = Path.Combine(Server.MapPath("."), "MsgGroupDocuments");
+        string path = Path.Combine(basePath, msgGroupId);
         if (!IsInsideFolder(basePath, path))
         {
             return;
@@ -94,12 +94,12 @@ public class Documents_DownloadFile : System.Web.UI.Page
 
                 for (int i = 0; i < directorylist.Length; i++)
                 {
-                    directorylist[i] = directorylist[i].Replace(path + "\\", "");
+                    directorylist[i] = directorylist[i].Replace(path + Path.DirectorySeparatorChar, "");
                 }
 
                 foreach (string directory in directorylist)
                 {
-                    string[] dirdetail = directory.Split('\\');
+                    string[] dirdetail = directory.Split(Path.DirectorySeparatorChar);
                     TreeNode currentTreeNode = null;
                     foreach (TreeNode node in treeFolderList.Nodes)
                     {
@@ -139,7 +139,7 @@ public class Documents_DownloadFile : System.Web.UI.Page
                         currentTreeNode.SelectAction = TreeNodeSelectAction.None;
                         currentTreeNode.ImageUrl = "Images/folder.png";
                     }
-                    string[] remoteFileNames = Directory.GetFiles(path + "\\" + directory, "*.*", SearchOption.TopDirectoryOnly);
+                    string[] remoteFileNames = Directory.GetFiles(Path.Combine(path, directory), "*.*", SearchOption.TopDirectoryOnly);
 
                     for (int j = 0; j < remoteFileNames.Length; j++)
                     {
@@ -147,7 +147,7 @@ public class Documents_DownloadFile : System.Web.UI.Page
                             continue ;
                         FileInfo info = new FileInfo(remoteFileNames[j]);
 
-                        string title = remoteFileNames[j].Replace(Server.MapPath(".") + "\\", "").Replace("\\", "/");
+                        string title = remoteFileNames[j].Replace(Server.MapPath(".") + Path.DirectorySeparatorChar, "").Replace("\\", "/");
                         TreeNode node = new TreeNode("<a href='" + title + "'>" + info.Name + "</a>");
                         node.ToolTip = (remoteFileNames[j]);
                         node.ImageUrl = (FileNameImagePath(info.Name))
@@ -162,7 +162,7 @@ public class Documents_DownloadFile : System.Web.UI.Page
                 if (Path.GetExtension(folderslist[j]).ToUpper() == ".SDOCUMENTINFO")
                     continue;
                 FileInfo info = new FileInfo(folderslist[j]);
-                string title = folderslist[j].Replace(Server.MapPath(".") + "\\", "").Replace("\\", "/");
+                string title = folderslist[j].Replace(Server.MapPath(".") + Path.DirectorySeparatorChar, "").Replace("\\", "/");
                 TreeNode node = new TreeNode("<a href='" + title + "'>" + info.Name + "</a>"); node.ToolTip = (folderslist[j]);
                 node.ImageUrl = (FileNameImagePath(info.Name));
                 treeFolderList.Nodes.Add(node);
@@ -180,13 +180,13 @@ public class Documents_DownloadFile : System.Web.UI.Page
         try
         {
             string type = Path.GetExtension(filename).ToUpper();
-            string path = Server.MapPath(".") + "\\Images\\Icon" + type + ".bmp";
+            string path = Path.Combine(Server.MapPath("."), "Images", "Icon" + type + ".bmp");
             if (File.Exists(path))
                 return "Images/Icon" + type + ".bmp";
 
-            Directory.CreateDirectory(Server.MapPath(".") + "\\Images\\Icon");
+            Directory.CreateDirectory(Path.Combine(Server.MapPath("."), "Images", "Icon"));
 
-            System.Drawing.Icon ic = SisenStudioClass.Drawing.SisenFileIcon.GetFileIcon(filename, SisenStudioClass.Drawing.SisenFileIcon.IconSize.Small, false);
+            System.Drawing.Icon ic = CysabexStudioClass.Drawing.CysabexFileIcon.GetFileIcon(filename, CysabexStudioClass.Drawing.CysabexFileIcon.IconSize.Small, false);
             System.Drawing.Bitmap bitmap = ic.ToBitmap();
             bitmap.Save(path);
             bitmap.Dispose();

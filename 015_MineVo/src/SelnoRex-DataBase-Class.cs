@@ -4,7 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 using System.Data.Common;
-using SisenStudioClass.Data;
+using CysabexStudioClass.Data;
 
 namespace MineVo
 {

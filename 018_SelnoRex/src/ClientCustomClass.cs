@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BririTo.CysabexFormControls;
 using BelreRio;
 
 namespace SelnoRex

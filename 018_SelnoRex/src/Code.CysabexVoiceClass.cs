@@ -70,8 +70,8 @@ namespace SelnoRex
         {
             CloseSound();
 
-            sound_input = new CysabexStudioClass.Sound.CysabexSoundInput(CysabexStudioClass.Sound.CysabexSecond.Rate11K, CysabexStudioClass.Sound.CysabexBits.Bit16, CysabexStudioClass.Sound.CysabexChannels.Mono, 2048, 3);
-            sound_output = new CysabexStudioClass.Sound.CysabexSoundOutput(CysabexStudioClass.Sound.CysabexSecond.Rate11K, CysabexStudioClass.Sound.CysabexBits.Bit16, CysabexStudioClass.Sound.CysabexChannels.Mono, 2048, 3);
+            sound_input = new CysabexStudioClass.Sound.CysabexSoundInput(CysabexStudioClass.Sound.CysabexSecond.SampleRate11025, CysabexStudioClass.Sound.CysabexBits.Bits16, CysabexStudioClass.Sound.CysabexChannels.Mono, 2048, 3);
+            sound_output = new CysabexStudioClass.Sound.CysabexSoundOutput(CysabexStudioClass.Sound.CysabexSecond.SampleRate11025, CysabexStudioClass.Sound.CysabexBits.Bits16, CysabexStudioClass.Sound.CysabexChannels.Mono, 2048, 3);
             sound_output.OnSoundRecord += new CysabexStudioClass.Sound.CysabexSoundOutput.OnSoundRecordEventArgsHandler(sound_output_OnSoundRecord);
             sound_output.Start();
 

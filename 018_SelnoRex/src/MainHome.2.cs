@@ -19,12 +19,9 @@ using System.Windows.Forms;
 using ObvoNo;
 using System.Net.Sockets;
 using System.Media;
-using CysabexControl;
 using System.Diagnostics;
 using System.Threading;
-using CysabexCamCapture;
 using System.Web;
-using Library;
 
 namespace SelnoRex
 {

@@ -24,7 +24,6 @@ using Microsoft.Win32;
 using SelnoRex;
 using System.Web;
 using System.Management;
-using CysabexCamCapture;
 using System.Security.Cryptography;
 using ObvoNo;
 

@@ -7,17 +7,12 @@ using System.Drawing;
 using BelreRio;
 using ObvoNo;
 
-using CysabexImageClass = BririTo.CysabexImageClass;
 using File = System.IO.File;
 using Path = System.IO.Path;
 using Directory = System.IO.Directory;
-using CysabexHelpClass = BririTo.CysabexHelpClass;
-using CysabexCmdLineClass = BririTo.CysabexCmdLineClass;
 
-using SelnoRex_Tools_Class;
 using System.Drawing.Imaging;
 using CysabexStudioClass;
-using CysabexCustomControl;
 using System.IO;
 namespace SelnoRex
 {

@@ -13,8 +13,6 @@ using ValriLin;
 using PriteTix;
 using BririTo;
 using ObvoNo;
-using SelnoRex_Chat_Cells;
-using SelnoRex.ChatKJ;
 
 namespace SelnoRex
 {

@@ -18,18 +18,15 @@ using System.Net.NetworkInformation;
 using System.Management;
 
 using SelnoRex_RMT_Data;
-using SelnoRex_RMT_Data.PublicData;
 using LordaRa;
 
 using CysabexStudioClass;
 using BririTo;
-using CysabexSQLite.SQLite;
 
 using ObvoNo;
 using PriteTix;
 
 using BelreRio;
-using SelnoRex.Skin;
 using System.Drawing.Drawing2D;
 
 

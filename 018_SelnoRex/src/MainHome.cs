@@ -21,10 +21,7 @@ using LordaRa;
 using PriteTix;
 using ValriLin;
 
-using CysabexLibrary;
-using CysabexClientSystemReviseTools;
 
-using CysabexCamCapture;
 
 namespace SelnoRex
 {

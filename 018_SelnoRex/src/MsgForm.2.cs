@@ -20,15 +20,10 @@ using LordaRa;
 
 using CysabexStudioClass;
 
-using SelnoRex_SoftwareRegistrationClass;
 
-using RMT;
-using NetRelay;
-using CysabexCamCapture;
 
 using BririTo.CysabexForm;
 
-using ID;
 
 namespace SelnoRex
 {

@@ -22,7 +22,6 @@ using System.Collections.Generic;
 
 namespace SelnoRex
 {
-    [ComVisible(true)]
     public partial class MsgForm : BririTo.CysabexForm.CysabexWindows
     {
         private void txt_Email_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -4,8 +4,6 @@
  */
 using System.Windows.Forms;
 using System.Timers;
-using BririTo.CysabexFormControls;
-using CysabexStudioClass.CysabexStudioCrypto;
 using BelreRio;
 using PriteTix;
 using ValriLin;

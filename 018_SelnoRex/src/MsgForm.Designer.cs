@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using SelnoRex;
-using SelnoRex.UI;
 using BririTo;
 using BririTo.CysabexForm;
 

@@ -21,16 +21,12 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using PriteTix;
 using BririTo;
-using SelnoRex_Ucl_Sound_Service;
-using SelnoRex_Ucl_Sound_Service_SocketAsyncEventArgs;
 using System.Media;
-using CysabexCam;
-using CysabexWebCamDevice;
 using ObvoNo;
 namespace SelnoRex
 {
     [ComVisible(true)]
-    public partial class MsgForm : CysabexForm.CysabexWindows
+    public partial class MsgForm : BririTo.CysabexForm.CysabexWindows
     {
         /// <summary>
         /// Must be set before the form loads: MsgForm_Load closes the form when this or Stn is

@@ -5,14 +5,12 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Diagnostics;
 using System.Threading;
-using SelnoRex_UserRole_Class;
 using BelreRio;
 using System.Data;
 using System.Web;
 using System.Drawing;
 using System.Net.Sockets;
 using PriteTix;
-using CysabexDataLibrary;
 
 
 namespace SelnoRex

@@ -28,7 +28,7 @@ namespace SelnoRex
                 // The title is set before the icon, so a failed icon lookup still leaves the file
                 // name shown.
                 this.Text = _fileName;
-                this.Icon = CysabexStudioClass.Drawing.CysabexFileIcon.GetFileIcon(_fileName, CysabexStudioClass.Drawing.CysabexFileIcon.IconSize.LargeIcon, false);
+                this.Icon = CysabexStudioClass.Drawing.CysabexFileIcon.GetFileIcon(_fileName, CysabexStudioClass.Drawing.CysabexFileIcon.IconSize.Large, false);
 
             }
             catch { }

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using ZenroTorClass;
+using CysabexStudioClass;
 using System.Drawing;
 using System.IO;
 using System.Collections.Generic;
@@ -777,7 +777,7 @@ namespace SelnoRex
             {
                 xx = CysabexSetLanguage.GetShowString(146);
             }
-            if (ZenroTorClass.Dialog.ShowMsgBox(xx, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
+            if (CysabexStudioClass.Dialog.ShowMsgBox(xx, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
             {
                 return;
             }
@@ -794,7 +794,7 @@ namespace SelnoRex
                 {
                     ss = CysabexSetLanguage.GetShowString(148);
                 }
-                ZenroTorClass.Dialog.ShowMsgBox(ss, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                CysabexStudioClass.Dialog.ShowMsgBox(ss, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
         /// <summary>

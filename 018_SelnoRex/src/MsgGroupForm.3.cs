@@ -9,7 +9,6 @@ using System.Threading;
 using System.Windows.Forms;
 using BririTo.CysabexForm;
 using CysabexStudioClass;
-using CysabexStudioClass.Files;
 using System.Web;
 using ObvoNo;
 using BelreRio;

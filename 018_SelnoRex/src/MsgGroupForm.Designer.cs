@@ -6,7 +6,6 @@ using System.ComponentModel;
 
 using System.Runtime.InteropServices;
 
-using SelnoRex.Resources.Class;
 
 using BririTo;
 using BririTo.CysabexForm;
@@ -15,7 +14,6 @@ namespace SelnoRex
 {
 	#region MsgGroupForm
 
-	[ComVisible(true)]
     public partial class MsgGroupForm : CysabexWindows
 	{
         /// <summary>窗体设计工具代码。请始终用代码编辑器修改此方法的内容

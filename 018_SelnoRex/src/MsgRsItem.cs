@@ -15,7 +15,6 @@ using BelreRio;
 using PriteTix;
 using System.Threading;
 using System.Drawing.Drawing2D;
-using CysabexLanguage;
 
 namespace SelnoRex
 {

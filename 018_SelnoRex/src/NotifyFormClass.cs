@@ -7,8 +7,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using SelnoRex.ClientStatic_Class;
-using SelnoRex.ServerData_Class;
 
 namespace SelnoRex
 {

@@ -8,7 +8,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using CysabexStudioClass.CysabexStudioCrypto;
 using ValriLin;
 using BelreRio;
 

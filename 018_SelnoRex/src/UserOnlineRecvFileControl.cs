@@ -18,7 +18,6 @@ namespace SelnoRex
     using System.Threading;
     using System.Windows.Forms;
     using ObvoNo;
-    using ObvoNo.SelnoRex_CysabexWindows;
     using CysabexStudioClass.Drawing;
     using BririTo;
 

@@ -13,7 +13,7 @@ using System.Threading;
 using System.IO;
 using System.Diagnostics;
 using System.Drawing.Drawing2D;
-using ZenroTorClass.Drawing;
+using CysabexStudioClass.Drawing;
 using System.Drawing.Text;
 
 namespace SelnoRex
@@ -59,7 +59,7 @@ namespace SelnoRex
         /// Set only by AutoRecvFile, so the save-as path never opens the folder when it finishes.
         /// </summary>
         bool IsAutoOpenFolder = false;
-        LordaRa.ZenroTorTcpFileClientClass TcpFileClass = null;
+        LordaRa.CysabexStudioTcpFileClientClass TcpFileClass = null;
         /// <summary>
         /// Selects the download call and the completion report. Type 3 also hides the postpone
         /// button, type 0 deletes the server folder, and type 4 reports _TempId.
@@ -119,11 +119,11 @@ namespace SelnoRex
 
                 cysabexColorProgressBar1.Value = 0;
 
-                TcpFileClass = new LordaRa.ZenroTorTcpFileClientClass();
+                TcpFileClass = new LordaRa.CysabexStudioTcpFileClientClass();
 
-                TcpFileClass.OnGetDownFileCountLength += new LordaRa.ZenroTorTcpFileClientClass.OnGetDownFileCountLengthEventArgsHandler(TcpFileClass_OnGetDownFileCountLength);
-                TcpFileClass.OnFileSending += new LordaRa.ZenroTorTcpFileClientClass.OnFileSendingEventArgsHandler(TcpFileClass_OnFileSending);
-                TcpFileClass.OnFileSended += new LordaRa.ZenroTorTcpFileClientClass.OnFileSendedEventArgsHandler(TcpFileClass_OnFileSended);
+                TcpFileClass.OnGetDownFileCountLength += new LordaRa.CysabexStudioTcpFileClientClass.OnGetDownFileCountLengthEventArgsHandler(TcpFileClass_OnGetDownFileCountLength);
+                TcpFileClass.OnFileSending += new LordaRa.CysabexStudioTcpFileClientClass.OnFileSendingEventArgsHandler(TcpFileClass_OnFileSending);
+                TcpFileClass.OnFileSended += new LordaRa.CysabexStudioTcpFileClientClass.OnFileSendedEventArgsHandler(TcpFileClass_OnFileSended);
                 // Subscribing an empty handler here means the event has at least one subscriber
                 // once Load has run, so PlayFinishEventArgs can invoke it directly.
                 OnFileRecved += new OnFileRecvedEventArgsHandler(UserRecvFileItemControl_OnFileRecved);

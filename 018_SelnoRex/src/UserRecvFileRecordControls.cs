@@ -81,7 +81,7 @@ namespace SelnoRex
 			{
 				// Registers the "Folder" key that every item's ImageKey uses; if this fails, items
 				// simply show no icon.
-				this.imageList1.Images.Add("Folder", CysabexFileIcon.GetFolderIcon(CysabexFileIcon.IconSize.large_icon, CysabexFileIcon.FolderType.Open));
+				this.imageList1.Images.Add("Folder", CysabexFileIcon.GetFolderIcon(CysabexFileIcon.IconSize.Large, CysabexFileIcon.FolderType.Open));
 			}
 			catch
 			{

@@ -24,10 +24,8 @@ using System.Net.Sockets;
 using LordaRa;
 using SelnoRex_RMT_Data;
 using CysabexStudioClass;
-using CysabexStudioClass.TweenFunctions;
 using BririTo;
 using BelreRio;
-using CysabexDataClass;
 namespace SelnoRex
 {
   public class UserShareShowControls : UserControl

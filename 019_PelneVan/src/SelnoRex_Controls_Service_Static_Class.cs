@@ -19,7 +19,7 @@ namespace PelneVan
         public static string GetConfig(string itemName)
         {
             //参数控制文件的地址
-            string file_absolutePath = Application.StartupPath + "\\ControlConfig\\ControlConfig.xml";
+            string file_absolutePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ControlConfig", "ControlConfig.xml");
             string return_value = null;
 
             // A missing file returns null, the same result as a missing item or a read error.
@@ -61,8 +61,8 @@ namespace PelneVan
                 lock (configobj)
                 {
                     //参数控制文件的地址
-                    Directory.CreateDirectory(Application.StartupPath + "\\ControlConfig");
-                    string file_personAbsolutePath = Application.StartupPath + "\\ControlConfig\\ControlConfig.xml";
+                    Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ControlConfig"));
+                    string file_personAbsolutePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ControlConfig", "ControlConfig.xml");
 
                     // The table needs a name for WriteXml to succeed; that name becomes the root
                     // element of the saved file.
@@ -121,14 +121,14 @@ namespace PelneVan
         public static void Write_LogFile(string txt)
         {
             //生成每日存储日志的目录，进行日志存储。
-            string filename = Application.StartupPath + "\\SystemLog\\Control" + DateTime.Now.ToString("yyyy年MM月dd日") + ".log";
+            string filename = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog", "Control" + DateTime.Now.ToString("yyyy年MM月dd日") + ".log");
             try
             {
                 lock (logobj)
                 {
-                    if (!Directory.Exists(Application.StartupPath + "\\SystemLog"))
+                    if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog")))
                     {
-                        Directory.CreateDirectory(Application.StartupPath + "\\SystemLog");
+                        Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog"));
                     }
 
                     StringBuilder value = new StringBuilder("");

@@ -70,7 +70,7 @@ namespace LordaRa
             try
             {
                 WaitConnect();
-                CysabexStudioTcpFileServerClientItemClass itemclient = new CysabexStudioTcpFileServerClientItemClass(LordaRa.GetConfig("DocumentPath"));
+                CysabexStudioTcpFileServerClientItemClass itemclient = new CysabexStudioTcpFileServerClientItemClass(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, LordaRa.GetConfig("DocumentPath")));
                 itemclient.PSocket = _Skt.EndAccept(ar);
                 itemclient.PSocket.SendBufferSize = 655350;
                 itemclient.Start();

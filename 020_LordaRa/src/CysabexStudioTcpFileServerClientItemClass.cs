@@ -9,7 +9,6 @@ using System.Threading;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Net.Sockets;
-using BelreRio;
 
 namespace LordaRa
 {
@@ -114,28 +113,28 @@ namespace LordaRa
         {
             try
             {
-                string[] _allinfo = Encoding.UTF8.GetString(allbytes).Split('\t');
+                string[] _allinfo = Encoding.UTF8.GetString(allbytes).Replace('\\', '/').Split('\t');
                 string savepath = null;
                 if (this.UserCommandFilePath == null)
                 {
                     switch (_allinfo[1])
                     {
-                        case "0": this.UserCommandFilePath = DocumentFilePath + "\\OutlineFiles\\" + _allinfo[4] + "\\" + _allinfo[3] + "\\" + _allinfo[2]; break;
+                        case "0": this.UserCommandFilePath = DocumentFilePath + "/OutlineFiles/" + _allinfo[4] + "/" + _allinfo[3] + "/" + _allinfo[2]; break;
                         case "1":
-                            if (_allinfo[2] != "") this.UserCommandFilePath = DocumentFilePath + "\\UserDocuments\\" + _allinfo[3] + "\\" + _allinfo[2];
-                            else this.UserCommandFilePath = DocumentFilePath + "\\UserDocuments\\" + _allinfo[3];
+                            if (_allinfo[2] != "") this.UserCommandFilePath = DocumentFilePath + "/UserDocuments/" + _allinfo[3] + "/" + _allinfo[2];
+                            else this.UserCommandFilePath = DocumentFilePath + "/UserDocuments/" + _allinfo[3];
                             break;
                         case "2":
-                            if (_allinfo[2] != "") this.UserCommandFilePath = DocumentFilePath + "\\WorkGroupDocuments\\" + _allinfo[4] + "\\" + _allinfo[2];
-                            else this.UserCommandFilePath = DocumentFilePath + "\\WorkGroupDocuments\\" + _allinfo[4];
+                            if (_allinfo[2] != "") this.UserCommandFilePath = DocumentFilePath + "/WorkGroupDocuments/" + _allinfo[4] + "/" + _allinfo[2];
+                            else this.UserCommandFilePath = DocumentFilePath + "/WorkGroupDocuments/" + _allinfo[4];
                             break;
                         case "3":
-                            if (_allinfo[2] != "") this.UserCommandFilePath = DocumentFilePath + "\\MsgGroupDocuments\\" + _allinfo[4] + "\\" + _allinfo[2];
-                            else this.UserCommandFilePath = DocumentFilePath + "\\MsgGroupDocuments\\" + _allinfo[4];
+                            if (_allinfo[2] != "") this.UserCommandFilePath = DocumentFilePath + "/MsgGroupDocuments/" + _allinfo[4] + "/" + _allinfo[2];
+                            else this.UserCommandFilePath = DocumentFilePath + "/MsgGroupDocuments/" + _allinfo[4];
                             break;
                         case "4":
-                            if (_allinfo[2] != "") this.UserCommandFilePath = DocumentFilePath + "\\ShareDocuments\\" + _allinfo[2];
-                            else this.UserCommandFilePath = DocumentFilePath + "\\ShareDocuments";
+                            if (_allinfo[2] != "") this.UserCommandFilePath = DocumentFilePath + "/ShareDocuments/" + _allinfo[2];
+                            else this.UserCommandFilePath = DocumentFilePath + "/ShareDocuments";
                             break;
                     }
                 }
@@ -217,8 +216,8 @@ namespace LordaRa
         private static bool IsWithin(string basePath, string path)
         {
             if (path == null) return false;
-            string root = Path.GetFullPath((basePath ?? "") + "\\");
-            string full = Path.GetFullPath(path + "\\");
+            string root = Path.GetFullPath((basePath ?? "") + Path.DirectorySeparatorChar);
+            string full = Path.GetFullPath(path + Path.DirectorySeparatorChar);
             return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
         }
         private bool createfolder(string savepath, string[] dirs)
@@ -230,7 +229,7 @@ namespace LordaRa
                 foreach (string d in dirs)
                 {
                     if (d.Trim() == "") continue;
-                    string target = savepath + "\\" + d.Trim();
+                    string target = savepath + "/" + d.Trim();
                     if (!IsWithin(savepath, target)) return false;
                     Directory.CreateDirectory(target);
                 }
@@ -249,7 +248,7 @@ namespace LordaRa
             catch { }
             try
             {
-                string save_filename = savepath + "\\" + fileinfo[0];
+                string save_filename = savepath + "/" + fileinfo[0];
                 if (!IsWithin(DocumentFilePath, savepath) || !IsWithin(savepath, save_filename))
                 {
                     recvFinishRecall(1, false);
@@ -337,10 +336,10 @@ namespace LordaRa
                 foreach (string s in filenames)
                 {
                     if (s == "") continue;
-                    if (!IsWithin(paths, paths + "\\" + s))
+                    if (!IsWithin(paths, paths + "/" + s))
                         throw new UnauthorizedAccessException(s);
-                    _DownLoadFileList.Enqueue(paths + "\\" + s);
-                    FileInfo fi = new FileInfo(paths + "\\" + s);
+                    _DownLoadFileList.Enqueue(paths + "/" + s);
+                    FileInfo fi = new FileInfo(paths + "/" + s);
                     _DownFileCountLength += (ulong)fi.Length;
                 }
                 string[] allfolders = null;
@@ -364,7 +363,7 @@ namespace LordaRa
                     StringBuilder strsb = new StringBuilder("");
                     foreach (string d in allfolders)
                     {
-                        strsb.Append(d.Replace(_DownLoadPath + "\\", "") + ";");
+                        strsb.Append(d.Replace(_DownLoadPath + "/", "") + ";");
                     }
                     if (strsb.Length > 0)
                     {
@@ -399,7 +398,7 @@ namespace LordaRa
                 sc.Open(name);
                 sc._SendedLength = 0;
                 _tempFileStream = sc._FileStream;
-                string body = name.Replace(_DownLoadPath + "\\", "") + ";" + sc._FileStream.Length.ToString() + ";" + _DownFileCountLength.ToString();
+                string body = name.Replace(_DownLoadPath + "/", "") + ";" + sc._FileStream.Length.ToString() + ";" + _DownFileCountLength.ToString();
                 byte[] cb1 = new byte[3];
                 cb1[0] = 0x58;
                 cb1[1] = 0x03;

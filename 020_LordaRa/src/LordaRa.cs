@@ -45,7 +45,7 @@ namespace LordaRa
         /// <returns></returns>
         public static string GetConfig(string itemName)
         {
-            string path = System.Windows.Forms.Application.StartupPath + "\\DocumentConfig\\DocumentConfig.xml";
+            string path = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "DocumentConfig", "DocumentConfig.xml");
 
             string re_value = null;
             if (!System.IO.File.Exists(path))
@@ -79,8 +79,8 @@ namespace LordaRa
             {
                 lock (configobj)
                 {
-                    System.IO.Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + "\\DocumentConfig");
-                    string path = System.Windows.Forms.Application.StartupPath + "\\DocumentConfig\\DocumentConfig.xml";
+                    System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "DocumentConfig"));
+                    string path = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "DocumentConfig", "DocumentConfig.xml");
                     System.Data.DataTable dt = new System.Data.DataTable("SystemConfig");
                     if (System.IO.File.Exists(path))
                     {
@@ -125,14 +125,14 @@ namespace LordaRa
         /// <param name="txt">日志信息</param>
         public static void Write_LogFile(string txt)
 		{
-            string folder = System.Windows.Forms.Application.StartupPath + "\\SystemLog\\Document" + System.DateTime.Now.ToString("yyyy年MM月dd日") + ".log";
+            string folder = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "SystemLog", "Document" + System.DateTime.Now.ToString("yyyy年MM月dd日") + ".log");
 			try
 			{
                 lock (logobj)
 				{
-					if (!System.IO.Directory.Exists(System.Windows.Forms.Application.StartupPath + "\\SystemLog"))
+					if (!System.IO.Directory.Exists(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "SystemLog")))
 					{
-                        System.IO.Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + "\\SystemLog");
+                        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "SystemLog"));
 						
 					}
 					System.Text.StringBuilder stb = new System.Text.StringBuilder("");

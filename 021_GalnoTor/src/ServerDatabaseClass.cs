@@ -60,13 +60,13 @@ namespace GalnoTor
       switch (_DataBaseTypeStr.ToUpper())
       {
         case "SQL":
-          _DataBaseType = MineVo.DataBaseType.SQL;
+          _DataBaseType = MineVo.DataBaseType.SQLServer;
           break;
         case "MYSQL":
-          _DataBaseType = MineVo.DataBaseType.MYSQL;
+          _DataBaseType = MineVo.DataBaseType.MySql;
           break;
         default:
-          _DataBaseType = MineVo.DataBaseType.SQL;
+          _DataBaseType = MineVo.DataBaseType.SQLServer;
           break;
       }
     }
@@ -1743,10 +1743,10 @@ namespace GalnoTor
           string _sqltxt_Lasttime = "";
           switch (_DataBaseType)
           {
-            case MineVo.DataBaseType.SQL:
+            case MineVo.DataBaseType.SQLServer:
               _sqltxt_Lasttime = "SELECT Top 1 MsgDataTime FROM MsgGroupMessageTable Where MsgGroupId='" + SQLTool.GetDataStr(tempdt.Rows[i]["MsgGroupId"].ToString()) + "' ORDER BY MsgDataTime DESC";
               break;
-            case MineVo.DataBaseType.MYSQL:
+            case MineVo.DataBaseType.MySql:
               _sqltxt_Lasttime = "SELECT MsgDataTime FROM MsgGroupMessageTable Where MsgGroupId='" + SQLTool.GetDataStr(tempdt.Rows[i]["MsgGroupId"].ToString()) + "' ORDER BY MsgDataTime DESC LIMIT 1 ";
               break;
           }

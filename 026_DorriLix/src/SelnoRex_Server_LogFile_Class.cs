@@ -15,15 +15,15 @@ namespace DorriLix
         public static void Write_LogFile(string txt)
         {
             // 主日志文件
-            string LogFile = System.Windows.Forms.Application.StartupPath + "\\SystemLog\\" + System.DateTime.Now.ToString("yyyy年MM月dd日") + ".log";
+            string LogFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog", System.DateTime.Now.ToString("yyyy年MM月dd日") + ".log");
             try
             {
                 // A single lock serializes every writer in the process, so lines from several
                 // threads never interleave inside one file.
                 lock (logobj)
                 {
-                    if ((!Directory.Exists(System.Windows.Forms.Application.StartupPath + "\\SystemLog")))
-                        Directory.CreateDirectory(System.Windows.Forms.Application.StartupPath + "\\SystemLog");     //如果目录不存在则创建
+                    if ((!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog"))))
+                        Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog"));     //如果目录不存在则创建
                     //写日志
                     StringBuilder sb = new StringBuilder("");
                     sb.Append("系统日志:" + System.DateTime.Now.ToString("yyyy年MM月dd日HH时mm分ss秒") + "   ");

@@ -19,7 +19,7 @@ namespace DorriLix
         public static string GetConfig(string ItemName)
         {
           
-            string FileName = System.Windows.Forms.Application.StartupPath + "\\Config.xml";
+            string FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.xml");
 
             string rtn = null;
             if (!(File.Exists(FileName)))
@@ -57,7 +57,7 @@ namespace DorriLix
             {
                 lock (configobj)
                 {
-                    string FileName = System.Windows.Forms.Application.StartupPath + "\\Config.xml";
+                    string FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.xml");
                     System.Data.DataTable systemconfig = new System.Data.DataTable("SystemConfig");
                     if (File.Exists(FileName))
                     {

@@ -16,7 +16,7 @@ namespace BribeLix
         {
             _context = context;
 
-            string sPath = Application.StartupPath + "\\SelnoRex-Mobile-WebService";
+            string sPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService");
             if (!Directory.Exists(sPath))
             {
                 Directory.CreateDirectory(sPath);
@@ -27,7 +27,7 @@ namespace BribeLix
         {
             get
             {
-                string sPath = Application.StartupPath + "\\SelnoRex-Mobile-WebService";
+                string sPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService");
                 if (!Directory.Exists(sPath))
                 {
                     Directory.CreateDirectory(sPath);
@@ -41,7 +41,7 @@ namespace BribeLix
         {
             get
             {
-                string sPath = Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserTemp";
+                string sPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserTemp");
                 if (!Directory.Exists(sPath))
                 {
                     Directory.CreateDirectory(sPath);
@@ -56,7 +56,7 @@ namespace BribeLix
             {
                 if (tk.Trim() == "")
                     return false;
-                string sToken = File.ReadAllText(Get_UserTempFolder + "\\" + userno + ".txt", Encoding.UTF8);
+                string sToken = File.ReadAllText(Path.Combine(Get_UserTempFolder, userno + ".txt"), Encoding.UTF8);
                 if (sToken == tk)
                     return true;
             }
@@ -105,8 +105,8 @@ namespace BribeLix
                             {
                                 Directory.CreateDirectory(sPath);
                             }
-                            File.Delete(sPath + "\\" + sUserNo + ".txt");
-                            File.AppendAllText(sPath + "\\" + sUserNo + ".txt", sToken, Encoding.UTF8);
+                            File.Delete(Path.Combine(sPath, sUserNo + ".txt"));
+                            File.AppendAllText(Path.Combine(sPath, sUserNo + ".txt"), sToken, Encoding.UTF8);
                         }
                         catch
                         {
@@ -170,8 +170,8 @@ namespace BribeLix
                             {
                                 Directory.CreateDirectory(sPath);
                             }
-                            File.Delete(sPath + "\\" + sUserNo + ".txt");
-                            File.AppendAllText(sPath + "\\" + sUserNo + ".txt", sToken, Encoding.UTF8);
+                            File.Delete(Path.Combine(sPath, sUserNo + ".txt"));
+                            File.AppendAllText(Path.Combine(sPath, sUserNo + ".txt"), sToken, Encoding.UTF8);
                         }
                         catch
                         {
@@ -725,10 +725,10 @@ namespace BribeLix
         public string GetConfig(string itemName)
         {
             String returnSTR = null;
-            String sPath = Application.StartupPath + "\\SelnoRex-Mobile-WebService";
-            sPath = sPath.Substring(0, sPath.LastIndexOf("\\"));
+            String sPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService");
+            sPath = Path.GetDirectoryName(sPath);
 
-            String sFile = sPath + "\\SubConfig\\SubConfig.xml";
+            String sFile = Path.Combine(sPath, "SubConfig", "SubConfig.xml");
             if (!File.Exists(sFile))
                 return null;
 
@@ -1384,10 +1384,10 @@ namespace BribeLix
         {
             try
             {
-                String sPath = GetServerPath + "\\UserData\\" + userNo;
+                String sPath = Path.Combine(GetServerPath, "UserData", userNo);
 
 
-                if (File.Exists(sPath + "\\Icon-" + userNo + ".png"))
+                if (File.Exists(Path.Combine(sPath, "Icon-" + userNo + ".png")))
                 {
                     return true;
                 }
@@ -1420,7 +1420,7 @@ namespace BribeLix
                 {
                     Directory.CreateDirectory(sPath);
                 }
-                myImage.Save(sPath + "\\Icon-" + userNo + ".png", System.Drawing.Imaging.ImageFormat.Png);
+                myImage.Save(Path.Combine(sPath, "Icon-" + userNo + ".png"), System.Drawing.Imaging.ImageFormat.Png);
                 myImage.Dispose();
 
                 return true;
@@ -1627,15 +1627,15 @@ namespace BribeLix
             String sServerName = GetConfig("ServerName");
 
             String sPath = GetServerPath;
-            sPath = sPath.Substring(0, sPath.LastIndexOf("\\"));
+            sPath = Path.GetDirectoryName(sPath);
 
-            if (!File.Exists(sPath + "\\SubConfig\\Other3.ini"))
+            if (!File.Exists(Path.Combine(sPath, "SubConfig", "Other3.ini")))
                 return;
 
             bool bIsHideTopUser = false;
             try
             {
-                bIsHideTopUser = bool.Parse(CysabexStudioClass.CysabexJM.JMin(File.ReadAllText(sPath + "\\SubConfig\\Other3.ini", Encoding.UTF8), sServerName));
+                bIsHideTopUser = bool.Parse(CysabexStudioClass.CysabexJM.JMin(File.ReadAllText(Path.Combine(sPath, "SubConfig", "Other3.ini"), Encoding.UTF8), sServerName));
             }
             catch
             {
@@ -2486,11 +2486,11 @@ namespace BribeLix
             {
                 if (platform.ToLower() == "ios")
                 {
-                    s = File.ReadAllText(GetServerPath + "\\IOS.txt");
+                    s = File.ReadAllText(Path.Combine(GetServerPath, "IOS.txt"));
                 }
                 else
                 {
-                    s = File.ReadAllText(GetServerPath + "\\android.txt");
+                    s = File.ReadAllText(Path.Combine(GetServerPath, "android.txt"));
                 }
             }
             catch
@@ -2524,7 +2524,7 @@ namespace BribeLix
                     StreamReader sr = null;
                     try
                     {
-                        sr = new StreamReader(Application.StartupPath + "\\SubConfig\\ConfigDataBaseType.ini", Encoding.UTF8);
+                        sr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigDataBaseType.ini"), Encoding.UTF8);
 
                         _DataBaseTypeStr = sr.ReadLine();
                     }
@@ -2542,11 +2542,11 @@ namespace BribeLix
                 switch (_DataBaseTypeStr.ToUpper())
                 {
                     case "SQL":
-                        return MineVo.DataBaseType.SQLSERVER;
+                        return MineVo.DataBaseType.SQLServer;
                     case "MYSQL":
-                        return MineVo.DataBaseType.MYSQL;
+                        return MineVo.DataBaseType.MySql;
                     default:
-                        return MineVo.DataBaseType.SQLSERVER;
+                        return MineVo.DataBaseType.SQLServer;
                 }
             }
         }
@@ -2600,7 +2600,7 @@ namespace BribeLix
                     StreamReader sr = null;
                     try
                     {
-                        sr = new StreamReader(Application.StartupPath + "\\SubConfig\\ConfigUserData.ini", Encoding.UTF8);
+                        sr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserData.ini"), Encoding.UTF8);
 
                         _SqlConnStr_UserData = CysabexStudioClass.CysabexJM.JMin(sr.ReadLine(), IxvaVio.IxvaVio.GetServerName());
                     }
@@ -2639,7 +2639,7 @@ namespace BribeLix
                     StreamReader sr = null;
                     try
                     {
-                        sr = new StreamReader(Application.StartupPath + "\\SubConfig\\ConfigUserIcon.ini", Encoding.UTF8);
+                        sr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserIcon.ini"), Encoding.UTF8);
 
                         _SqlConnStr_UserIcon = CysabexStudioClass.CysabexJM.JMin(sr.ReadLine(), IxvaVio.IxvaVio.GetServerName());
                     }
@@ -2678,7 +2678,7 @@ namespace BribeLix
                     StreamReader sr = null;
                     try
                     {
-                        sr = new StreamReader(Application.StartupPath + "\\SubConfig\\ConfigUserMsg.ini", Encoding.UTF8);
+                        sr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserMsg.ini"), Encoding.UTF8);
 
                         _SqlConnStr_UserMsg = CysabexStudioClass.CysabexJM.JMin(sr.ReadLine(), IxvaVio.IxvaVio.GetServerName());
                     }
@@ -2893,7 +2893,7 @@ namespace BribeLix
             try
             {
                 String sProgPath = GetServerPath;
-                sProgPath = sProgPath.Substring(0, sProgPath.LastIndexOf("\\")) + "\\Server_Plug_in\\Abet_File\\ServerMsgList";
+                sProgPath = Path.Combine(Path.GetDirectoryName(sProgPath), "Server_Plug_in", "Abet_File", "ServerMsgList");
                 // 判断是否合法
                 if (User_Access_pass(userNo, password) != 1)
                 {
@@ -2904,7 +2904,7 @@ namespace BribeLix
                 }
                 String s = "True\r\n" + userNo + "\r\n" + touserno + "\r\nFalse\r\n" + msg;
 
-                File.AppendAllText(sProgPath + "\\" + Guid.NewGuid().ToString("N") + ".sisenmsg", s, Encoding.UTF8);
+                File.AppendAllText(Path.Combine(sProgPath, Guid.NewGuid().ToString("N") + ".sisenmsg"), s, Encoding.UTF8);
                 responseResult.ResponseStatus = 1;
                 responseResult.ResponseDetails = "写入成功，等待发送.";
                 ResponseDataToClient(responseResult);

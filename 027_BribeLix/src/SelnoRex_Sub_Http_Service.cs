@@ -92,8 +92,8 @@ namespace BribeLix
                 {
                     string relativePath = context.Request.RawUrl.Replace("/SelnoRex_WebService/", "").Split("?".ToCharArray())[0];
                     relativePath = HttpUtility.UrlDecode(relativePath);
-                    string path = Application.StartupPath + @"\" + relativePath.Replace("/", @"\");
-                    if (IsInsideFolder(Application.StartupPath, path) && File.Exists(path))
+                    string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, relativePath);
+                    if (IsInsideFolder(AppDomain.CurrentDomain.BaseDirectory, path) && File.Exists(path))
                     {
                         this.DoDownload(context, path);
                     }
@@ -176,7 +176,7 @@ namespace BribeLix
         {
             try
             {
-                string root = Path.GetFullPath(baseFolder).TrimEnd('\\') + @"\";
+                string root = Path.GetFullPath(baseFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 string full = Path.GetFullPath(path);
                 return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
             }

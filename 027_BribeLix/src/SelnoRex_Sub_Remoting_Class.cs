@@ -25,7 +25,7 @@ namespace BribeLix
         #region 自带方法  公司名称  释放 系统时间
         public string Company
         {
-            get { return "示例工作室(SampleStudio)"; }
+            get { return "quarotec(ZenroTor)"; }
         }
         private static string _SubServerName = null;
         /// <summary>
@@ -1413,7 +1413,7 @@ namespace BribeLix
             byte[] bytes = null;
             try
             {
-                objFileStream = new FileStream(Application.StartupPath + "\\SubConfig\\License.ini", FileMode.Open);
+                objFileStream = new FileStream(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "License.ini"), FileMode.Open);
                 bytes = new byte[objFileStream.Length];
                 objFileStream.Read(bytes, 0, bytes.Length);
             }
@@ -1433,14 +1433,14 @@ namespace BribeLix
         /// <returns></returns>
         public bool ClientLicenseGetWatchMsg()
         {
-            if (!File.Exists(Application.StartupPath + "\\SubConfig\\Other1.ini"))
+            if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other1.ini")))
             {
                 return false;
             }
             bool IsSuer = false;
             try
             {
-                IsSuer = bool.Parse(CysabexStudioClass.CysabexJM.JMin(File.ReadAllText(Application.StartupPath + "\\SubConfig\\Other1.ini", Encoding.UTF8), this.SubServerName));
+                IsSuer = bool.Parse(CysabexStudioClass.CysabexJM.JMin(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other1.ini"), Encoding.UTF8), this.SubServerName));
             }
             catch { }
             return IsSuer;
@@ -1451,14 +1451,14 @@ namespace BribeLix
         /// <returns></returns>
         public bool ClientLicenseGetIsHideTopUser()
         {
-            if (!File.Exists(Application.StartupPath + "\\SubConfig\\Other3.ini"))
+            if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other3.ini")))
             {
                 return false;
             }
             bool IsSuer = false;
             try
             {
-                IsSuer = bool.Parse(CysabexStudioClass.CysabexJM.JMin(File.ReadAllText(Application.StartupPath + "\\SubConfig\\Other3.ini", Encoding.UTF8), this.SubServerName));
+                IsSuer = bool.Parse(CysabexStudioClass.CysabexJM.JMin(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other3.ini"), Encoding.UTF8), this.SubServerName));
             }
             catch { }
             return IsSuer;
@@ -1470,14 +1470,14 @@ namespace BribeLix
         /// <returns></returns>
         public bool ClientLicenseGetRoamMsg()
         {
-            if (!File.Exists(Application.StartupPath + "\\SubConfig\\Other2.ini"))
+            if (!File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other2.ini")))
             {
                 return false;
             }
             bool IsSuer = false;
             try
             {
-                IsSuer = bool.Parse(CysabexStudioClass.CysabexJM.JMin(File.ReadAllText(Application.StartupPath + "\\SubConfig\\Other2.ini", Encoding.UTF8), this.SubServerName));
+                IsSuer = bool.Parse(CysabexStudioClass.CysabexJM.JMin(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other2.ini"), Encoding.UTF8), this.SubServerName));
             }
             catch { }
             return IsSuer;

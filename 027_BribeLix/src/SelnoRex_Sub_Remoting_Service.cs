@@ -65,7 +65,7 @@ namespace BribeLix {
                 ChannelServices.RegisterChannel(Tcpch, false);
                 RemotingConfiguration.RegisterWellKnownServiceType(
                     typeof(SelnoRex_Sub_Remoting_Class),
-                    "CysabexStudioMESSRemotingClass",
+                    "ZenroTorMESSRemotingClass",
                     WellKnownObjectMode.SingleCall);
                 return true;
             }

@@ -103,7 +103,7 @@ namespace SeldeTra
 
             try
             {
-                MainServerIp = SeldeTra_Static_Class.SeldeTra_Static_Class.GetConfig("MainServerIp");
+                MainServerIp = IxvaVio.IxvaVio.GetConfig("MainServerIp");
                 if (MainServerIp == null)
                 {
                     return false;
@@ -145,7 +145,7 @@ namespace SeldeTra
 
         string GetMainServerIp()
         {
-            return SeldeTra_Static_Class.SeldeTra_Static_Class.GetConfig("MainServerIp");
+            return IxvaVio.IxvaVio.GetConfig("MainServerIp");
         }
 
         #region 事件处理
@@ -190,7 +190,7 @@ namespace SeldeTra
                 {
                     break;
                 }
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("X 向主控服务器发送验证信息失败!");
+                IxvaVio.IxvaVio.Write_LogFile("X 向主控服务器发送验证信息失败!");
             }
         }
 
@@ -291,7 +291,7 @@ namespace SeldeTra
                 System.Threading.Thread.Sleep(1000);
                 try
                 {
-                    string mainserverip = SeldeTra_Static_Class.SeldeTra_Static_Class.GetConfig("MainServerIp");
+                    string mainserverip = IxvaVio.IxvaVio.GetConfig("MainServerIp");
                     try
                     {
                         mainserverip = System.Net.Dns.GetHostAddresses(mainserverip)[0].ToString();
@@ -306,12 +306,12 @@ namespace SeldeTra
                     if (data.SubServerOnline(name, keys))
                         return data;
                     else
-                        SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("辅助服务器验证身份失败!");
+                        IxvaVio.IxvaVio.Write_LogFile("辅助服务器验证身份失败!");
                     return null;
                 }
                 catch (Exception ex)//休眠 3秒 补偿方案 
                 {
-                    SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("连接服务器数据对象-RR:" + ex.ToString());
+                    IxvaVio.IxvaVio.Write_LogFile("连接服务器数据对象-RR:" + ex.ToString());
                 }
                 System.Threading.Thread.Sleep(3000);
             }

@@ -35,7 +35,7 @@ namespace SeldeTra
 
                 lock (msglock)
                 {
-                    SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerSaveWatchMsgToDatabase(Guid.NewGuid().ToString("N").Substring(10), td.sns.ToUserNo, td.sns.UserNo, td.bytes, 0);
+                    IxvaVio.SeldeTra_DataBase_Class.ServerSaveWatchMsgToDatabase(Guid.NewGuid().ToString("N").Substring(10), td.sns.ToUserNo, td.sns.UserNo, td.bytes, 0);
                 }
 
             }

@@ -14,7 +14,7 @@ using System.Windows.Forms;
 using SelnoRex_Mobile_Service;
 using DorriLix;
 using BelreRio;
-using SeldeTra_Static_Class;
+using IxvaVio;
 using CysabexStudioClass;
 using CysabexStudioClass.Net.Tcp.Server;
 using CysabexStudioClass.Net.Udp;
@@ -62,21 +62,21 @@ namespace SeldeTra
 
         protected override void OnStart(string[] args)
         {
-            SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("-------------启动服务------------");
+            IxvaVio.IxvaVio.Write_LogFile("-------------启动服务------------");
             ThreadPool.SetMaxThreads(4000, 5000);
             ThreadPool.QueueUserWorkItem(new WaitCallback(Start_Service));
         }
 
         private void Start_Service(object newobj)
         {
-            Directory.CreateDirectory(Application.StartupPath + "\\SubConfig");
+            Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig"));
             Thread.Sleep(5 * 1000);
 
-            ServerName = SeldeTra_Static_Class.SeldeTra_Static_Class.GetServerName();
-            ServerKeys = SeldeTra_Static_Class.SeldeTra_Static_Class.GetServerKeys();
+            ServerName = IxvaVio.IxvaVio.GetServerName();
+            ServerKeys = IxvaVio.IxvaVio.GetServerKeys();
             if (ServerName == null || ServerKeys == null)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("未得到服务器密钥，无法启动!");
+                IxvaVio.IxvaVio.Write_LogFile("未得到服务器密钥，无法启动!");
                 Stop();
                 return;
             }
@@ -84,11 +84,11 @@ namespace SeldeTra
 
             if (SelnoRex_ServerRemotingDataClass.SData == null)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("连接主控服务器数据对象失败!");
+                IxvaVio.IxvaVio.Write_LogFile("连接主控服务器数据对象失败!");
                 Stop();
                 return;
             }
-            SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("*已连接主控服务器远端数据!");
+            IxvaVio.IxvaVio.Write_LogFile("*已连接主控服务器远端数据!");
 
             SscService = new SelnoRex_ServerConnect_Service();
             SscService.SubServerName = ServerName;
@@ -99,7 +99,7 @@ namespace SeldeTra
             SscService.OnNetError += SscService_OnNetError;
             if (!SscService.Connect())
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("连接主控服务器失败!");
+                IxvaVio.IxvaVio.Write_LogFile("连接主控服务器失败!");
                 Stop();
                 return;
             }
@@ -109,7 +109,7 @@ namespace SeldeTra
             //启动客户端信息服务
             if (!CysabexTools.SystemServiceStart("SelnoRex-Sub-Info-Service"))
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("启动客户端数据服务失败!");
+                IxvaVio.IxvaVio.Write_LogFile("启动客户端数据服务失败!");
                 Stop();
                 return;
             }
@@ -123,11 +123,11 @@ namespace SeldeTra
             SubServerClientService.OnReceive += SubServerClientService_OnReceive;
             if (!SubServerClientService.Start())
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("开启客户连接服务错误!");
+                IxvaVio.IxvaVio.Write_LogFile("开启客户连接服务错误!");
                 Stop();
                 return;
             }
-            SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("*已开启客户连接服务!");
+            IxvaVio.IxvaVio.Write_LogFile("*已开启客户连接服务!");
 
             _MobileService = new SelnoRex_Mobile_Service_Class();
             _MobileService.StartService();
@@ -141,7 +141,7 @@ namespace SeldeTra
             }
             catch
             { }
-            SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("*已开启手机客户端连接服务!");
+            IxvaVio.IxvaVio.Write_LogFile("*已开启手机客户端连接服务!");
 
             SubServerService = new SelnoRex_SubServer_Service();
             SubServerService.OnConnectClose += SubServerService_OnConnectClose;
@@ -149,21 +149,21 @@ namespace SeldeTra
             SubServerService.OnReceive += SubServerService_OnReceive;
             if (!SubServerService.Start())
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("辅助服务器并联服务启动失败!");
+                IxvaVio.IxvaVio.Write_LogFile("辅助服务器并联服务启动失败!");
                 Stop();
                 return;
             }
-            SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("*已开启并联服务器!");
+            IxvaVio.IxvaVio.Write_LogFile("*已开启并联服务器!");
 
             LoadSubServerList();
-            SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("*已开启辅助服务器并联!");
+            IxvaVio.IxvaVio.Write_LogFile("*已开启辅助服务器并联!");
 
             SendSubServerOnlineToServer();
-            SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("*已通知辅助服务器并联!");
+            IxvaVio.IxvaVio.Write_LogFile("*已通知辅助服务器并联!");
 
             ServerPlugLoad();
 
-            Thread thread = new Thread(SeldeTra_Static_Class.SeldeTra_DataBase_Class.SetUserDefaultIcon);
+            Thread thread = new Thread(IxvaVio.SeldeTra_DataBase_Class.SetUserDefaultIcon);
             thread.IsBackground = true;
             thread.Start();
 
@@ -190,7 +190,7 @@ namespace SeldeTra
                     SubServerClientUDPService.Stop();
                 }
 
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("-------------停止服务------------");
+                IxvaVio.IxvaVio.Write_LogFile("-------------停止服务------------");
             }
             catch
             {
@@ -217,20 +217,20 @@ namespace SeldeTra
 
                 //获取服务器设置
                 bool b = SelnoRex_ServerRemotingDataClass.GetClientIsCreateUser();
-                SeldeTra_Static_Class.SeldeTra_Static_Class.SaveConfig("ClientRegisterUser", b.ToString());
+                IxvaVio.IxvaVio.SaveConfig("ClientRegisterUser", b.ToString());
                 bool ca = SelnoRex_ServerRemotingDataClass.GetClientRegisterIsAccess();
-                SeldeTra_Static_Class.SeldeTra_Static_Class.SaveConfig("ClientRegisterUserIsAccess", ca.ToString());
+                IxvaVio.IxvaVio.SaveConfig("ClientRegisterUserIsAccess", ca.ToString());
                  
-                File.Delete(Application.StartupPath + "\\SubConfig\\ConfigDataBaseType.ini");
-                File.AppendAllText(Application.StartupPath + "\\SubConfig\\ConfigDataBaseType.ini", dbtype, Encoding.UTF8);
-                File.Delete(Application.StartupPath + "\\SubConfig\\ConfigUserData.ini");
-                File.AppendAllText(Application.StartupPath + "\\SubConfig\\ConfigUserData.ini", CysabexJM.JMout(userdbconn,ServerName), Encoding.UTF8);
-                File.Delete(Application.StartupPath + "\\SubConfig\\ConfigUserIcon.ini");
-                File.AppendAllText(Application.StartupPath + "\\SubConfig\\ConfigUserIcon.ini", CysabexJM.JMout(usericondbconn, ServerName), Encoding.UTF8);
-                File.Delete(Application.StartupPath + "\\SubConfig\\ConfigUserMsg.ini");
-                File.AppendAllText(Application.StartupPath + "\\SubConfig\\ConfigUserMsg.ini", CysabexJM.JMout(usermsgdbconn, ServerName), Encoding.UTF8);
-                File.Delete(Application.StartupPath + "\\SubConfig\\ConfigMainServer.ini");
-                File.AppendAllText(Application.StartupPath + "\\SubConfig\\ConfigMainServer.ini", CysabexJM.JMout(maindbconn, ServerName), Encoding.UTF8);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigDataBaseType.ini"));
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigDataBaseType.ini"), dbtype, Encoding.UTF8);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserData.ini"));
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserData.ini"), CysabexJM.JMout(userdbconn,ServerName), Encoding.UTF8);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserIcon.ini"));
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserIcon.ini"), CysabexJM.JMout(usericondbconn, ServerName), Encoding.UTF8);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserMsg.ini"));
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserMsg.ini"), CysabexJM.JMout(usermsgdbconn, ServerName), Encoding.UTF8);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigMainServer.ini"));
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigMainServer.ini"), CysabexJM.JMout(maindbconn, ServerName), Encoding.UTF8);
                 #endregion
 
                 #region 授权文件
@@ -239,12 +239,12 @@ namespace SeldeTra
                 if (license_bytes != null)
                 {
                     bol = true;
-                    File.WriteAllBytes(Application.StartupPath + "\\SubConfig\\License.ini", license_bytes);
+                    File.WriteAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "License.ini"), license_bytes);
                 }
                 else
                 {
                     bol = false;
-                    File.Delete(Application.StartupPath + "\\SubConfig\\License.ini");
+                    File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "License.ini"));
                 }
                 #endregion
 
@@ -261,31 +261,31 @@ namespace SeldeTra
                     _IsRoamMsg = false;
                     _IsHideTopUser = false;
                 }
-                File.Delete(Application.StartupPath + "\\SubConfig\\Other1.ini");
-                File.AppendAllText(Application.StartupPath + "\\SubConfig\\Other1.ini", CysabexJM.JMout(_WatchMsg.ToString(), ServerName), Encoding.UTF8);
-                File.Delete(Application.StartupPath + "\\SubConfig\\Other2.ini");
-                File.AppendAllText(Application.StartupPath + "\\SubConfig\\Other2.ini", CysabexJM.JMout(_IsRoamMsg.ToString(), ServerName), Encoding.UTF8);
-                File.Delete(Application.StartupPath + "\\SubConfig\\Other3.ini");
-                File.AppendAllText(Application.StartupPath + "\\SubConfig\\Other3.ini", CysabexJM.JMout(_IsHideTopUser.ToString(), ServerName), Encoding.UTF8); 
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other1.ini"));
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other1.ini"), CysabexJM.JMout(_WatchMsg.ToString(), ServerName), Encoding.UTF8);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other2.ini"));
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other2.ini"), CysabexJM.JMout(_IsRoamMsg.ToString(), ServerName), Encoding.UTF8);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other3.ini"));
+                File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other3.ini"), CysabexJM.JMout(_IsHideTopUser.ToString(), ServerName), Encoding.UTF8); 
                 #endregion
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("获取服务器端数据串出错:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("获取服务器端数据串出错:" + ex.ToString());
             }
         }
 
         #region 与主控服务器连接事件
         private void SscService_OnConnectClose(object sender, EventArgs e)
         {
-            SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("与主控服务器断开!");
+            IxvaVio.IxvaVio.Write_LogFile("与主控服务器断开!");
         }
 
         private void SscService_OnConnected(object sender, bool isconnected)
         {
             if (isconnected)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("*已连接主控服务器!");
+                IxvaVio.IxvaVio.Write_LogFile("*已连接主控服务器!");
             }
         }
 
@@ -293,7 +293,7 @@ namespace SeldeTra
         {
             try
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("X 与主控服务器连接或通讯出错:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("X 与主控服务器连接或通讯出错:" + ex.ToString());
             }
             catch
             { }
@@ -344,7 +344,7 @@ namespace SeldeTra
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("辅助服务器连接:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("辅助服务器连接:" + ex.ToString());
             }
         }
 
@@ -362,7 +362,7 @@ namespace SeldeTra
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("辅助服务器设置名称:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("辅助服务器设置名称:" + ex.ToString());
             }
         }
 
@@ -425,12 +425,12 @@ namespace SeldeTra
                 byte[] sendbyte = SelnoRex_Standard_Class.ObjectToBytes(sns);
                 if (!SscService.SendData(sendbyte))
                 {
-                    SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("发送身份验证信息失败!");
+                    IxvaVio.IxvaVio.Write_LogFile("发送身份验证信息失败!");
                 }
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("与主控服务器创建连接后，发生意外失败:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("与主控服务器创建连接后，发生意外失败:" + ex.ToString());
             }
         } 
         #endregion
@@ -478,7 +478,7 @@ namespace SeldeTra
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("得到辅助服务器列表:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("得到辅助服务器列表:" + ex.ToString());
             }
             if (dt != null)
             {
@@ -496,7 +496,7 @@ namespace SeldeTra
         }
         void sscc_OnNetError(object sender, Exception error)
         {
-            SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("主动连接辅助服务器网络异常:" + error.ToString());
+            IxvaVio.IxvaVio.Write_LogFile("主动连接辅助服务器网络异常:" + error.ToString());
         }
         private SelnoRex_SubServerConnect_Class GetSubServerConnect(string to_name)
         {
@@ -553,7 +553,7 @@ namespace SeldeTra
                 switch (sns.DataHead)
                 {
                     case "GOUT"://主控服务器要求当前服务器停止工作
-                        SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("主控服务器要求当前服务器停止工作");
+                        IxvaVio.IxvaVio.Write_LogFile("主控服务器要求当前服务器停止工作");
                         Stop();
                         break;
                     case "LSER"://有新的辅助服务器登陆，重新加载辅助服务器列表
@@ -572,7 +572,7 @@ namespace SeldeTra
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("接收主控服务器消息产生异常:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("接收主控服务器消息产生异常:" + ex.ToString());
             }
         }
 
@@ -596,7 +596,7 @@ namespace SeldeTra
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("(主动连接)辅助服务器接收消息出错:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("(主动连接)辅助服务器接收消息出错:" + ex.ToString());
             }
         }
 
@@ -626,7 +626,7 @@ namespace SeldeTra
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("(背动连接)辅助服务器接收消息出错:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("(背动连接)辅助服务器接收消息出错:" + ex.ToString());
             }
         }
 
@@ -726,7 +726,7 @@ namespace SeldeTra
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("客户端指令异常:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("客户端指令异常:" + ex.ToString());
             }
         }
 
@@ -832,7 +832,7 @@ namespace SeldeTra
                 {
                     return;
                 }
-                if (e.SendToType == PriteTix.CysabexSendtoType.RoamUser)
+                if (e.SendToType == PriteTix.CysabexSendtoType.SendToSevice)
                 {
                     return;
                 }
@@ -854,7 +854,7 @@ namespace SeldeTra
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("服务器端消息插件发送异常1:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("服务器端消息插件发送异常1:" + ex.ToString());
             }
         }
         /// <summary>
@@ -940,15 +940,15 @@ namespace SeldeTra
             sns.OtherData = (int)e.SendToType;
             switch (e.SendToType)
             {
-                case PriteTix.CysabexSendtoType.User:
+                case PriteTix.CysabexSendtoType.SendToUser:
                     sns.ToUserNo = e.ToUserID.Replace(";", "\t");
                     SubServerClientService.PlugInMsgToUser(sns, SelnoRex_Standard_Class.ObjectToBytes(sns));
                     break;
-                case PriteTix.CysabexSendtoType.AllUser:
+                case PriteTix.CysabexSendtoType.SendToAll:
                     sns.ToUserNo = "ALLUser";
                     SubServerClientService.PlugInMsgToAllUser(sns, SelnoRex_Standard_Class.ObjectToBytes(sns));
                     break;
-                case PriteTix.CysabexSendtoType.RoamUser:
+                case PriteTix.CysabexSendtoType.SendToSevice:
                     break;
                 default:
                     break;
@@ -963,7 +963,7 @@ namespace SeldeTra
                 {
                     return;
                 }
-                if (e.SendToType == PriteTix.CysabexSendtoType.RoamUser)
+                if (e.SendToType == PriteTix.CysabexSendtoType.SendToSevice)
                 {
                     return;
                 }
@@ -985,15 +985,15 @@ namespace SeldeTra
                 sns.OtherData = (int)e.SendToType;
                 switch (e.SendToType)
                 {
-                    case PriteTix.CysabexSendtoType.User:
+                    case PriteTix.CysabexSendtoType.SendToUser:
                         sns.UserNo = e.ToUserID;
                         SubServerClientService.PlugInMsgToUser(sns, SelnoRex_Standard_Class.ObjectToBytes(sns));
                         break;
-                    case PriteTix.CysabexSendtoType.AllUser:
+                    case PriteTix.CysabexSendtoType.SendToAll:
                         sns.UserNo = "ALLUser";
                         SubServerClientService.PlugInMsgToAllUser(sns, SelnoRex_Standard_Class.ObjectToBytes(sns));
                         break;
-                    case PriteTix.CysabexSendtoType.RoamUser:
+                    case PriteTix.CysabexSendtoType.SendToSevice:
                         break;
                     default:
                         break;
@@ -1002,7 +1002,7 @@ namespace SeldeTra
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("服务器端消息插件发送异常2:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("服务器端消息插件发送异常2:" + ex.ToString());
             }
         }
 
@@ -1017,21 +1017,21 @@ namespace SeldeTra
                 try
                 {
                     bool b = SelnoRex_ServerRemotingDataClass.GetClientIsCreateUser();
-                    SeldeTra_Static_Class.SeldeTra_Static_Class.SaveConfig("ClientRegisterUser", b.ToString());
+                    IxvaVio.IxvaVio.SaveConfig("ClientRegisterUser", b.ToString());
                     bool ca = SelnoRex_ServerRemotingDataClass.GetClientRegisterIsAccess();
-                    SeldeTra_Static_Class.SeldeTra_Static_Class.SaveConfig("ClientRegisterUserIsAccess", ca.ToString());
+                    IxvaVio.IxvaVio.SaveConfig("ClientRegisterUserIsAccess", ca.ToString());
                     byte[] license_bytes = SelnoRex_ServerRemotingDataClass.GetLicense();
                     if (license_bytes != null)
                     {
-                        File.WriteAllBytes(Application.StartupPath + "\\SubConfig\\License.ini", license_bytes);
+                        File.WriteAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "License.ini"), license_bytes);
                     }
                     else
                     {
-                        File.Delete(Application.StartupPath + "\\SubConfig\\License.ini");
+                        File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "License.ini"));
                     }
-                    _WatchMsg = SelnoRex_ServerRemotingDataClass.IsWatchMsg();
-                    File.Delete(Application.StartupPath + "\\SubConfig\\Other1.ini");
-                    File.AppendAllText(Application.StartupPath + "\\SubConfig\\Other1.ini", CysabexJM.JMout(_WatchMsg.ToString(), ServerName), Encoding.UTF8);
+                    _WatchMsg = license_bytes != null && SelnoRex_ServerRemotingDataClass.IsWatchMsg();
+                    File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other1.ini"));
+                    File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "Other1.ini"), CysabexJM.JMout(_WatchMsg.ToString(), ServerName), Encoding.UTF8);
                 }
                 catch
                 { }

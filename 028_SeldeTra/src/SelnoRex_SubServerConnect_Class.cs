@@ -234,7 +234,7 @@ namespace SeldeTra
                 {
                     break;
                 }
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("X 主动连接辅助服务器进行身份验证失败.");
+                IxvaVio.IxvaVio.Write_LogFile("X 主动连接辅助服务器进行身份验证失败.");
             }
         }
 

@@ -24,7 +24,7 @@ namespace SeldeTra
         {
             try
             {
-                string serverdllpath = Application.StartupPath + "\\" + "Server_Plug_in\\";
+                string serverdllpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server_Plug_in");
 
                 string[] FilesNamesd = Directory.GetFiles(serverdllpath, "*.plugin", SearchOption.TopDirectoryOnly);
 
@@ -45,7 +45,7 @@ namespace SeldeTra
                 }
             }
             catch(Exception ex) {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("加载插件错误1:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("加载插件错误1:" + ex.ToString());
             }
             IsHavePlugin = true;
         }
@@ -101,13 +101,13 @@ namespace SeldeTra
                     }
                     catch (Exception ex)
                     {
-                        SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("加载插件错误2:" + ex.ToString());
+                        IxvaVio.IxvaVio.Write_LogFile("加载插件错误2:" + ex.ToString());
                     }
                 }
             }
             catch (Exception ex)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("加载插件错误3:" + ex.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("加载插件错误3:" + ex.ToString());
             }
         }
 
@@ -116,7 +116,7 @@ namespace SeldeTra
         {
             try
             {
-                string path = Application.StartupPath + "\\Server_Plug_in\\" + sti._ID + ".plugin";
+                string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server_Plug_in", sti._ID + ".plugin");
 
                 string Product = sti._Product;
                 if (Product == null)
@@ -172,7 +172,7 @@ namespace SeldeTra
             try
             {
                  //服务端保存数据
-                SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerSaveUserPluginMsgToDatabase(Guid.NewGuid().ToString("N"), plugid,NetTxt, usid);
+                IxvaVio.SeldeTra_DataBase_Class.ServerSaveUserPluginMsgToDatabase(Guid.NewGuid().ToString("N"), plugid,NetTxt, usid);
             }
             catch { }
         }

@@ -11,9 +11,9 @@ using System.Windows.Forms;
 using BelreRio;
 using SelnoRex_Mobile_Service;
 using DorriLix;
-using ZenroTorClass.Net.Tcp.Server;
-using ZenroTorClass.Net.Tcp.Client;
-using SeldeTra_Static_Class;
+using CysabexStudioClass.Net.Tcp.Server;
+using CysabexStudioClass.Net.Tcp.Client;
+using IxvaVio;
 using PriteTix;
 namespace SeldeTra
 {
@@ -27,7 +27,7 @@ namespace SeldeTra
         /// </summary>
         public static List<UserClientClass> UserClientList = new List<UserClientClass>();
         public SubServer_Client_UDP_Service SubUDPService;
-        public ZenroTorTcpServerClass Sstc;
+        public CysabexStudioTcpServerClass Sstc;
         private string _SubServerName;
         private Thread _ScanNoneConnectThread;
         private List<string> _Allowlist = new List<string>();
@@ -52,11 +52,11 @@ namespace SeldeTra
             OnNetError += new OnNetErrorEventArgsHandler(SubServer_Client_Service_OnNetError);
             OnReceive += new OnReceiveEventArgsHandler(SubServer_Client_Service_OnReceive);
 
-            Sstc = new ZenroTorTcpServerClass(9660);
-            Sstc.OnConnectClose += new ZenroTorTcpServerClass.OnConnectCloseEventArgsHandler(Sstc_OnConnectClose);
-            Sstc.OnConnected += new ZenroTorTcpServerClass.OnConnectedEventArgsHandler(Sstc_OnConnected);
-            Sstc.OnNetError += new ZenroTorTcpServerClass.OnNetErrorEventArgsHandler(Sstc_OnNetError);
-            Sstc.OnReceive += new ZenroTorTcpServerClass.OnReceiveEventArgsHandler(Sstc_OnReceive);
+            Sstc = new CysabexStudioTcpServerClass(9660);
+            Sstc.OnConnectClose += new CysabexStudioTcpServerClass.OnConnectCloseEventArgsHandler(Sstc_OnConnectClose);
+            Sstc.OnConnected += new CysabexStudioTcpServerClass.OnConnectedEventArgsHandler(Sstc_OnConnected);
+            Sstc.OnNetError += new CysabexStudioTcpServerClass.OnNetErrorEventArgsHandler(Sstc_OnNetError);
+            Sstc.OnReceive += new CysabexStudioTcpServerClass.OnReceiveEventArgsHandler(Sstc_OnReceive);
 
             //读取MAC白名单
             _Allowlist = GetMacAllowList();
@@ -146,7 +146,7 @@ namespace SeldeTra
             OnConnectClose(sender, e);
             try
             {
-                ZenroTorTcpServerClientItemClass sstt = sender as ZenroTorTcpServerClientItemClass;
+                CysabexStudioTcpServerClientItemClass sstt = sender as CysabexStudioTcpServerClientItemClass;
                 if (sstt == null)
                     return;
 
@@ -185,7 +185,7 @@ namespace SeldeTra
         /// <param name="recvbyte">数据结构</param>
         private void Receive_Fun(object sender, byte[] recvbyte)
         {
-            ZenroTorTcpServerClientItemClass SstcItem = sender as ZenroTorTcpServerClientItemClass;
+            CysabexStudioTcpServerClientItemClass SstcItem = sender as CysabexStudioTcpServerClientItemClass;
             if (SstcItem == null)
                 return;
             try
@@ -249,7 +249,7 @@ namespace SeldeTra
             }
             catch (Exception e)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("接收客户端消息异常:" + e.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("接收客户端消息异常:" + e.ToString());
             }
         }
         #endregion
@@ -258,7 +258,7 @@ namespace SeldeTra
 
         #region 用户连接数目
 
-        private void UserSetName(ZenroTorTcpServerClientItemClass sstt, SelnoRex_Msg_Sturct sns)
+        private void UserSetName(CysabexStudioTcpServerClientItemClass sstt, SelnoRex_Msg_Sturct sns)
         {
             try
             {
@@ -381,7 +381,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户身份验证失败:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户身份验证失败:" + es.ToString());
             }
         }
         /// <summary>
@@ -407,7 +407,7 @@ namespace SeldeTra
         /// <summary>
         /// 查询用户是否存在
         /// </summary>
-        public UserClientClass UserClientList_Get(ZenroTorTcpServerClientItemClass sstt)
+        public UserClientClass UserClientList_Get(CysabexStudioTcpServerClientItemClass sstt)
         {
             lock (UserClientList)
             {
@@ -432,10 +432,10 @@ namespace SeldeTra
                 {
                     //5分钟
                     System.Threading.Thread.Sleep(300000);
-                    Queue<ZenroTorTcpServerClientItemClass> dels = new Queue<ZenroTorTcpServerClientItemClass>();
+                    Queue<CysabexStudioTcpServerClientItemClass> dels = new Queue<CysabexStudioTcpServerClientItemClass>();
                     lock (Sstc.ClientList)
                     {
-                        foreach (ZenroTorTcpServerClientItemClass sstci in Sstc.ClientList)
+                        foreach (CysabexStudioTcpServerClientItemClass sstci in Sstc.ClientList)
                         {
                             if (sstci.Obj_Sub == null)
                             {
@@ -448,7 +448,7 @@ namespace SeldeTra
                     }
                     while (dels.Count > 0)
                     {
-                        ZenroTorTcpServerClientItemClass sstci = dels.Dequeue();
+                        CysabexStudioTcpServerClientItemClass sstci = dels.Dequeue();
                         sstci.Close();
                     }
                 }
@@ -458,7 +458,7 @@ namespace SeldeTra
         /// <summary>
         /// 客户端主动退出
         /// </summary>
-        public void UserClientQuit(ZenroTorTcpServerClientItemClass sstt)
+        public void UserClientQuit(CysabexStudioTcpServerClientItemClass sstt)
         {
             if (sstt == null)
                 return;
@@ -511,13 +511,13 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("客户端下线异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("客户端下线异常:" + es.ToString());
             }
         }
         /// <summary>
         /// 用户在线状态刷新
         /// </summary>
-        private void UserSetOnline(ZenroTorTcpServerClientItemClass sstt, SelnoRex_Msg_Sturct sns)
+        private void UserSetOnline(CysabexStudioTcpServerClientItemClass sstt, SelnoRex_Msg_Sturct sns)
         {
             UserClientClass ucc = sstt.Obj_Sub as UserClientClass;
             if (ucc == null)
@@ -546,10 +546,11 @@ namespace SeldeTra
                     ucc.UserOnline = int.Parse(inString);
                     UserOnlineModify(ucc);
                 }
+                ThreadPool.QueueUserWorkItem(UserOnlineModify_SetDatabase, ucc);
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户在线状态异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户在线状态异常:" + es.ToString());
             }
         }
         /// <summary>
@@ -559,7 +560,7 @@ namespace SeldeTra
         {
             try
             {
-                System.Data.DataTable dt = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerUserFriendGetList(ucc.UserNo);
+                System.Data.DataTable dt = IxvaVio.SeldeTra_DataBase_Class.ServerUserFriendGetList(ucc.UserNo);
                 if (dt == null)
                     return;
                 SelnoRex_Msg_Sturct sns = new SelnoRex_Msg_Sturct();
@@ -573,7 +574,7 @@ namespace SeldeTra
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     userlist.Add(dt.Rows[i]["UserNo"].ToString());
-                    if (dt.Rows[i]["SubServerName"].ToString() == SeldeTra_Static_Class.SeldeTra_DataBase_Class.SubServerName)
+                    if (dt.Rows[i]["SubServerName"].ToString() == IxvaVio.SeldeTra_DataBase_Class.SubServerName)
                     {
                         SendToUser(buff, dt.Rows[i]["UserNo"].ToString());
                     }
@@ -593,14 +594,14 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户在线状态变化异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户在线状态变化异常:" + es.ToString());
             }
         }
         public void UserOnlineModifyPro(string userno, string useronline)
         {
             try
             {
-                System.Data.DataTable dt = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerUserFriendGetList(userno);
+                System.Data.DataTable dt = IxvaVio.SeldeTra_DataBase_Class.ServerUserFriendGetList(userno);
                 if (dt == null)
                     return;
                 SelnoRex_Msg_Sturct sns = new SelnoRex_Msg_Sturct();
@@ -614,7 +615,7 @@ namespace SeldeTra
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     userlist.Add(dt.Rows[i]["UserNo"].ToString());
-                    if (dt.Rows[i]["SubServerName"].ToString() == SeldeTra_Static_Class.SeldeTra_DataBase_Class.SubServerName)
+                    if (dt.Rows[i]["SubServerName"].ToString() == IxvaVio.SeldeTra_DataBase_Class.SubServerName)
                     {
                         SendToUser(buff, dt.Rows[i]["UserNo"].ToString());
                     }
@@ -634,7 +635,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户在线状态变化异常(手机调用):" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户在线状态变化异常(手机调用):" + es.ToString());
             }
         }
         /// <summary>
@@ -647,18 +648,18 @@ namespace SeldeTra
                 UserClientClass ucc = obj as UserClientClass;
                 if (ucc == null)
                     return;
-                SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerSetUserOnline(ucc.UserNo, ucc.UserOnline.ToString(), ucc.SClient.ID);
+                IxvaVio.SeldeTra_DataBase_Class.ServerSetUserOnline(ucc.UserNo, ucc.UserOnline.ToString(), ucc.SClient.ID);
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("更新数据库在线状态异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("更新数据库在线状态异常:" + es.ToString());
             }
         }
 
         /// <summary>
         /// 连接心跳
         /// </summary>
-        private void UserTestConnect(ZenroTorTcpServerClientItemClass sstt, SelnoRex_Msg_Sturct sns)
+        private void UserTestConnect(CysabexStudioTcpServerClientItemClass sstt, SelnoRex_Msg_Sturct sns)
         {
             try
             {
@@ -672,13 +673,13 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户连接心跳:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户连接心跳:" + es.ToString());
             }
         }
 
         private bool GetUserIsOnline(string userNo)
         {
-            return SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerGetUserIsOnline(userNo);
+            return IxvaVio.SeldeTra_DataBase_Class.ServerGetUserIsOnline(userNo);
         }
         #endregion
 
@@ -694,7 +695,7 @@ namespace SeldeTra
                     }
                 if (SendToUser(recvbyte, sns.ToUserNo))
                     return;
-                string toServerName = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerGetUserSubServerName(sns.ToUserNo);
+                string toServerName = IxvaVio.SeldeTra_DataBase_Class.ServerGetUserSubServerName(sns.ToUserNo);
                 if (toServerName == null || toServerName == "")
                 {
                     UserOfflineDataFun(sns, recvbyte);
@@ -706,7 +707,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户消息中转异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户消息中转异常:" + es.ToString());
             }
         }
         public void UserSendToOtherServer(string toServerName, string dataHead, byte[] recvbyte, string ToUserNo, string FromUserNo, string cmdId)
@@ -726,7 +727,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("向其它服务器发送消息异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("向其它服务器发送消息异常:" + es.ToString());
             }
         }
         /// <summary>
@@ -745,7 +746,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("向用户发送消息异常1:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("向用户发送消息异常1:" + es.ToString());
             }
             return false;
         }
@@ -763,7 +764,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("向用户发送消息异常2:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("向用户发送消息异常2:" + es.ToString());
             }
         }
         /// <summary>
@@ -777,7 +778,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("向所有在线用户发送异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("向所有在线用户发送异常:" + es.ToString());
             }
         }
         #region 二级方法基础服务
@@ -806,7 +807,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户消息群发处理异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户消息群发处理异常:" + es.ToString());
             }
         }
         /// <summary>
@@ -834,7 +835,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户文件群发处理异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户文件群发处理异常:" + es.ToString());
             }
         }
         /// <summary>
@@ -844,7 +845,7 @@ namespace SeldeTra
         {
             try
             {
-                System.Data.DataTable dt = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerGetMsgGroupOnlineUserList(sns.Id);
+                System.Data.DataTable dt = IxvaVio.SeldeTra_DataBase_Class.ServerGetMsgGroupOnlineUserList(sns.Id);
                 if (dt == null)
                     return;
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -865,7 +866,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("群组消息转发异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("群组消息转发异常:" + es.ToString());
             }
         }
         public void MsgGroupUserQuit(SelnoRex_Msg_Sturct sns, byte[] recvbyte)
@@ -874,7 +875,7 @@ namespace SeldeTra
             {
                 string userlist_str = Encoding.UTF8.GetString(sns.Detail);
                 string[] userlist = userlist_str.Split('\0');
-                System.Data.DataTable dt = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerGetMsgGroupOnlineUserList(sns.Id);
+                System.Data.DataTable dt = IxvaVio.SeldeTra_DataBase_Class.ServerGetMsgGroupOnlineUserList(sns.Id);
                 if (dt == null)
                     return;
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -896,7 +897,7 @@ namespace SeldeTra
                 {
                     if (userno.ToLower() == sns.UserNo.ToLower())
                         continue;
-                    string subServerName = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerGetUserSubServerName(userno);
+                    string subServerName = IxvaVio.SeldeTra_DataBase_Class.ServerGetUserSubServerName(userno);
                     if (subServerName != null && subServerName != "")
                     {
                         UserSendToOtherServer(subServerName, sns.DataHead, recvbyte, userno, sns.UserNo, sns.Id);
@@ -906,7 +907,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("群组用户退出转发异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("群组用户退出转发异常:" + es.ToString());
             }
         }
         /// <summary>
@@ -945,7 +946,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("群组删除转发异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("群组删除转发异常:" + es.ToString());
             }
         }
         /// <summary>
@@ -955,7 +956,7 @@ namespace SeldeTra
         {
             try
             {
-                System.Data.DataTable dt = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerGetMsgGroupOnlineUserList(sns.Id);
+                System.Data.DataTable dt = IxvaVio.SeldeTra_DataBase_Class.ServerGetMsgGroupOnlineUserList(sns.Id);
                 if (dt == null)
                     return;
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -976,7 +977,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户加入群组消息转发异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户加入群组消息转发异常:" + es.ToString());
             }
         }
         /// <summary>
@@ -986,7 +987,7 @@ namespace SeldeTra
         {
             try
             {
-                System.Data.DataTable dt = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerGetMsgGroupOnlineAdminUserList(sns.Id);
+                System.Data.DataTable dt = IxvaVio.SeldeTra_DataBase_Class.ServerGetMsgGroupOnlineAdminUserList(sns.Id);
                 if (dt == null)
                     return;
                 for (int i = 0; i < dt.Rows.Count; i++)
@@ -1005,7 +1006,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户加入群组申请消息转发异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户加入群组申请消息转发异常:" + es.ToString());
             }
         }
         private void UserOfflineDataFun(SelnoRex_Msg_Sturct sns, byte[] recvbyte)//离线数据存储处理
@@ -1032,14 +1033,14 @@ namespace SeldeTra
             {
                 switch ((CysabexSendtoType)sns.OtherData)
                 {
-                    case CysabexSendtoType.ToUser: PlugInMsgToUser(sns, recvbyte); break;
-                    case CysabexSendtoType.ToAllUser: PlugInMsgToAllUser(sns, recvbyte); break;
-                    case CysabexSendtoType.ToServer: PlugInMsgToServer(sns); break;
+                    case CysabexSendtoType.SendToUser: PlugInMsgToUser(sns, recvbyte); break;
+                    case CysabexSendtoType.SendToAll: PlugInMsgToAllUser(sns, recvbyte); break;
+                    case CysabexSendtoType.SendToSevice: PlugInMsgToServer(sns); break;
                 }
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("插件通讯处理异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("插件通讯处理异常:" + es.ToString());
             }
         }
         /// <summary>
@@ -1076,7 +1077,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("插件消息异常1:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("插件消息异常1:" + es.ToString());
             }
         }
         /// <summary>
@@ -1088,7 +1089,7 @@ namespace SeldeTra
             try
             {
                 SendToAllUser(recvbyte);
-                System.Data.DataTable dt = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerGetSubServerList(_SubServerName);
+                System.Data.DataTable dt = IxvaVio.SeldeTra_DataBase_Class.ServerGetSubServerList(_SubServerName);
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     UserSendToOtherServer(dt.Rows[i]["SubServerName"].ToString(), "SALL",
@@ -1099,7 +1100,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("插件发给所有用户的消息异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("插件发给所有用户的消息异常:" + es.ToString());
             }
         }
         private void PlugInMsgToServer(SelnoRex_Msg_Sturct sns)
@@ -1113,7 +1114,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("客户端插件消息发到服务器异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("客户端插件消息发到服务器异常:" + es.ToString());
             }
         }
         #endregion
@@ -1131,7 +1132,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户公告异常:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户公告异常:" + es.ToString());
             }
         }
         private void UserNotify_Fun_User(SelnoRex_Msg_Sturct sns, byte[] recvbyte)
@@ -1149,7 +1150,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户公告异常_2:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户公告异常_2:" + es.ToString());
             }
         }
         private void UserNotify_Fun_WorkGroup(SelnoRex_Msg_Sturct sns, byte[] recvbyte)
@@ -1161,7 +1162,7 @@ namespace SeldeTra
                 List<string> UserNoList = new List<string>();
                 foreach (var item in tmp_Array)
                 {
-                    System.Data.DataTable dt = SeldeTra_Static_Class.SeldeTra_DataBase_Class.ServerGetWorkGroupOnlineUserList(item);
+                    System.Data.DataTable dt = IxvaVio.SeldeTra_DataBase_Class.ServerGetWorkGroupOnlineUserList(item);
                     if (dt != null)
                     {
                         for (int i = 0; i < dt.Rows.Count; i++)
@@ -1174,7 +1175,7 @@ namespace SeldeTra
             }
             catch (Exception es)
             {
-                SeldeTra_Static_Class.SeldeTra_Static_Class.Write_LogFile("用户公告异常_3:" + es.ToString());
+                IxvaVio.IxvaVio.Write_LogFile("用户公告异常_3:" + es.ToString());
             }
         }
         #endregion
@@ -1187,9 +1188,9 @@ namespace SeldeTra
             List<string> macList = new List<string>();
             try
             {
-                if (File.Exists(Application.StartupPath + "\\MAC_Constraint\\Allow.txt"))
+                if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MAC_Constraint", "Allow.txt")))
                 {
-                    string[] macValueList_Tmp = File.ReadAllLines(Application.StartupPath + "\\MAC_Constraint\\Allow.txt", Encoding.UTF8);
+                    string[] macValueList_Tmp = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MAC_Constraint", "Allow.txt"), Encoding.UTF8);
                     macList.AddRange(macValueList_Tmp);
                 }
             }
@@ -1201,9 +1202,9 @@ namespace SeldeTra
             List<string> macList = new List<string>();
             try
             {
-                if (File.Exists(Application.StartupPath + "\\MAC_Constraint\\ban.txt"))
+                if (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MAC_Constraint", "ban.txt")))
                 {
-                    string[] macValueList_Tmp = File.ReadAllLines(Application.StartupPath + "\\MAC_Constraint\\ban.txt", Encoding.UTF8);
+                    string[] macValueList_Tmp = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MAC_Constraint", "ban.txt"), Encoding.UTF8);
                     macList.AddRange(macValueList_Tmp);
                 }
             }

@@ -46,7 +46,7 @@ namespace IxvaVio
             string ItemValue = null;
             lock (configobj)
             {
-                string localpath = Application.StartupPath + "\\SubConfig\\SubConfig.xml";
+                string localpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "SubConfig.xml");
                 if (!File.Exists(localpath))
                 {
                     return null;
@@ -89,8 +89,8 @@ namespace IxvaVio
 
                 lock (configobj)
                 {
-                    Directory.CreateDirectory(Application.StartupPath + "\\SubConfig");
-                    string filepath = Application.StartupPath + "\\SubConfig\\SubConfig.xml";
+                    Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig"));
+                    string filepath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "SubConfig.xml");
 
                     DataTable dt = new DataTable("SystemConfig");
                     if (File.Exists(filepath))
@@ -174,7 +174,7 @@ namespace IxvaVio
         {
             // One file per day, e.g. SubServer2024年05月01日.log. The date is taken before the lock,
             // so an entry written around midnight may land in the previous day's file.
-            string logpath = Application.StartupPath + "\\SystemLog\\SubServer" + DateTime.Now.ToString("yyyy年MM月dd日") + ".log";
+            string logpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog", "SubServer" + DateTime.Now.ToString("yyyy年MM月dd日") + ".log");
 
             try
             {
@@ -182,9 +182,9 @@ namespace IxvaVio
 
                 lock (logobj)
                 {
-                    if (!Directory.Exists(Application.StartupPath + "\\SystemLog"))
+                    if (!Directory.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog")))
                     {
-                        Directory.CreateDirectory(Application.StartupPath + "\\SystemLog");
+                        Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog"));
                     }
 
                     StringBuilder msb = new StringBuilder("");

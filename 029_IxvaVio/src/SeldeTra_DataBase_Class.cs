@@ -46,7 +46,7 @@ namespace IxvaVio
                     StreamReader mysr = null;
                     try
                     {
-                        mysr = new StreamReader(Application.StartupPath + @"\SubConfig\" + @"ConfigDataBaseType.ini", System.Text.Encoding.UTF8);
+                        mysr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigDataBaseType.ini"), System.Text.Encoding.UTF8);
                         _DataBaseTypeStr = mysr.ReadLine();
                     }
                     catch { }
@@ -59,11 +59,11 @@ namespace IxvaVio
                 switch (_DataBaseTypeStr.ToUpper())
                 {
                     case "SQL":
-                        return MineVo.DataBaseType.SqlServer;
+                        return MineVo.DataBaseType.SQLServer;
                     case "MYSQL":
                         return MineVo.DataBaseType.MySql;
                     default:
-                        return MineVo.DataBaseType.SqlServer;
+                        return MineVo.DataBaseType.SQLServer;
                 }
             }
         }
@@ -81,7 +81,7 @@ namespace IxvaVio
                     StreamReader mysr = null;
                     try
                     {
-                        mysr = new StreamReader(Application.StartupPath + @"\SubConfig\" + @"ConfigUserData.ini", System.Text.Encoding.UTF8);
+                        mysr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserData.ini"), System.Text.Encoding.UTF8);
                         _SqlConnStr_UserData = CysabexJM.JMin(mysr.ReadLine(), SubServerName);//读入数据库连接串
                     }
                     catch { }
@@ -108,7 +108,7 @@ namespace IxvaVio
                     StreamReader mysr = null;
                     try
                     {
-                        mysr = new StreamReader(Application.StartupPath + @"\SubConfig\" + @"ConfigUserIcon.ini", System.Text.Encoding.UTF8);
+                        mysr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserIcon.ini"), System.Text.Encoding.UTF8);
                         _SqlConnStr_UserIcon = CysabexJM.JMin(mysr.ReadLine(), SubServerName);//读入数据库连接串
                     }
                     catch { }
@@ -134,7 +134,7 @@ namespace IxvaVio
                     StreamReader mysr = null;
                     try
                     {
-                        mysr = new StreamReader(Application.StartupPath + @"\SubConfig\" + @"ConfigUserMsg.ini", System.Text.Encoding.UTF8);
+                        mysr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigUserMsg.ini"), System.Text.Encoding.UTF8);
                         _SqlConnStr_UserMsg = CysabexJM.JMin(mysr.ReadLine(), SubServerName);//读入数据库连接串
                     }
                     catch { }
@@ -160,7 +160,7 @@ namespace IxvaVio
                     StreamReader mysr = null;
                     try
                     {
-                        mysr = new StreamReader(Application.StartupPath + @"\SubConfig\" + @"ConfigMainServer.ini", System.Text.Encoding.UTF8);
+                        mysr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigMainServer.ini"), System.Text.Encoding.UTF8);
                         _SqlConnStr_MainServer = CysabexJM.JMin(mysr.ReadLine(), SubServerName);//读入数据库连接串
                     }
                     catch { }

@@ -78,6 +78,10 @@ namespace ObvoNo
        {
            this.SaveFormLocation();
        }
+       private void SelnoRex_CysabexWindows_Load(object sender, EventArgs e)
+       {
+           this.LoadFormLocation();
+       }
 
        private void SelnoRex_CysabexWindows_LocationChanged(object sender, EventArgs e)
        {
@@ -338,13 +342,13 @@ namespace ObvoNo
        {
            try
            {
-               if (File.Exists(BelreRio.SelnoRex_Standard_Class.GetSelnoRexFolder+"\\FormLocation.ini") == true)
+               if (File.Exists(Path.Combine(BelreRio.SelnoRex_Standard_Class.GetSelnoRexFolder, "FormLocation.ini")) == true)
                {
                    Point _New_Location = new Point(Screen.PrimaryScreen.Bounds.Width - this.Width - 20, 4);
                    StreamReader _Reader = null;
                    try
                    {
-                       _Reader = new StreamReader(BelreRio.SelnoRex_Standard_Class.GetSelnoRexFolder +"\\FormLocation.ini", System.Text.Encoding.UTF8);
+                       _Reader = new StreamReader(Path.Combine(BelreRio.SelnoRex_Standard_Class.GetSelnoRexFolder, "FormLocation.ini"), System.Text.Encoding.UTF8);
                        _New_Location.X = Int32.Parse(_Reader.ReadLine().Trim());
                        _New_Location.Y = Int32.Parse(_Reader.ReadLine().Trim());
                        if (_New_Location.X > Screen.PrimaryScreen.Bounds.Width - this.Width - 20 || _New_Location.X < -20)
@@ -381,7 +385,7 @@ namespace ObvoNo
        {
            try
            {
-               StreamWriter _Writer = new StreamWriter(BelreRio.SelnoRex_Standard_Class.GetSelnoRexFolder +"\\FormLocation.ini", false, System.Text.Encoding.UTF8);
+               StreamWriter _Writer = new StreamWriter(Path.Combine(BelreRio.SelnoRex_Standard_Class.GetSelnoRexFolder, "FormLocation.ini"), false, System.Text.Encoding.UTF8);
                _Writer.WriteLine(this.Location.X.ToString());
                _Writer.WriteLine(this.Location.Y.ToString());
                _Writer.WriteLine(this.Width.ToString());
@@ -445,6 +449,7 @@ namespace ObvoNo
            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
            this.Text = "布谷鸟2013";
            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SelnoRex_CysabexWindows_FormClosing);
+           this.Load += new System.EventHandler(this.SelnoRex_CysabexWindows_Load);
            this.MouseMove += new System.Windows.Forms.MouseEventHandler(this.SelnoRex_CysabexWindows_MouseMove);
            this.LocationChanged += new System.EventHandler(this.SelnoRex_CysabexWindows_LocationChanged);
            this.ResumeLayout(false);

@@ -94,7 +94,7 @@ namespace VelneVik
         {
             try
             {
-                string filepath = Application.StartupPath + @"\Server_Plug_in\Abet_File\MiviLixConfig.ini";
+                string filepath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Server_Plug_in", "Abet_File", "MiviLixConfig.ini");
 
                 if (File.Exists(filepath))
                 {

@@ -268,13 +268,17 @@ namespace BririTo {
                     ImgeLists.RemoveAt(ImgeLists.Count - 1);
                 }
                 NoImgeNum++;
-                ImgeLists.Add(Panel_Image.BackgroundImage);
 
                 // The capture includes the visible rectangle overlay, so its outline is baked into
                 // the new background here; the overlay may be hidden only after this capture.
                 Bitmap bitmap = new Bitmap(Panel_Image.Width, Panel_Image.Height);
                 Panel_Image.DrawToBitmap(bitmap, Panel_Image.ClientRectangle);
+                // Mono's DrawToBitmap leaves child controls out, so there the shape overlay is drawn in by hand.
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT && PotgonPanel.Visible && PotgonPanel.BackgroundImage != null) {
+                    using (Graphics g = Graphics.FromImage(bitmap)) { g.DrawImage(PotgonPanel.BackgroundImage, PotgonPanel.Location); }
+                }
                 Panel_Image.BackgroundImage = bitmap;
+                ImgeLists.Add(Panel_Image.BackgroundImage);
                 PotgonPanel.Visible = false;
                 PotgonPanel.BackgroundImage = null;
                 Panel_Image.Refresh();

@@ -1113,6 +1113,11 @@ namespace BririTo
                 // background here. Only then is the overlay disposed, ending the shape until the
                 // next drag.
                 selectPanel.DrawToBitmap(pic, selectPanel.ClientRectangle);
+                // Mono's DrawToBitmap leaves child controls out, so there the overlay is drawn in by hand.
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT && PotgonPanel.BackgroundImage != null)
+                {
+                    using (Graphics g = Graphics.FromImage(pic)) { g.DrawImage(PotgonPanel.BackgroundImage, PotgonPanel.Location); }
+                }
                 selectPanel.BackgroundImage = pic.GetThumbnailImage(pic.Width, pic.Height, null, new IntPtr());
                 pic.Dispose();
                 PotgonPanel.Dispose();

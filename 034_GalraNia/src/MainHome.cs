@@ -59,8 +59,8 @@ namespace GalraNia
 
         private void MainHome_Load(object sender, EventArgs e)
         {
-            Directory.CreateDirectory(Application.StartupPath + "\\Backup");
-            Directory.CreateDirectory(Application.StartupPath + "\\Temp");
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Backup"));
+            Directory.CreateDirectory(Path.Combine(Application.StartupPath, "Temp"));
             Thread _Thread = new Thread(new ThreadStart(DownLoadVersionFile));
             _Thread.IsBackground = true;
             _Thread.Start();
@@ -119,19 +119,19 @@ namespace GalraNia
             try
             {
                 DataSet _LocalDataSet = new DataSet();
-                string sMDBPath = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\SelnoRex\\SelnoRexUpdate.xml";
+                string sMDBPath = Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "SelnoRex", "SelnoRexUpdate.xml");
                 if (File.Exists(sMDBPath))
                 {
                     _LocalDataSet.ReadXml(sMDBPath);
                 }
                 else
                 {
-                    _LocalDataSet.ReadXml(Application.StartupPath + "\\SelnoRexUpdate.xml");
+                    _LocalDataSet.ReadXml(Path.Combine(Application.StartupPath, "SelnoRexUpdate.xml"));
                 }
                 Softwares = _LocalDataSet.Tables["StartFile"].Rows[0]["StartFiles"].ToString();
                 SoftwareName = _LocalDataSet.Tables["StartFile"].Rows[0]["StartFilesName"].ToString();
                 string _NewUpdateNo = _LocalDataSet.Tables["Version"].Rows[0]["UpdateNo"].ToString();
-                string[] Files = Directory.GetFiles(Application.StartupPath + "\\Temp\\", "*.*", SearchOption.AllDirectories);
+                string[] Files = Directory.GetFiles(Path.Combine(Application.StartupPath, "Temp"), "*.*", SearchOption.AllDirectories);
                 foreach (string f in Files)
                 {
                     File.Delete(f);
@@ -144,14 +144,14 @@ namespace GalraNia
                 }
                 DownLoadPath = _LocalDataSet.Tables["UpdateServer"].Rows[ServerIndex]["ServerUrl"].ToString();
                 WebClient Client = new WebClient();
-                Client.DownloadFile(DownLoadPath + "SelnoRexUpdate.xml", Application.StartupPath + "\\Temp\\SelnoRexUpdate.xml");
+                Client.DownloadFile(DownLoadPath + "SelnoRexUpdate.xml", Path.Combine(Application.StartupPath, "Temp", "SelnoRexUpdate.xml"));
                 Client.Dispose();
                 //记录本地数据
                 DataTable Local = _LocalDataSet.Tables["UpdateFiles"].Copy();
                 _LocalDataSet.Dispose();
                 //读取服务器数据进行比对
                 _LocalDataSet = new DataSet();
-                _LocalDataSet.ReadXml(Application.StartupPath + "\\Temp\\SelnoRexUpdate.xml");
+                _LocalDataSet.ReadXml(Path.Combine(Application.StartupPath, "Temp", "SelnoRexUpdate.xml"));
 
                 Softwares = _LocalDataSet.Tables["StartFile"].Rows[0]["StartFiles"].ToString();
                 SoftwareName = _LocalDataSet.Tables["StartFile"].Rows[0]["StartFilesName"].ToString();
@@ -160,7 +160,7 @@ namespace GalraNia
                 {
                     for (int i = 0; i < _LocalDataSet.Tables["UpdateFiles"].Rows.Count; i++)
                     {
-                        string _sFilePath = Application.StartupPath + "\\" + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FilePath"].ToString() + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FileName"].ToString();
+                        string _sFilePath = Path.Combine(Application.StartupPath, (_LocalDataSet.Tables["UpdateFiles"].Rows[i]["FilePath"].ToString() + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FileName"].ToString()).Replace('\\', Path.DirectorySeparatorChar));
                         string _sDownFilePath = _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FilePath"].ToString().Replace("\\", "/") + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FileName"].ToString();
                         if (!IsInsideFolder(Application.StartupPath, _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FilePath"].ToString() + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FileName"].ToString()))
                         {
@@ -228,7 +228,7 @@ namespace GalraNia
                 {
                     for (int i = 0; i < _LocalDataSet.Tables["UpdateFiles"].Rows.Count; i++)
                     {
-                        string _sFilePath = Application.StartupPath + "\\" + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FilePath"].ToString() + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FileName"].ToString();
+                        string _sFilePath = Path.Combine(Application.StartupPath, (_LocalDataSet.Tables["UpdateFiles"].Rows[i]["FilePath"].ToString() + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FileName"].ToString()).Replace('\\', Path.DirectorySeparatorChar));
                         string _sDownFilePath = _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FilePath"].ToString().Replace("\\", "/") + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FileName"].ToString();
                         if (!IsInsideFolder(Application.StartupPath, _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FilePath"].ToString() + _LocalDataSet.Tables["UpdateFiles"].Rows[i]["FileName"].ToString()))
                         {
@@ -280,7 +280,7 @@ namespace GalraNia
                 {
                     try
                     {
-                        Process.Start(Application.StartupPath + "\\" + Softwares);
+                        Process.Start(Path.Combine(Application.StartupPath, Softwares));
                     }
                     catch
                     {
@@ -293,7 +293,7 @@ namespace GalraNia
             {
                 try
                 {
-                    Process.Start(Application.StartupPath + "\\SelnoRex.exe");
+                    Process.Start(Path.Combine(Application.StartupPath, "SelnoRex.exe"));
                 }
                 catch
                 {
@@ -305,8 +305,8 @@ namespace GalraNia
 
         private static bool IsInsideFolder(string baseFolder, string relativePath)
         {
-            string root = Path.GetFullPath(baseFolder).TrimEnd('\\') + "\\";
-            string full = Path.GetFullPath(root + relativePath);
+            string root = Path.GetFullPath(baseFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string full = Path.GetFullPath(root + relativePath.Replace('\\', Path.DirectorySeparatorChar));
             return full.StartsWith(root, StringComparison.OrdinalIgnoreCase) && full.Length > root.Length;
         }
 
@@ -321,9 +321,9 @@ namespace GalraNia
                     lvi.ImageIndex = 1;
                     lvi.SubItems["State"].Text = "正在下载";
                     lvi.EnsureVisible();
-                    Directory.CreateDirectory(Path.GetDirectoryName(Application.StartupPath + "\\Temp\\" + lvi.Tag.ToString()));
-                    Directory.CreateDirectory(Path.GetDirectoryName(Application.StartupPath + "\\" + lvi.Tag.ToString()));
-                    if (DownloadFileFun(lvi.Text, Application.StartupPath + "\\Temp\\" + lvi.Tag.ToString()))
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Application.StartupPath, "Temp", lvi.Tag.ToString().Replace('\\', Path.DirectorySeparatorChar))));
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Application.StartupPath, lvi.Tag.ToString().Replace('\\', Path.DirectorySeparatorChar))));
+                    if (DownloadFileFun(lvi.Text, Path.Combine(Application.StartupPath, "Temp", lvi.Tag.ToString().Replace('\\', Path.DirectorySeparatorChar))))
                     {
                         lvi.ImageIndex = 2;
                         lvi.SubItems["State"].Text = "下载完成";
@@ -363,7 +363,7 @@ namespace GalraNia
                 ShowMsgBox("自动更新已完成!", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 try
                 {
-                    Process.Start(Application.StartupPath + "\\" + Softwares);
+                    Process.Start(Path.Combine(Application.StartupPath, Softwares));
                 }
                 catch
                 {
@@ -376,7 +376,7 @@ namespace GalraNia
                 ShowMsgBox("自动更新失败!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 try
                 {
-                    Process.Start(Application.StartupPath + "\\" + Softwares);
+                    Process.Start(Path.Combine(Application.StartupPath, Softwares));
                 }
                 catch
                 {
@@ -453,28 +453,28 @@ namespace GalraNia
             try
             {
                 KillPro();
-                string _BackupFilePath = Application.StartupPath + "\\Backup\\" + DateTime.Now.ToString("yyyyMMddHHmmssffff") + "\\";
+                string _BackupFilePath = Path.Combine(Application.StartupPath, "Backup", DateTime.Now.ToString("yyyyMMddHHmmssffff")) + Path.DirectorySeparatorChar;
                 Directory.CreateDirectory(_BackupFilePath);
                 //备份到目录
                 for (int i = 0; i < this.listDownFileList.Items.Count; i++)
                 {
-                    string _sFilePath = Application.StartupPath + "\\" + this.listDownFileList.Items[i].Tag.ToString();
+                    string _sFilePath = Path.Combine(Application.StartupPath, this.listDownFileList.Items[i].Tag.ToString().Replace('\\', Path.DirectorySeparatorChar));
                     if (File.Exists(_sFilePath))
                     {
-                        Directory.CreateDirectory(_BackupFilePath + Path.GetDirectoryName(this.listDownFileList.Items[i].Tag.ToString()));
-                        File.Move(_sFilePath, _BackupFilePath + this.listDownFileList.Items[i].Tag.ToString());
+                        Directory.CreateDirectory(_BackupFilePath + Path.GetDirectoryName(this.listDownFileList.Items[i].Tag.ToString().Replace('\\', Path.DirectorySeparatorChar)));
+                        File.Move(_sFilePath, _BackupFilePath + this.listDownFileList.Items[i].Tag.ToString().Replace('\\', Path.DirectorySeparatorChar));
                     }
                 }
                 //覆盖文件
                 for (int i = 0; i < this.listDownFileList.Items.Count; i++)
                 {
-                    string File1 = Application.StartupPath + "\\" + this.listDownFileList.Items[i].Tag.ToString();
-                    string File2 = Application.StartupPath + "\\Temp\\" + this.listDownFileList.Items[i].Tag.ToString();
+                    string File1 = Path.Combine(Application.StartupPath, this.listDownFileList.Items[i].Tag.ToString().Replace('\\', Path.DirectorySeparatorChar));
+                    string File2 = Path.Combine(Application.StartupPath, "Temp", this.listDownFileList.Items[i].Tag.ToString().Replace('\\', Path.DirectorySeparatorChar));
                     File.Move(File2, File1);
                 }
                 //重建配置文件
-                File.Move(Application.StartupPath + "\\SelnoRexUpdate.xml", _BackupFilePath + "SelnoRexUpdate.xml");
-                File.Move(Application.StartupPath + "\\Temp\\SelnoRexUpdate.xml", Application.StartupPath + "\\SelnoRexUpdate.xml");
+                File.Move(Path.Combine(Application.StartupPath, "SelnoRexUpdate.xml"), _BackupFilePath + "SelnoRexUpdate.xml");
+                File.Move(Path.Combine(Application.StartupPath, "Temp", "SelnoRexUpdate.xml"), Path.Combine(Application.StartupPath, "SelnoRexUpdate.xml"));
                 return true;
             }
             catch
@@ -489,7 +489,7 @@ namespace GalraNia
             {
                 try
                 {
-                    Process.Start(Application.StartupPath + "\\" + Softwares);
+                    Process.Start(Path.Combine(Application.StartupPath, Softwares));
                 }
                 catch
                 {
@@ -511,7 +511,7 @@ namespace GalraNia
             {
                 try
                 {
-                    Process.Start(Application.StartupPath + "\\" + Softwares);
+                    Process.Start(Path.Combine(Application.StartupPath, Softwares));
                 }
                 catch
                 {

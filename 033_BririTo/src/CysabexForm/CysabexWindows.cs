@@ -45,14 +45,14 @@ namespace BririTo.CysabexForm
         private bool _IsActiveResetColor = true;
         private bool _Resize = true;
         private bool isclose = true;
-        private BririTo.CysabexForm.CysabexImagePanels panCaption;
-        private BririTo.CysabexForm.CysabexLable labText;
-        private BririTo.CysabexForm.CysabexImagePanels panlIcon;
-        private BririTo.CysabexForm.CysabexImageFlowLayoutPanel pan_ControlBox;
-        private BririTo.CysabexForm.CysabexImageButtons btnClose;
-        private BririTo.CysabexForm.CysabexImageButtons btnNormal;
-        private BririTo.CysabexForm.CysabexImageButtons btnMin;
-        private BririTo.CysabexForm.CysabexImageButtons btnMax;
+        private BririTo.CysabexImagePanels panCaption;
+        private BririTo.CysabexLable labText;
+        private BririTo.CysabexImagePanels panlIcon;
+        private BririTo.CysabexImageFlowLayoutPanel pan_ControlBox;
+        private BririTo.CysabexImageButtons btnClose;
+        private BririTo.CysabexImageButtons btnNormal;
+        private BririTo.CysabexImageButtons btnMin;
+        private BririTo.CysabexImageButtons btnMax;
         private uint smooth = 5;
         private bool _IsShowCaptionText = true;
         private Color _CysabexCaptionTextColor = Color.White;
@@ -79,6 +79,7 @@ namespace BririTo.CysabexForm
         /// was called from there.
         /// </summary>
         public bool IsOpenSubForm = false;//子窗体，有用不需要关闭
+        private Point _DragPoint;//按下标题条时鼠标的位置（无user32时拖动用）
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
@@ -100,14 +101,14 @@ namespace BririTo.CysabexForm
             this.最大化ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.关闭ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.panCaption = new BririTo.CysabexForm.CysabexImagePanels();
-            this.panlIcon = new BririTo.CysabexForm.CysabexImagePanels();
-            this.pan_ControlBox = new BririTo.CysabexForm.CysabexImageFlowLayoutPanel();
-            this.btnClose = new BririTo.CysabexForm.CysabexImageButtons();
-            this.btnMax = new BririTo.CysabexForm.CysabexImageButtons();
-            this.btnNormal = new BririTo.CysabexForm.CysabexImageButtons();
-            this.btnMin = new BririTo.CysabexForm.CysabexImageButtons();
-            this.labText = new BririTo.CysabexForm.CysabexLable();
+            this.panCaption = new BririTo.CysabexImagePanels();
+            this.panlIcon = new BririTo.CysabexImagePanels();
+            this.pan_ControlBox = new BririTo.CysabexImageFlowLayoutPanel();
+            this.btnClose = new BririTo.CysabexImageButtons();
+            this.btnMax = new BririTo.CysabexImageButtons();
+            this.btnNormal = new BririTo.CysabexImageButtons();
+            this.btnMin = new BririTo.CysabexImageButtons();
+            this.labText = new BririTo.CysabexLable();
             this.captionMenu.SuspendLayout();
             this.panCaption.SuspendLayout();
             this.pan_ControlBox.SuspendLayout();
@@ -182,6 +183,7 @@ namespace BririTo.CysabexForm
             this.panCaption.Size = new System.Drawing.Size(289, 24);
             this.panCaption.TabIndex = 5;
             this.panCaption.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panCaption_MouseMove);
+            this.panCaption.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panCaption_MouseDown);
             this.panCaption.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.panCaption_MouseDoubleClick);
             // 
             // panlIcon
@@ -273,6 +275,7 @@ namespace BririTo.CysabexForm
             this.labText.TabIndex = 14;
             this.labText.Text = "窗体标题";
             this.labText.MouseMove += new System.Windows.Forms.MouseEventHandler(this.panCaption_MouseMove);
+            this.labText.MouseDown += new System.Windows.Forms.MouseEventHandler(this.panCaption_MouseDown);
             this.labText.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.panCaption_MouseDoubleClick);
             // 
             // CysabexWindows
@@ -1163,12 +1166,27 @@ namespace BririTo.CysabexForm
 
                 }
             }
+            catch (TypeLoadException)
+            {
+                // user32 missing (Mono on X11: DllNotFound or EntryPointNotFound): the window
+                // follows the pointer's travel from the press point, with the same snap to the top.
+                IsMoving = true;
+                this.Location = new Point(this.Left + e.X - _DragPoint.X, this.Top + e.Y - _DragPoint.Y);
+                if (Is_AutoHide && this.Top <= 3)
+                {
+                    this.Top = 0;
+                }
+            }
             catch
             {
             }
             // This is reached after a normal drag end, after a failed capture release, and after
             // an exception.
             IsMoving = false;//拖动结束
+        }
+        private void panCaption_MouseDown(object sender, MouseEventArgs e)
+        {
+            _DragPoint = e.Location;
         }
 
         private void CysabexWindows_TextChanged(object sender, EventArgs e)

@@ -1,0 +1,49 @@
+namespace SeldeTra {
+    public partial class OpenPortForm : System.Windows.Forms.Form {
+        /// <summary>
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        public OpenPortForm() {
+            InitializeComponent();
+            this.Left = -10000;
+            this.Top = -10000;
+        }
+        /// <summary>
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
+        protected override void Dispose(bool disposing) {
+            if(disposing && (components != null)) {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows 窗体设计器生成的代码
+
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要
+        /// 使用代码编辑器修改此方法的内容。
+        /// </summary>
+        private void InitializeComponent() {
+            this.SuspendLayout();
+            //
+            // OpenPortForm
+            //
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(269, 119);
+            this.Name = "OpenPortForm";
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+            this.Text = "OpenPortForm";
+            this.Load += new System.EventHandler(this.OpenPortForm_Load);
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="OpenSMS" %>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>OpenSMS</title></head>
+<body>
+  <form id="form1" runat="server">
+    <input type="text" id="txtTel" runat="server" />
+  </form>
+</body>
+</html>
