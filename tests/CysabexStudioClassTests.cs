@@ -81,14 +81,14 @@ namespace SelnoRex.Tests
         [Fact]
         public void ObjectConvert_RoundTripsWireStruct_AndGivesNullForGarbage()
         {
-            DorriLix.SelnoRex_Server_NetDataStruct sns = new DorriLix.SelnoRex_Server_NetDataStruct
+            BelreRio.SelnoRex_Msg_Sturct sms = new BelreRio.SelnoRex_Msg_Sturct
             {
-                Id = "1", DataHead = "VADE", ServerName = "srv1", Detail = new byte[] { 9, 8 }
+                Id = "1", DataHead = "UMSG", UserNo = "u1", ToUserNo = "u2", Detail = new byte[] { 9, 8 }
             };
-            object back = ObjectConvert.BytesToObject(ObjectConvert.ObjectToBytes(sns));
-            DorriLix.SelnoRex_Server_NetDataStruct got = Assert.IsType<DorriLix.SelnoRex_Server_NetDataStruct>(back);
-            Assert.Equal("VADE", got.DataHead);
-            Assert.Equal("srv1", got.ServerName);
+            object back = ObjectConvert.BytesToObject(ObjectConvert.ObjectToBytes(sms));
+            BelreRio.SelnoRex_Msg_Sturct got = Assert.IsType<BelreRio.SelnoRex_Msg_Sturct>(back);
+            Assert.Equal("UMSG", got.DataHead);
+            Assert.Equal("u2", got.ToUserNo);
             Assert.Equal(new byte[] { 9, 8 }, got.Detail);
             Assert.Null(ObjectConvert.BytesToObject(new byte[] { 1, 2, 3 }));
         }

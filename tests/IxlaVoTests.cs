@@ -40,8 +40,15 @@ namespace SelnoRex.Tests
             ProcessStartInfo psi = new ProcessStartInfo("mono-service", "-l:" + LockFile + " -d:" + Dir + " " + Path.Combine(Dir, "IxlaVo.exe"));
             psi.UseShellExecute = false;
             psi.EnvironmentVariables.Remove("SELNOREX_SERVICE_LIST");
-            using (Process p = Process.Start(psi)) p.WaitForExit();
-            Assert.True(WaitFor(() => Listening(9667) && Listening(9668) && File.Exists(Path.Combine(Dir, "SelnoRex-Main-DataRevise-Service.lock"))), "main server did not start");
+            bool busy = Listening(9667) || Listening(9668);
+            if (!busy)
+                using (Process p = Process.Start(psi)) p.WaitForExit();
+            if (busy || !WaitFor(() => Listening(9667) && Listening(9668) && File.Exists(Path.Combine(Dir, "SelnoRex-Main-DataRevise-Service.lock"))))
+            {
+                string log = Log;
+                Dispose(); // a failed fixture is not disposed by xunit
+                Assert.True(false, busy ? "ports 9667/9668 are in use" : "main server did not start:\n" + log);
+            }
         }
 
         public void Stop()
@@ -53,7 +60,7 @@ namespace SelnoRex.Tests
 
         public string Log
         {
-            get { return string.Join("\n", Directory.GetFiles(Path.Combine(Dir, "SystemLog")).Select(File.ReadAllText)); }
+            get { return Directory.Exists(Path.Combine(Dir, "SystemLog")) ? string.Join("\n", Directory.GetFiles(Path.Combine(Dir, "SystemLog")).Select(File.ReadAllText)) : ""; }
         }
 
         public static bool Listening(int port)
@@ -74,6 +81,7 @@ namespace SelnoRex.Tests
 
         public void Dispose()
         {
+            if (!Directory.Exists(Dir)) return;
             Stop();
             foreach (string l in Directory.GetFiles(Dir, "*.lock"))
                 try { Process.Start("kill", "-KILL " + File.ReadAllText(l).Trim()).WaitForExit(); } catch { }
@@ -126,12 +134,13 @@ namespace SelnoRex.Tests
     {
         public sealed class Server : IDisposable
         {
-            public readonly MainServerProcess P = new MainServerProcess();
+            public readonly MainServerProcess P;
             public readonly string Id2 = "t" + Guid.NewGuid().ToString("N").Substring(0, 10), Name2 = "Sub2" + Guid.NewGuid().ToString("N").Substring(0, 8);
             public Server()
             {
                 Assert.True(S.SubServerAdd(Id2, Name2, "k2", "127.0.0.1", ""));
-                P.Start();
+                try { P = new MainServerProcess(); P.Start(); }
+                catch { S.SubServerDelete(Id2); throw; }
             }
             public void Dispose()
             {

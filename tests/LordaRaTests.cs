@@ -26,6 +26,7 @@ namespace SelnoRex.Tests
 
         public LordaRaServer()
         {
+            ThreadPool.SetMinThreads(64, 64);
             LordaRa.LordaRa.SaveConfig("DocumentPath", Root);
             Assert.True(FileServer.StartService(new IPEndPoint(IPAddress.Loopback, FilePort)));
             IDictionary props = new Hashtable();

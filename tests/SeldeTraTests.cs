@@ -127,7 +127,7 @@ namespace SelnoRex.Tests
             Main.Dispose();
             ChannelServices.UnregisterChannel(_meeting);
             Clean();
-            if (Environment.GetEnvironmentVariable("SDT_KEEP") == null) try { Directory.Delete(Dir, true); } catch { }
+            try { Directory.Delete(Dir, true); } catch { }
         }
     }
 
@@ -153,6 +153,7 @@ namespace SelnoRex.Tests
         readonly BlockingCollection<SelnoRex_Msg_Sturct> _in = new BlockingCollection<SelnoRex_Msg_Sturct>();
         public volatile bool Closed;
         string _user;
+        Stopwatch _since;
 
         public SubClient()
         {
@@ -168,6 +169,7 @@ namespace SelnoRex.Tests
             c.Send("USNA", user, mac, "1", mac);
             c.Expect("USNA");
             c._user = user;
+            c._since = Stopwatch.StartNew();
             return c;
         }
 
@@ -191,7 +193,12 @@ namespace SelnoRex.Tests
 
         public void Dispose()
         {
-            if (_user != null && !Closed) { Send("USQT", _user, null); Thread.Sleep(300); }
+            if (_user != null && !Closed)
+            {
+                Thread.Sleep(Math.Max(0, 1500 - (int)_since.ElapsedMilliseconds)); // the server ends the sign-on (1 s) before it reads USQT
+                Send("USQT", _user, null);
+                Thread.Sleep(300);
+            }
             _c.Close();
         }
     }

@@ -40,7 +40,8 @@ namespace SelnoRex.Tests
         [Fact]
         public void Relay_PairsSameIdBothWays_AndFreesThePairWhenOneSideCloses()
         {
-            Assert.True(new SelnoRex_NetRelay_TcpService_Class().StartService(Port));
+            SelnoRex_NetRelay_TcpService_Class relay = new SelnoRex_NetRelay_TcpService_Class();
+            Assert.True(relay.StartService(Port));
             Peer[] p = Pair("cmd1");
             AssertFlow(p[0], p[1], "hello");
             AssertFlow(p[1], p[0], new string('x', 100000));
@@ -51,6 +52,7 @@ namespace SelnoRex.Tests
             AssertFlow(q[0], q[1], "again");
             AssertFlow(q[1], q[0], "back");
             Assert.False(p[1].Got.WaitOne(0));
+            relay.StopService();
         }
     }
 }

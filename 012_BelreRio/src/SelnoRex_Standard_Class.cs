@@ -145,6 +145,11 @@ namespace BelreRio
     [Serializable]
     public struct SelnoRex_UserMsg_Sturct
     {
+        /// <summary>
+        /// 消息编号（撤回、已读回执、本地记录以此查找）
+        /// </summary>
+        public string ID;
+
         public string UserNo;
         public string ToUserNo;
 
@@ -180,6 +185,15 @@ namespace BelreRio
         Info = 1,
         Error = 2,
         Wait = 3,
-        Warning = 4
+        Warning = 4,
+        Normal = 5,
+        Warn = 6,
+        UserConect = 7,
+        Tip = 8,
+        NoneType = 9,
+        Doing = 10,
+        History = 11,
+        SendFile = 12,
+        系统消息 = 13
     }
 }

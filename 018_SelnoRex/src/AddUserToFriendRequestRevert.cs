@@ -33,7 +33,7 @@ namespace SelnoRex
             t_LoadData.Start();
 
             //设置语言
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguageList.ZhongWen)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 SetLanguage();
             }

@@ -86,7 +86,7 @@ namespace SelnoRex
             CloseUserShowInfoPanel();
 
             string _strFormCaption = "个人资料";
-            if(CysabexSetLanguage._SelectDefaultLanguage!=CysabexLanguage.CHS)
+            if(CysabexSetLanguage._SelectDefaultLanguage!=CysabexLanguage.Chinese_CHS)
             {
                 _strFormCaption = CysabexSetLanguage.GetShowString(481);
             }
@@ -334,7 +334,7 @@ namespace SelnoRex
                 if (_UserInfo_Form != null && !_UserInfo_Form.IsDisposed)
                 {
                     string _strFormCaption = "个人资料";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.CHS)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         _strFormCaption = CysabexSetLanguage.GetShowString(481);
                     }

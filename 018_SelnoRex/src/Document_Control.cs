@@ -143,7 +143,7 @@ namespace SelnoRex
 
             // The designer texts are the Chinese ones, so SetLanguage runs only when another
             // language is selected.
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 SetLanguage();
             }
@@ -670,7 +670,7 @@ namespace SelnoRex
             if (!_UserIsUploadFile)
             {
                 string Info="权限不足，无法上传文件!";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     Info = CysabexSetLanguage.GetShowString(762);
                 }
@@ -699,7 +699,7 @@ namespace SelnoRex
             if (!_UserIsUploadFile)
             {
                 string Info = "权限不足，无法上传文件!";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     Info = CysabexSetLanguage.GetShowString(762);
                 }
@@ -760,7 +760,7 @@ namespace SelnoRex
             if (!_UserIsUploadFile)
             {
                 string Info = "权限不足，无法上传文件!";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     Info = CysabexSetLanguage.GetShowString(762);
                 }
@@ -786,7 +786,7 @@ namespace SelnoRex
             if (!_UserIsUploadFile)
             {
                 string Info = "权限不足，无法上传文件!";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     Info = CysabexSetLanguage.GetShowString(762);
                 }
@@ -811,7 +811,7 @@ namespace SelnoRex
                 if (panel1.Visible && files != null && lv_doc_FileList.Items[Path.GetFileName(files[0])] != null)
                 {
                     string Info = "文件已存在，无法上传同名文件!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         Info = CysabexSetLanguage.GetShowString(805);
                     }
@@ -822,7 +822,7 @@ namespace SelnoRex
                 if (!_UserIsUploadFile)
                 {
                     string Info = "权限不足，无法上传文件!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         Info = CysabexSetLanguage.GetShowString(762);
                     }
@@ -1170,7 +1170,7 @@ namespace SelnoRex
             down._DocumentType = DocumentType;
             down._DownLoadFileSaveName = savefilename;
             string Info = "下载失败!";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 Info = CysabexSetLanguage.GetShowString(188);
             }
@@ -1196,7 +1196,7 @@ namespace SelnoRex
                 return;
             }
             Info = "已下载!";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 Info = CysabexSetLanguage.GetShowString(187);
             }
@@ -1363,7 +1363,7 @@ namespace SelnoRex
                 if (!_UserIsUploadFile)
                 {
                     string Info = "权限不足，无法上传文件!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         Info = CysabexSetLanguage.GetShowString(762);
                     }
@@ -1374,7 +1374,7 @@ namespace SelnoRex
                 string info_Del = "是否删除当前选中的文档?";
                 string info_err = "删除失败!";
 
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     info_Del = CysabexSetLanguage.GetShowString(192);
                     info_err = CysabexSetLanguage.GetShowString(196);
@@ -1485,7 +1485,7 @@ namespace SelnoRex
                 else
                 {
                     string Info = "新建文件夹失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageType.CN)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         Info = CysabexSetLanguage.GetShowString(660);
                     }

@@ -32,7 +32,7 @@ namespace SelnoRex
 		private void Document_Find_Load(object sender, System.EventArgs e)
 		{
 			// Localized texts are applied only when a non-default language is selected.
-			if (CysabexSetLanguage._SelectDefaultLanguage != DefaultLanguage.DefaultLanguage)
+			if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
 			{
 				this.SetLanguage();
 			}

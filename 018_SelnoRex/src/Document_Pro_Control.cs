@@ -590,7 +590,7 @@ namespace SelnoRex
                     string showinfo = "新建文件夹失败!";
                     // The Chinese text is the default; any other selected language replaces it
                     // with the string stored under key 660.
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.Language.CN)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         showinfo = CysabexSetLanguage.GetShowString(660);
                     }
@@ -832,7 +832,7 @@ namespace SelnoRex
                 string iteminfo = "是否删除当前选中的文档?";
                 string failinfo = "删除失败!";
                 //中英文切换操作判断
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.Language.CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     iteminfo = CysabexSetLanguage.GetShowString(192);
                     failinfo = CysabexSetLanguage.GetShowString(196);
@@ -1479,7 +1479,7 @@ namespace SelnoRex
                     //权限不足，无法上传文件!
                     string showstr = "权限不足，无法上传文件!";
                     //中英文切换操作判断
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.Language.CN)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         // Without edit rights the user sees a warning, in Chinese by default or
                         // from key 762 in another language, and nothing is sent.
@@ -1573,7 +1573,7 @@ namespace SelnoRex
                 //权限不足，无法上传文件!
                 string showstr = "权限不足，无法上传文件!";
                 //中英文切换操作判断
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.Language.CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     // The same warning as in Upload, keyed 762, blocks folder uploads for users
                     // without edit rights.
@@ -1894,7 +1894,7 @@ namespace SelnoRex
 
             string showinfo = "下载失败!";
             //中英文切换操作判断
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.Language.CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 showinfo = CysabexSetLanguage.GetShowString(188);
             }
@@ -1933,7 +1933,7 @@ namespace SelnoRex
             // failures use key 188.
             showinfo = "已下载!";
             //中英文切换操作判断
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.Language.CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 showinfo = CysabexSetLanguage.GetShowString(187);
             }
@@ -1985,7 +1985,7 @@ namespace SelnoRex
                 //下载失败提示
                 string showinfo = "下载失败!";
                 //中英文切换操作判断
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.Language.CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     showinfo = CysabexSetLanguage.GetShowString(188);
                 }

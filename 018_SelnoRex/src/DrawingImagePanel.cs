@@ -18,7 +18,7 @@ namespace SelnoRex
         private void DrawingImagePanel_Load(object sender, EventArgs e)
         {
             this.cysabexDrawingPanel1.SourceImage = SImage;
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.EnumDefaultLanguage.简体中文)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 SetLanguage();
             }

@@ -110,7 +110,7 @@ namespace SelnoRex
             {
             }
 
-            if (CysabexSetLanguage._SelectDefaultLanguage != Language.简体中文)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 this.SetLanguage();
             }
@@ -126,7 +126,7 @@ namespace SelnoRex
                 if (txtFaceGroup.Text.Trim() == "")
                 {
                     string show = "请选择或新建分组!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != Language.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         show = CysabexSetLanguage.GetShowString(571);
                     }
@@ -137,7 +137,7 @@ namespace SelnoRex
                 if (IsAccessGroupName(this.txtFaceGroup.Text.Trim()) == false)
                 {
                     string show = "分组名称请使用字母或数字";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != Language.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         show = CysabexSetLanguage.GetShowString(450);
                     }

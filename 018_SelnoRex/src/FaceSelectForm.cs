@@ -132,7 +132,7 @@ namespace SelnoRex
         {
             // Language text is reapplied on every call, not only the first, so a language change
             // between showings is picked up.
-            if (CysabexSetLanguage._SelectDefaultLanguage != ClientLanguage.中文简体)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 this.SetLanguage();
             }
@@ -308,7 +308,7 @@ namespace SelnoRex
                 TreeNode defaltnode = new TreeNode();
                 defaltnode.Name = "Defalt";
                 string text = "默认表情";
-                if (CysabexSetLanguage._SelectDefaultLanguage != ClientLanguage.中文简体)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     text = CysabexSetLanguage.GetShowString(306);
                 }
@@ -819,7 +819,7 @@ namespace SelnoRex
             if (this.treeFaceGroup.SelectedNode.Name == "Defalt") return;
 
             string msgthing = "是否将选中的表情分组删除？";
-            if (CysabexSetLanguage._SelectDefaultLanguage != ClientLanguage.中文简体)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 msgthing = CysabexSetLanguage.GetShowString(575);
             }
@@ -991,7 +991,7 @@ namespace SelnoRex
                 }
                 this._IsOpendOthrerWindow = true;
                 string msgthing = "是否将选中的表情删除？";
-                if (CysabexSetLanguage._SelectDefaultLanguage != ClientLanguage.中文简体)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     msgthing = CysabexSetLanguage.GetShowString(576);
                 }

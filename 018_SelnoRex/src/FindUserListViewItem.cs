@@ -33,7 +33,7 @@ namespace SelnoRex
                 string str = "添加联系人";
                 // Any language other than Simplified Chinese takes its prefix from the language
                 // table instead of the built-in text.
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.enumLanguage.简体中文)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     str = CysabexSetLanguage.GetShowString(0x38);
                 }
@@ -74,7 +74,7 @@ namespace SelnoRex
             try
             {
                 string str = "用户资料";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.enumLanguage.简体中文)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     str = CysabexSetLanguage.GetShowString(0x1e1);
                 }

@@ -63,7 +63,7 @@ namespace SelnoRex
     
                 // The designer texts are Chinese, so they are replaced only when another language
                 // is selected.
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguageType.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     SetLanguage();
                 }
@@ -288,7 +288,7 @@ namespace SelnoRex
                 {
                     string _str = "文件发送大小超过权限设置!";
 
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguageType.Chinese)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         _str = CysabexSetLanguage.GetShowString(804);
                     }

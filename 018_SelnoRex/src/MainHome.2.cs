@@ -488,7 +488,7 @@ namespace SelnoRex
                     UserLogout();
 
                     string vi1 = "读取用户数据外错，请重新登录。";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexWindowsLanguage.Zh_cn)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         vi1 = CysabexSetLanguage.GetShowString(214);
                     }
@@ -635,7 +635,7 @@ namespace SelnoRex
 
                 // Outside simplified Chinese the three default groups take their titles from
                 // language texts 44, 633 and 634.
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexWindowsLanguage.Zh_cn)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     CysabexSetLanguage.SetControlText(MyFriend, 44);
                     CysabexSetLanguage.SetControlText(MyOtherLinkUser, 633);

@@ -255,7 +255,7 @@ namespace SelnoRex
                             // Uses the built-in Simplified Chinese text when that language is
                             // selected and the localized string from CysabexSetLanguage
                             // otherwise; all message text in this file follows the same pattern.
-                            if (CysabexSetLanguage._SelectDefaultLanguage != ObvoNo.SysLanguage.简体中文)
+                            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                             {
                                 addfriend_str = CysabexSetLanguage.GetShowString(56);
                             }
@@ -374,7 +374,7 @@ namespace SelnoRex
             string had_friend_group = "当前分组下存在子分组或用户，请谨慎操作！";
             string confirm_del_friend_group = "是否删除当前选中的分组？";
             string confirm_fail = "删除失败!";
-            if (CysabexSetLanguage._SelectDefaultLanguage != SysLanguage.简体中文)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 had_friend_group = CysabexSetLanguage.GetShowString(49);
                 confirm_del_friend_group = CysabexSetLanguage.GetShowString(526);
@@ -494,7 +494,7 @@ namespace SelnoRex
                 tn.Name = smss.Id;
                 tn._TreeType = 4;
                 string set_friend_str = "请求设为联系人";
-                if (CysabexSetLanguage._SelectDefaultLanguage != SysLanguage.简体中文)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     set_friend_str = CysabexSetLanguage.GetShowString(168);
                 }
@@ -531,7 +531,7 @@ namespace SelnoRex
                 if (typestr == "1")
                 {
                     string accept_str = "同意设为联系人";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != SysLanguage.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         accept_str = CysabexSetLanguage.GetShowString(216);
                     }
@@ -553,7 +553,7 @@ namespace SelnoRex
                 else
                 {
                     string accept_str = "拒绝设为联系人";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != SysLanguage.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         accept_str = CysabexSetLanguage.GetShowString(220);
                     }
@@ -624,7 +624,7 @@ namespace SelnoRex
                 AddUserToFriend atf = new AddUserToFriend();
                 atf.MT = this;
                 string addfriend_str = "添加联系人";
-                if (CysabexSetLanguage._SelectDefaultLanguage != SysLanguage.简体中文)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     addfriend_str = CysabexSetLanguage.GetShowString(56);
                 }

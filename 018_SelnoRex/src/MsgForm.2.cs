@@ -604,7 +604,7 @@ namespace SelnoRex
                 if (UerMsgBytes.Length > 2097152)
                 {
                     string warmstr = "数据太大，无法进行发送。";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         warmstr = CysabexSetLanguage.GetShowString(157);
                     }
@@ -651,7 +651,7 @@ namespace SelnoRex
                 if (isSend == false)
                 {
                     string ok = ".....信息发送失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         ok = CysabexSetLanguage.GetShowString(313);
                     }
@@ -672,7 +672,7 @@ namespace SelnoRex
         public void MsgSendedError(string detail)
         {
             string ok = ".....信息发送失败!";
-            if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 ok = CysabexSetLanguage.GetShowString(313);
             }
@@ -692,7 +692,7 @@ namespace SelnoRex
 
                 HtmlElement el = ((WebBrowser)ShowBox).Document.GetElementById(deleId);
                 string outStrMsg = "消息已删除";
-                if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     outStrMsg = CysabexSetLanguage.GetShowString(814);
                 }
@@ -714,7 +714,7 @@ namespace SelnoRex
                 if (span.TotalSeconds > 60)
                 {
                     string warmstr = "消息已超过1分钟，无法撤回。";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         warmstr = CysabexSetLanguage.GetShowString(815);
                     }
@@ -753,7 +753,7 @@ namespace SelnoRex
                 if (el == null)
                     return;
                 string outStrMsg = "消息已撤回";
-                if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     outStrMsg = CysabexSetLanguage.GetShowString(816);
                 }
@@ -810,7 +810,7 @@ namespace SelnoRex
                 if (ClientServerDataClass.ClientUserSendFileRecv(sendid, Stn._UserNo) == false)
                 {
                     string warmstr = "撤回失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         warmstr = CysabexSetLanguage.GetShowString(817);
                     }
@@ -826,7 +826,7 @@ namespace SelnoRex
 
                 //将自己发文件的显示界面改显示为文件已撤回
                 string outStrMsg = "文件已撤回";
-                if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     outStrMsg = CysabexSetLanguage.GetShowString(818);
                 }
@@ -861,7 +861,7 @@ namespace SelnoRex
                     item.Dispose();
 
                     string outStrMsg = "文件已撤回";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         outStrMsg = CysabexSetLanguage.GetShowString(818);
                     }
@@ -913,7 +913,7 @@ namespace SelnoRex
             try
             {
                 string inp = "正在输入...";
-                if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     inp = CysabexSetLanguage.GetShowString(597);
                 }
@@ -1163,7 +1163,7 @@ namespace SelnoRex
                 string Unknow = "保密";
                 string Man = "男";
                 string WoMan = "女";
-                if (CysabexSetLanguage._SelectDefaultLanguage != SelectDefaultLanguageEnum.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     Unknow = CysabexSetLanguage.GetShowString(454);
                     Man = CysabexSetLanguage.GetShowString(455);

@@ -290,7 +290,7 @@ namespace SelnoRex
                         // Outside Chinese, every user-facing string in this file is swapped for
                         // the numbered entry from CysabexSetLanguage, and the hard-coded text is
                         // used only for Chinese.
-                        if (CysabexSetLanguage._SelectDefaultLanguage != enSupportLanguages.Chinese)
+                        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                         {
                             m1 = CysabexSetLanguage.GetShowString(347);
                         }
@@ -352,7 +352,7 @@ namespace SelnoRex
                 // The notice shown for a cancelled online send carries the item's _ShowText,
                 // HTML-encoded, and is shown as a warning.
                 string m = "取消接收文件";
-                if (CysabexSetLanguage._SelectDefaultLanguage != enSupportLanguages.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m = CysabexSetLanguage.GetShowString(372);
                 }
@@ -474,7 +474,7 @@ namespace SelnoRex
                 string m2 = "已发送";
                 string m3 = "发送失败。";
                 string m4 = "已取消。";
-                if (CysabexSetLanguage._SelectDefaultLanguage != enSupportLanguages.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m1 = CysabexSetLanguage.GetShowString(355);
                     m2 = CysabexSetLanguage.GetShowString(601);
@@ -596,7 +596,7 @@ namespace SelnoRex
                     else
                     {
                         string m1 = "...文件发送不接受当前数据。无法进行文件发送!";
-                        if (CysabexSetLanguage._SelectDefaultLanguage != enSupportLanguages.Chinese)
+                        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                         {
                             m1 = CysabexSetLanguage.GetShowString(347);
                         }
@@ -655,7 +655,7 @@ namespace SelnoRex
                 usfc.OnFileSended += new UserSendFileItemControl.OnFileSendedEventArgsHandler(usendfile_OnFileSended);
                 this.Invoke(new SendFileItemAddToPanel(SendFileItemAddToPanel_Fun), usfc);
                 string m1 = "正在发送";
-                if (CysabexSetLanguage._SelectDefaultLanguage != enSupportLanguages.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m1 = CysabexSetLanguage.GetShowString(754);
                 }
@@ -699,7 +699,7 @@ namespace SelnoRex
                 string m4 = "发送失败。";
                 string m5 = "已取消。";
                 string m6 = "撤回";
-                if (CysabexSetLanguage._SelectDefaultLanguage != enSupportLanguages.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m1 = CysabexSetLanguage.GetShowString(355);
                     m2 = CysabexSetLanguage.GetShowString(723);
@@ -833,7 +833,7 @@ namespace SelnoRex
                 // Shared by the online sending and receiving items; it only shows a warning that
                 // the other side connected through the relay server.
                 string m1 = "对方通过服务器中转建立连接,正在进行发送...";
-                if (CysabexSetLanguage._SelectDefaultLanguage != enSupportLanguages.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m1 = CysabexSetLanguage.GetShowString(354);
                 }
@@ -908,7 +908,7 @@ namespace SelnoRex
                 string m5 = "接收失败。";
                 string m6 = "已取消。";
                 string m7 = "转发";
-                if (CysabexSetLanguage._SelectDefaultLanguage != enSupportLanguages.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m1 = CysabexSetLanguage.GetShowString(355);
                     m2 = CysabexSetLanguage.GetShowString(726);
@@ -1006,7 +1006,7 @@ namespace SelnoRex
                 string m6 = "接收失败。";
                 string m7 = "已取消。";
                 string m8 = "转发";
-                if (CysabexSetLanguage._SelectDefaultLanguage != enSupportLanguages.Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m1 = CysabexSetLanguage.GetShowString(355);
                     m2 = CysabexSetLanguage.GetShowString(726);

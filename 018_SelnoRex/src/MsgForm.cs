@@ -336,7 +336,7 @@ namespace SelnoRex
             {
                 // Simplified Chinese is the default text written in the code, so SetLanguage only
                 // runs for other languages; the OnSetLanguage subscription handles later switches.
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LangeageType._Chinese_Simple)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     SetLanguage();
                 }
@@ -383,7 +383,7 @@ namespace SelnoRex
                 if (set_panl_Right_show_control_getCount() > 1)
                 {
                     string _CloseMsg = "您有相关功能正在应用，是否关闭？";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LangeageType._Chinese_Simple)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         // Entry 721 of the language table replaces the built-in question for other
                         // languages.
@@ -728,7 +728,7 @@ namespace SelnoRex
                     return;
                 }
                 string _ShowMoreMsgStr = "更多";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LangeageType._Chinese_Simple)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     _ShowMoreMsgStr = CysabexSetLanguage.GetShowString(707);
                 }

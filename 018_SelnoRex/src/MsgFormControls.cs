@@ -197,7 +197,7 @@ namespace SelnoRex
             }
             string m12text = "没有可用的数据服务器...";
             string m13text = "您已发送远程协助请求...";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 m12text = CysabexSetLanguage.GetShowString(755);
                 m13text = CysabexSetLanguage.GetShowString(756);
@@ -233,7 +233,7 @@ namespace SelnoRex
         {
             btn_Remote.CysabexChecked = false;
             string m1text = "拒绝接受远程协助请求...";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 m1text = CysabexSetLanguage.GetShowString(757);
             }
@@ -249,7 +249,7 @@ namespace SelnoRex
         public void AcceptRemote(string cmdid, string other)
         {
             string m2text = "正在进行远程协助...";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 m2text = CysabexSetLanguage.GetShowString(758); ;
             }
@@ -266,7 +266,7 @@ namespace SelnoRex
         private void panl_remote_OnClose(object sender, EventArgs e)
         {
             string m3text = "远程协助已停止...";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 m3text = CysabexSetLanguage.GetShowString(759);
             }
@@ -306,7 +306,7 @@ namespace SelnoRex
         public void RemoteRequestClose(string cmdid)
         {
             string m3text = "远程协助已停止...";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 m3text = CysabexSetLanguage.GetShowString(759);
             }
@@ -319,7 +319,7 @@ namespace SelnoRex
         private void remoteDesktop_OnAccept(object sender, EventArgs e)
         {
             string m2text = "正在进行远程协助...";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 m2text = CysabexSetLanguage.GetShowString(758);
             }
@@ -452,7 +452,7 @@ namespace SelnoRex
                     return;
                 }
                 string m7text = "您发送了一个闪屏。";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m7text = CysabexSetLanguage.GetShowString(345);
                 }
@@ -484,7 +484,7 @@ namespace SelnoRex
                 }
             }
             string m6text = "您收到了一个闪屏。";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 m6text = CysabexSetLanguage.GetShowString(344);
             }
@@ -594,7 +594,7 @@ namespace SelnoRex
             {
                 case 0:
                     string m5text = "消息被取消。";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         m5text = CysabexSetLanguage.GetShowString(727);
                     }
@@ -688,7 +688,7 @@ namespace SelnoRex
             {
                 case 0:
                     string m9text = "没有可用的数据服务器...";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         m9text = CysabexSetLanguage.GetShowString(755);
                     }
@@ -740,7 +740,7 @@ namespace SelnoRex
         public void VoiceRequestRefuse(string cmdid)
         {
             string m3text = "拒绝接受语音请求...";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 m3text = CysabexSetLanguage.GetShowString(757);
             }
@@ -762,7 +762,7 @@ namespace SelnoRex
             try
             {
                 string m4text = "语音已停止...";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m4text = CysabexSetLanguage.GetShowString(760);
                 }
@@ -803,7 +803,7 @@ namespace SelnoRex
             {
                 case 0:
                     string m9text = "没有可用的数据服务器...";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         m9text = CysabexSetLanguage.GetShowString(755);
                     }
@@ -859,7 +859,7 @@ namespace SelnoRex
         public void VideoRequestRefuse(string cmdid)
         {
             string m3text = "拒绝接受视频请求...";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 m3text = CysabexSetLanguage.GetShowString(757);
             }
@@ -882,7 +882,7 @@ namespace SelnoRex
             try
             {
                 string m4text = "视频已停止...";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLaungageStyle.zh_CN)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     m4text = CysabexSetLanguage.GetShowString(761);
                 }

@@ -712,7 +712,7 @@ namespace SelnoRex
                     return;
                 }
                 string mstr = "更多";
-                if (CysabexSetLanguage._SelectDefaultLanguage != Language.ChineseGB)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     mstr = CysabexSetLanguage.GetShowString(707);
                 }
@@ -773,7 +773,7 @@ namespace SelnoRex
                 return;
             }
             string xx = "是否删除用户？";
-            if (CysabexSetLanguage._SelectDefaultLanguage != Language.ChineseGB)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 xx = CysabexSetLanguage.GetShowString(146);
             }
@@ -790,7 +790,7 @@ namespace SelnoRex
             else
             {
                 string ss = "删除用户失败!";
-                if (CysabexSetLanguage._SelectDefaultLanguage != Language.ChineseGB)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     ss = CysabexSetLanguage.GetShowString(148);
                 }
@@ -940,7 +940,7 @@ namespace SelnoRex
             {
                 UserInfoForm_Shortcut uifr = new UserInfoForm_Shortcut();
                 string ts = "用户资料";
-                if (CysabexSetLanguage._SelectDefaultLanguage != Language.ChineseGB)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     ts = CysabexSetLanguage.GetShowString(481);
                 }

@@ -612,7 +612,7 @@ namespace SelnoRex
                 if (msg.Detail.IndexOf(@"419cc513-5560-4110-8f86-02cd3df195e0") != -1)
                 {
                     string msgdoc = "群组文档";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.MyLanguage.CHS2CHT)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         msgdoc = CysabexSetLanguage.GetShowString(730);
                     }
@@ -870,7 +870,7 @@ namespace SelnoRex
                 if (buffer.Length > 2 * 1024 * 1024)
                 {
                     string tString = "数据太大，无法进行发送。";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.MyLanguage.CHS2CHT)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         tString = CysabexSetLanguage.GetShowString(157);
                     }
@@ -883,7 +883,7 @@ namespace SelnoRex
                 if (m_msgid == "" || m_msgid == null)
                 {
                     string tString = ".....信息发送失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.MyLanguage.CHS2CHT)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         tString = CysabexSetLanguage.GetShowString(313);
                     }
@@ -915,7 +915,7 @@ namespace SelnoRex
                 if (!ClientUserDataBaseClass.MsgGroupMsgDelete(msgID)) return;
                 HtmlElement m_h = ShowBox.Document.GetElementById(msgID);
                 string msgInfo = "消息已删除";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.MyLanguage.CHS2CHT)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     msgInfo = CysabexSetLanguage.GetShowString(814);
                 }
@@ -934,7 +934,7 @@ namespace SelnoRex
                 if (ts.TotalSeconds > 60)
                 {
                     string msgInfo = "消息已超过1分钟，无法撤回。";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.MyLanguage.CHS2CHT)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         msgInfo = CysabexSetLanguage.GetShowString(815);
                     }
@@ -982,7 +982,7 @@ namespace SelnoRex
                 }
                 HtmlElement m_h = ShowBox.Document.GetElementById(msgid);
                 string msgInfo = "消息已撤回";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.MyLanguage.CHS2CHT)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     msgInfo = CysabexSetLanguage.GetShowString(816);
                 }

@@ -371,7 +371,7 @@ namespace SelnoRex
                     string _NoStr = "...文件发送不接受当前数据。无法进行文件发送!";
                     // The built-in Chinese text is used unless another language is selected, in
                     // which case the localized string replaces it; the same pattern recurs below.
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.SelectDefaultLanguageType.Simplified_Chinese)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         _NoStr = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_347);
                     }
@@ -403,7 +403,7 @@ namespace SelnoRex
                     if (_AllCount / 1024 / 1024 > _MaxSendFileSize && _MaxSendFileSize > 0)
                     {
                         string _WarmingMsg = "文件发送大小超过权限设置!";
-                        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.SelectDefaultLanguageType.Simplified_Chinese)
+                        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                         {
                             _WarmingMsg = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_804);
                         }
@@ -464,7 +464,7 @@ namespace SelnoRex
             string c = "个文件";
 
             string d = "发送成功，等待用户接收。";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.SelectDefaultLanguageType.Simplified_Chinese)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 a = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_355);
                 b = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_359);
@@ -528,7 +528,7 @@ namespace SelnoRex
             string c = "个";
 
             string d = "发送成功，等待用户接收。";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.SelectDefaultLanguageType.Simplified_Chinese)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 a = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_355);
                 b = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_359);
@@ -647,7 +647,7 @@ namespace SelnoRex
                 string d = "个文件";
 
                 string e = "请接收...";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.SelectDefaultLanguageType.Simplified_Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     b = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_568);
                     c = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_359);
@@ -703,7 +703,7 @@ namespace SelnoRex
                 string f2 = "接收失败。";
                 string g = "已取消。";
                 string forward = "转发";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.SelectDefaultLanguageType.Simplified_Chinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     a = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_355);
                     b = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_726);

@@ -185,7 +185,7 @@ namespace SelnoRex
 
                 // The designer text is in the default language, so translation runs only when
                 // another language is selected. Later changes arrive through MT.OnSetLanguage.
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Default)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     SetLanguage();
                 }
@@ -211,7 +211,7 @@ namespace SelnoRex
                 {
                     string message = "您有相关功能正在应用，是否关闭？";
 
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Default)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         // String 721 replaces the literal prompt whenever a non-default language
                         // is selected.
@@ -611,7 +611,7 @@ namespace SelnoRex
             if (!ClientServerDataClass.ClientMsgGroupSetName(this._MsgGroupId, this.txtSetTitle.Text.Trim(), ClientStaticDataClass.UserNo))
             {
                 string msg2 = "主题设置失败!";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Default)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     msg2 = CysabexSetLanguage.GetShowString(793);
                 }
@@ -708,7 +708,7 @@ namespace SelnoRex
         private void UserIsNotGroupUsers()
         {
             string msg2 = "您已不是当前群组用户。";
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Default)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 msg2 = CysabexSetLanguage.GetShowString(722);
             }

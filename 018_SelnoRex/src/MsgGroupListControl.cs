@@ -416,7 +416,7 @@ namespace SelnoRex
                 string msgstr = "是否退出当前选择的群组？";
                 // The Chinese text is the default. For any other language the text is looked up by
                 // id.
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     msgstr = CysabexSetLanguage.GetShowString(127);
                 }
@@ -430,7 +430,7 @@ namespace SelnoRex
                 if (!ClientServerDataClass.ClientMsgGroupRemoveUser(stn._MsgGroupId, stn._Creater, new string[] { ClientStaticDataClass.UserNo }))
                 {
                     msgstr = "退出群组失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         msgstr = CysabexSetLanguage.GetShowString(129);
                     }
@@ -465,7 +465,7 @@ namespace SelnoRex
             try
             {
                 string msg = "是否删除当前选择的群组？";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     msg = CysabexSetLanguage.GetShowString(130);
                 }
@@ -484,7 +484,7 @@ namespace SelnoRex
                 if (!ClientServerDataClass.ClientMsgGroupDel(stn._MsgGroupId, ClientStaticDataClass.UserNo))
                 {
                     msg = "群组删除失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         msg = CysabexSetLanguage.GetShowString(132);
                     }
@@ -923,7 +923,7 @@ namespace SelnoRex
                     if(!ClientStaticDataClass.IsWorkGroupRestrict(slist[i]))
                     {
                         string msg="多人通讯创建失败!";
-                        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                         {
                             msg = CysabexSetLanguage.GetShowString(287);
                         }
@@ -935,7 +935,7 @@ namespace SelnoRex
                 // call, the notice and the window lookup.
                 string MsgGroupId = ClientStaticDataClass.GetNumId();
                 string _MessageGroupName = "多人通讯";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     _MessageGroupName = CysabexSetLanguage.GetShowString(589);
                 }
@@ -944,7 +944,7 @@ namespace SelnoRex
                 if (!ClientServerDataClass.ClientMsgGroupCreate(MsgGroupId, _MessageGroupName, _MessageGroupName, 1, ClientStaticDataClass.UserNo))
                 {
                     string msg = "多人通讯创建失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         msg = CysabexSetLanguage.GetShowString(287);
                     }
@@ -956,7 +956,7 @@ namespace SelnoRex
                 if (!ClientServerDataClass.ClientMsgGroupAddUserTo(MsgGroupId, ClientStaticDataClass.UserNo, slist, 0))
                 {
                     string msg = "多人通讯创建失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         msg = CysabexSetLanguage.GetShowString(287);
                     }
@@ -1013,7 +1013,7 @@ namespace SelnoRex
                     if (!ClientStaticDataClass.IsWorkGroupRestrict(slist[i]))
                     {
                         string msg = "多人通讯创建失败!";
-                        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                         {
                             msg = CysabexSetLanguage.GetShowString(287);
                         }
@@ -1022,14 +1022,14 @@ namespace SelnoRex
                     }
                 }
                 string _MessageGroupName = "多人通讯";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     _MessageGroupName = CysabexSetLanguage.GetShowString(589);
                 }
                 if (!ClientServerDataClass.ClientMsgGroupCreate(MsgGroupId, _MessageGroupName, _MessageGroupName, 1, ClientStaticDataClass.UserNo))
                 {
                     string msg = "多人通讯创建失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         msg = CysabexSetLanguage.GetShowString(287);
                     }
@@ -1039,7 +1039,7 @@ namespace SelnoRex
                 if (!ClientServerDataClass.ClientMsgGroupAddUserTo(MsgGroupId, ClientStaticDataClass.UserNo, slist, 0))
                 {
                     string msg = "多人通讯创建失败!";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.DefaultLanguage.简体中文)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         msg = CysabexSetLanguage.GetShowString(287);
                     }

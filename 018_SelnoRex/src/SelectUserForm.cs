@@ -158,7 +158,7 @@ namespace SelnoRex
             }
             // The designer texts are Chinese, so translated texts are applied only for another
             // language.
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.CHS)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 SetLanguage();
             }
@@ -311,7 +311,7 @@ namespace SelnoRex
                 string unknow = "保密";
                 string men = "男";
                 string women = "女";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.CHS)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     unknow = CysabexSetLanguage.GetShowString(454);
                     men = CysabexSetLanguage.GetShowString(455);
@@ -429,7 +429,7 @@ namespace SelnoRex
                 }
 
                 string UserInfoText = "用户资料";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.CHS)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     UserInfoText = CysabexSetLanguage.GetShowString(481);
                 }

@@ -339,7 +339,7 @@ namespace SelnoRex
             this.listSearchList.SmallImageList = this.MT.UsFaceSmallList;
             this.lvwColumnSorter = new ListViewColumnSorterClass();
             this.listSearchList.ListViewItemSorter = this.lvwColumnSorter;
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageList.CH)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 this.SetLanguage();
             }

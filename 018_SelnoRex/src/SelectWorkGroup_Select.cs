@@ -366,7 +366,7 @@ namespace SelnoRex
         {
             this.LoadWorkGroupList();
             this.txt_Serach.Focus();
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexSetLanguage.LanguageList.CH)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
                 this.SetLanguage();
             }

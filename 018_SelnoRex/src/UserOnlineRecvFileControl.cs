@@ -247,7 +247,7 @@ namespace SelnoRex
                 {
                     string str = "共";
                     string str2 = "个文件";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexStudioClass._CysabexLanguage._ChineseSimplified)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         str = CysabexSetLanguage.GetShowString(0x167);
                         str2 = CysabexSetLanguage.GetShowString(360);
@@ -520,7 +520,7 @@ namespace SelnoRex
             try
             {
                 string str = "速度";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexStudioClass._CysabexLanguage._ChineseSimplified)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     str = CysabexSetLanguage.GetShowString(0x2fb);
                 }
@@ -626,7 +626,7 @@ namespace SelnoRex
             this.GetShowIcon();
             try
             {
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexStudioClass._CysabexLanguage._ChineseSimplified)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     this.SetLanguage();
                 }

@@ -131,7 +131,7 @@ namespace SelnoRex
                 GetShowIcon();
                 // The designer text is already Simplified Chinese, so translated strings are
                 // loaded only for other languages.
-                if (CysabexSetLanguage._SelectDefaultLanguage != LanguageLINE.ChineseSimplified)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     SetLanguage();
                 }
@@ -179,7 +179,7 @@ namespace SelnoRex
                 if (_IsSendFile)
                 {
                     string _shuline1 = "共"; string _shuline2 = "个文件";
-                    if (CysabexSetLanguage._SelectDefaultLanguage != LanguageLINE.ChineseSimplified)
+                    if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
                         _shuline1 = CysabexSetLanguage.GetShowString(359);
                         _shuline2 = CysabexSetLanguage.GetShowString(360);
@@ -555,7 +555,7 @@ namespace SelnoRex
             try
             {
                 string _line1 = "速度";
-                if (CysabexSetLanguage._SelectDefaultLanguage != LanguageLINE.ChineseSimplified)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     _line1 = CysabexSetLanguage.GetShowString(763);
                 }

@@ -279,7 +279,7 @@ namespace SelnoRex
 				string showString = "是否删除当前收藏？";
 				string showString2 = "删除失败！";
 				// The built-in texts apply unless another language is selected.
-				if (CysabexSetLanguage._SelectDefaultLanguage != DefaultLanguage.DefaultLanguage)
+				if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
 				{
 					showString = CysabexSetLanguage.GetShowString(205);
 					showString2 = CysabexSetLanguage.GetShowString(196);

@@ -99,7 +99,7 @@ namespace SelnoRex
 
       // The designer texts are Chinese, so labels are replaced only when another language is
       // selected.
-      if (CysabexSetLanguage._SelectDefaultLanguage != (int)CysabexSetLanguage.Languages.Ch)
+      if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
       {
         SetLanguage();
       }
@@ -149,7 +149,7 @@ namespace SelnoRex
       // The prompt is Chinese by default and is swapped for a looked-up string when another
       // language is active; every message box in this class follows the same pattern.
       string Strbb = "是否刷新？";
-      if (CysabexSetLanguage._SelectDefaultLanguage != (int)CysabexSetLanguage.Languages.Ch)
+      if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
       {
         Strbb = CysabexSetLanguage.GetShowString(191);
       }
@@ -826,7 +826,7 @@ namespace SelnoRex
         if (rootnode.Tag.ToString() != "1") return;
 
         string Strbb = "是否删除文件夹？";
-        if (CysabexSetLanguage._SelectDefaultLanguage != (int)CysabexSetLanguage.Languages.Ch)
+        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
         {
           Strbb = CysabexSetLanguage.GetShowString(208);
         }
@@ -921,7 +921,7 @@ namespace SelnoRex
         if (rootnode.Tag.ToString() != "1") return;
 
         string Strbb = "是否删除文件？";
-        if (CysabexSetLanguage._SelectDefaultLanguage != (int)CysabexSetLanguage.Languages.Ch)
+        if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
         {
           Strbb = CysabexSetLanguage.GetShowString(192);
         }
@@ -1669,7 +1669,7 @@ namespace SelnoRex
             }
 
             string Strbb = "上传完成!";
-            if (CysabexSetLanguage._SelectDefaultLanguage != (int)CysabexSetLanguage.Languages.Ch)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
               Strbb = CysabexSetLanguage.GetShowString(175);
             }
@@ -2072,7 +2072,7 @@ namespace SelnoRex
           if (us._IsFinish)
           {
             string Strbb = "下载结束!";
-            if (CysabexSetLanguage._SelectDefaultLanguage != (int)CysabexSetLanguage.Languages.Ch)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
               Strbb = CysabexSetLanguage.GetShowString(187);
             }
@@ -2163,7 +2163,7 @@ namespace SelnoRex
     void ShowErrorMsg()
     {
       string Strbb = "操作失败!";
-      if (CysabexSetLanguage._SelectDefaultLanguage != (int)CysabexSetLanguage.Languages.Ch)
+      if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
       {
         Strbb = CysabexSetLanguage.GetShowString(660);
       }

@@ -22,7 +22,7 @@ namespace SelnoRex
             mythread.IsBackground = true;
             mythread.Start();
             //假如选择的语言不是系统语言重新设置语言
-            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguageType.SysDefault)
+            if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 SetLanguage();
         }
         /// <summary>

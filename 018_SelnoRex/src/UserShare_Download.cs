@@ -42,7 +42,7 @@ namespace SelnoRex
 
         private void UserShare_DownloadAndUpload_Load(object sender, EventArgs e)
         {
-            if (CysabexSetLanguage._SelectDefaultLanguage == CysabexLanguage.SimplifiedChinese)
+            if (CysabexSetLanguage._SelectDefaultLanguage == CysabexLanguage.Chinese_CHS)
                 return;
             SetLanguage();
         }

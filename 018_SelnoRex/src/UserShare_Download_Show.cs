@@ -97,7 +97,7 @@ namespace SelnoRex
 
                 var str1 = "用户:";
                 var str2 = "正在下载您的共享...";
-                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.SimplifiedChinese)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     str1 = CysabexSetLanguage.GetShowString(150);
                     str2 = CysabexSetLanguage.GetShowString(190);
@@ -123,7 +123,7 @@ namespace SelnoRex
             {
             }
 
-            if (CysabexSetLanguage._SelectDefaultLanguage == CysabexLanguage.SimplifiedChinese)
+            if (CysabexSetLanguage._SelectDefaultLanguage == CysabexLanguage.Chinese_CHS)
                 return;
             SetLanguage();
         }

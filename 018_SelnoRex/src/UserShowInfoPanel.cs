@@ -201,7 +201,7 @@ namespace SelnoRex
                 }
                 this.Location = y;
                 //设置语言
-                if (CysabexSetLanguage._SelectDefaultLanguage != LanguageArea.simplified)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     // Designer texts are Simplified Chinese, so translation runs only for other
                     // languages.
@@ -333,7 +333,7 @@ namespace SelnoRex
                 string __2 = "女";
                 // Language strings 454, 455 and 456 replace the three defaults, in that order, for
                 // any language other than Simplified Chinese.
-                if (CysabexSetLanguage._SelectDefaultLanguage != LanguageArea.simplified)
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
                     __0 = CysabexSetLanguage.GetShowString(454);
                     __1 = CysabexSetLanguage.GetShowString(455);

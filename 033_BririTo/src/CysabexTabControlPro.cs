@@ -244,6 +244,10 @@ namespace BririTo
                 if (_ActivedPage == null)
                     page.Activate();
             }
+            // Windows raises Layout for each BringToFront above and CysabexTabControlPro_Layout then
+            // lifts the active page again; Mono does not, so the active page is lifted here.
+            if (_ActivedPage != null)
+                _ActivedPage.BringToFront();
             // The arrow panel is shown only when the labels need more width than the strip has.
             if (wi > pan_Caption.Width)
             {

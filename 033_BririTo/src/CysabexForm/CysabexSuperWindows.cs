@@ -463,8 +463,13 @@ namespace BririTo.CysabexForm
 			const int WS_MINIMIZEBOX = 0x00020000;
 
 			// -16 selects the window style (GWL_STYLE); existing bits are kept and two are added.
-			int Style = GetWindowLong(new HandleRef(this,Handle),-16);
-			SetWindowLong(new HandleRef(this,Handle),-16, Style | WS_SYSMENU | WS_MINIMIZEBOX);
+			// Without user32 (Mono on X11) the style stays as it is, as in the other form bases.
+			try
+			{
+				int Style = GetWindowLong(new HandleRef(this,Handle),-16);
+				SetWindowLong(new HandleRef(this,Handle),-16, Style | WS_SYSMENU | WS_MINIMIZEBOX);
+			}
+			catch { }
 		}
 		
 		void CysabexSuperWindows_Resize(object sender, System.EventArgs e)
