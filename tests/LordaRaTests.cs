@@ -90,11 +90,12 @@ namespace SelnoRex.Tests
                 Assert.True(Transfer(c => c.DownloadFile(null, "p", tree, "u2", "u1", t)));
                 Assert.Equal("hello t" + t, File.ReadAllText(Path.Combine(tree, "up", "a.txt")));
                 Assert.Equal(100000, new FileInfo(Path.Combine(tree, "up", "sub", "b.bin")).Length);
+                if (t != 1) return;
+                string list = Path.Combine(Local, "list");
+                Directory.CreateDirectory(list);
+                Assert.True(Transfer(c => c.DownloadFile(new[] { "a.txt" }, "p\\up", list, "u2", "u1", 1)));
+                Assert.Equal(new[] { Path.Combine(list, "a.txt") }, Directory.GetFiles(list));
             });
-            string list = Path.Combine(Local, "list");
-            Directory.CreateDirectory(list);
-            Assert.True(Transfer(c => c.DownloadFile(new[] { "a.txt" }, "p\\up", list, "u2", "u1", 1)));
-            Assert.Equal(new[] { Path.Combine(list, "a.txt") }, Directory.GetFiles(list));
         }
 
         [Fact]

@@ -139,6 +139,7 @@ namespace SelnoRex.Tests
         public string TestConn() { Tested = true; return "CysabexStudio"; }
         public void LogoutRoom(string UserId) { LoggedOut.Enqueue(UserId); }
         public DataTable GetRoomList() { throw new NotSupportedException(); }
+        public bool CreateRoom(string RoomId, string RoomName, string RoomPass, string RoomDetail, string RoomType, string UserId) { throw new NotSupportedException(); }
         public bool DeleteRoom(string RoomId, string RoomPass, string UserId) { throw new NotSupportedException(); }
         public DataTable GetRoomUserList(string RoomId) { throw new NotSupportedException(); }
         public bool LoginRoom(string UserId, string UserName, string RoomId, string RoomPass) { throw new NotSupportedException(); }
@@ -371,7 +372,7 @@ namespace SelnoRex.Tests
                 using (SubServerConnection main = new SubServerConnection())
                 {
                     main.Vade(SubServerProcess.Peer, SubServerProcess.PeerKeys);
-                    Thread.Sleep(1000);
+                    Assert.True(Wait(() => SubServerProcess.Rows("selnorex_main", "Select SubServerName From SubServerList Where SubServerName=@p0 And SubServerState=1", SubServerProcess.Peer).Rows.Count == 1));
                     id = a.Send("UMSG", "sdta", "sdtd", "via main");
                     SelnoRex_Server_NetDataStruct? m;
                     while ((m = main.Next(5000)) != null && m.Value.DataHead != "UMSG") { }

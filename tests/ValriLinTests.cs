@@ -24,7 +24,7 @@ namespace SelnoRex.Tests
         {
             Peer a = new Peer(), b = new Peer();
             Task<bool> ca = Task.Run(() => a.Client.ConnectToServer("127.0.0.1", Port, id));
-            Thread.Sleep(100);
+            Thread.Sleep(600); // a sends its id 500 ms after connecting, so b's id comes second
             Assert.True(b.Client.ConnectToServer("127.0.0.1", Port, id));
             Assert.True(ca.Result);
             return new[] { a, b };
@@ -47,7 +47,7 @@ namespace SelnoRex.Tests
             AssertFlow(p[1], p[0], new string('x', 100000));
 
             p[0].Client.Close();
-            Thread.Sleep(4000);
+            Thread.Sleep(4000); // the relay drops the pair after 6 empty reads 500 ms apart
             Peer[] q = Pair("cmd1");
             AssertFlow(q[0], q[1], "again");
             AssertFlow(q[1], q[0], "back");

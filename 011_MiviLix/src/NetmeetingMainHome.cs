@@ -1,5 +1,4 @@
 using PriteTix;
-using MiviLixLab;
 using MiviLix_Info_Interface;
 using System;
 using System.Collections.Generic;
@@ -106,7 +105,7 @@ namespace MiviLix
             p[1] = cr.Name;
             p[2] = this._SNC._UserId;
             p[3] = this._SNC._UserName;
-            this._SNC.SendDate(p, CysabexSendtoType.All, "");
+            this._SNC.SendDate(p, CysabexSendtoType.SendToAll, "");
             cr.Dispose();
             // This client ignores its own CRM echo, so it reloads its list here.
             LoadRoomList();
@@ -144,7 +143,7 @@ namespace MiviLix
                 p[1] = this.listRoomList.SelectedItems[0].Name;
                 p[2] = _SNC._UserId;
                 p[3] = _SNC._UserName;
-                this._SNC.SendDate(p, CysabexSendtoType.All, "");
+                this._SNC.SendDate(p, CysabexSendtoType.SendToAll, "");
                 // Other clients remove the room on the DRM notice. This client skips its own echo,
                 // so it removes the item here.
                 this.listRoomList.SelectedItems[0].Remove();

@@ -147,8 +147,8 @@ namespace MiviLix
                 // The movie is copied from Plug_Ins and loaded from the messenger folder,
                 // overwriting any earlier copy. On any failure proxy stays null, and every later
                 // proxy call fails inside its own try.
-                File.Copy(Application.StartupPath + @"\Plug_Ins\Abet_File\MiviLix.swf", MiviLixClass.GetSelnoRexFolder + @"\MiviLix.swf", true);//加载界面
-                myflashPlayer.LoadMovie(0, MiviLixClass.GetSelnoRexFolder + @"\MiviLix.swf");
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plug_Ins", "Abet_File", "MiviLix.swf"), Path.Combine(MiviLixClass.GetSelnoRexFolder, "MiviLix.swf"), true);//加载界面
+                myflashPlayer.LoadMovie(0, Path.Combine(MiviLixClass.GetSelnoRexFolder, "MiviLix.swf"));
 
                 proxy = new Flash.External.ExternalInterfaceProxy(myflashPlayer);
                 // The Flash client reports progress only through this handler, as "OutputInfo"
@@ -274,7 +274,7 @@ namespace MiviLix
             {
                 if (_UserPlayList.Rows[i]["UserId"].ToString() != MT._SNC._UserId)
                 {
-                    MT._SNC.SendDate(darr, CysabexSendtoType.POINT2POINT, _UserPlayList.Rows[i]["UserId"].ToString());
+                    MT._SNC.SendDate(darr, CysabexSendtoType.SendToUser, _UserPlayList.Rows[i]["UserId"].ToString());
                     PlayUserVideo(_UserPlayList.Rows[i]["UserPlayId"].ToString(), _UserPlayList.Rows[i]["UserId"].ToString(), _UserPlayList.Rows[i]["UserName"].ToString());
                 }
             }
@@ -295,7 +295,7 @@ namespace MiviLix
             {
                 if (_UserPlayList.Rows[i]["UserId"].ToString() != MT._SNC._UserId)
                 {
-                    MT._SNC.SendDate(darr, CysabexSendtoType.POINT2POINT, _UserPlayList.Rows[i]["UserId"].ToString());
+                    MT._SNC.SendDate(darr, CysabexSendtoType.SendToUser, _UserPlayList.Rows[i]["UserId"].ToString());
                 }
             }
             MT._SNCMeet.LogoutRoom(_RoomId, MT._SNC._UserId);
@@ -455,7 +455,7 @@ namespace MiviLix
                 // skipped and echoes the message locally below.
                 if (_UserPlayList.Rows[i]["UserId"].ToString() != MT._SNC._UserId)
                 {
-                    MT._SNC.SendDate(darr, CysabexSendtoType.POINT2POINT, _UserPlayList.Rows[i]["UserId"].ToString());
+                    MT._SNC.SendDate(darr, CysabexSendtoType.SendToUser, _UserPlayList.Rows[i]["UserId"].ToString());
                 }
             }
             RecvMsg(MT._SNC._UserName + ":", Color.FromArgb(102, 204, 255));
@@ -611,7 +611,7 @@ namespace MiviLix
                 as_smg[3] = MT._SNC._UserName;
                 // The fifth field is kept empty so "RRM" has the same five-field layout as "MSG".
                 as_smg[4] = "";
-                MT._SNC.SendDate(as_smg, CysabexSendtoType.POINT2POINT, UserID);
+                MT._SNC.SendDate(as_smg, CysabexSendtoType.SendToUser, UserID);
             }
             catch { }
         }

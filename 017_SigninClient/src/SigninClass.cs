@@ -253,12 +253,12 @@ namespace SigninClient
         {
             try
             {
-                PriteTix.SisenSendEventArgs SisenSendEventArgs = new SisenSendEventArgs();
+                PriteTix.CysabexSendEventArgs SisenSendEventArgs = new CysabexSendEventArgs();
                 SisenSendEventArgs.SendBytes = System.Text.Encoding.UTF8.GetBytes(data);
                 SisenSendEventArgs.IsMsg = false;
                 SisenSendEventArgs.SenderID = _UserNo;
                 SisenSendEventArgs.ToUserID = "";
-                SisenSendEventArgs.SendToType = PriteTix.SisenSendtoType.Srever;
+                SisenSendEventArgs.SendToType = PriteTix.CysabexSendtoType.SendToSevice;
                 // Throws if no handler is attached to OnSendDate; the empty catch then drops the
                 // request silently.
                 OnSendDate(this, SisenSendEventArgs);

@@ -53,7 +53,7 @@ namespace SelnoRex
 
         public static string ServerIp;
         public static bool ServerOnline;
-        public static string UpdatePort;
+        public static int UpdatePort;
         public static bool IsHideTopUser;
         public static bool IsAccessVersion;
 

@@ -21,9 +21,9 @@ namespace SelnoRex
                     string pathStr = ClientStaticDataClass.GetUserFolder + "\\User.db";
                     if (!System.IO.File.Exists(pathStr))
                     {
-                        System.IO.File.Copy(Application.StartupPath + "\\User.xml", pathStr, true);
+                        System.IO.File.Copy(System.IO.Path.Combine(Application.StartupPath, "User.xml"), pathStr, true);
                     }
-                    return "Data Source=" + ClientStaticDataClass.GetUserFolder + "\\User.db;Version=3;Password=YOUR_DB_PASSWORD";
+                    return "Data Source=" + ClientStaticDataClass.GetUserFolder + "\\User.db;Version=3";
                 }
                 catch
                 {
@@ -1228,7 +1228,7 @@ namespace SelnoRex
         {
             try
             {
-                String SqlConnnectstr = "Data Source=" + Application.StartupPath + "\\User.xml;Version=3;Password=YOUR_DB_PASSWORD";
+                String SqlConnnectstr = "Data Source=" + System.IO.Path.Combine(Application.StartupPath, "User.xml") + ";Version=3";
                 DataTable dt = DTList("Select Version From DataBaseVersion", SqlConnnectstr);
                 String xmlversionnum = dt.Rows[0]["Version"].ToString();
                 dt.Dispose();
@@ -1264,8 +1264,8 @@ namespace SelnoRex
                 string oldfile = ClientStaticDataClass.GetUserFolder + "\\User.db";
                 string NewFile = ClientStaticDataClass.GetUserFolder + "\\" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".db";
                 System.IO.File.Move(oldfile, NewFile);
-                System.IO.File.Copy(Application.StartupPath + "\\User.xml", oldfile, true);
-                String SqlConnnectstr = "Data Source=" + NewFile + ";Version=3;Password=YOUR_DB_PASSWORD";
+                System.IO.File.Copy(System.IO.Path.Combine(Application.StartupPath, "User.xml"), oldfile, true);
+                String SqlConnnectstr = "Data Source=" + NewFile + ";Version=3";
                 DataTable Msgdt2 = DTList("Select * From UserMsgTable Where UserNo ='" + SQLTool.GetDataStr(ClientStaticDataClass.UserNo) + "'", SqlConnnectstr);
                 if (Msgdt2 != null)
                 {

@@ -890,7 +890,7 @@ namespace SelnoRex
                 return;
             }
             // Several files go to one group that is picked once; a single file goes through
-            // FaceAddForm instead.
+            // FaceModifyForm instead.
             if (dlg.FileNames.Length > 1)
             {
                 this.AddImages(dlg.FileNames);
@@ -908,7 +908,7 @@ namespace SelnoRex
         /// <param name="imagepath">表情图片文件</param>
         private void AddImage(string imagepath)
         {
-            FaceAddForm frm = new FaceAddForm();
+            FaceModifyForm frm = new FaceModifyForm();
             frm.ImageFilePath = imagepath;
             // The built-in node is left out of the group choices, and the selected custom group,
             // if any, is offered as the default.

@@ -463,17 +463,17 @@ namespace SelnoRex
         {
             try
             {
-                CysabexSetLanguage.SetControlText(this, CysabexShowStringEnum.F186);
+                CysabexSetLanguage.SetControlText(this, 186);
 
-                CysabexSetLanguage.SetControlText(label1, CysabexShowStringEnum.F146);
-                CysabexSetLanguage.SetControlText(label3, CysabexShowStringEnum.F032);
-                CysabexSetLanguage.SetControlText(linkLabel1, CysabexShowStringEnum.F151);
-                CysabexSetLanguage.SetControlText(linkLabel2, CysabexShowStringEnum.F061);
-                CysabexSetLanguage.SetControlText(label2, CysabexShowStringEnum.F168);
-                CysabexSetLanguage.SetControlText(chk_Sign_Msg, CysabexShowStringEnum.F139);
+                CysabexSetLanguage.SetControlText(label1, 146);
+                CysabexSetLanguage.SetControlText(label3, 32);
+                CysabexSetLanguage.SetControlText(linkLabel1, 151);
+                CysabexSetLanguage.SetControlText(linkLabel2, 61);
+                CysabexSetLanguage.SetControlText(label2, 168);
+                CysabexSetLanguage.SetControlText(chk_Sign_Msg, 139);
 
-                CysabexSetLanguage.SetControlText(BtnCancel, CysabexShowStringEnum.F064);
-                CysabexSetLanguage.SetControlText(BtnLogin, CysabexShowStringEnum.F065);
+                CysabexSetLanguage.SetControlText(BtnCancel, 64);
+                CysabexSetLanguage.SetControlText(BtnLogin, 65);
             }
             catch { }
         }

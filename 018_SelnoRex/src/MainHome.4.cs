@@ -431,7 +431,7 @@ namespace SelnoRex
                     SetFriendNumCount(gtn);//更新组信息
                 }
                 // Raised outside the lock, and only after the state really changed.
-                this.OnUserUpdate((object)stn);
+                this.OnUserUpdate(stn);
             }
             catch (Exception err)
             {

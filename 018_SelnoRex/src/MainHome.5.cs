@@ -35,7 +35,7 @@ namespace SelnoRex
                         Thread.Sleep(2000);
                         if (ClientServerDataClass.TestConnectServer(ClientStaticDataClass.ServerIp, false))
                         {
-                            DataTable dt = ClientServerDataClass.ClientGetUserNo(ClientStaticDataClass.UserNo);
+                            string dt = ClientServerDataClass.ClientGetUserNo(ClientStaticDataClass.UserNo);
                             if (dt == null)
                             {
                                 Thread.Sleep(2000);

@@ -11,6 +11,7 @@ using CysabexStudioClass.Drawing;
 using BelreRio;
 using ValriLin;
 using PriteTix;
+using Plug_Ins;
 using BririTo;
 using ObvoNo;
 

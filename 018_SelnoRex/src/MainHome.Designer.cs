@@ -1,4 +1,5 @@
-﻿using System.Drawing;
+﻿using System;
+using System.Drawing;
 using System.Windows.Forms;
 using BririTo;
 
@@ -386,16 +387,22 @@ namespace SelnoRex
             this.AutoReTalkMenu.Items.AddRange(new ToolStripItem[] { this.取消回复ToolStripMenuItem1, this.工作中请勿打搅ToolStripMenuItem1, this.事务繁忙不便回复ToolStripMenuItem1, this.哈哈正在吃饭ToolStripMenuItem1, this.在休息请稍候ToolStripMenuItem1, this.自定义ToolStripMenuItem });
             this.取消回复ToolStripMenuItem1.Name = "取消回复ToolStripMenuItem1";
             this.取消回复ToolStripMenuItem1.Text = "取消回复";
+            this.取消回复ToolStripMenuItem1.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.工作中请勿打搅ToolStripMenuItem1.Name = "工作中请勿打搅ToolStripMenuItem1";
             this.工作中请勿打搅ToolStripMenuItem1.Text = "工作中，请勿打搅";
+            this.工作中请勿打搅ToolStripMenuItem1.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.事务繁忙不便回复ToolStripMenuItem1.Name = "事务繁忙不便回复ToolStripMenuItem1";
             this.事务繁忙不便回复ToolStripMenuItem1.Text = "事务繁忙，不便回复";
+            this.事务繁忙不便回复ToolStripMenuItem1.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.哈哈正在吃饭ToolStripMenuItem1.Name = "哈哈正在吃饭ToolStripMenuItem1";
             this.哈哈正在吃饭ToolStripMenuItem1.Text = "哈哈，正在吃饭";
+            this.哈哈正在吃饭ToolStripMenuItem1.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.在休息请稍候ToolStripMenuItem1.Name = "在休息请稍候ToolStripMenuItem1";
             this.在休息请稍候ToolStripMenuItem1.Text = "在休息，请稍候";
+            this.在休息请稍候ToolStripMenuItem1.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.自定义ToolStripMenuItem.Name = "自定义ToolStripMenuItem";
             this.自定义ToolStripMenuItem.Text = "自定义...";
+            this.自定义ToolStripMenuItem.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.FriendGroupDorpdownMenu.Items.AddRange(new ToolStripItem[] { this.添加联系人分组ToolStripMenuItem1, this.修改联系人分组ToolStripMenuItem, this.删除联系人分组ToolStripMenuItem, this.添加联系人ToolStripMenuItem1, this.群发联系人分组ToolStripMenuItem, this.邮件联系人分组ToolStripMenuItem, this.多人通讯联系人分组ToolStripMenuItem, this.toolStripMenuItem1, this.toolStripMenuItem3, this.取消ToolStripMenuItem1 });
             this.添加联系人分组ToolStripMenuItem1.Name = "添加联系人分组ToolStripMenuItem1";
             this.添加联系人分组ToolStripMenuItem1.Text = "添加联系人分组";
@@ -537,16 +544,22 @@ namespace SelnoRex
             this.自动回复ToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { this.取消回复ToolStripMenuItem, this.工作中请勿打搅ToolStripMenuItem, this.事务繁忙不便回复ToolStripMenuItem, this.哈哈正在吃饭ToolStripMenuItem, this.在休息请稍候ToolStripMenuItem, this.自定ToolStripMenuItem });
             this.取消回复ToolStripMenuItem.Name = "取消回复ToolStripMenuItem";
             this.取消回复ToolStripMenuItem.Text = "取消回复";
+            this.取消回复ToolStripMenuItem.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.工作中请勿打搅ToolStripMenuItem.Name = "工作中请勿打搅ToolStripMenuItem";
             this.工作中请勿打搅ToolStripMenuItem.Text = "工作中，请勿打搅";
+            this.工作中请勿打搅ToolStripMenuItem.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.事务繁忙不便回复ToolStripMenuItem.Name = "事务繁忙不便回复ToolStripMenuItem";
             this.事务繁忙不便回复ToolStripMenuItem.Text = "事务繁忙，不便回复";
+            this.事务繁忙不便回复ToolStripMenuItem.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.哈哈正在吃饭ToolStripMenuItem.Name = "哈哈正在吃饭ToolStripMenuItem";
             this.哈哈正在吃饭ToolStripMenuItem.Text = "哈哈，正在吃饭";
+            this.哈哈正在吃饭ToolStripMenuItem.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.在休息请稍候ToolStripMenuItem.Name = "在休息请稍候ToolStripMenuItem";
             this.在休息请稍候ToolStripMenuItem.Text = "在休息，请稍候";
+            this.在休息请稍候ToolStripMenuItem.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.自定ToolStripMenuItem.Name = "自定ToolStripMenuItem";
             this.自定ToolStripMenuItem.Text = "自定义...";
+            this.自定ToolStripMenuItem.Click += new System.EventHandler(this.AutoReTalkMenu_Click);
             this.ShortMainMenuStrip.Name = "ShortMainMenuStrip";
             this.UserDorpdownMenu.Name = "UserDorpdownMenu";
             this.UserStateMenuStrip.Name = "UserStateMenuStrip";
@@ -895,6 +908,12 @@ namespace SelnoRex
             this.UsFaceList.ImageSize = new Size(40, 40);
             this.UsFaceSmallList.ColorDepth = ColorDepth.Depth32Bit;
             this.UsFaceSmallList.ImageSize = new Size(20, 20);
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainHome));
+            foreach (string key in new string[] { "在线", "正忙", "下线", "Web", "手机", "Group", "消息", "Group1", "Group2", "Group3" })
+            {
+                this.UsFaceList.Images.Add(key, (Image)resources.GetObject("UsFace." + key));
+                this.UsFaceSmallList.Images.Add(key, (Image)resources.GetObject("UsFaceSmall." + key));
+            }
             this.MainMdiIcon.Text = "SelnoRex";
             this.ClientSize = new Size(268, 620);
             this.MinimumSize = new Size(220, 400);

@@ -19,6 +19,7 @@ using ObvoNo;
 using BelreRio;
 using LordaRa;
 using PriteTix;
+using Plug_Ins;
 using ValriLin;
 
 
@@ -698,7 +699,7 @@ namespace SelnoRex
                 //显示企业结构
                 try
                 {
-                    if (Boolean.Parse(BelreRio.SystemConfig.GetConfig("StartShowStract")))
+                    if (Boolean.Parse(SystemConfig.GetConfig("StartShowStract")))
                     {
                         PanelStructureTitle_MouseClick(PanelStructureTitle, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                     }
@@ -736,11 +737,11 @@ namespace SelnoRex
         {
             try
             {
-                if (File.Exists(BelreRio.ClientStaticDataClass.GetUserFolder + "\\UserTemp.log"))
+                if (File.Exists(ClientStaticDataClass.GetUserFolder + "\\UserTemp.log"))
                 {
                     return false;
                 }
-                File.AppendAllText(BelreRio.ClientStaticDataClass.GetUserFolder + "\\UserTemp.log", "");
+                File.AppendAllText(ClientStaticDataClass.GetUserFolder + "\\UserTemp.log", "");
                 UserFirstLoginShowInfo ul = new UserFirstLoginShowInfo();
                 ul.ShowDialog();
                 ul.Dispose();
@@ -836,7 +837,7 @@ namespace SelnoRex
                 Thread.Sleep(200);
 
                 //权限控制隐身模式
-                if (ClientStaticDataClass.UserOnline == BelreRio.UserOnlineState.Hide)
+                if (ClientStaticDataClass.UserOnline == UserOnlineState.Hide)
                 {
                     //检查有无隐身权限，不存在执行
                     if (SelnoRex_UserRole_Class.GetRoleItemBoolValue("禁止隐身"))

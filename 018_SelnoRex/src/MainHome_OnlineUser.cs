@@ -451,7 +451,7 @@ namespace SelnoRex
             try
             {
                 if (ClientStaticDataClass.ServerOnline == false) { return; }
-                if (ClientServerDataClass.ClientSetUserOnline(ClientStaticDataClass.UserNo, ((int)ClientStaticDataClass.UserOnline).ToString(), ValriLin.STcpConn.TcpClientToServer.ID) == false)
+                if (ClientServerDataClass.ClientSetUserOnline(ClientStaticDataClass.UserNo, ((int)ClientStaticDataClass.UserOnline).ToString(), STcpConn.TcpClientToServer.ID) == false)
                 {
                     ClientStaticDataClass.LogWrite("设置在线状态失败!"); return;
                 }

@@ -784,7 +784,7 @@ namespace SelnoRex
                 {
                     return;
                 }
-                FaceAddForm fadd = new FaceAddForm();
+                FaceModifyForm fadd = new FaceModifyForm();
                 fadd.ImageFilePath = SourceFile;
                 // Each top-level folder under the custom emoticon folder becomes a group choice;
                 // only the last path segment is kept, e.g. X\Work gives Work.

@@ -11,6 +11,7 @@ using System.Web;
 using System.Drawing;
 using System.Net.Sockets;
 using PriteTix;
+using Plug_Ins;
 
 
 namespace SelnoRex

@@ -1053,7 +1053,7 @@ namespace SelnoRex
                 {
                     return;
                 }
-                FaceAddForm faf = new FaceAddForm();
+                FaceModifyForm faf = new FaceModifyForm();
                 faf.ImageFilePath = fp;
                 string[] guss = Directory.GetDirectories(ClientStaticDataClass.GetUserCustomFaceFolder, "*.*", SearchOption.TopDirectoryOnly);
                 foreach (string g in guss)

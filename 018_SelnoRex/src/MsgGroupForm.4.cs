@@ -373,7 +373,7 @@ namespace SelnoRex
                     // which case the localized string replaces it; the same pattern recurs below.
                     if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                     {
-                        _NoStr = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_347);
+                        _NoStr = CysabexSetLanguage.GetShowString(347);
                     }
                     this.ShowMsgToShowBox(_NoStr, SelnoRex_UserMsg_Type.Normal);
                     return;
@@ -405,7 +405,7 @@ namespace SelnoRex
                         string _WarmingMsg = "文件发送大小超过权限设置!";
                         if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                         {
-                            _WarmingMsg = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_804);
+                            _WarmingMsg = CysabexSetLanguage.GetShowString(804);
                         }
                         CysabexStudioClass.Dialog.ShowMsgBox(_WarmingMsg, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                         return;
@@ -466,10 +466,10 @@ namespace SelnoRex
             string d = "发送成功，等待用户接收。";
             if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
-                a = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_355);
-                b = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_359);
-                c = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_360);
-                d = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_723);
+                a = CysabexSetLanguage.GetShowString(355);
+                b = CysabexSetLanguage.GetShowString(359);
+                c = CysabexSetLanguage.GetShowString(360);
+                d = CysabexSetLanguage.GetShowString(723);
 
             }
             // The local confirmation names only the first file plus the total count, e.g.
@@ -530,10 +530,10 @@ namespace SelnoRex
             string d = "发送成功，等待用户接收。";
             if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
             {
-                a = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_355);
-                b = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_359);
-                c = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_360);
-                d = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_723);
+                a = CysabexSetLanguage.GetShowString(355);
+                b = CysabexSetLanguage.GetShowString(359);
+                c = CysabexSetLanguage.GetShowString(360);
+                d = CysabexSetLanguage.GetShowString(723);
 
             }
             string str = "<Font color=#009900>" + a + System.IO.Path.GetFileName(files[0]) + "[" + b + ":" + files.Length.ToString() + c + "]，" + d + "</Font>";
@@ -649,10 +649,10 @@ namespace SelnoRex
                 string e = "请接收...";
                 if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
-                    b = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_568);
-                    c = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_359);
-                    d = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_360);
-                    e = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_724);
+                    b = CysabexSetLanguage.GetShowString(568);
+                    c = CysabexSetLanguage.GetShowString(359);
+                    d = CysabexSetLanguage.GetShowString(360);
+                    e = CysabexSetLanguage.GetShowString(724);
 
                 }
                 // The path comes from another client's record, so it is HTML-encoded before going
@@ -705,14 +705,14 @@ namespace SelnoRex
                 string forward = "转发";
                 if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
                 {
-                    a = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_355);
-                    b = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_726);
-                    c = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_379);
-                    d = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_725);
-                    e = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_288);
-                    f2 = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_377);
-                    g = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_727);
-                    forward = CysabexSetLanguage.GetShowString(CysabexSetLanguage.StringID.M_StringID_809);
+                    a = CysabexSetLanguage.GetShowString(355);
+                    b = CysabexSetLanguage.GetShowString(726);
+                    c = CysabexSetLanguage.GetShowString(379);
+                    d = CysabexSetLanguage.GetShowString(725);
+                    e = CysabexSetLanguage.GetShowString(288);
+                    f2 = CysabexSetLanguage.GetShowString(377);
+                    g = CysabexSetLanguage.GetShowString(727);
+                    forward = CysabexSetLanguage.GetShowString(809);
 
                 }
                 switch (sendflag)

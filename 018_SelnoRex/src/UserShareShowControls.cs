@@ -175,7 +175,7 @@ namespace SelnoRex
         // Detail stays empty here, unlike the per-share request sent on double-click.
         ms.Id = Guid.NewGuid().ToString("N");
         ms.DataHead = "USFD";
-        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetShareList).ToString();   // 表示获取共享列表
+        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetFolderList).ToString();   // 表示获取共享列表
         ms.UserNo = ClientStaticDataClass.UserNo;
         ms.ToUserNo = Stn._UserNo;
         MT.SendDataToServer(ms);
@@ -249,7 +249,7 @@ namespace SelnoRex
         ms.DataHead = "USFD";
         // Putting the share id in Detail narrows the same GetShareList command to that one share.
         ms.Detail = Encoding.UTF8.GetBytes(e.Node.Name);
-        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetShareList).ToString();   // 表示获取共享列表
+        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetFolderList).ToString();   // 表示获取共享列表
         ms.UserNo = ClientStaticDataClass.UserNo;
         ms.ToUserNo = Stn._UserNo;
         MT.SendDataToServer(ms);
@@ -358,7 +358,7 @@ namespace SelnoRex
           ms.Id = rootnode.Name;
           ms.DataHead = "USFD";
           ms.Detail = Encoding.UTF8.GetBytes(path);
-          ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetFilesList).ToString();
+          ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetFileList).ToString();
           ms.UserNo = ClientStaticDataClass.UserNo;
           ms.ToUserNo = Stn._UserNo;
           MT.SendDataToServer(ms);
@@ -477,7 +477,7 @@ namespace SelnoRex
         // Detail holds the share id and the path separated by a newline; the other changing
         // commands extend this layout with more newline-separated fields.
         ms.Detail = Encoding.UTF8.GetBytes(rootnode.Name + "\n" + path);
-        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.AddFolder).ToString();
+        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetCreateFolder).ToString();
         ms.UserNo = ClientStaticDataClass.UserNo;
         ms.ToUserNo = Stn._UserNo;
 
@@ -587,7 +587,7 @@ namespace SelnoRex
         ms.DataHead = "USFD";
         // Sends the share id, the old path and the new path on three lines.
         ms.Detail = Encoding.UTF8.GetBytes(rootnode.Name + "\n" + path + "\n" + path2);
-        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.RenameFolder).ToString();
+        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetRenameFolder).ToString();
         ms.UserNo = ClientStaticDataClass.UserNo;
         ms.ToUserNo = Stn._UserNo;
 
@@ -763,7 +763,7 @@ namespace SelnoRex
           // folder path plus the label. For folder "\A", renaming "x.txt" to "y.txt" sends
           // "\A\x.txt" and "\A\y.txt".
           ms.Detail = Encoding.UTF8.GetBytes(rootnode.Name + "\n" + path + "\\" + lv_doc_FileList.SelectedItems[0].Text + "\n" + path + "\\" + e.Label);
-          ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.RenameFile).ToString();
+          ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetRenameFile).ToString();
           ms.UserNo = ClientStaticDataClass.UserNo;
           ms.ToUserNo = Stn._UserNo;
 
@@ -844,7 +844,7 @@ namespace SelnoRex
           // The third line is "False" for this folder request and "True" for the file-list request
           // below; both use the same DelFile command.
           ms.Detail = Encoding.UTF8.GetBytes(rootnode.Name + "\n" + path + "\nFalse");
-          ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.DelFile).ToString();
+          ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetDeleteFile).ToString();
           ms.UserNo = ClientStaticDataClass.UserNo;
           ms.ToUserNo = Stn._UserNo;
 
@@ -953,7 +953,7 @@ namespace SelnoRex
           ms.Id = id;
           ms.DataHead = "USFD";
           ms.Detail = Encoding.UTF8.GetBytes(rootnode.Name + "\n" + files + "\nTrue");
-          ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.DelFile).ToString();
+          ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetDeleteFile).ToString();
           ms.UserNo = ClientStaticDataClass.UserNo;
           ms.ToUserNo = Stn._UserNo;
 
@@ -1220,7 +1220,7 @@ namespace SelnoRex
         ms.Id = id;
         ms.DataHead = "USFD";
         ms.Detail = Encoding.UTF8.GetBytes(rootnode.Name + "\n" + file + "\n" + file2);
-        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.MoveFiles).ToString();
+        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetFileMove).ToString();
         ms.UserNo = ClientStaticDataClass.UserNo;
         ms.ToUserNo = Stn._UserNo;
 
@@ -1313,7 +1313,7 @@ namespace SelnoRex
         ms.Id = id;
         ms.DataHead = "USFD";
         ms.Detail = Encoding.UTF8.GetBytes(rootnode.Name + "\n" + path + "\n" + path2);
-        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.MoveFolder).ToString();
+        ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetFolderMove).ToString();
         ms.UserNo = ClientStaticDataClass.UserNo;
         ms.ToUserNo = Stn._UserNo;
 
@@ -1658,7 +1658,7 @@ namespace SelnoRex
                 ms.Id = us._ShareId;
                 ms.DataHead = "USFD";
                 ms.Detail = Encoding.UTF8.GetBytes(us._SharePath);
-                ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetFilesList).ToString();
+                ms.OtherData = ((int)UserShareStaticClass.UserShareCommand.GetFileList).ToString();
                 ms.UserNo = ClientStaticDataClass.UserNo;
                 ms.ToUserNo = Stn._UserNo;
                 MT.SendDataToServer(ms);

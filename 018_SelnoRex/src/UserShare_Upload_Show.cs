@@ -86,7 +86,7 @@ namespace SelnoRex
 			try
 			{ 
 				string username = _UserNo;//显示用户名
-				CysabexUserTreeNode node = MT.FindTreeNode(_UserNo,ObjectTypeID.User);//显示用户名
+				CysabexUserTreeNode node = MT.FindTreeNode(_UserNo,(int)ObjectTypeID.User);//显示用户名
 				if(node != null)
 				{
 					username = node.Text;

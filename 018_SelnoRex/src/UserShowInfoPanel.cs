@@ -13,6 +13,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using CysabexStudioClass.Drawing;
 using BririTo;
+using Plug_Ins;
 
 namespace SelnoRex
 {

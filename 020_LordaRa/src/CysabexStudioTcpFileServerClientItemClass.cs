@@ -252,6 +252,7 @@ namespace LordaRa
                 if (!IsWithin(DocumentFilePath, savepath) || !IsWithin(savepath, save_filename))
                 {
                     recvFinishRecall(1, false);
+                    System.Threading.Thread.Sleep(2000);
                     Close();
                     return false;
                 }

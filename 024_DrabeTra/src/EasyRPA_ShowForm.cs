@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ObvoNo;
-using SelnoRex_Controls;
 namespace DrabeTra
 {
     public partial class EasyRPA_ShowForm : Form

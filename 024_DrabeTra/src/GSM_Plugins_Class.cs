@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.Threading;
 using PriteTix;
 using CysabexStudioClass;
-using BririTo;
 
 namespace DrabeTra
 {
@@ -445,11 +444,11 @@ namespace DrabeTra
                 // HH.mm.ss.xml. The file name uses dots because Windows file names cannot contain
                 // ':'. Two messages logged in the same second get the same name, and the later
                 // write replaces the earlier one.
-                string filePath = GetAPPFolder + @"\" + DateTime.Now.ToString("yyyy-MM-dd");
+                string filePath = Path.Combine(GetAPPFolder, DateTime.Now.ToString("yyyy-MM-dd"));
                 Directory.CreateDirectory(filePath);
                 // WriteSchema stores the column definitions in the file, so DataTable.ReadXml can
                 // load it without a predefined table.
-                gsm_Table.WriteXml(filePath + @"\" + DateTime.Now.ToString("yyyy-MM-dd HH.mm.ss") + ".xml", System.Data.XmlWriteMode.WriteSchema);
+                gsm_Table.WriteXml(Path.Combine(filePath, DateTime.Now.ToString("yyyy-MM-dd HH.mm.ss") + ".xml"), System.Data.XmlWriteMode.WriteSchema);
                 gsm_Table.Dispose();
 
                 // Wire format: "GSM-MSG", sender no, sender name, recipient no, recipient name,
@@ -467,7 +466,7 @@ namespace DrabeTra
                 CysabexSendEventArgs send_e = new CysabexSendEventArgs();
                 send_e.SenderID = _userno;
                 send_e.ToUserID = toUserNo;
-                send_e.SendToType = CysabexSendtoType.ToUserId;
+                send_e.SendToType = CysabexSendtoType.SendToSevice;
                 send_e.SendBytes = Encoding.UTF8.GetBytes(_Sb.ToString());
                 OnSendDate(this, send_e);
             }
@@ -485,7 +484,7 @@ namespace DrabeTra
         {
             get
             {
-                string strdir = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\SelnoRex" + @"\" + GSM_Plugins_Class._userno + @"\" + "GSM_Msg";
+                string strdir = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "SelnoRex", "" + GSM_Plugins_Class._userno, "GSM_Msg");
                 try
                 {
                     if (!Directory.Exists(strdir))
@@ -533,9 +532,9 @@ namespace DrabeTra
                 dr["DateTime"] = WriteMsgDate;
                 gsm_Table.Rows.Add(dr);
                 
-                string filePath = GetAPPFolder + @"\" + DateTime.Now.ToString("yyyy-MM-dd");
+                string filePath = Path.Combine(GetAPPFolder, DateTime.Now.ToString("yyyy-MM-dd"));
                 Directory.CreateDirectory(filePath);
-                gsm_Table.WriteXml(filePath + @"\" + DateTime.Now.ToString("yyyy-MM-dd HH.mm.ss") + ".xml", System.Data.XmlWriteMode.WriteSchema);
+                gsm_Table.WriteXml(Path.Combine(filePath, DateTime.Now.ToString("yyyy-MM-dd HH.mm.ss") + ".xml"), System.Data.XmlWriteMode.WriteSchema);
                 gsm_Table.Dispose();
             }
             catch { }

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing;
 using System.Net.Sockets;
-using ObvoNo;
 using PriteTix;
 
 namespace DrabeTra
@@ -41,7 +40,7 @@ namespace DrabeTra
             try
             {
                 //启动SisenRc
-                System.Diagnostics.Process.Start(Application.StartupPath + @"\CysabexRc\CysabexRc.exe");
+                System.Diagnostics.Process.Start(System.IO.Path.Combine(Application.StartupPath, "CysabexRc", "CysabexRc.exe"));
             }
             catch
             {

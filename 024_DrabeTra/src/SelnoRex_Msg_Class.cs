@@ -22,7 +22,7 @@ namespace DrabeTra
                     _MsgWatcher.EnableRaisingEvents = false;
                     _MsgWatcher.Dispose();
                 }
-                string folder = SelnoRex_ASystemMsg_Plugins.GetMsgFolder + "\\MsgCommand";
+                string folder = Path.Combine(SelnoRex_ASystemMsg_Plugins.GetMsgFolder, "MsgCommand");
                 if (!Directory.Exists(folder))
                 {
                     Directory.CreateDirectory(folder);
@@ -150,7 +150,7 @@ namespace DrabeTra
                         sendmsg.ToUserID = touserno;
                         sendmsg.SenderID = MT._UserNo;
                         sendmsg.SendBytes = Encoding.UTF8.GetBytes(msg);
-                        sendmsg.SendToType = CysabexSendtoType.OneUser;
+                        sendmsg.SendToType = CysabexSendtoType.SendToUser;
                         sendmsg.IsMsg = true;
                         sendmsg.Detail = msg;
                         MT.SendMsg(sendmsg);
@@ -224,7 +224,7 @@ namespace DrabeTra
                         sendmsg.ToUserID = usrno;
                         sendmsg.SenderID = MT._UserNo;
                         sendmsg.SendBytes = Encoding.UTF8.GetBytes(cmds[2]);
-                        sendmsg.SendToType = CysabexSendtoType.OneUser;
+                        sendmsg.SendToType = CysabexSendtoType.SendToUser;
                         sendmsg.IsMsg = true;
                         sendmsg.Detail = cmds[2];
                         MT.SendMsg(sendmsg);

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Threading;
 using System.Net;
 using System.IO;
-using ObvoNo;
 using PriteTix;
 
 namespace DrabeTra
@@ -49,9 +48,9 @@ namespace DrabeTra
             {
                 // The display name comes from the ID's .ini file when it exists and is not blank,
                 // read in the system ANSI code page; otherwise the default name is used.
-                if (File.Exists(Application.StartupPath + @"\Plug_Ins\Abet_File\" + this._ID + ".ini"))
+                if (File.Exists(Path.Combine(Application.StartupPath, "Plug_Ins", "Abet_File", this._ID + ".ini")))
                 {
-                    string strA = File.ReadAllText(Application.StartupPath + @"\Plug_Ins\Abet_File\" + this._ID + ".ini", Encoding.Default);
+                    string strA = File.ReadAllText(Path.Combine(Application.StartupPath, "Plug_Ins", "Abet_File", this._ID + ".ini"), Encoding.Default);
                     if (strA.Trim() != "")
                     {
                         tmpString = strA;
@@ -209,9 +208,9 @@ namespace DrabeTra
             {
                 //检查是否有指定地址的文件
                 //如果有就以此构造链接地址
-                if (File.Exists(Application.StartupPath + @"\Plug_Ins\Abet_File\" + this._ID + ".txt"))
+                if (File.Exists(Path.Combine(Application.StartupPath, "Plug_Ins", "Abet_File", this._ID + ".txt")))
                 {
-                    string strA = File.ReadAllText(Application.StartupPath + @"\Plug_Ins\Abet_File\" + this._ID + ".txt", Encoding.Default);
+                    string strA = File.ReadAllText(Path.Combine(Application.StartupPath, "Plug_Ins", "Abet_File", this._ID + ".txt"), Encoding.Default);
                     // A non-blank ID .txt file supplies the base address, and the user number is
                     // appended as a query, so for user 1001 the result is the file text followed
                     // by ?userno=1001.
@@ -233,12 +232,12 @@ namespace DrabeTra
             try
             {
                 //检查是否有端口文件
-                if (File.Exists(GetSelnoRexFolder + "\\UpdatePort.ini"))
+                if (File.Exists(Path.Combine(GetSelnoRexFolder, "UpdatePort.ini")))
                 {
                     // A port file that does not parse as an integer is ignored, keeping the
                     // address without a port. With port 8080 and user 7 the path becomes
                     // host:8080/SelnoRex_News/?userno=7.
-                    int myport = int.Parse(File.ReadAllText(GetSelnoRexFolder + "\\UpdatePort.ini", Encoding.Default));
+                    int myport = int.Parse(File.ReadAllText(Path.Combine(GetSelnoRexFolder, "UpdatePort.ini"), Encoding.Default));
                     _returntmp = "http://" + this._serverip + ":" + myport.ToString() + "/SelnoRex_News/?userno=" + this._userno;
                 }
             }
@@ -276,7 +275,7 @@ namespace DrabeTra
             {
                 // The SelnoRex folder under Documents is created on first read. A failure to
                 // create it is ignored, and the path is still returned.
-                string filepath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + @"\SelnoRex";
+                string filepath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "SelnoRex");
                 try
                 {
                     if (!(System.IO.Directory.Exists(filepath)))

@@ -20,13 +20,13 @@ using System.Windows.Forms;
 namespace TorbeMex {
 	public class MiviLix_Static_Class {
 		public static bool IsAccessUser(string userid) {
-			if(!System.IO.File.Exists(Application.StartupPath + "\\UserConfig.ini")) {
+			if(!System.IO.File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserConfig.ini"))) {
 				return false;
 			}
             string ReadString = null;
 			StreamReader sr = null;
 			try {
-				sr = new StreamReader(Application.StartupPath + "\\UserConfig.ini", Encoding.UTF8);
+				sr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserConfig.ini"), Encoding.UTF8);
 				ReadString = sr.ReadToEnd();
 			} catch {
 			}
@@ -92,7 +92,7 @@ namespace TorbeMex {
 		/// <returns></returns>
 		public DataTable GetRoomList() {
 			//创建会议组列表
-			string StartPath = Application.StartupPath + "\\RoomList";
+			string StartPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList");
 			DataTable Rv = new DataTable("RoomList");
 			Rv.Columns.Add("RoomID");
 			Rv.Columns.Add("RoomName");
@@ -105,9 +105,9 @@ namespace TorbeMex {
 			try {
 				string[] RoomList = Directory.GetDirectories(StartPath, "*.*", SearchOption.TopDirectoryOnly);
 				for(int i = 0; i < RoomList.Length; i ++) {
-					if(File.Exists(RoomList[i] + "\\RoomInfo.xml")) {
+					if(File.Exists(Path.Combine(RoomList[i], "RoomInfo.xml"))) {
 						DataTable TempTable = new DataTable();
-						TempTable.ReadXml(RoomList[i] + "\\RoomInfo.xml");
+						TempTable.ReadXml(Path.Combine(RoomList[i], "RoomInfo.xml"));
 						DataRow r = Rv.NewRow();
 						r["RoomId"] = TempTable.Rows[0]["RoomId"].ToString();
 						r["RoomName"] = TempTable.Rows[0]["RoomName"].ToString();
@@ -141,8 +141,8 @@ namespace TorbeMex {
 						return false;
 					}
 				}
-				string StartPath = Application.StartupPath + "\\RoomList\\" + RoomId;
-				if(!IsUnderFolder(Application.StartupPath + "\\RoomList", StartPath)) {
+				string StartPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList", RoomId);
+				if(!IsUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList"), StartPath)) {
 					return false;
 				}
 				if(Directory.Exists(StartPath)) {
@@ -173,7 +173,7 @@ namespace TorbeMex {
 				r["RoomType"] = RoomType;
 				PMTable.Rows.Add(r);
 				//存储文件
-				PMTable.WriteXml(StartPath + "\\RoomInfo.xml", XmlWriteMode.WriteSchema);
+				PMTable.WriteXml(Path.Combine(StartPath, "RoomInfo.xml"), XmlWriteMode.WriteSchema);
 				PMTable.Dispose();
 				return true;
 			} catch {
@@ -194,15 +194,15 @@ namespace TorbeMex {
 					return false;
 				}
 
-				string StartPath = Application.StartupPath + "\\RoomList\\" + RoomId;
-				if(!IsUnderFolder(Application.StartupPath + "\\RoomList", StartPath)) {
+				string StartPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList", RoomId);
+				if(!IsUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList"), StartPath)) {
 					return false;
 				}
 				if(!Directory.Exists(StartPath)) {
 					return false;
 				}
 				DataTable PMTable = new DataTable();
-				PMTable.ReadXml(StartPath + "\\RoomInfo.xml");
+				PMTable.ReadXml(Path.Combine(StartPath, "RoomInfo.xml"));
 				if(PMTable.Rows.Count == 0) {
 					PMTable.Dispose();
 					return false;
@@ -221,7 +221,7 @@ namespace TorbeMex {
 				return true;
 			} catch {
 			}
-			return true;
+			return false;
 		}
 
 		/// <summary>
@@ -285,8 +285,8 @@ namespace TorbeMex {
 		/// <param name="RoomId">会议组ID</param>
 		/// <returns></returns>
 		public DataTable GetRoomUserList(string RoomId) {
-			string StartPath = Application.StartupPath + "\\RoomList\\" + RoomId;
-			if(!IsUnderFolder(Application.StartupPath + "\\RoomList", StartPath) || !Directory.Exists(StartPath)) {
+			string StartPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList", RoomId);
+			if(!IsUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList"), StartPath) || !Directory.Exists(StartPath)) {
 				return null;
 			}
 			DataTable UserList = new DataTable("UserList");
@@ -296,9 +296,9 @@ namespace TorbeMex {
 			//枚举当前目录中的文件
 			string[] RoomList = Directory.GetDirectories(StartPath, "*.*", SearchOption.TopDirectoryOnly);
 			for(int i = 0; i < RoomList.Length; i ++) {
-				if(File.Exists(RoomList[i] + "\\userinfo.info")) {
+				if(File.Exists(Path.Combine(RoomList[i], "userinfo.info"))) {
 					try {
-						StreamReader sr = new StreamReader(RoomList[i] + "\\userinfo.info");
+						StreamReader sr = new StreamReader(Path.Combine(RoomList[i], "userinfo.info"));
 						DataRow r = UserList.NewRow();
 						r["UserId"] = sr.ReadLine();
 						r["UserName"] = sr.ReadLine();
@@ -345,28 +345,28 @@ namespace TorbeMex {
 					}
 				}
 
-				string StartPath = Application.StartupPath + "\\RoomList\\" + RoomId;
+				string StartPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList", RoomId);
 				if(!Directory.Exists(StartPath)) {
 					return false;
 				}
-				if(!File.Exists(StartPath + "\\RoomInfo.xml")) {
+				if(!File.Exists(Path.Combine(StartPath, "RoomInfo.xml"))) {
 					return false;
 				}
 
-				if(!IsUnderFolder(Application.StartupPath + "\\RoomList", StartPath)) {
+				if(!IsUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList"), StartPath)) {
 					return false;
 				}
 
 				if(IsDefault) {
 					DataTable RTRTable = GetRoomUserList(RoomId);
-					if(RTRTable.Rows.Count > 22) {
+					if(RTRTable.Rows.Count >= 22) {
 						RTRTable.Dispose();
 						return false;
 					}
 				}
 
 				DataTable PMTable = new DataTable();
-				PMTable.ReadXml(StartPath + "\\RoomInfo.xml");
+				PMTable.ReadXml(Path.Combine(StartPath, "RoomInfo.xml"));
 				if(PMTable.Rows.Count == 0) {
 					PMTable.Dispose();
 					return false;
@@ -377,18 +377,18 @@ namespace TorbeMex {
 				}
 
 				PMTable.Dispose();
-				if(!IsUnderFolder(StartPath, StartPath + "\\" + UserId)) {
+				if(!IsUnderFolder(StartPath, Path.Combine(StartPath, UserId))) {
 					return false;
 				}
-				Directory.CreateDirectory(StartPath + "\\" + UserId);
-				StreamWriter sw = new StreamWriter(StartPath + "\\" + UserId + "\\userinfo.info", false, Encoding.UTF8);
+				Directory.CreateDirectory(Path.Combine(StartPath, UserId));
+				StreamWriter sw = new StreamWriter(Path.Combine(StartPath, UserId, "userinfo.info"), false, Encoding.UTF8);
 				sw.WriteLine(UserId);
 				sw.WriteLine(UserName);
 				sw.Dispose();
 				return true;
 			} catch {
 			}
-			return true;
+			return false;
 		}
 
 		/// <summary>
@@ -401,11 +401,11 @@ namespace TorbeMex {
 				if(UserId == null) {
 					return;
 				}
-				string StartPath = Application.StartupPath + "\\RoomList\\" + RoomId + "\\" + UserId;
-				if(!IsUnderFolder(Application.StartupPath + "\\RoomList", Application.StartupPath + "\\RoomList\\" + RoomId)) {
+				string StartPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList", RoomId, UserId);
+				if(!IsUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList"), Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList", RoomId))) {
 					return;
 				}
-				if(!IsUnderFolder(Application.StartupPath + "\\RoomList\\" + RoomId, StartPath)) {
+				if(!IsUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList", RoomId), StartPath)) {
 					return;
 				}
 				if(!Directory.Exists(StartPath)) {
@@ -439,7 +439,7 @@ namespace TorbeMex {
 					return;
 				}
 
-				string BasePath = Application.StartupPath + "\\RoomList";
+				string BasePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "RoomList");
 				string[] DirList = Directory.GetDirectories(BasePath, UserId, SearchOption.AllDirectories);
 				for(int i = 0; i < DirList.Length; i ++) {
 					try {
@@ -470,8 +470,8 @@ namespace TorbeMex {
 		/// </summary>
 		private static bool IsUnderFolder(string baseFolder, string path) {
 			try {
-				string root = Path.GetFullPath(baseFolder).TrimEnd('\\') + "\\";
-				string full = Path.GetFullPath(path).TrimEnd('\\');
+				string root = Path.GetFullPath(baseFolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+				string full = Path.GetFullPath(path).TrimEnd(Path.DirectorySeparatorChar);
 				return full.Length > root.Length && full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
 			} catch {
 				return false;
