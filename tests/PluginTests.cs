@@ -217,6 +217,7 @@ namespace SelnoRex.Tests
             {
                 server.StopService();
                 host.Close();
+                Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SelnoRex", "smsa"), true); // the plug-in's SMS log
             }
         }
 
@@ -403,7 +404,7 @@ namespace SelnoRex.Tests
             {
                 Ui.Get<TextBox>(f, "txtUserPass").Text = password;
                 Ui.Get<Button>(f, "btnOK").PerformClick();
-                if (f.Visible) Ui.Get<Button>(f, "btnCancel").PerformClick();
+                if (f.DialogResult != DialogResult.OK) Ui.Get<Button>(f, "btnCancel").PerformClick();
             });
             plugin._Show();
             return Ui.Open<WelvaTo.Remote_Manager_Client>();

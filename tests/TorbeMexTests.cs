@@ -137,7 +137,8 @@ namespace SelnoRex.Tests
             if (!BririToTests.Find(Room, "panl_userPanl").Visible) Click(Room, "btn_UserSet"); // the user list (与会人员)
             DataGrid g = (DataGrid)BririToTests.Find(Room, "dataUserList");
             BririToTests.Pump(300);
-            foreach (var fi in typeof(DataGrid).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)) if (fi.Name.ToLower().Contains("row") || fi.Name.Contains("list") || fi.Name.Contains("manager")) { object v = fi.GetValue(g); Console.WriteLine("  " + fi.Name + "=" + (v is Array ? "len " + ((Array)v).Length : v)); }
+            CurrencyManager lm = (CurrencyManager)typeof(DataGrid).GetField("list_manager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(g);
+            Console.WriteLine("lm count " + lm.Count + " same " + ReferenceEquals(lm, g.BindingContext[g.DataSource, g.DataMember]) + " list " + lm.List.GetType() + " " + ReferenceEquals(lm.List, RoomUsers.DefaultView));
             Console.WriteLine(Snc._UserId + " VRC " + g.VisibleRowCount + " vis " + g.Visible + " h " + g.Height + " hc " + g.IsHandleCreated + " rows " + RoomUsers.Rows.Count + " bm " + g.BindingContext[g.DataSource, g.DataMember].Count);
             g.CurrentCell = new DataGridCell(RoomUsers.Rows.IndexOf(RoomUsers.Select("UserId='" + userId + "'")[0]), 1); // the name column
         }
@@ -298,7 +299,14 @@ namespace SelnoRex.Tests
             b.Login(d);
             b.Enter(d, room, "pw3");
             a.Enter(d, room, "pw3");
-            a.Deliver(b);
+            {
+                DataGrid g = (DataGrid)BririToTests.Find(b.Room, "dataUserList");
+                FieldInfo rf = typeof(DataGrid).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic);
+                Console.WriteLine("before deliver rows " + ((Array)rf.GetValue(g)).Length);
+                g.CurrentCellChanged += (s, e) => Console.WriteLine("  ccc " + ((Array)rf.GetValue(g)).Length + " " + Environment.StackTrace);
+                a.Deliver(b);
+                Console.WriteLine("after deliver rows " + ((Array)rf.GetValue(g)).Length);
+            }
             return room;
         }
 

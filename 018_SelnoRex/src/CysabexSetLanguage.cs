@@ -43,7 +43,7 @@ namespace SelnoRex
             {
                 // Only .xml files directly inside the Language folder are listed. If the folder is
                 // missing, this throws and the method returns null.
-                string[] filelist = Directory.GetFiles(Application.StartupPath + @"\Language\", "*.xml", SearchOption.TopDirectoryOnly);
+                string[] filelist = Directory.GetFiles(Path.Combine(Application.StartupPath, "Language"), "*.xml", SearchOption.TopDirectoryOnly);
                 DataTable detable = new DataTable();
                 detable.Columns.Add("LanguageName");
                 detable.Columns.Add("LanguagePath");

@@ -190,7 +190,13 @@ namespace SelnoRex
             try
             {
                 LoadLanguage();
-                Visible = false;
+                BeginInvoke(new MyVoid(delegate
+                {
+                    if (!IsLogin)
+                    {
+                        Visible = false;
+                    }
+                }));
                 ThreadPool.QueueUserWorkItem(new WaitCallback(FormLoad_Fun));
             }
             catch (Exception ex)

@@ -883,7 +883,7 @@ namespace SelnoRex
                 {
                 }
                 //创建当前更新XML文件处理
-                string updatexmlfilepath = Application.StartupPath + "\\SelnoRexUpdate.xml";
+                string updatexmlfilepath = Path.Combine(Application.StartupPath, "SelnoRexUpdate.xml");
                 DataSet ds = new DataSet();
                 ds.ReadXml(updatexmlfilepath);
                 //URLHTTP地址获取
@@ -892,7 +892,7 @@ namespace SelnoRex
                 //删除目标端口配置文件
                 try
                 {
-                    File.Delete(ClientStaticDataClass.GetSelnoRexDataFolder + "\\UpdatePort.ini");
+                    File.Delete(Path.Combine(ClientStaticDataClass.GetSelnoRexDataFolder, "UpdatePort.ini"));
                 }
                 catch { 
                 }
@@ -908,7 +908,7 @@ namespace SelnoRex
                     try
                     {
                         //记录端口，以便相对data文件夹中下载内容
-                        File.AppendAllText(ClientStaticDataClass.GetSelnoRexDataFolder + "\\UpdatePort.ini", intval.ToString(), Encoding.Default);
+                        File.AppendAllText(Path.Combine(ClientStaticDataClass.GetSelnoRexDataFolder, "UpdatePort.ini"), intval.ToString(), Encoding.Default);
                     }
                     catch
                     {
@@ -919,13 +919,13 @@ namespace SelnoRex
                 {
                     ds.Tables["UpdateServer"].Rows[i]["ServerUrl"] = updateurlhttpserver;
                 }
-                ds.WriteXml(ClientStaticDataClass.GetSelnoRexDataFolder + "\\SelnoRexUpdate.xml");
+                ds.WriteXml(Path.Combine(ClientStaticDataClass.GetSelnoRexDataFolder, "SelnoRexUpdate.xml"));
                 ds.Dispose();
 
                 //复制替换升级目录
                 try
                 {
-                    File.Copy(ClientStaticDataClass.GetSelnoRexDataFolder + "\\SelnoRexUpdate.xml", Application.StartupPath + "\\SelnoRexUpdate.xml", true);
+                    File.Copy(Path.Combine(ClientStaticDataClass.GetSelnoRexDataFolder, "SelnoRexUpdate.xml"), updatexmlfilepath, true);
                 }
                 catch (Exception exp)
                 {
@@ -1005,7 +1005,7 @@ namespace SelnoRex
                     downupdatefile.Dispose();
                 }
                 //启动更新主程序
-                Process.Start(Application.StartupPath + "\\GalraNia.exe");
+                Process.Start(Path.Combine(Application.StartupPath, "GalraNia.exe"));
                 return true;
             }
             catch (Exception exp)
@@ -1147,7 +1147,7 @@ namespace SelnoRex
                 //启动新登录程序
                 try
                 {
-                    Process.Start(Application.StartupPath + "\\SelnoRex.exe", "CysabexIsReLoginUser");
+                    Process.Start(Path.Combine(Application.StartupPath, "SelnoRex.exe"), "CysabexIsReLoginUser");
                 }
                 catch
                 {
