@@ -97,7 +97,7 @@ namespace SelnoRex.Tests
             psi.UseShellExecute = false;
             psi.EnvironmentVariables.Remove("SELNOREX_SERVICE_LIST");
             using (Process p = Process.Start(psi)) p.WaitForExit();
-            Assert.True(MainServerProcess.WaitFor(() => Directory.GetFiles(Path.Combine(Dir, "Server_Plug_in"), "*.plugin").Length == 2, 90), "sub-server did not start:\n" + Log);
+            Assert.True(MainServerProcess.WaitFor(() => Directory.GetFiles(Path.Combine(Dir, "Server_Plug_in"), "*.plugin").Length == 4, 90), "sub-server did not start:\n" + Log);
             Online("sdta");
             Online("sdtb");
             Online("sdtd", Peer);

@@ -304,6 +304,15 @@ namespace SelnoRex.Tests
                 FieldInfo rf = typeof(DataGrid).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic);
                 Console.WriteLine("before deliver rows " + ((Array)rf.GetValue(g)).Length);
                 g.CurrentCellChanged += (s, e) => Console.WriteLine("  ccc " + ((Array)rf.GetValue(g)).Length + " " + Environment.StackTrace);
+                b.RoomUsers.DefaultView.ListChanged += (s, e) => Console.WriteLine("  dv " + e.ListChangedType + " " + e.NewIndex);
+                CurrencyManager lm0 = (CurrencyManager)typeof(DataGrid).GetField("list_manager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(g);
+                lm0.ItemChanged += (s, e) => Console.WriteLine("  lm item " + e.Index);
+                lm0.PositionChanged += (s, e) => Console.WriteLine("  lm pos " + lm0.Position);
+                lm0.ListChanged += (s, e) => Console.WriteLine("  lm list " + e.ListChangedType);
+                Console.WriteLine("  lm pos0 " + lm0.Position + " count " + lm0.Count + " same " + ReferenceEquals(lm0.List, b.RoomUsers.DefaultView));
+                Console.WriteLine("same table " + ReferenceEquals(b.RoomUsers, b.Room._UserPlayList) + " " + b.RoomUsers.GetHashCode() + " dvtable " + ReferenceEquals(b.RoomUsers.DefaultView.Table, b.RoomUsers));
+                DataRow xr = b.RoomUsers.NewRow(); xr["UserId"] = "zz"; b.RoomUsers.Rows.Add(xr); Console.WriteLine("manual added"); b.RoomUsers.Rows.Remove(xr);
+                b.Snc.OnReceive += (s, e) => Console.WriteLine("  recv " + e.Command + " rows " + b.RoomUsers.Rows.Count + " rmf " + (b.Home.RMF == b.Room));
                 a.Deliver(b);
                 Console.WriteLine("after deliver rows " + ((Array)rf.GetValue(g)).Length);
             }

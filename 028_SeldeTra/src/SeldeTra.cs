@@ -986,7 +986,7 @@ namespace SeldeTra
                 switch (e.SendToType)
                 {
                     case PriteTix.CysabexSendtoType.SendToUser:
-                        sns.UserNo = e.ToUserID;
+                        sns.ToUserNo = e.ToUserID;
                         SubServerClientService.PlugInMsgToUser(sns, SelnoRex_Standard_Class.ObjectToBytes(sns));
                         break;
                     case PriteTix.CysabexSendtoType.SendToAll:
