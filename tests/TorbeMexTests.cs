@@ -311,6 +311,8 @@ namespace SelnoRex.Tests
                 lm0.ListChanged += (s, e) => Console.WriteLine("  lm list " + e.ListChangedType);
                 Console.WriteLine("  lm pos0 " + lm0.Position + " count " + lm0.Count + " same " + ReferenceEquals(lm0.List, b.RoomUsers.DefaultView));
                 Console.WriteLine("same table " + ReferenceEquals(b.RoomUsers, b.Room._UserPlayList) + " " + b.RoomUsers.GetHashCode() + " dvtable " + ReferenceEquals(b.RoomUsers.DefaultView.Table, b.RoomUsers));
+                foreach (var fi in typeof(DataView).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)) { object v = fi.GetValue(b.RoomUsers.DefaultView); Console.WriteLine("  dvf " + fi.Name + "=" + v); }
+                foreach (var fi in typeof(DataView).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)) { object v = fi.GetValue(a.RoomUsers.DefaultView); Console.WriteLine("  dva " + fi.Name + "=" + v); }
                 DataRow xr = b.RoomUsers.NewRow(); xr["UserId"] = "zz"; b.RoomUsers.Rows.Add(xr); Console.WriteLine("manual added"); b.RoomUsers.Rows.Remove(xr);
                 b.Snc.OnReceive += (s, e) => Console.WriteLine("  recv " + e.Command + " rows " + b.RoomUsers.Rows.Count + " rmf " + (b.Home.RMF == b.Room));
                 a.Deliver(b);

@@ -19,7 +19,7 @@ namespace SeldeTra
                 if (RunLists[0] == "OpenReport")
                 {
                     
-                    Application.Run(new OpenPortForm());
+                    Application.Run(new IxlaVo.OpenPortForm());
                     return;
                 }
             }
