@@ -1,9 +1,10 @@
 // Stand-in for the webcam capture control (CysabexCamCapture.CameraWindow), used by the client's video
-// panel (018 CysabexVedioControls). There is no camera here: the device list is empty, Start() only
-// marks the control as running and raises ImageCaptured once with a blank frame of the control's size,
-// Stop() ends it. The control paints that frame like the real preview would.
+// panel (018 CysabexVedioControls). There is no camera here: the device list holds one generated camera,
+// Start() raises ImageCaptured five times a second with a generated 320x240 frame (a moving bar and the
+// frame number) until Stop(). The control paints the last frame like the real preview would.
 using System;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace CysabexCamCapture
@@ -15,6 +16,8 @@ namespace CysabexCamCapture
         public event CysabexCamCapturesEventHandler ImageCaptured;
 
         private Image _Frame;
+        private System.Threading.Timer _Timer;
+        private int _Count;
 
         /// <summary>The capture device object (none here).</summary>
         public object Camera;
@@ -23,12 +26,12 @@ namespace CysabexCamCapture
 
         public string[] GetCameraNameList()
         {
-            return new string[0];
+            return new string[] { "Generated camera" };
         }
 
         public string[] GetCameraList()
         {
-            return new string[0];
+            return new string[] { "generated:0" };
         }
 
         public void Start()
@@ -38,30 +41,53 @@ namespace CysabexCamCapture
 
         public void Start(string device)
         {
+            Stop();
             IsRunning = true;
-            _Frame = new Bitmap(Math.Max(1, Width), Math.Max(1, Height));
-            using (Graphics g = Graphics.FromImage(_Frame))
+            _Timer = new System.Threading.Timer(Capture, null, 0, 200);
+        }
+
+        private void Capture(object state)
+        {
+            if (!IsRunning)
             {
-                g.Clear(Color.Black);
+                return;
             }
-            Invalidate();
+            int n = Interlocked.Increment(ref _Count);
+            Bitmap frame = new Bitmap(320, 240);
+            using (Graphics g = Graphics.FromImage(frame))
+            {
+                g.Clear(Color.DarkGreen);
+                g.FillRectangle(Brushes.Yellow, (n * 10) % 320, 80, 10, 80);
+                g.DrawString(n.ToString(), SystemFonts.DefaultFont, Brushes.White, 4, 4);
+            }
+            _Frame = (Image)frame.Clone();
+            if (IsHandleCreated)
+            {
+                try { BeginInvoke(new MethodInvoker(Invalidate)); } catch { }
+            }
             if (ImageCaptured != null)
             {
-                ImageCaptured(this, _Frame);
+                ImageCaptured(this, frame);
             }
         }
 
         public void Stop()
         {
             IsRunning = false;
+            if (_Timer != null)
+            {
+                _Timer.Dispose();
+                _Timer = null;
+            }
         }
 
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            if (_Frame != null)
+            Image f = _Frame;
+            if (f != null)
             {
-                e.Graphics.DrawImage(_Frame, ClientRectangle);
+                e.Graphics.DrawImage(f, ClientRectangle);
             }
         }
     }

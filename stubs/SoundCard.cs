@@ -49,9 +49,13 @@ namespace Stubs
             }
         }
 
-        /// <summary>Plays one buffer of PCM samples: to nothing.</summary>
+        /// <summary>Bytes of PCM samples played so far.</summary>
+        internal static long PlayedBytes;
+
+        /// <summary>Plays one buffer of PCM samples: to nothing (only counts them).</summary>
         internal static void Play(byte[] samples, int count)
         {
+            System.Threading.Interlocked.Add(ref PlayedBytes, count);
         }
 
         internal static void OpenFile(string fileName)

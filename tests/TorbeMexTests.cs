@@ -135,11 +135,8 @@ namespace SelnoRex.Tests
         public void Select(string userId)
         {
             if (!BririToTests.Find(Room, "panl_userPanl").Visible) Click(Room, "btn_UserSet"); // the user list (与会人员)
+            BririToTests.Pump(100);
             DataGrid g = (DataGrid)BririToTests.Find(Room, "dataUserList");
-            BririToTests.Pump(300);
-            CurrencyManager lm = (CurrencyManager)typeof(DataGrid).GetField("list_manager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(g);
-            Console.WriteLine("lm count " + lm.Count + " same " + ReferenceEquals(lm, g.BindingContext[g.DataSource, g.DataMember]) + " list " + lm.List.GetType() + " " + ReferenceEquals(lm.List, RoomUsers.DefaultView));
-            Console.WriteLine(Snc._UserId + " VRC " + g.VisibleRowCount + " vis " + g.Visible + " h " + g.Height + " hc " + g.IsHandleCreated + " rows " + RoomUsers.Rows.Count + " bm " + g.BindingContext[g.DataSource, g.DataMember].Count);
             g.CurrentCell = new DataGridCell(RoomUsers.Rows.IndexOf(RoomUsers.Select("UserId='" + userId + "'")[0]), 1); // the name column
         }
 
@@ -299,25 +296,7 @@ namespace SelnoRex.Tests
             b.Login(d);
             b.Enter(d, room, "pw3");
             a.Enter(d, room, "pw3");
-            {
-                DataGrid g = (DataGrid)BririToTests.Find(b.Room, "dataUserList");
-                FieldInfo rf = typeof(DataGrid).GetField("rows", BindingFlags.Instance | BindingFlags.NonPublic);
-                Console.WriteLine("before deliver rows " + ((Array)rf.GetValue(g)).Length);
-                g.CurrentCellChanged += (s, e) => Console.WriteLine("  ccc " + ((Array)rf.GetValue(g)).Length + " " + Environment.StackTrace);
-                b.RoomUsers.DefaultView.ListChanged += (s, e) => Console.WriteLine("  dv " + e.ListChangedType + " " + e.NewIndex);
-                CurrencyManager lm0 = (CurrencyManager)typeof(DataGrid).GetField("list_manager", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(g);
-                lm0.ItemChanged += (s, e) => Console.WriteLine("  lm item " + e.Index);
-                lm0.PositionChanged += (s, e) => Console.WriteLine("  lm pos " + lm0.Position);
-                lm0.ListChanged += (s, e) => Console.WriteLine("  lm list " + e.ListChangedType);
-                Console.WriteLine("  lm pos0 " + lm0.Position + " count " + lm0.Count + " same " + ReferenceEquals(lm0.List, b.RoomUsers.DefaultView));
-                Console.WriteLine("same table " + ReferenceEquals(b.RoomUsers, b.Room._UserPlayList) + " " + b.RoomUsers.GetHashCode() + " dvtable " + ReferenceEquals(b.RoomUsers.DefaultView.Table, b.RoomUsers));
-                foreach (var fi in typeof(DataView).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)) { object v = fi.GetValue(b.RoomUsers.DefaultView); Console.WriteLine("  dvf " + fi.Name + "=" + v); }
-                foreach (var fi in typeof(DataView).GetFields(BindingFlags.Instance | BindingFlags.NonPublic)) { object v = fi.GetValue(a.RoomUsers.DefaultView); Console.WriteLine("  dva " + fi.Name + "=" + v); }
-                DataRow xr = b.RoomUsers.NewRow(); xr["UserId"] = "zz"; b.RoomUsers.Rows.Add(xr); Console.WriteLine("manual added"); b.RoomUsers.Rows.Remove(xr);
-                b.Snc.OnReceive += (s, e) => Console.WriteLine("  recv " + e.Command + " rows " + b.RoomUsers.Rows.Count + " rmf " + (b.Home.RMF == b.Room));
-                a.Deliver(b);
-                Console.WriteLine("after deliver rows " + ((Array)rf.GetValue(g)).Length);
-            }
+            a.Deliver(b);
             return room;
         }
 
@@ -435,7 +414,6 @@ namespace SelnoRex.Tests
             using (MeetClient b = new MeetClient("tmb", "B"))
             {
                 string room = TwoInRoom(d, a, b);
-                a.Select("tmb"); b.Select("tma");
                 MeetClient.Click(b.Room, "btn_RemoveUser");
                 Assert.Equal(new[] { "您不是当前会议室的创建人。" }, d.Messages);
                 Assert.Empty(b.Data("RRM", CysabexSendtoType.SendToUser, "tma"));
@@ -495,11 +473,18 @@ namespace SelnoRex.Tests
         [Fact]
         public void LoginRoom_UnreadableRoomInfo_IsRefused()
         {
-            string room = Guid.NewGuid().ToString("N");
-            Directory.CreateDirectory(Path.Combine(_server.Dir, "RoomList", room));
-            File.WriteAllText(Path.Combine(_server.Dir, "RoomList", room, "RoomInfo.xml"), "<broken");
-            Assert.False(_server.Meet.LoginRoom("tmb", "B", room, ""));
-            Assert.False(_server.Meet.DeleteRoom(room, "", "tma"));
+            string dir = Path.Combine(_server.Dir, "RoomList", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "RoomInfo.xml"), "<broken");
+            try
+            {
+                Assert.False(_server.Meet.LoginRoom("tmb", "B", Path.GetFileName(dir), ""));
+                Assert.False(_server.Meet.DeleteRoom(Path.GetFileName(dir), "", "tma"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true); // an unreadable room also ends GetRoomList early
+            }
         }
 
         [Fact]

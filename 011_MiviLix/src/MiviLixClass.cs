@@ -149,7 +149,7 @@ namespace MiviLix
             byte[] bytes = oj as byte[];
             if (bytes == null) return;
             string[] datas = ObjectConvert.BytesToObject(bytes) as string[];
-            if (datas == null || datas.Length < 3) return;
+            if (datas == null) return;
             MiviLixMsgEvents e = new MiviLixMsgEvents();
             e.Command = datas[0];
             e.DataObj = datas;

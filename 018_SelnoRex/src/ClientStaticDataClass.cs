@@ -310,7 +310,7 @@ namespace SelnoRex
         {
             try
             {
-                string path = GetUserInfoFolder + @"\" + userNo + ".xml";
+                string path = Path.Combine(GetUserInfoFolder, userNo + ".xml");
                 if (File.Exists(path))
                 {
                     System.Data.DataTable dt = new System.Data.DataTable();

@@ -34,7 +34,7 @@ namespace SelnoRex
                 {
                     return;
                 }
-                SystemConfig.SaveConfig("VedioDevice", VedioTable.Rows[_List.SelectedIndex][1].ToString());
+                File.WriteAllText(ClientStaticDataClass.GetUserFolder + "\\VideoConfig.ini", VedioTable.Rows[_List.SelectedIndex][1].ToString(), Encoding.UTF8);
                 DialogResult = DialogResult.OK;
                 Close();
             };

@@ -508,7 +508,7 @@ namespace SelnoRex
                 // A successful result is also written to GetUserInfoFolder\{userNo}.xml, the file
                 // that GetMyLocalInfo and GetUserLocalData read, so each good call refreshes that
                 // cache.
-                string userinfopath = ClientStaticDataClass.GetUserInfoFolder + @"\" + userNo + ".xml";
+                string userinfopath = Path.Combine(ClientStaticDataClass.GetUserInfoFolder, userNo + ".xml");
                 DataTable dt = ClientServerDataClass.ClientGetMyInfo(userNo);
                 // When no table comes back, or the table has no rows, null is returned and the
                 // cached file is left as it was.
@@ -563,7 +563,7 @@ namespace SelnoRex
         {
             // This reads the own cached profile written by GetUserRemoteInfo. A missing or
             // unreadable file returns null, which GetMyInfo treats as having no cache.
-            string userinfopath = ClientStaticDataClass.GetUserInfoFolder + @"\" + ClientStaticDataClass.UserNo + ".xml";
+            string userinfopath = Path.Combine(ClientStaticDataClass.GetUserInfoFolder, ClientStaticDataClass.UserNo + ".xml");
             if (!File.Exists(userinfopath))
                 return null;
 
@@ -749,7 +749,7 @@ namespace SelnoRex
         {
             // This returns the cached profile for any user number, or null when the file is
             // missing or cannot be parsed.
-            string gnpath = ClientStaticDataClass.GetUserInfoFolder + @"\" + userNo + ".xml";
+            string gnpath = Path.Combine(ClientStaticDataClass.GetUserInfoFolder, userNo + ".xml");
             if (!File.Exists(gnpath))
                 return null;
 
@@ -779,7 +779,7 @@ namespace SelnoRex
         {
             try
             {
-                string gnpath = ClientStaticDataClass.GetUserInfoFolder + @"\" + userNo + ".xml";
+                string gnpath = Path.Combine(ClientStaticDataClass.GetUserInfoFolder, userNo + ".xml");
                 //判断自己是否有当前用户的操作权限，有就可以得到数据
                 DataTable gnidt = ClientServerDataClass.ClientGetFriendInfo(ClientStaticDataClass.UserNo, userNo);
                 if (gnidt == null)
@@ -810,7 +810,7 @@ namespace SelnoRex
             {
                 // When no profile file exists, nothing is cleared, and the user's avatars are kept
                 // as well.
-                string gnpath = ClientStaticDataClass.GetUserInfoFolder + @"\" + userNo + ".xml";
+                string gnpath = Path.Combine(ClientStaticDataClass.GetUserInfoFolder, userNo + ".xml");
                 if (!File.Exists(gnpath))
                     return;
 
@@ -861,7 +861,7 @@ namespace SelnoRex
                 gnidt.Rows[0]["FriendRemarkName"] = remarkname;
                 // The cached row receives the new FriendRemarkName and is rewritten with its
                 // schema, so SetUserShowInfo shows the remark the next time it reads the cache.
-                string gnpath = ClientStaticDataClass.GetUserInfoFolder + @"\" + stn._UserNo + ".xml";
+                string gnpath = Path.Combine(ClientStaticDataClass.GetUserInfoFolder, stn._UserNo + ".xml");
                 File.Delete(gnpath);
                 gnidt.WriteXml(gnpath, XmlWriteMode.WriteSchema);
                 gnidt.Dispose();

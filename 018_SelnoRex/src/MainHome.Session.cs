@@ -190,7 +190,7 @@ namespace SelnoRex
             try
             {
                 LoadLanguage();
-                BeginInvoke(new MyVoid(delegate
+                base.BeginInvoke(new MyVoid(delegate
                 {
                     if (!IsLogin)
                     {
@@ -230,6 +230,54 @@ namespace SelnoRex
             {
                 LastConnectedDateTime = DateTime.MinValue;
             }
+        }
+
+        #endregion
+
+        #region 在窗口线程上的 BeginInvoke/EndInvoke
+
+        /// <summary>
+        /// 已在窗口线程上执行完的调用
+        /// </summary>
+        private sealed class InvokedResult : IAsyncResult
+        {
+            public object Result;
+            private ManualResetEvent _Done = new ManualResetEvent(true);
+
+            public object AsyncState { get { return null; } }
+            public WaitHandle AsyncWaitHandle { get { return _Done; } }
+            public bool CompletedSynchronously { get { return true; } }
+            public bool IsCompleted { get { return true; } }
+        }
+
+        /// <summary>
+        /// 窗口线程上调用时立即执行（.NET 的 EndInvoke 在窗口线程上会自行执行排队的调用，
+        /// Mono 的 EndInvoke 只等待，窗口线程上成对的 BeginInvoke/EndInvoke 因而会卡死）
+        /// </summary>
+        public new IAsyncResult BeginInvoke(Delegate method, params object[] args)
+        {
+            if (InvokeRequired)
+            {
+                return base.BeginInvoke(method, args);
+            }
+            InvokedResult r = new InvokedResult();
+            r.Result = method.DynamicInvoke(args);
+            return r;
+        }
+
+        public new IAsyncResult BeginInvoke(Delegate method)
+        {
+            return BeginInvoke(method, null);
+        }
+
+        public new object EndInvoke(IAsyncResult asyncResult)
+        {
+            InvokedResult r = asyncResult as InvokedResult;
+            if (r != null)
+            {
+                return r.Result;
+            }
+            return base.EndInvoke(asyncResult);
         }
 
         #endregion
@@ -396,12 +444,17 @@ namespace SelnoRex
             }
         }
 
+        /// <summary>
+        /// UDP：UURP 为保持连接的回复，其它（如公告 NOTI）与 TCP 消息同样分派
+        /// </summary>
         void SUdpConn_OnRecvData(object sender, SelnoRex_Msg_Sturct sns)
         {
             if (sns.DataHead == "UURP")
             {
                 LastConnectedDateTime = DateTime.Now;
+                return;
             }
+            STcpConn_OnReceive(sender, sns);
         }
 
         /// <summary>
@@ -474,6 +527,21 @@ namespace SelnoRex
                     case "NOTI":
                         ThreadPool.QueueUserWorkItem(new WaitCallback(GetNotifyList_OtherFun), sns);
                         break;
+                    case "FLSH":
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(UserRecvFlashScreen), sns);
+                        break;
+                    case "UGMS":
+                        ThreadPool.QueueUserWorkItem(delegate { msgGroupControl.ReadMsgGroupMsgList(sns.Id); });
+                        break;
+                    case "UGAD":
+                        ThreadPool.QueueUserWorkItem(delegate { msgGroupControl.MsgGroupAddUser(sns.Id); });
+                        break;
+                    case "UGDL":
+                        msgGroupControl.BeginInvoke(new MyVoidStringFun(msgGroupControl.RemoveMsgGroup), sns.Id);
+                        break;
+                    case "UGAQ":
+                        ThreadPool.QueueUserWorkItem(delegate { msgGroupControl.GetUserAddGroupRequest(sns.Id); });
+                        break;
                     default:
                         break;
                 }
@@ -482,6 +550,21 @@ namespace SelnoRex
             {
                 ClientStaticDataClass.LogWrite("处理服务器消息异常:" + ex.ToString());
             }
+        }
+
+        /// <summary>
+        /// 收到闪屏（FLSH）：打开与对方的聊天窗口并抖动
+        /// </summary>
+        private void UserRecvFlashScreen(object obj)
+        {
+            SelnoRex_Msg_Sturct sns = (SelnoRex_Msg_Sturct)obj;
+            CysabexUserTreeNode stn = FindTreeNode(sns.UserNo, (int)ClientStaticDataClass.TreeTypes.UserNode);
+            if (stn == null || UserIsBlackUser(stn))
+            {
+                return;
+            }
+            OpenUserMsgForm(stn);
+            stn._UserMsg_Form.FlashScreen();
         }
 
         /// <summary>
@@ -807,7 +890,7 @@ namespace SelnoRex
                     return;
                 }
                 语言ToolStripMenuItem.DropDownItems.Clear();
-                foreach (DataRow dr in dt.Rows)
+                foreach (DataRow dr in dt.Select("", "LanguageName"))
                 {
                     ToolStripMenuItem ti = new ToolStripMenuItem(dr["LanguageName"].ToString());
                     ti.Name = dr["LanguageName"].ToString();
@@ -819,6 +902,10 @@ namespace SelnoRex
                     {
                         CysabexSetLanguage.SelectLanguage(ti.Tag.ToString(), ti.Name);
                     }
+                }
+                if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
+                {
+                    ShowWindowsFromSetLanguage();
                 }
             }
             catch (Exception ex)
@@ -977,7 +1064,8 @@ namespace SelnoRex
                     string wid = dr["WorkGroupId"].ToString();
                     CysabexUserTreeNode gtn = CreateNewGroupTreeNode(wid, dr["WorkGroupName"].ToString(), dr["WorkGroupName"].ToString(), 0);
                     gtn.ContextMenuStrip = WorkGroupMenu;
-                    gtn.Nodes.Add(new TreeNode(""));
+                    //展开前的占位节点（展开时换成部门成员）
+                    gtn.Nodes.Add(new CysabexUserTreeNode() { MT = this, _TreeType = -1 });
                     nodes[wid] = gtn;
                 }
                 foreach (DataRow dr in rows)

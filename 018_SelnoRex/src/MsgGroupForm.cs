@@ -880,7 +880,7 @@ namespace SelnoRex
                             // is the current user.
                             if (_tre.Name == ClientStaticDataClass.UserNo)
                             {
-                                doc_show.DocumentSubKey = "DOCUMENT_SUB_KEY_PLACEHOLDER";
+                                doc_show.DocumentSubKey = "ZenroTor2011SelnoRex";
                             }
                             break;
                         case "3"://群主
@@ -895,7 +895,7 @@ namespace SelnoRex
 
                             if (_tre.Name == ClientStaticDataClass.UserNo)
                             {
-                                doc_show.DocumentSubKey = "DOCUMENT_SUB_KEY_PLACEHOLDER";
+                                doc_show.DocumentSubKey = "ZenroTor2011SelnoRex";
 
                                 // Only the owner's own row enables title editing, so only owners
                                 // can rename the group.

@@ -249,7 +249,7 @@ namespace SelnoRex
         /// </summary>
         public static string GetConfig(string ItemName)
         {
-            string SystemConfigPath = ClientStaticDataClass.GetUserFolder + @"\CysabexSystemConfig.xml";
+            string SystemConfigPath = Path.Combine(ClientStaticDataClass.GetUserFolder, "CysabexSystemConfig.xml");
             if (!File.Exists(SystemConfigPath))
             {
                 return "";
@@ -286,7 +286,7 @@ namespace SelnoRex
         {
             try
             {
-                string SystemConfigPath = ClientStaticDataClass.GetUserFolder + @"\CysabexSystemConfig.xml";
+                string SystemConfigPath = Path.Combine(ClientStaticDataClass.GetUserFolder, "CysabexSystemConfig.xml");
 
                 DataTable SystemConfig = new DataTable("SystemConfig");
                 if (File.Exists(SystemConfigPath))

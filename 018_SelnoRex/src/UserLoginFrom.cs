@@ -32,7 +32,7 @@ namespace SelnoRex
 
         private string LoginHistoryPath
         {
-            get { return ClientStaticDataClass.GetSelnoRexDataFolder + @"\LoginHistory.xml"; }
+            get { return Path.Combine(ClientStaticDataClass.GetSelnoRexDataFolder, "LoginHistory.xml"); }
         }
 
         private void UserLoginFrom_Load(object sender, EventArgs e)
@@ -42,15 +42,22 @@ namespace SelnoRex
                 Text = ClientCustomClass.GetSoftTitle() + " - 登录";
                 cmbOnline.SelectedIndex = 0;
                 //上次登录的服务器与用户编号
-                if (File.Exists(LoginHistoryPath))
+                try
                 {
-                    DataTable dt = new DataTable("LoginHistory");
-                    dt.ReadXml(LoginHistoryPath);
-                    if (dt.Rows.Count > 0)
+                    if (File.Exists(LoginHistoryPath))
                     {
-                        txtServer.Text = dt.Rows[0]["ServerIp"].ToString();
-                        txtUserNo.Text = dt.Rows[0]["UserNo"].ToString();
+                        DataTable dt = new DataTable("LoginHistory");
+                        dt.ReadXml(LoginHistoryPath);
+                        if (dt.Rows.Count > 0)
+                        {
+                            txtServer.Text = dt.Rows[0]["ServerIp"].ToString();
+                            txtUserNo.Text = dt.Rows[0]["UserNo"].ToString();
+                        }
                     }
+                }
+                catch (Exception ex)
+                {
+                    ClientStaticDataClass.LogWrite("读取登录记录异常:" + ex.Message);
                 }
                 if (!string.IsNullOrEmpty(_OutInputServerPath))
                 {

@@ -1,0 +1,417 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using BelreRio;
+using Xunit;
+
+namespace SelnoRex.Tests
+{
+    /// <summary>
+    /// Runs in the signed-on client's AppDomain (srxa) and works its chat windows. Mono's WebBrowser has no engine here,
+    /// so the chat box never raises DocumentCompleted; Loaded() raises it the way the browser would.
+    /// </summary>
+    public class ChatProbe : MarshalByRefObject
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static MainHome Main
+        {
+            get { return Application.OpenForms.OfType<MainHome>().First(); }
+        }
+
+        static T OnUi<T>(Control c, Func<T> f)
+        {
+            return (T)c.Invoke(f);
+        }
+
+        static CysabexUserTreeNode Node(string user)
+        {
+            return OnUi(Main, () => Main.FindTreeNode(user, 1));
+        }
+
+        static MsgForm Chat(string user)
+        {
+            return Node(user)._UserMsg_Form;
+        }
+
+        static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        public string[] Queued(string user)
+        {
+            CysabexUserTreeNode n = Node(user);
+            lock (n.UserRecvMsgList) return n.UserRecvMsgList.Select(m => m.ID).ToArray();
+        }
+
+        /// <summary>The local history as the history viewer reads it.</summary>
+        public string History(string user)
+        {
+            return ClientUserDataBaseClass.UserMsgGetList(user, user);
+        }
+
+        public void Open(string user)
+        {
+            Main.OpenUserMsgForm(Node(user));
+        }
+
+        public bool IsOpen(string user)
+        {
+            MsgForm f = Chat(user);
+            return f != null && !f.IsDisposed && OnUi(f, () => f.Visible);
+        }
+
+        /// <summary>Raises the chat box's DocumentCompleted, as a browser does once its page has loaded.</summary>
+        public void Loaded(string user)
+        {
+            MsgForm f = Chat(user);
+            WebBrowser box = (WebBrowser)Field(f, "ShowBox");
+            OnUi(f, () => typeof(WebBrowser).GetMethod("OnDocumentCompleted", Any).Invoke(box, new object[] { new WebBrowserDocumentCompletedEventArgs(new Uri("about:blank")) }));
+        }
+
+        public string Title(string user)
+        {
+            MsgForm f = Chat(user);
+            return OnUi(f, () => f.Text);
+        }
+
+        /// <summary>A key press in the input box (the typing notice).</summary>
+        public void Type(string user)
+        {
+            MsgForm f = Chat(user);
+            OnUi(f, () => typeof(MsgForm).GetMethod("InputBox_PreviewKeyDown", Any).Invoke(f, new object[] { null, new PreviewKeyDownEventArgs(Keys.A) }));
+        }
+
+        /// <summary>The tool-bar command "FlashScreen" (nudge).</summary>
+        public void Nudge(string user)
+        {
+            MsgForm f = Chat(user);
+            OnUi(f, () => typeof(MsgForm).GetMethod("FlashScreenSend", Any).Invoke(f, null));
+        }
+
+        public int SignRequests(string user)
+        {
+            MsgForm f = Chat(user);
+            return OnUi(f, () => ((Control)Field(f, "panl_CheckMsg")).Controls.OfType<UserCheckMsgControl>().Count());
+        }
+
+        /// <summary>Clicks "sign" on the first pending signed message.</summary>
+        public void Sign(string user)
+        {
+            MsgForm f = Chat(user);
+            OnUi(f, () =>
+            {
+                UserCheckMsgControl c = ((Control)Field(f, "panl_CheckMsg")).Controls.OfType<UserCheckMsgControl>().First();
+                return typeof(UserCheckMsgControl).GetMethod("btn_Recv_MouseClick", Any).Invoke(c, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+            });
+        }
+
+        public void Close(string user)
+        {
+            MsgForm f = Chat(user);
+            OnUi(f, () => { f.Close(); return 0; });
+        }
+
+        static MsgGroupListControl Groups()
+        {
+            return (MsgGroupListControl)Field(Main, "msgGroupControl");
+        }
+
+        static CysabexMsgGroupTreeNode Group(string gid)
+        {
+            return OnUi(Main, () => Groups().GetMsgGroup(gid));
+        }
+
+        /// <summary>The main window's "multi-chat with" these users.</summary>
+        public void MultiChat(string[] users)
+        {
+            Main.BeginInvoke(new Action(() => Groups().MultiChat_Create(users)));
+        }
+
+        public bool HasGroup(string gid)
+        {
+            return Group(gid) != null;
+        }
+
+        public bool GroupOpen(string gid)
+        {
+            MsgGroupForm f = Group(gid)._MsgGroupForm;
+            return f != null && !f.IsDisposed && OnUi(f, () => f.Visible);
+        }
+
+        public void GroupClose(string gid)
+        {
+            MsgGroupForm f = Group(gid)._MsgGroupForm;
+            OnUi(f, () => { f.Close(); return 0; });
+        }
+
+        /// <summary>What the send button hands on once it has read the input box (its sending thread).</summary>
+        public void GroupSend(string gid, string html)
+        {
+            MsgGroupForm f = Group(gid)._MsgGroupForm;
+            SelnoRex_UserMsg_Sturct um = new SelnoRex_UserMsg_Sturct { Detail = html, UserNo = ClientStaticDataClass.UserNo, OtherData = html, MsgDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
+            typeof(MsgGroupForm).GetMethod("SendMsg_Fun", Any).Invoke(f, new object[] { um });
+        }
+
+        public bool GroupAddUsers(string gid, string[] users)
+        {
+            MsgGroupForm f = Group(gid)._MsgGroupForm;
+            return OnUi(f, () => f.MsgGroupUserAdd(users));
+        }
+
+        public bool GroupRemoveUsers(string gid, string[] users)
+        {
+            return Group(gid).RemoveUser(users);
+        }
+
+        public string[] GroupQueued(string gid)
+        {
+            CysabexMsgGroupTreeNode n = Group(gid);
+            lock (n._MsgList) return n._MsgList.Select(m => m.Detail).ToArray();
+        }
+
+        /// <summary>Stores a group message as another member's client does before it sends UGMS.</summary>
+        public string StoreGroupMsg(string gid, string sender, string html)
+        {
+            byte[] b = SelnoRex_Standard_Class.ObjectToBytes(new SelnoRex_UserMsg_Sturct { Detail = html, UserNo = sender, MsgDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+            return ClientServerDataClass.ClientMsgGroupAddMsgToPro(gid, Guid.NewGuid().ToString("N").Substring(16, 8), sender, b, 0);
+        }
+
+        /// <summary>The friend-request dialog as a notice row opens it; picks accept or refuse and clicks OK.</summary>
+        public void AnswerFriendRequest(string cid, string user, bool accept)
+        {
+            AddUserToFriendRequest f = OnUi(Main, () => { AddUserToFriendRequest r = new AddUserToFriendRequest { MT = Main, _UserNo = user, Name = cid }; r.Show(); return r; });
+            ComboBox groups = (ComboBox)Field(f, "txtUserWorkGroup");
+            for (int i = 0; i < 100 && OnUi(f, () => groups.SelectedValue) == null; i++) Thread.Sleep(100);
+            OnUi(f, () =>
+            {
+                ((RadioButton)Field(f, accept ? "radioButton1" : "radioButton2")).Checked = true;
+                return typeof(AddUserToFriendRequest).GetMethod("BtnOk_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+            });
+        }
+
+        public bool HasContact(string user)
+        {
+            return Node(user) != null;
+        }
+
+        /// <summary>The bulk-send window for these contacts: types the text and clicks send.</summary>
+        public void BulkSend(string[] users, string text)
+        {
+            OnUi(Main, () =>
+            {
+                GroupSendForm f = new GroupSendForm { MT = Main, _SelectedUserList = users.Select(u => Main.FindTreeNode(u, 1)).ToArray() };
+                f.Show();
+                ((TextBox)Field(f, "txtMsg")).Text = text;
+                return typeof(GroupSendForm).GetMethod("BtnLogin_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+            });
+        }
+
+        /// <summary>The sign-on step that fetches the messages the server kept while this user was away.</summary>
+        public void LoadOfflineMessages()
+        {
+            typeof(MainHome).GetMethod("LoadServerUserMsg", Any).Invoke(Main, null);
+        }
+    }
+
+    [Collection("Servers")]
+    public class SelnoRexChatTests : IClassFixture<ClientFixture>, IDisposable
+    {
+        readonly ClientFixture F;
+        const string Roles = "Delete From RoleTableItem Where RoleId='Users' And RoleItemName In ('创建多人通讯','群发')";
+
+        /// <summary>The role srxa signs on with allows multi-chat and bulk send (the client reads its role at sign-on).</summary>
+        public SelnoRexChatTests(ClientFixture f)
+        {
+            F = f;
+            SubServerProcess.Sql("selnorex_user", Roles);
+            SubServerProcess.Sql("selnorex_user", "Insert Into RoleTableItem (RoleId,RoleItemName,RoleItemValue) Values ('Users','创建多人通讯','True'),('Users','群发','True')");
+        }
+
+        public void Dispose()
+        {
+            SubServerProcess.Sql("selnorex_user", Roles);
+        }
+
+        ChatProbe A
+        {
+            get
+            {
+                ClientProbe p = F.Alice;
+                return (ChatProbe)F.A.Domain.CreateInstanceFromAndUnwrap(typeof(ChatProbe).Assembly.Location, typeof(ChatProbe).FullName);
+            }
+        }
+
+        static bool Wait(Func<bool> cond, int seconds = 20)
+        {
+            return MainServerProcess.WaitFor(cond, seconds);
+        }
+
+        static byte[] UserMsg(string id, string html, object other = null)
+        {
+            return SelnoRex_Standard_Class.ObjectToBytes(new SelnoRex_UserMsg_Sturct
+            {
+                ID = id, UserNo = "srxb", ToUserNo = "srxa", Detail = html, OtherData = other,
+                MsgDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")
+            });
+        }
+
+        static string Say(SubClient b, string html, object other = null)
+        {
+            string id = Guid.NewGuid().ToString("N");
+            b.Send("UMSG", "srxb", "srxa", UserMsg(id, html, other), null, id);
+            return id;
+        }
+
+        [Fact]
+        public void OneToOne_QueuedUntilTheWindowShowsIt_ReadReceipt_History()
+        {
+            ChatProbe a = A;
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                string id1 = Say(b, "first <b>hello</b>");
+                Assert.True(Wait(() => a.Queued("srxb").Contains(id1)), "not queued");
+                Assert.Contains("first <b>hello</b>", a.History("srxb"));
+                a.Open("srxb");
+                Assert.True(Wait(() => a.IsOpen("srxb")));
+                a.Loaded("srxb");
+                b.Expect("URDM", m => m.Id == id1 && m.UserNo == "srxa", 15000);
+                Assert.Empty(a.Queued("srxb"));
+                string id2 = Say(b, "second");
+                b.Expect("URDM", m => m.Id == id2, 15000);
+                a.Close("srxb");
+            }
+        }
+
+        [Fact]
+        public void OneToOne_TypingNudgeAndRecall()
+        {
+            ChatProbe a = A;
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                b.Send("FLSH", "srxb", "srxa");
+                Assert.True(Wait(() => a.IsOpen("srxb")), "a nudge opens the chat");
+                a.Loaded("srxb");
+                b.Send("UINP", "srxb", "srxa");
+                Assert.True(Wait(() => a.Title("srxb").EndsWith("正在输入...")), "typing");
+                a.Type("srxb");
+                b.Expect("UINP", m => m.UserNo == "srxa", 10000);
+                a.Nudge("srxb");
+                b.Expect("FLSH", m => m.UserNo == "srxa", 10000);
+                string id = Say(b, "take this back");
+                b.Expect("URDM", m => m.Id == id, 15000);
+                Assert.Contains("take this back", a.History("srxb"));
+                b.Send("UBAM", "srxb", "srxa", null, null, id);
+                Assert.True(Wait(() => !a.History("srxb").Contains("take this back")), "recalled");
+                a.Close("srxb");
+            }
+        }
+
+        [Fact]
+        public void OneToOne_SignedMessage_SigningAnswersTheSender()
+        {
+            ChatProbe a = A;
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                const string marker = "3f852891-3a99-4dbf-bc27-2efd387e542e";
+                Say(b, "please sign", marker);
+                Assert.True(Wait(() => a.IsOpen("srxb") && a.SignRequests("srxb") == 1), "no sign request");
+                a.Sign("srxb");
+                SelnoRex_Msg_Sturct m = b.Expect("UMSG", x => x.UserNo == "srxa", 10000);
+                SelnoRex_UserMsg_Sturct um = (SelnoRex_UserMsg_Sturct)SelnoRex_Standard_Class.BytesToObject(m.Detail);
+                Assert.Equal(marker + "please sign", um.Detail);
+                Assert.Equal(0, a.SignRequests("srxb"));
+                a.Close("srxb");
+            }
+        }
+
+        [Fact]
+        public void GroupChat_CreateOpenMessageMembersAndDeletion()
+        {
+            ChatProbe a = A;
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                a.MultiChat(new[] { "srxb" });
+                string gid = b.Expect("UGAD", m => m.UserNo == "srxa", 15000).Id;
+                Assert.True(Wait(() => a.HasGroup(gid) && a.GroupOpen(gid)), "group not listed or not opened");
+                Func<string[]> members = () => SubServerProcess.Rows("selnorex_user", "Select UserNo From MsgGroupUserList Where MsgGroupId=@p0 Order By UserNo", gid).Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
+                Assert.Equal(new[] { "srxa", "srxb" }, members());
+
+                a.GroupSend(gid, "hello members");
+                Assert.Equal(gid, b.Expect("UGMS", m => m.UserNo == "srxa", 10000).Id);
+
+                Assert.True(a.GroupRemoveUsers(gid, new[] { "srxb" }));
+                Assert.Equal(new[] { "srxa" }, members());
+                Assert.True(a.GroupAddUsers(gid, new[] { "srxb" }));
+                b.Expect("UGAD", m => m.Id == gid, 10000);
+                Assert.Equal(new[] { "srxa", "srxb" }, members());
+
+                a.GroupClose(gid);
+                Assert.NotNull(a.StoreGroupMsg(gid, "srxb", "hello from bob"));
+                b.Send("UGMS", "srxb", "MsgGroup", null, null, gid);
+                Assert.True(Wait(() => a.GroupQueued(gid).Contains("hello from bob")), "group message not received");
+
+                b.Send("UGDL", "srxb", "MsgGroup", null, null, gid);
+                Assert.True(Wait(() => !a.HasGroup(gid)), "deleted group still listed");
+            }
+        }
+
+        [Fact]
+        public void Contacts_FriendRequestAcceptedAndRefused()
+        {
+            ChatProbe a = A;
+            foreach (string t in new[] { "UserList", "UserOnlineList" })
+                SubServerProcess.Sql("selnorex_user", "Delete From " + t + " Where UserNo In ('srxc','srxd')");
+            SubServerProcess.Sql("selnorex_user", "Delete From UserFriendList Where UserNo In ('srxc','srxd') Or FriendId In ('srxc','srxd')");
+            SubServerProcess.Sql("selnorex_user", "Insert Into UserList (UserId,UserNo,UserPass,UserTName,UserSex,UserAge,UserZW,UserState,UserLevel,UserRole,UserDetail) Values ('srxc','srxc',@p0,'Srx Carol',1,30,'',1,'5','Users',''),('srxd','srxd',@p0,'Srx Dave',1,30,'',1,'5','Users','')",
+                CysabexStudioClass.CysabexJM.MD5String(ClientServerStack.Pass, true));
+            SubServerProcess.Sql("selnorex_msg", "Delete From AddFriendRequest Where UserNo In ('srxc','srxd')");
+            SubServerProcess.Sql("selnorex_msg", "Insert Into AddFriendRequest (Cid,CDetail,CRemarkName,CFriendGroupId,UserNo,ToUserNo,CState,CFinish,CCreateTime) Values ('srxr1','hi','Alice','MyFriendsrxc','srxc','srxa',0,0,@p0),('srxr2','hi','Alice','MyFriendsrxd','srxd','srxa',0,0,@p0)", DateTime.Now);
+            using (SubClient c = SubClient.SignOn("srxc", "MAC-C"))
+            using (SubClient d = SubClient.SignOn("srxd", "MAC-D"))
+            {
+                a.AnswerFriendRequest("srxr1", "srxc", true);
+                c.Expect("UAAD", m => m.Id == "srxr1" && Encoding.UTF8.GetString(m.Detail) == "1", 20000);
+                Assert.Equal(1, SubServerProcess.Rows("selnorex_user", "Select FriendId From UserFriendList Where UserNo='srxa' And FriendId='srxc'").Rows.Count);
+                Assert.True(Wait(() => a.HasContact("srxc")), "new contact not in the tree");
+                a.AnswerFriendRequest("srxr2", "srxd", false);
+                d.Expect("UAAD", m => m.Id == "srxr2" && Encoding.UTF8.GetString(m.Detail) == "2", 20000);
+                Assert.Equal("2", SubServerProcess.Rows("selnorex_msg", "Select CState From AddFriendRequest Where Cid='srxr2'").Rows[0][0].ToString());
+                Assert.Equal(0, SubServerProcess.Rows("selnorex_user", "Select FriendId From UserFriendList Where UserNo='srxa' And FriendId='srxd'").Rows.Count);
+            }
+        }
+
+        [Fact]
+        public void BulkSend_TextReachesEachSelectedUser()
+        {
+            ChatProbe a = A;
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                a.BulkSend(new[] { "srxb" }, "to all of you");
+                SelnoRex_Msg_Sturct m = b.Expect("UMSG", x => x.UserNo == "srxa", 10000);
+                SelnoRex_UserMsg_Sturct um = (SelnoRex_UserMsg_Sturct)SelnoRex_Standard_Class.BytesToObject(m.Detail);
+                Assert.StartsWith("4aa43c5a-78a8-4ba9-9f63-8efefb9ea8b3", um.Detail);
+                Assert.Contains("to all of you", um.Detail);
+            }
+        }
+
+        [Fact]
+        public void OneToOne_OfflineMessagesFetchedAtSignOn()
+        {
+            ChatProbe a = A;
+            string id = Guid.NewGuid().ToString("N");
+            SelnoRex_Msg_Sturct sns = new SelnoRex_Msg_Sturct { Id = id, DataHead = "UMSG", UserNo = "srxb", ToUserNo = "srxa", Detail = UserMsg(id, "while you were away") };
+            SubServerProcess.Sql("selnorex_msg", "Insert Into MsgTempTable (MsgId,UserNo,Sender,MsgDetail,MsgCreateTime) Values (@p0,'srxa','srxb',@p1,@p2)",
+                id, SelnoRex_Standard_Class.ObjectToBytes(sns), DateTime.Now);
+            a.LoadOfflineMessages();
+            Assert.Contains(id, a.Queued("srxb"));
+            Assert.Contains("while you were away", a.History("srxb"));
+            Assert.Equal(0, SubServerProcess.Rows("selnorex_msg", "Select MsgId From MsgTempTable Where MsgId=@p0", id).Rows.Count);
+        }
+    }
+}

@@ -1,0 +1,493 @@
+using System;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SelnoRex.Tests
+{
+    /// <summary>
+    /// The main server and sub-server SelnoRexSub1 (temp copies of their output folders, mono-service, real ports,
+    /// no MAC allow list) with users srxa/srxb (password srxpass, friends of each other, both in work group wg0001),
+    /// and a temp copy of the client's output folder.
+    /// </summary>
+    public sealed class ClientServerStack : IDisposable
+    {
+        public const string Pass = "srxpass";
+        public readonly MainServerProcess Main = new MainServerProcess();
+        public readonly string SubDir = Path.Combine(Path.GetTempPath(), "srx-sub-" + Guid.NewGuid().ToString("N"));
+        public readonly string ClientDir = Path.Combine(Path.GetTempPath(), "srx-client-" + Guid.NewGuid().ToString("N"));
+
+        static string Root
+        {
+            get { return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..")); }
+        }
+
+        static string Config
+        {
+            get { return Path.GetFileName(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))); }
+        }
+
+        static void CopyDir(string from, string to)
+        {
+            foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string t = Path.Combine(to, f.Substring(from.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(t));
+                File.Copy(f, t, true);
+            }
+        }
+
+        public static void Seed()
+        {
+            const string u = "selnorex_user";
+            foreach (string t in new[] { "UserList", "UserOnlineList", "UserFriendList", "UserFriendGroupList", "WorkGroupUserList" })
+                SubServerProcess.Sql(u, "Delete From " + t + " Where UserNo In ('srxa','srxb')");
+            SubServerProcess.Sql(u, "Insert Into UserList (UserId,UserNo,UserPass,UserTName,UserSex,UserAge,UserZW,UserState,UserLevel,UserRole,UserDetail) Values ('srxa','srxa',@p0,'Srx Alice',1,30,'',1,'5','Users','hello'),('srxb','srxb',@p0,'Srx Bob',1,30,'',1,'5','Users','')",
+                CysabexStudioClass.CysabexJM.MD5String(Pass, true));
+            SubServerProcess.Sql(u, "Insert Into UserFriendList (cid,UserNo,FriendId,FriendGroupId,FriendRemarkName,OnlinePrompt,StopMessage) Values ('srxab','srxa','srxb','MyFriendsrxa','',1,0),('srxba','srxb','srxa','MyFriendsrxb','',1,0)");
+            SubServerProcess.Sql(u, "Insert Into WorkGroupUserList (WId,UserNo,WorkGroupId) Values ('wgu-srxa','srxa','wg0001'),('wgu-srxb','srxb','wg0001')");
+        }
+
+        public ClientServerStack()
+        {
+            Seed();
+            // the servers' ports are fixed: wait while another run still holds them
+            MainServerProcess.WaitFor(() => !new[] { 9660, 9661, 9667, 9668 }.Any(MainServerProcess.Listening), 300);
+            Main.Start();
+            CopyDir(Path.Combine(Root, "028_SeldeTra", "bin", Config, "net48"), SubDir);
+            ProcessStartInfo psi = new ProcessStartInfo("mono-service", "-l:" + Path.Combine(SubDir, "SeldeTra.lock") + " -d:" + SubDir + " " + Path.Combine(SubDir, "SeldeTra.exe"));
+            psi.UseShellExecute = false;
+            psi.EnvironmentVariables.Remove("SELNOREX_SERVICE_LIST");
+            using (Process p = Process.Start(psi)) p.WaitForExit();
+            Assert.True(MainServerProcess.WaitFor(() => MainServerProcess.Listening(9660) && MainServerProcess.Listening(9661), 90), "sub-server did not start");
+            Thread.Sleep(3000);
+            CopyDir(Path.Combine(Root, "018_SelnoRex", "bin", Config, "net48"), ClientDir);
+        }
+
+        /// <summary>Clears the user's sign-on record, as the server does when a client's connection ends.</summary>
+        public static void SignedOff(string user)
+        {
+            SubServerProcess.Sql("selnorex_user", "Delete From UserOnlineList Where UserNo=@p0", user);
+        }
+
+        public static int State(string user)
+        {
+            DataTable dt = SubServerProcess.Rows("selnorex_user", "Select UserOnline From UserOnlineList Where UserNo=@p0", user);
+            return dt.Rows.Count == 0 ? -1 : Convert.ToInt32(dt.Rows[0][0]);
+        }
+
+        public void Dispose()
+        {
+            string lockFile = Path.Combine(SubDir, "SeldeTra.lock");
+            if (File.Exists(lockFile))
+            {
+                Process.Start("kill", "-TERM " + File.ReadAllText(lockFile).Trim()).WaitForExit();
+                MainServerProcess.WaitFor(() => !File.Exists(lockFile) && !MainServerProcess.Listening(9660), 15);
+            }
+            foreach (string l in Directory.GetFiles(SubDir, "*.lock"))
+                try { Process.Start("kill", "-KILL " + File.ReadAllText(l).Trim()).WaitForExit(); } catch { }
+            Main.Dispose();
+            try { Directory.Delete(SubDir, true); } catch { }
+            try { Directory.Delete(ClientDir, true); } catch { }
+        }
+    }
+
+    /// <summary>SelnoRex.exe run the way the README starts it (mono), with its own HOME, watched through xdotool.</summary>
+    sealed class ClientExe : IDisposable
+    {
+        public readonly Process P;
+        public readonly string Home = Path.Combine(Path.GetTempPath(), "srx-home-" + Guid.NewGuid().ToString("N"));
+
+        public const string MainTitle = "^布谷鸟 2023 - (srxb|Srx Bob)$";
+
+        public ClientExe(string dir, string user, params string[] args) : this(dir, user, null, args)
+        {
+        }
+
+        /// <summary>language: the interface language saved as the default (data folder) before the start.</summary>
+        public ClientExe(string dir, string user, string language, string[] args)
+        {
+            if (language != null)
+            {
+                Directory.CreateDirectory(Home);
+                File.WriteAllText(Path.Combine(Home, "SelnoRex\\CysabexDefaultLanguage.inf"), language);
+            }
+            // the first-login notice is a modal dialog; it is shown once per user folder
+            if (user != null)
+            {
+                Directory.CreateDirectory(Path.Combine(Home, "SelnoRex"));
+                File.WriteAllText(Path.Combine(Home, "SelnoRex", user + "\\UserTemp.log"), "");
+                ClientServerStack.SignedOff(user);
+            }
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "SelnoRex.exe " + string.Join(" ", args.Select(a => "\"" + a + "\"")));
+            psi.WorkingDirectory = dir;
+            psi.UseShellExecute = false;
+            psi.EnvironmentVariables["HOME"] = Home;
+            P = Process.Start(psi);
+        }
+
+        public static string Xdotool(string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            using (Process p = Process.Start(psi))
+            {
+                string o = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return o.Trim();
+            }
+        }
+
+        /// <summary>Id of this process's first window whose name matches (regex), or null.</summary>
+        public string Window(string name, int seconds = 40)
+        {
+            string id = null;
+            MainServerProcess.WaitFor(() => (id = Xdotool("search --pid " + P.Id + " --name \"" + name + "\"").Split('\n').FirstOrDefault(s => s != "")) != null || P.HasExited, seconds);
+            return id;
+        }
+
+        public void Dispose()
+        {
+            try { if (!P.HasExited) P.Kill(); } catch { }
+            P.WaitForExit(5000);
+            try { Directory.Delete(Home, true); } catch { }
+        }
+    }
+
+    /// <summary>
+    /// Runs inside the client's own AppDomain (ApplicationBase = the client folder, entry assembly SelnoRex.exe) and
+    /// reads the running main window on its UI thread.
+    /// </summary>
+    public class ClientProbe : MarshalByRefObject
+    {
+        static MainHome Main
+        {
+            get { return Application.OpenForms.OfType<MainHome>().FirstOrDefault(); }
+        }
+
+        static T OnUi<T>(Func<MainHome, T> f)
+        {
+            MainHome mh = Main;
+            if (mh == null) return default(T);
+            return (T)mh.Invoke(new Func<T>(() => f(mh)));
+        }
+
+        static object Field(MainHome mh, string name)
+        {
+            return typeof(MainHome).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(mh);
+        }
+
+        public bool SignedOn()
+        {
+            return ClientStaticDataClass.ServerOnline && Main != null && Main.IsLogin && ClientStaticDataClass.UserNode != null;
+        }
+
+        /// <summary>(int) state of a user node in the contact tree, -1 when absent.</summary>
+        public int FriendState(string userNo)
+        {
+            return OnUi(mh => { CysabexUserTreeNode n = mh.FindTreeNode(userNo, 1); return n == null ? -1 : (int)n._UserOnline; });
+        }
+
+        public string FriendGroupOf(string userNo)
+        {
+            return OnUi(mh => { CysabexUserTreeNode n = mh.FindTreeNode(userNo, 1); return n == null || n.Parent == null ? null : n.Parent.Name; });
+        }
+
+        public int OwnState()
+        {
+            return (int)ClientStaticDataClass.UserOnline;
+        }
+
+        /// <summary>Names of the nodes under the work-group tree node wgId after it is expanded.</summary>
+        public string[] WorkGroupMembers(string wgId)
+        {
+            OnUi(mh => { TreeNode n = ((TreeView)Field(mh, "treeCompanyList")).Nodes.Find(wgId, true).FirstOrDefault(); if (n != null) n.Expand(); return 0; });
+            Thread.Sleep(3000);
+            return OnUi(mh => { TreeNode n = ((TreeView)Field(mh, "treeCompanyList")).Nodes.Find(wgId, true).FirstOrDefault(); return n == null ? new string[0] : n.Nodes.Cast<TreeNode>().Select(x => x.Name).ToArray(); });
+        }
+
+        /// <summary>Opens the online-user pane (its title) and lists its nodes.</summary>
+        public string[] OnlineUsers()
+        {
+            OnUi(mh => { typeof(MainHome).GetMethod("panel_OnlineUser_MouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mh, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) }); return 0; });
+            Thread.Sleep(3000);
+            return OnUi(mh => ((TreeView)Field(mh, "treeOnlineUserList")).Nodes.Cast<TreeNode>().Select(x => x.Name).ToArray());
+        }
+
+        /// <summary>Clicks a menu item (by field name) without waiting for what it opens.</summary>
+        public void Click(string item)
+        {
+            MainHome mh = Main;
+            mh.BeginInvoke(new Action(() => ((ToolStripMenuItem)Field(mh, item)).PerformClick()));
+        }
+
+        /// <summary>In the open SystemConfig dialog: ticks "keep on top" and clicks its OK button.</summary>
+        public bool SetTopWindowInConfigDialog()
+        {
+            Form sc = null;
+            for (int i = 0; i < 50 && sc == null; i++)
+            {
+                Thread.Sleep(200);
+                sc = Main == null ? null : OnUi(mh => Application.OpenForms.OfType<SystemConfig>().FirstOrDefault());
+            }
+            if (sc == null) return false;
+            return (bool)sc.Invoke(new Func<bool>(() =>
+            {
+                ((CheckBox)sc.Controls.Find("chk_TopWindow", true)[0]).Checked = true;
+                ((Button)sc.Controls.Find("BtnLogin", true)[0]).PerformClick();
+                return true;
+            }));
+        }
+
+        public string Config(string item)
+        {
+            return SystemConfig.GetConfig(item);
+        }
+
+        public bool TopMost()
+        {
+            return OnUi(mh => mh.TopMost);
+        }
+
+        public bool TrayIconShown()
+        {
+            return OnUi(mh => { NotifyIcon ni = (NotifyIcon)Field(mh, "MainMdiIcon"); return ni.Visible && ni.Icon != null; });
+        }
+
+        /// <summary>Titles of the notice pop-ups (NotifyMidiForm) now open.</summary>
+        public string[] NoticePopups()
+        {
+            return OnUi(mh => Application.OpenForms.OfType<NotifyMidiForm>().Select(f => ((Control)f).Controls[0].Text).ToArray());
+        }
+
+        public void Exit()
+        {
+            MainHome mh = Main;
+            if (mh != null) mh.BeginInvoke(new Action(() => Application.ExitThread()));
+        }
+    }
+
+    /// <summary>srxa signed on in an AppDomain of the test process, created on first use.</summary>
+    public sealed class InProcessClient : IDisposable
+    {
+        AppDomain _domain;
+        Thread _ui;
+        public ClientProbe Probe;
+
+        /// <summary>The client's AppDomain (null before Start), for other probes.</summary>
+        public AppDomain Domain
+        {
+            get { return _domain; }
+        }
+
+        public void Start(string clientDir)
+        {
+            if (Probe != null) return;
+            string home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            Directory.CreateDirectory(Path.Combine(home, "SelnoRex"));
+            File.WriteAllText(Path.Combine(home, "SelnoRex", "srxa\\UserTemp.log"), "");
+            _domain = AppDomain.CreateDomain("srx-client", null, new AppDomainSetup { ApplicationBase = clientDir });
+            string exe = Path.Combine(clientDir, "SelnoRex.exe");
+            _ui = new Thread(() => { try { _domain.ExecuteAssembly(exe, new[] { "127.0.0.1", "srxa", ClientServerStack.Pass, "1" }); } catch { } });
+            _ui.SetApartmentState(ApartmentState.STA);
+            _ui.IsBackground = true;
+            _ui.Start();
+            Probe = (ClientProbe)_domain.CreateInstanceFromAndUnwrap(typeof(ClientProbe).Assembly.Location, typeof(ClientProbe).FullName);
+            Assert.True(MainServerProcess.WaitFor(() => Probe.SignedOn(), 60), "srxa did not sign on");
+            Thread.Sleep(3000);
+        }
+
+        public void Dispose()
+        {
+            if (Probe == null) return;
+            try { Probe.Exit(); } catch { }
+            _ui.Join(10000);
+        }
+    }
+
+    public sealed class ClientFixture : IDisposable
+    {
+        public readonly ClientServerStack Stack = new ClientServerStack();
+        public readonly InProcessClient A = new InProcessClient();
+
+        public ClientProbe Alice
+        {
+            get { A.Start(Stack.ClientDir); return A.Probe; }
+        }
+
+        public void Dispose()
+        {
+            A.Dispose();
+            Stack.Dispose();
+        }
+    }
+
+    public class SelnoRexClientStartTests
+    {
+        [Fact]
+        public void Start_WithoutArguments_OpensTheLoginForm()
+        {
+            string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "018_SelnoRex", "bin",
+                Path.GetFileName(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))), "net48");
+            using (ClientExe c = new ClientExe(Path.GetFullPath(dir), null))
+            {
+                Assert.NotNull(c.Window(" - 登录$"));
+                Assert.NotNull(c.Window("^用户编号:$"));
+            }
+        }
+    }
+
+    [Collection("Servers")]
+    public class SelnoRexClientTests : IClassFixture<ClientFixture>
+    {
+        readonly ClientFixture F;
+
+        public SelnoRexClientTests(ClientFixture f)
+        {
+            F = f;
+        }
+
+        static bool Wait(Func<bool> cond, int seconds = 20)
+        {
+            return MainServerProcess.WaitFor(cond, seconds);
+        }
+
+        [Fact]
+        public void SignOn_RightPassword_InEachOnlineState()
+        {
+            foreach (int state in new[] { 1, 2, 3 })
+            {
+                using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "srxb", ClientServerStack.Pass, state.ToString()))
+                {
+                    Assert.NotNull(b.Window(ClientExe.MainTitle));
+                    Assert.True(Wait(() => ClientServerStack.State("srxb") == state), "state " + state);
+                }
+            }
+        }
+
+        [Fact]
+        public void SignOn_WrongPassword_RefusedWithTheCodesMessage()
+        {
+            using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "srxb", "wrong", "1"))
+            {
+                Assert.NotNull(b.Window("用户名或密码错误。登录失败!"));
+                Assert.Null(b.Window(ClientExe.MainTitle, 3));
+            }
+        }
+
+        [Fact]
+        public void SignOn_EmptyServerOrUserNumber_HandledAsTheCodeDoes()
+        {
+            using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "", "srxb", ClientServerStack.Pass, "1"))
+                Assert.NotNull(b.Window("Code:L00001"));
+            using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "", ClientServerStack.Pass, "1"))
+            {
+                string login = b.Window("^登录$");
+                ClientExe.Xdotool("windowactivate --sync " + login + " key Return");
+                Assert.NotNull(b.Window("获取用户信息失败，或用户不存在！"));
+            }
+        }
+
+        [Fact]
+        public void SignOn_SameUserElsewhere_EndsTheFirst()
+        {
+            using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "srxb", ClientServerStack.Pass, "1"))
+            {
+                Assert.NotNull(b.Window(ClientExe.MainTitle));
+                using (SubClient elsewhere = SubClient.SignOn("srxb", "MAC-ELSEWHERE"))
+                    Assert.True(b.P.WaitForExit(20000), "first client still running");
+            }
+        }
+
+        [Fact]
+        public void MainWindow_FriendPresenceFollowsTheFriend()
+        {
+            ClientProbe a = F.Alice;
+            Assert.Equal("MyFriendsrxa", a.FriendGroupOf("srxb"));
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                Assert.True(Wait(() => a.FriendState("srxb") == 1), "online");
+                b.Send("USOL", "srxb", null, "2");
+                Assert.True(Wait(() => a.FriendState("srxb") == 2), "busy");
+                Thread.Sleep(1500);
+                b.Send("USQT", "srxb", null);
+                Assert.True(Wait(() => a.FriendState("srxb") == 0), "signed off");
+            }
+        }
+
+        [Fact]
+        public void MainWindow_WorkGroupTreeAndOnlineUsers()
+        {
+            ClientProbe a = F.Alice;
+            Assert.Contains("srxa", a.WorkGroupMembers("wg0001"));
+            Assert.Contains("srxa", a.OnlineUsers());
+        }
+
+        [Fact]
+        public void MainWindow_OwnStateChange_ReachesServerAndFriends()
+        {
+            ClientProbe a = F.Alice;
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                SubServerProcess.Online("srxb");
+                a.Click("正忙ToolStripMenuItem1");
+                b.Expect("USOL", m => m.UserNo == "srxa" && Encoding.UTF8.GetString(m.Detail) == "2", 15000);
+                Assert.Equal(2, a.OwnState());
+                Assert.True(Wait(() => ClientServerStack.State("srxa") == 2));
+                a.Click("上线ToolStripMenuItem1");
+                Assert.True(Wait(() => ClientServerStack.State("srxa") == 1));
+            }
+        }
+
+        [Fact]
+        public void SystemConfig_SavedAndReadBack()
+        {
+            ClientProbe a = F.Alice;
+            a.Click("系统设置ToolStripMenuItem");
+            Assert.True(a.SetTopWindowInConfigDialog());
+            Assert.Equal("True", a.Config("TopWindow"));
+            Assert.True(Wait(() => a.TopMost()));
+        }
+
+        [Fact]
+        public void Language_SavedDefaultAtStart_ThenSwitchedFromTheMenu()
+        {
+            // a language saved as the default (data folder) is used from the start
+            using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "English", new[] { "127.0.0.1", "srxb", ClientServerStack.Pass, "1" }))
+            {
+                string w = b.Window("^SelnoRex 2023 - (srxb|Srx Bob)$");
+                Assert.NotNull(w);
+                Assert.NotNull(b.Window("^Colleagues$"));
+                Thread.Sleep(2000);
+                // Settings > Language > 简体中文 (menu positions inside the 268x620 main window)
+                ClientExe.Xdotool("mousemove --window " + w + " 150 37 click 1");
+                Thread.Sleep(1000);
+                ClientExe.Xdotool("mousemove --window " + w + " 44 326 click 1");
+                Thread.Sleep(1500);
+                ClientExe.Xdotool("mousemove --window " + w + " 209 352 click 1");
+                Assert.NotNull(b.Window("^布谷鸟 2023"));
+                Assert.Equal("简体中文", File.ReadAllText(Path.Combine(b.Home, "SelnoRex\\CysabexDefaultLanguage.inf")).Trim('\uFEFF'));
+            }
+        }
+
+        [Fact]
+        public void NotifyIcon_AndNoticePopupOnNOTI()
+        {
+            ClientProbe a = F.Alice;
+            Assert.True(a.TrayIconShown());
+            SubServerProcess.Sql("selnorex_msg", "Delete From NotifyTable Where NotifyId='srxn1'");
+            SubServerProcess.Sql("selnorex_msg", "Insert Into NotifyTable (NotifyId,NotifyTitle,NotifyDetail,NotifyFiles,NotifyTo,NotifyType,NotifyDateTime,NotifyAddrss,NotifySender,NotifyForce,NotifyReaderList) Values ('srxn1','srx notice',@p0,'','{srxa}',0,@p1,'','srxb',0,'')",
+                Encoding.UTF8.GetBytes("body"), DateTime.Now);
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                b.Send("NOTI", "srxb", "{srxa}", "srxn1", "0");
+                Assert.True(Wait(() => a.NoticePopups().Contains("srx notice")), "no notice pop-up");
+            }
+        }
+    }
+}
