@@ -175,6 +175,22 @@ namespace SelnoRex.Tests
             lock (n._MsgList) return n._MsgList.Select(m => m.Detail).ToArray();
         }
 
+        /// <summary>The join-request dialog an admin gets (UGAQ): accept or refuse, then OK.</summary>
+        public void AnswerJoinRequest(string cid, bool accept)
+        {
+            MsgGroupAddRequestRecvForm f = null;
+            for (int i = 0; i < 100 && f == null; i++)
+            {
+                Thread.Sleep(100);
+                f = OnUi(Main, () => Application.OpenForms.OfType<MsgGroupAddRequestRecvForm>().FirstOrDefault(x => x.Name == cid));
+            }
+            OnUi(f, () =>
+            {
+                ((RadioButton)Field(f, "acceptrd")).Checked = accept;
+                return typeof(MsgGroupAddRequestRecvForm).GetMethod("BtnOk_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+            });
+        }
+
         /// <summary>Stores a group message as another member's client does before it sends UGMS.</summary>
         public string StoreGroupMsg(string gid, string sender, string html)
         {
@@ -195,6 +211,19 @@ namespace SelnoRex.Tests
             });
         }
 
+        /// <summary>The find-contact panel's search; the user numbers it lists.</summary>
+        public string[] FindUser(string text)
+        {
+            FindFriendPanel p = OnUi(Main, () => { FindFriendPanel x = new FindFriendPanel { MT = Main }; x.CreateControl(); x.SearchUser(text); return x; });
+            string[] found = new string[0];
+            for (int i = 0; i < 100 && found.Length == 0; i++)
+            {
+                Thread.Sleep(100);
+                found = OnUi(Main, () => p.list_UserList.Items.Cast<ListViewItem>().Select(x => x.Name).ToArray());
+            }
+            return found;
+        }
+
         public bool HasContact(string user)
         {
             return Node(user) != null;
@@ -210,6 +239,37 @@ namespace SelnoRex.Tests
                 ((TextBox)Field(f, "txtMsg")).Text = text;
                 return typeof(GroupSendForm).GetMethod("BtnLogin_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
             });
+        }
+
+        FaceSelectForm _face;
+
+        /// <summary>
+        /// The emoticon panel's "add face" (modify=false) or "note" (modify=true) on an image: fills its dialog with
+        /// the group and note and clicks OK. Returns the panel's face groups afterwards.
+        /// </summary>
+        public string[] EditFace(string image, string group, string note, bool modify)
+        {
+            if (_face == null) _face = OnUi(Main, () => (FaceSelectForm)Field(new FaceSelectForm_Windows(), "_Face"));
+            Main.BeginInvoke(new Action(() => typeof(FaceSelectForm).GetMethod(modify ? "ModifyFace" : "AddImage", Any).Invoke(_face, new object[] { image })));
+            FaceModifyForm d = null;
+            for (int i = 0; i < 100 && d == null; i++)
+            {
+                Thread.Sleep(100);
+                d = OnUi(Main, () => Application.OpenForms.OfType<FaceModifyForm>().FirstOrDefault());
+            }
+            OnUi(d, () =>
+            {
+                ((ComboBox)Field(d, "txtFaceGroup")).Text = group;
+                ((TextBox)Field(d, "textBox1")).Text = note;
+                return typeof(FaceModifyForm).GetMethod("BtnOk_Click", Any).Invoke(d, new object[] { null, EventArgs.Empty });
+            });
+            for (int i = 0; i < 100 && OnUi(Main, () => Application.OpenForms.OfType<FaceModifyForm>().Any()); i++) Thread.Sleep(100);
+            return OnUi(Main, () => ((TreeView)Field(_face, "treeFaceGroup")).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+        }
+
+        public string CustomFaceFolder()
+        {
+            return ClientStaticDataClass.GetUserCustomFaceFolder;
         }
 
         /// <summary>The sign-on step that fetches the messages the server kept while this user was away.</summary>
@@ -243,7 +303,7 @@ namespace SelnoRex.Tests
             get
             {
                 ClientProbe p = F.Alice;
-                return (ChatProbe)F.A.Domain.CreateInstanceFromAndUnwrap(typeof(ChatProbe).Assembly.Location, typeof(ChatProbe).FullName);
+                return (ChatProbe)F.A.Domain.CreateInstanceAndUnwrap(typeof(ChatProbe).Assembly.FullName, typeof(ChatProbe).FullName);
             }
         }
 
@@ -347,6 +407,12 @@ namespace SelnoRex.Tests
 
                 Assert.True(a.GroupRemoveUsers(gid, new[] { "srxb" }));
                 Assert.Equal(new[] { "srxa" }, members());
+                string cid = "srxq" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                SubServerProcess.Sql("selnorex_msg", "Insert Into AddMsgGroupRequest (CId,MsgGroupId,CDetail,UserNo,AdminUserNo,CState,CCreateTime) Values (@p0,@p1,'let me in','srxb','',0,@p2)", cid, gid, DateTime.Now);
+                b.Send("UGAQ", "srxb", "MsgGroup", null, null, gid);
+                a.AnswerJoinRequest(cid, false);
+                Assert.StartsWith(gid + "\t2", Encoding.UTF8.GetString(b.Expect("UGAA", m => m.Id == cid, 10000).Detail));
+                Assert.Equal("2", SubServerProcess.Rows("selnorex_msg", "Select CState From AddMsgGroupRequest Where CId=@p0", cid).Rows[0][0].ToString());
                 Assert.True(a.GroupAddUsers(gid, new[] { "srxb" }));
                 b.Expect("UGAD", m => m.Id == gid, 10000);
                 Assert.Equal(new[] { "srxa", "srxb" }, members());
@@ -356,13 +422,16 @@ namespace SelnoRex.Tests
                 b.Send("UGMS", "srxb", "MsgGroup", null, null, gid);
                 Assert.True(Wait(() => a.GroupQueued(gid).Contains("hello from bob")), "group message not received");
 
-                b.Send("UGDL", "srxb", "MsgGroup", null, null, gid);
+                // the deleting client sends the member table it read before it dissolved the group
+                DataTable all = SubServerProcess.Rows("selnorex_user", "Select MsgGroupUserList.UserNo, UserOnlineList.SubServerName From MsgGroupUserList Inner Join UserOnlineList On MsgGroupUserList.UserNo = UserOnlineList.UserNo Where MsgGroupId=@p0", gid);
+                all.TableName = "MsgGroupUser";
+                b.Send("UGDL", "srxb", "MsgGroup", SelnoRex_Standard_Class.ObjectToBytes(all), null, gid);
                 Assert.True(Wait(() => !a.HasGroup(gid)), "deleted group still listed");
             }
         }
 
         [Fact]
-        public void Contacts_FriendRequestAcceptedAndRefused()
+        public void Contacts_FindUser_FriendRequestAcceptedAndRefused()
         {
             ChatProbe a = A;
             foreach (string t in new[] { "UserList", "UserOnlineList" })
@@ -372,6 +441,7 @@ namespace SelnoRex.Tests
                 CysabexStudioClass.CysabexJM.MD5String(ClientServerStack.Pass, true));
             SubServerProcess.Sql("selnorex_msg", "Delete From AddFriendRequest Where UserNo In ('srxc','srxd')");
             SubServerProcess.Sql("selnorex_msg", "Insert Into AddFriendRequest (Cid,CDetail,CRemarkName,CFriendGroupId,UserNo,ToUserNo,CState,CFinish,CCreateTime) Values ('srxr1','hi','Alice','MyFriendsrxc','srxc','srxa',0,0,@p0),('srxr2','hi','Alice','MyFriendsrxd','srxd','srxa',0,0,@p0)", DateTime.Now);
+            Assert.Contains("srxc", a.FindUser("srxc"));
             using (SubClient c = SubClient.SignOn("srxc", "MAC-C"))
             using (SubClient d = SubClient.SignOn("srxd", "MAC-D"))
             {
@@ -398,6 +468,20 @@ namespace SelnoRex.Tests
                 Assert.StartsWith("4aa43c5a-78a8-4ba9-9f63-8efefb9ea8b3", um.Detail);
                 Assert.Contains("to all of you", um.Detail);
             }
+        }
+
+        [Fact]
+        public void Emoticons_AddCustomFaceThenChangeItsNote()
+        {
+            ChatProbe a = A;
+            string img = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "srxface" + Guid.NewGuid().ToString("N") + ".png");
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(16, 16)) bmp.Save(img, System.Drawing.Imaging.ImageFormat.Png);
+            Assert.Contains("srxfun", a.EditFace(img, "srxfun", "smile", false));
+            string face = System.IO.Path.Combine(a.CustomFaceFolder(), "srxfun", System.IO.Path.GetFileName(img));
+            Assert.True(System.IO.File.Exists(face), "face not in its group folder");
+            Assert.Contains("smile", System.IO.File.ReadAllText(face + ".xml"));
+            a.EditFace(face, "srxfun", "grin", true);
+            Assert.Contains("grin", System.IO.File.ReadAllText(face + ".xml"));
         }
 
         [Fact]

@@ -134,7 +134,7 @@ namespace SelnoRex.Tests
 
         public static string Xdotool(string args)
         {
-            ProcessStartInfo psi = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
+            ProcessStartInfo psi = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, StandardOutputEncoding = Encoding.UTF8 };
             using (Process p = Process.Start(psi))
             {
                 string o = p.StandardOutput.ReadToEnd();
@@ -143,19 +143,58 @@ namespace SelnoRex.Tests
             }
         }
 
-        /// <summary>Id of this process's first window whose name matches (regex), or null.</summary>
+        /// <summary>The client's log (data folder).</summary>
+        public string Log
+        {
+            get
+            {
+                string d = Path.Combine(Home, "SelnoRex", "Log");
+                return Directory.Exists(d) ? string.Join("\n", Directory.GetFiles(d).Select(File.ReadAllText)) : "";
+            }
+        }
+
+        /// <summary>Id of the first visible window whose name matches (regex), or null. Mono's windows carry no
+        /// pid, so each test gives its windows names no other window has.</summary>
         public string Window(string name, int seconds = 40)
         {
             string id = null;
-            MainServerProcess.WaitFor(() => (id = Xdotool("search --pid " + P.Id + " --name \"" + name + "\"").Split('\n').FirstOrDefault(s => s != "")) != null || P.HasExited, seconds);
+            System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex(name);
+            // xdotool's own --name matching misses non-ASCII titles: the names are read one by one and matched here
+            MainServerProcess.WaitFor(() => (id = Xdotool("search --onlyvisible --name .").Split('\n').Where(w => w != "")
+                .FirstOrDefault(w => re.IsMatch(Xdotool("getwindowname " + w)))) != null || P.HasExited, seconds);
             return id;
+        }
+
+        /// <summary>Clicks the OK button of the message box now shown.</summary>
+        public void ClickOk()
+        {
+            string ok = Window("^OK$", 30);
+            Assert.NotNull(ok);
+            Xdotool("mousemove --window " + ok + " 5 5 click 1");
+        }
+
+        /// <summary>Clients this one started (same HOME), e.g. the one that log-out starts.</summary>
+        public int[] Started()
+        {
+            return Directory.GetDirectories("/proc").Select(d => Path.GetFileName(d)).Where(n => n.All(char.IsDigit)).Select(int.Parse)
+                .Where(pid => pid != P.Id && Environ(pid).Contains("HOME=" + Home) && File.ReadAllText("/proc/" + pid + "/cmdline").Contains("SelnoRex.exe")).ToArray();
+        }
+
+        static string Environ(int pid)
+        {
+            try { return File.ReadAllText("/proc/" + pid + "/environ").Replace('\0', '\n') + "\n"; }
+            catch { return ""; }
         }
 
         public void Dispose()
         {
+            foreach (int pid in Started())
+                try { Process.GetProcessById(pid).Kill(); } catch { }
             try { if (!P.HasExited) P.Kill(); } catch { }
             P.WaitForExit(5000);
+            Thread.Sleep(500);
             try { Directory.Delete(Home, true); } catch { }
+            try { Directory.Delete(Home + "\\SelnoRex", true); } catch { }
         }
     }
 
@@ -297,7 +336,9 @@ namespace SelnoRex.Tests
             _ui.SetApartmentState(ApartmentState.STA);
             _ui.IsBackground = true;
             _ui.Start();
-            Probe = (ClientProbe)_domain.CreateInstanceFromAndUnwrap(typeof(ClientProbe).Assembly.Location, typeof(ClientProbe).FullName);
+            // the probe's assembly is loaded from the client folder, so it binds to the same SelnoRex.exe as the client
+            File.Copy(typeof(ClientProbe).Assembly.Location, Path.Combine(clientDir, Path.GetFileName(typeof(ClientProbe).Assembly.Location)), true);
+            Probe = (ClientProbe)_domain.CreateInstanceAndUnwrap(typeof(ClientProbe).Assembly.FullName, typeof(ClientProbe).FullName);
             Assert.True(MainServerProcess.WaitFor(() => Probe.SignedOn(), 60), "srxa did not sign on");
             Thread.Sleep(3000);
         }
@@ -306,7 +347,7 @@ namespace SelnoRex.Tests
         {
             if (Probe == null) return;
             try { Probe.Exit(); } catch { }
-            _ui.Join(10000);
+            _ui.Join(5000);
         }
     }
 
@@ -322,8 +363,8 @@ namespace SelnoRex.Tests
 
         public void Dispose()
         {
-            A.Dispose();
-            Stack.Dispose();
+            try { A.Dispose(); }
+            finally { Stack.Dispose(); }
         }
     }
 
@@ -375,7 +416,8 @@ namespace SelnoRex.Tests
         {
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "srxb", "wrong", "1"))
             {
-                Assert.NotNull(b.Window("用户名或密码错误。登录失败!"));
+                b.ClickOk();
+                Assert.NotNull(b.Window("^用户名或密码错误。登录失败!$"));
                 Assert.Null(b.Window(ClientExe.MainTitle, 3));
             }
         }
@@ -384,7 +426,10 @@ namespace SelnoRex.Tests
         public void SignOn_EmptyServerOrUserNumber_HandledAsTheCodeDoes()
         {
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "", "srxb", ClientServerStack.Pass, "1"))
-                Assert.NotNull(b.Window("Code:L00001"));
+            {
+                b.ClickOk();
+                Assert.NotNull(b.Window("Code:L00001$"));
+            }
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "", ClientServerStack.Pass, "1"))
             {
                 string login = b.Window("^登录$");
@@ -400,7 +445,36 @@ namespace SelnoRex.Tests
             {
                 Assert.NotNull(b.Window(ClientExe.MainTitle));
                 using (SubClient elsewhere = SubClient.SignOn("srxb", "MAC-ELSEWHERE"))
-                    Assert.True(b.P.WaitForExit(20000), "first client still running");
+                    Assert.True(b.P.WaitForExit(20000), "first client still running:\n" + b.Log);
+            }
+        }
+
+        [Fact]
+        public void LogOut_RestartsTheClient_AndSignsOnAgain()
+        {
+            using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "srxb", ClientServerStack.Pass, "1"))
+            {
+                string w = b.Window(ClientExe.MainTitle);
+                Assert.NotNull(w);
+                Thread.Sleep(2000);
+                // 文件(F) > 注销登录, then Yes in the question box
+                ClientExe.Xdotool("mousemove --window " + w + " 30 37 click 1");
+                Thread.Sleep(1000);
+                ClientExe.Xdotool("mousemove --window " + w + " 60 149 click 1");
+                string yes = b.Window("^(Yes|&Yes|是\\(&Y\\)|是)$", 10);
+                Assert.NotNull(yes);
+                ClientExe.Xdotool("mousemove --window " + yes + " 5 5 click 1");
+                Assert.True(b.P.WaitForExit(20000), "old client still running");
+                Assert.True(MainServerProcess.WaitFor(() => b.Started().Length == 1, 20), "no new client");
+                ClientServerStack.SignedOff("srxb");
+                // the new login form remembers the server and the user number: type the password and press Enter
+                string login = b.Window(" - 登录$");
+                Assert.NotNull(login);
+                ClientExe.Xdotool("mousemove --window " + login + " 180 90 click 1");
+                ClientExe.Xdotool("type --delay 50 " + ClientServerStack.Pass);
+                ClientExe.Xdotool("key Return");
+                Assert.NotNull(b.Window(ClientExe.MainTitle));
+                Assert.True(Wait(() => ClientServerStack.State("srxb") == 1));
             }
         }
 
@@ -470,7 +544,7 @@ namespace SelnoRex.Tests
                 ClientExe.Xdotool("mousemove --window " + w + " 44 326 click 1");
                 Thread.Sleep(1500);
                 ClientExe.Xdotool("mousemove --window " + w + " 209 352 click 1");
-                Assert.NotNull(b.Window("^布谷鸟 2023"));
+                Assert.NotNull(b.Window(ClientExe.MainTitle));
                 Assert.Equal("简体中文", File.ReadAllText(Path.Combine(b.Home, "SelnoRex\\CysabexDefaultLanguage.inf")).Trim('\uFEFF'));
             }
         }

@@ -25,6 +25,7 @@ namespace SelnoRex.Tests
         public static readonly string Local = Path.Combine(Path.GetTempPath(), "srx-docs-local-" + Guid.NewGuid().ToString("N"));
         readonly CysabexStudioTcpFileServerClass FileServer = new CysabexStudioTcpFileServerClass(9665);
         readonly TcpChannel Channel;
+        readonly ValriLin.SelnoRex_NetRelay_TcpService_Class Relay = new ValriLin.SelnoRex_NetRelay_TcpService_Class();
         public Form Host;
         readonly Thread Ui;
         public DialogResult Answer = DialogResult.OK;
@@ -42,6 +43,8 @@ namespace SelnoRex.Tests
             Channel = new TcpChannel(props, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider());
             ChannelServices.RegisterChannel(Channel, false);
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(SelnoRexDocumentClass), "SelnoRexDocumentClass", WellKnownObjectMode.SingleCall);
+            // any relay on 9670 pairs the two ends (a relay service someone else left running is used as is)
+            Assert.True(MainServerProcess.Listening(9670) || Relay.StartService(9670));
             Directory.CreateDirectory(Local);
             ClientStaticDataClass.ServerIp = "127.0.0.1";
             ClientStaticDataClass.UserNo = "srxdoc";
@@ -98,6 +101,7 @@ namespace SelnoRex.Tests
         {
             try { Host.Invoke(new Action(() => Host.Close())); } catch { }
             FileServer.CloseService();
+            Relay.StopService();
             ChannelServices.UnregisterChannel(Channel);
             try { Directory.Delete(Root, true); } catch { }
             try { Directory.Delete(Local, true); } catch { }
@@ -158,12 +162,15 @@ namespace SelnoRex.Tests
             F.OnUi(() => { dc.CreateFolder("old", ""); return 0; });
             Assert.True(Directory.Exists(Path.Combine(mine, "old")));
             TreeView tree = Field<TreeView>(dc, "treeFolderList");
-            F.OnUi(() =>
+            TreeNode folder = F.OnUi(() =>
             {
+                // the end of a label edit, as the tree raises it; the tree then shows the new label
                 TreeNode n = tree.Nodes["old"];
+                NodeLabelEditEventArgs e = new NodeLabelEditEventArgs(n, "Reports");
                 dc.GetType().GetMethod("treeFolderList_AfterLabelEdit", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    .Invoke(dc, new object[] { tree, new NodeLabelEditEventArgs(n, "Reports") });
-                return 0;
+                    .Invoke(dc, new object[] { tree, e });
+                if (!e.CancelEdit) n.Text = "Reports";
+                return n;
             });
             Assert.True(Directory.Exists(Path.Combine(mine, "Reports")));
 
@@ -179,9 +186,11 @@ namespace SelnoRex.Tests
             F.OnUi(() => { dc.DownloadFile(new[] { "report.txt" }, null, "Reports", save, null); return 0; });
             Assert.Equal("quarterly", File.ReadAllText(Path.Combine(save, "report.txt")));
             Assert.Contains("已下载!", F.TakeBoxes());
+            F.OnUi(() => { dc.DownloadFile(null, "Reports", "", save, null); return 0; });
+            Assert.Equal("quarterly", File.ReadAllText(Path.Combine(save, "Reports", "report.txt")));
 
             F.Answer = DialogResult.Yes;
-            F.OnUi(() => { tree.SelectedNode = tree.Nodes["Reports"]; dc.FindFile("report"); dc.DeleteFile(true); return 0; });
+            F.OnUi(() => { tree.SelectedNode = folder; dc.FindFile("report"); dc.DeleteFile(true); return 0; });
             F.Answer = DialogResult.OK;
             Assert.False(File.Exists(Path.Combine(mine, "Reports", "report.txt")));
         }
@@ -190,6 +199,11 @@ namespace SelnoRex.Tests
         public void GroupDocuments_UploadToTheGroupFolder_DeleteNeedsTheOwnersSubKey()
         {
             Document_Control dc = NewDocumentControl(3, "G100");
+            // a member whose role may not upload (MsgGroupForm sets UserIsUploadFile from the role)
+            F.TakeBoxes();
+            F.OnUi(() => { dc.UserIsUploadFile = false; dc.UploadFile(new[] { LocalFile("plan.txt", "group plan") }, ""); dc.UserIsUploadFile = true; return 0; });
+            Assert.Contains("权限不足，无法上传文件!", F.TakeBoxes());
+            Assert.False(File.Exists(Path.Combine(DocumentFixture.Root, "MsgGroupDocuments", "G100", "plan.txt")));
             F.OnUi(() => { dc.UploadFile(new[] { LocalFile("plan.txt", "group plan") }, ""); return 0; });
             Assert.Equal("group plan", File.ReadAllText(Path.Combine(DocumentFixture.Root, "MsgGroupDocuments", "G100", "plan.txt")));
             F.OnUi(() => { dc.GetFiles("G100"); return 0; });
@@ -204,6 +218,37 @@ namespace SelnoRex.Tests
             F.OnUi(() => { dc.DocumentSubKey = "ZenroTor2011SelnoRex"; dc.FindFile("plan"); dc.DeleteFile(true); return 0; });
             F.Answer = DialogResult.OK;
             Assert.False(File.Exists(Path.Combine(DocumentFixture.Root, "MsgGroupDocuments", "G100", "plan.txt")));
+        }
+
+        [Fact]
+        public void SharedFolder_UploadAFolderIntoASubfolderThroughTheRelay()
+        {
+            string share = Path.Combine(DocumentFixture.Local, "share");
+            Directory.CreateDirectory(Path.Combine(share, "in"));
+            string pics = Path.Combine(DocumentFixture.Local, "pics");
+            Directory.CreateDirectory(Path.Combine(pics, "2024"));
+            File.WriteAllText(Path.Combine(pics, "2024", "a.txt"), "photo a");
+            File.WriteAllBytes(Path.Combine(pics, "b.bin"), new byte[20000]);
+            string cmd = Guid.NewGuid().ToString("N");
+
+            UserShare_Upload up = F.OnUi(() =>
+            {
+                UserShare_Upload u = new UserShare_Upload { _CommandId = cmd, _ShareId = "s1", _SharePath = "\\in", _ServerIP = "127.0.0.1", _UploadFolder = pics, _IsFileOrFolder = false };
+                Assert.True(u.ConnectToServer());
+                F.Host.Controls.Add(u);
+                return u;
+            });
+            // the owner's side, as UserShareStaticClass starts it for a GetUpload request
+            F.OnUi(() =>
+            {
+                UserShare_Upload_Show owner = new UserShare_Upload_Show { _CommandId = cmd, _SharePath = share + Path.DirectorySeparatorChar, _ServerIP = "127.0.0.1", _UserNo = "srxreq", MT = new MainHome() };
+                owner.ShowForm();
+                return 0;
+            });
+            Assert.True(MainServerProcess.WaitFor(() => F.OnUi(() => up.IsDisposed), 30), "upload did not end");
+            Assert.True(up._IsFinish);
+            Assert.Equal("photo a", File.ReadAllText(Path.Combine(share, "in", "pics", "2024", "a.txt")));
+            Assert.True(MainServerProcess.WaitFor(() => File.Exists(Path.Combine(share, "in", "pics", "b.bin")) && new FileInfo(Path.Combine(share, "in", "pics", "b.bin")).Length == 20000, 10));
         }
     }
 }

@@ -14,24 +14,47 @@ namespace SelnoRex.Tests
     /// <summary>Runs in a client's AppDomain: reaches the chat window with a peer and its panels on the UI thread.</summary>
     public class MediaProbe : MarshalByRefObject
     {
-        static MainHome Main
+        // the client's own copies of its types (the test assembly may see other copies of SelnoRex.exe)
+        static Form Main
         {
-            get { return Application.OpenForms.OfType<MainHome>().FirstOrDefault(); }
+            get { return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName == "SelnoRex.MainHome"); }
+        }
+
+        static Type ClientType(string name)
+        {
+            string dir = Path.GetDirectoryName(Main.GetType().Assembly.Location);
+            return AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && Path.GetDirectoryName(a.Location) == dir)
+                .Select(a => a.GetType(name)).First(t => t != null);
+        }
+
+        static object Member(Type t, object o, string name)
+        {
+            BindingFlags b = BindingFlags.NonPublic | BindingFlags.Public | (o == null ? BindingFlags.Static : BindingFlags.Instance);
+            for (; t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, b | BindingFlags.DeclaredOnly);
+                if (f != null) return f.GetValue(o);
+                PropertyInfo p = t.GetProperty(name, b | BindingFlags.DeclaredOnly);
+                if (p != null) return p.GetValue(o, null);
+            }
+            throw new MissingFieldException(name);
         }
 
         public bool SignedOn()
         {
-            return ClientStaticDataClass.ServerOnline && Main != null && Main.IsLogin && ClientStaticDataClass.UserNode != null;
+            if (Main == null) return false;
+            Type c = ClientType("SelnoRex.ClientStaticDataClass");
+            return (bool)Member(c, null, "ServerOnline") && (bool)Member(Main.GetType(), Main, "IsLogin") && Member(c, null, "UserNode") != null;
+        }
+
+        public string State()
+        {
+            return "forms=" + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text));
         }
 
         static object Field(object o, string name)
         {
-            for (Type t = o.GetType(); t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-                if (f != null) return f.GetValue(o);
-            }
-            throw new MissingFieldException(o.GetType().Name, name);
+            return Member(o.GetType(), o, name);
         }
 
         static object Resolve(object o, string path)
@@ -41,10 +64,15 @@ namespace SelnoRex.Tests
             return o;
         }
 
+        static object Node(string peer)
+        {
+            return Main.GetType().GetMethod("FindTreeNode", new[] { typeof(string), typeof(int) }).Invoke(Main, new object[] { peer, 1 });
+        }
+
         static object Form(string peer)
         {
-            CysabexUserTreeNode n = Main.FindTreeNode(peer, 1);
-            return n == null ? null : n._UserMsg_Form;
+            object n = Node(peer);
+            return n == null ? null : Field(n, "_UserMsg_Form");
         }
 
         static object Plain(object v)
@@ -57,7 +85,7 @@ namespace SelnoRex.Tests
 
         public void Open(string peer)
         {
-            Main.Invoke(new Action(() => Main.OpenShowMsgForm(Main.FindTreeNode(peer, 1))));
+            Main.Invoke(new Action(() => Main.GetType().GetMethod("OpenShowMsgForm").Invoke(Main, new[] { Node(peer) })));
         }
 
         /// <summary>Calls a method of the object at path (fields from the chat window with peer) on the UI thread.</summary>
@@ -80,10 +108,10 @@ namespace SelnoRex.Tests
             return Main.Invoke(new Func<object>(() => { object f = Form(peer); return f == null ? null : Plain(Resolve(f, path)); }));
         }
 
-        /// <summary>A static field of a stand-in (e.g. "Stubs.ScreenDevice, SelnoRex", "Injected").</summary>
+        /// <summary>A static field of a stand-in (e.g. "Stubs.ScreenDevice", "Injected").</summary>
         public string Stub(string type, string field)
         {
-            object v = Type.GetType(type, true).GetField(field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
+            object v = Member(ClientType(type), null, field);
             IEnumerable e = v as IEnumerable;
             if (e != null && !(v is string)) lock (v) return string.Join("|", e.Cast<object>());
             return v.ToString();
@@ -91,7 +119,7 @@ namespace SelnoRex.Tests
 
         public void Exit()
         {
-            MainHome mh = Main;
+            Form mh = Main;
             if (mh != null) mh.BeginInvoke(new Action(() => Application.ExitThread()));
         }
     }
@@ -115,7 +143,7 @@ namespace SelnoRex.Tests
             _ui.IsBackground = true;
             _ui.Start();
             Probe = (MediaProbe)_domain.CreateInstanceFromAndUnwrap(typeof(MediaProbe).Assembly.Location, typeof(MediaProbe).FullName);
-            Assert.True(MainServerProcess.WaitFor(() => Probe.SignedOn(), 60), user + " did not sign on");
+            Assert.True(MainServerProcess.WaitFor(() => Probe.SignedOn(), 60), user + " did not sign on: " + Probe.State());
         }
 
         public void Dispose()
@@ -130,9 +158,22 @@ namespace SelnoRex.Tests
     {
         public readonly ClientServerStack Stack = new ClientServerStack();
         readonly string RelayLock = Path.Combine(Path.GetTempPath(), "srx-relay-" + Guid.NewGuid().ToString("N") + ".lock");
-        public readonly MediaClient A, B;
+        public MediaClient A, B;
 
         public MediaFixture()
+        {
+            try
+            {
+                Start();
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        void Start()
         {
             foreach (string item in new[] { "远程协助", "语音视频" })
             {
@@ -150,8 +191,8 @@ namespace SelnoRex.Tests
 
         public void Dispose()
         {
-            A.Dispose();
-            B.Dispose();
+            if (A != null) A.Dispose();
+            if (B != null) B.Dispose();
             if (File.Exists(RelayLock))
             {
                 Process.Start("kill", "-TERM " + File.ReadAllText(RelayLock).Trim()).WaitForExit();
@@ -171,6 +212,25 @@ namespace SelnoRex.Tests
             A = f.A.Probe;
             B = f.B.Probe;
             A.Open("srxb");
+            Assert.True(Wait(() => A.Get("srxb", "panl_remote.Stn") != null), "chat window not loaded");
+        }
+
+        long Played(MediaProbe p)
+        {
+            return long.Parse(p.Stub("Stubs.SoundCard", "PlayedBytes"));
+        }
+
+        /// <summary>A asks, B refuses; A asks again, B accepts. The panel is panl_voice or panl_vedio.</summary>
+        void CallRefusedThenAccepted(string button, string panel)
+        {
+            A.Run("srxb", "", button);
+            Assert.True(Wait(() => Equals(B.Get("srxa", panel + "._IsSelected"), true)), "request not shown");
+            B.Run("srxa", panel, "btn_Refuse_Click");
+            Assert.True(Wait(() => Equals(A.Get("srxb", panel + "._IsSelected"), false)), "refuse not seen");
+            Thread.Sleep(1000);
+            A.Run("srxb", "", button);
+            Assert.True(Wait(() => Equals(B.Get("srxa", panel + "._IsSelected"), true)), "second request not shown");
+            B.Run("srxa", panel, "btn_Accept_Click");
         }
 
         static bool Wait(Func<bool> cond, int seconds = 20)
@@ -195,12 +255,35 @@ namespace SelnoRex.Tests
             Assert.True(Wait(() => Equals(B.Get("srxa", "remoteDesktop._Desktop._IsControlRemote"), true)), "control not allowed");
             B.Run("srxa", "remoteDesktop._Desktop", "picMScreen_MouseDown");
             B.Run("srxa", "remoteDesktop._Desktop", "txtKeyInput_KeyDown");
-            Assert.True(Wait(() => A.Stub("Stubs.ScreenDevice, SelnoRex", "Injected").Contains("MouseLeftDown") && A.Stub("Stubs.ScreenDevice, SelnoRex", "Injected").Contains("KeyDown A")),
-                A.Stub("Stubs.ScreenDevice, SelnoRex", "Injected"));
+            Assert.True(Wait(() => A.Stub("Stubs.ScreenDevice", "Injected").Contains("MouseLeftDown") && A.Stub("Stubs.ScreenDevice", "Injected").Contains("KeyDown A")),
+                A.Stub("Stubs.ScreenDevice", "Injected"));
 
             B.Run("srxa", "remoteDesktop", "Close_Click");
             Assert.True(Wait(() => Equals(A.Get("srxb", "panl_remote._IsSelected"), false)), "sharer not closed");
             Assert.True(Wait(() => Equals(B.Get("srxa", "remoteDesktop._IsSelected"), false)), "viewer not closed");
+        }
+
+        [Fact]
+        public void Voice_RefuseThenAccept_SamplesBothWays_Close()
+        {
+            long a0 = Played(A), b0 = Played(B);
+            CallRefusedThenAccepted("btn_Voice_MouseClick", "panl_voice");
+            Assert.True(Wait(() => Played(A) > a0 && Played(B) > b0), "samples did not flow both ways");
+            A.Run("srxb", "panl_voice", "btn_Close_Click");
+            Assert.True(Wait(() => Equals(B.Get("srxa", "panl_voice._IsSelected"), false)), "B not closed");
+            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_voice._IsSelected"), false)), "A not closed");
+        }
+
+        [Fact]
+        public void Video_RefuseThenAccept_FramesAndSamplesBothWays_Close()
+        {
+            long a0 = Played(A), b0 = Played(B);
+            CallRefusedThenAccepted("btn_Video_MouseClick", "panl_vedio");
+            Assert.True(Wait(() => A.Get("srxb", "panl_vedio.UserShowImage.Image") != null && B.Get("srxa", "panl_vedio.UserShowImage.Image") != null), "no frames");
+            Assert.True(Wait(() => Played(A) > a0 && Played(B) > b0), "samples did not flow both ways");
+            B.Run("srxa", "panl_vedio", "btn_Close_Click");
+            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_vedio._IsSelected"), false)), "A not closed");
+            Assert.True(Wait(() => Equals(B.Get("srxa", "panl_vedio._IsSelected"), false)), "B not closed");
         }
     }
 }

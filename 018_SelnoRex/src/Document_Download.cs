@@ -72,13 +72,18 @@ namespace SelnoRex
                 }
                 string[] files = _SendFiles;
                 string path = _ServerPath;
+                string save = _Savepath;
                 if (_SendFolderPath != null)
                 {
+                    // 整个文件夹：服务器路径为其上级路径\文件夹，保存到 保存目录\文件夹
                     files = null;
-                    path = _SendFolderPath;
+                    path = (path == null || path == "") ? _SendFolderPath : path + "\\" + _SendFolderPath;
+                    save = Path.Combine(_Savepath, _SendFolderPath);
+                    Directory.CreateDirectory(save);
                 }
-                Invoke(new MainHome.MyVoid(delegate { _Lab.Text = _Savepath; }));
-                _Client.DownloadFile(files, path, _Savepath, ClientStaticDataClass.UserNo, "", _DocumentType);
+                Invoke(new MainHome.MyVoid(delegate { _Lab.Text = save; }));
+                // 本人文档按发送者(本人)存放，工作组/群/共享文档的路径已含其编号，接收者留空
+                _Client.DownloadFile(files, path, save, "", ClientStaticDataClass.UserNo, _DocumentType);
             }
             catch (Exception ex)
             {

@@ -148,10 +148,10 @@ namespace SelnoRex
 
                 this.FaceGroupSelectName = this.txtFaceGroup.Text.Trim();
 
-                // The group name becomes a folder name, for example "Fun" gives the custom face
-                // folder followed by "\Fun".
-                string FaceGroupPath = ClientStaticDataClass.GetUserCustomFaceFolder + "\\" + txtFaceGroup.Text.Trim();
-                string NewFilePath = FaceGroupPath + "\\" + Path.GetFileName(ImageFilePath);
+                // The group name becomes a folder name under the custom face folder, for example
+                // "Fun".
+                string FaceGroupPath = Path.Combine(ClientStaticDataClass.GetUserCustomFaceFolder, txtFaceGroup.Text.Trim());
+                string NewFilePath = Path.Combine(FaceGroupPath, Path.GetFileName(ImageFilePath));
                 Directory.CreateDirectory(FaceGroupPath);
 
                 DataTable setData = new DataTable("FaceInfo");

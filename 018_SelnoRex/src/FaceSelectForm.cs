@@ -322,10 +322,10 @@ namespace SelnoRex
                 String[] lastfolders = Directory.GetDirectories(ClientStaticDataClass.GetUserCustomFaceFolder, "*.*", SearchOption.TopDirectoryOnly);
                 foreach (string tmpfolder in lastfolders)
                 {
-                    // Takes the text after the last backslash, so "...\Faces\Work" gives "Work";
+                    // Takes the last path part, so ".../Faces/Work" gives "Work";
                     // Name keeps the full path for file work, and Text keeps the short name for
                     // display and matching.
-                    string foldername = tmpfolder.Substring(tmpfolder.LastIndexOf("\\") + 1);
+                    string foldername = Path.GetFileName(tmpfolder);
                     TreeNode childnode = new TreeNode();
                     childnode.Name = tmpfolder;
                     childnode.Text = foldername;

@@ -575,7 +575,7 @@ namespace SelnoRex
             SelnoRex_Msg_Sturct sns = (SelnoRex_Msg_Sturct)obj;
             ClientStaticDataClass.LogWrite("帐号已在 " + sns.Id + " 登录，本机退出。");
             ClientStaticDataClass.ServerOnline = false;
-            UserLogout();
+            BeginInvoke(new MyVoid(UserLogout));
         }
 
         #endregion

@@ -17,6 +17,8 @@ namespace SelnoRex
     {
         public MainHome MT;
         private ListView _List = new ListView();
+        private TextBox _Users = new TextBox();
+        private CheckBox _Write = new CheckBox();
 
         public UserShareFolderCenter()
         {
@@ -27,7 +29,8 @@ namespace SelnoRex
             _List.View = View.Details;
             _List.FullRowSelect = true;
             _List.Columns.Add("名称", 140);
-            _List.Columns.Add("目录", 280);
+            _List.Columns.Add("目录", 200);
+            _List.Columns.Add("用户", 80);
             FlowLayoutPanel bar = new FlowLayoutPanel();
             bar.Dock = DockStyle.Bottom;
             bar.Height = 32;
@@ -37,8 +40,17 @@ namespace SelnoRex
             Button del = new Button();
             del.Text = "删除";
             del.Click += new EventHandler(Del_Click);
+            Label lu = new Label();
+            lu.Text = "允许的用户(逗号分隔,空为所有人):";
+            lu.AutoSize = true;
+            _Users.Width = 90;
+            _Write.Text = "可写";
+            _Write.AutoSize = true;
             bar.Controls.Add(add);
             bar.Controls.Add(del);
+            bar.Controls.Add(lu);
+            bar.Controls.Add(_Users);
+            bar.Controls.Add(_Write);
             Controls.Add(_List);
             Controls.Add(bar);
             Load += delegate { LoadList(); };
@@ -62,7 +74,7 @@ namespace SelnoRex
             }
             foreach (DataRow dr in dt.Rows)
             {
-                ListViewItem li = new ListViewItem(new string[] { dr["ShareFolderShowName"].ToString(), dr["ShareFolderPath"].ToString() });
+                ListViewItem li = new ListViewItem(new string[] { dr["ShareFolderShowName"].ToString(), dr["ShareFolderPath"].ToString(), dr["ShareUsers"].ToString().Replace("\t", " ") });
                 li.Name = dr["ShareId"].ToString();
                 _List.Items.Add(li);
             }
@@ -75,7 +87,20 @@ namespace SelnoRex
             {
                 return;
             }
-            ClientUserDataBaseClass.ShareAdd(Guid.NewGuid().ToString("N"), Path.GetFileName(fd.SelectedPath.TrimEnd(Path.DirectorySeparatorChar)), fd.SelectedPath, "", "", 0);
+            AddShare(fd.SelectedPath);
+        }
+
+        /// <summary>
+        /// 添加共享目录：ShareUsers 为 "(用户编号)\t" 的列表（空为所有人），ShareType 1 为可写
+        /// </summary>
+        public void AddShare(string path)
+        {
+            string users = "";
+            foreach (string u in _Users.Text.Split(new char[] { ',', ';', ' ' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                users += "(" + u + ")\t";
+            }
+            ClientUserDataBaseClass.ShareAdd(Guid.NewGuid().ToString("N"), Path.GetFileName(path.TrimEnd(Path.DirectorySeparatorChar)), path, users, "", _Write.Checked ? 1 : 0);
             LoadList();
         }
 

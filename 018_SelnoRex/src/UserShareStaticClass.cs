@@ -871,7 +871,7 @@ namespace SelnoRex
 
                 UserShare_Upload_Show usdl = new UserShare_Upload_Show();
                 usdl._CommandId = commandid;
-                usdl._SharePath = shpath + @"\";
+                usdl._SharePath = shpath + Path.DirectorySeparatorChar;
                 //根据目录是否死映射选择发送文件的IP
                 if (ClientServerDataClass.ClientGetMappingPortServerIsExists())
                     usdl._ServerIP = serverip;

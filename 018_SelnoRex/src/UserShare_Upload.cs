@@ -11,8 +11,8 @@ using CysabexStudioClass;
 namespace SelnoRex
 {
     /// <summary>
-    /// 向对方共享目录上传（经中转服务器 9670）：收到 "0" 后发 "2"（文件夹、总长、子目录），
-    /// 每个文件发 "3"（相对路径）再以 6144 字节分块发 "4"，每包等对方 "98"，最后发 "99"
+    /// 向对方共享目录上传（经中转服务器 9670）：收到 "0" 后发 "2"（文件夹、总长、共享内子目录），
+    /// 每个文件发 "3"（相对上传根目录、以分隔符开头的路径，同下载方向）再以 6144 字节分块发 "4"，每包等对方 "98"，最后发 "99"
     /// </summary>
     public class UserShare_Upload : UserControl
     {
@@ -100,10 +100,10 @@ namespace SelnoRex
                     files = Directory.GetFiles(_UploadFolder, "*", SearchOption.AllDirectories);
                     string[] dirs = Directory.GetDirectories(_UploadFolder, "*", SearchOption.AllDirectories);
                     folders = new string[dirs.Length + 1];
-                    folders[0] = Path.Combine(_SharePath ?? "", _UploadFolder.Substring(root.Length).TrimStart(Path.DirectorySeparatorChar));
+                    folders[0] = _UploadFolder.TrimEnd(Path.DirectorySeparatorChar).Substring(root.Length);
                     for (int i = 0; i < dirs.Length; i++)
                     {
-                        folders[i + 1] = Path.Combine(_SharePath ?? "", dirs[i].Substring(root.Length).TrimStart(Path.DirectorySeparatorChar));
+                        folders[i + 1] = dirs[i].Substring(root.Length);
                     }
                     sub = _SharePath ?? "";
                 }
@@ -121,7 +121,7 @@ namespace SelnoRex
                 byte[] buf = new byte[6144];
                 foreach (string f in files)
                 {
-                    if (!Send(new object[] { "3", Path.Combine(_SharePath ?? "", f.Substring(root.Length).TrimStart(Path.DirectorySeparatorChar)) }))
+                    if (!Send(new object[] { "3", f.Substring(root.Length) }))
                     {
                         return;
                     }

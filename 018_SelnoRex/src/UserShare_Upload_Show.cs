@@ -319,7 +319,7 @@ namespace SelnoRex
 		{
 			string root = string.IsNullOrEmpty(_ShareRoot) ? Directory.GetCurrentDirectory() : Path.GetFullPath(_ShareRoot);
 			root = root.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
-			string route = _SharePath + relative;
+			string route = _SharePath + relative.Replace('\\', Path.DirectorySeparatorChar);
 			string full = Path.GetFullPath(route);
 			if(!string.Equals(full, root, StringComparison.OrdinalIgnoreCase) && !full.StartsWith(root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
 			{
