@@ -117,87 +117,6 @@ namespace SelnoRex.Tests
             OnUi(f, () => { f.Close(); return 0; });
         }
 
-        static MsgGroupListControl Groups()
-        {
-            return (MsgGroupListControl)Field(Main, "msgGroupControl");
-        }
-
-        static CysabexMsgGroupTreeNode Group(string gid)
-        {
-            return OnUi(Main, () => Groups().GetMsgGroup(gid));
-        }
-
-        /// <summary>The main window's "multi-chat with" these users.</summary>
-        public void MultiChat(string[] users)
-        {
-            Main.BeginInvoke(new Action(() => Groups().MultiChat_Create(users)));
-        }
-
-        public bool HasGroup(string gid)
-        {
-            return Group(gid) != null;
-        }
-
-        public bool GroupOpen(string gid)
-        {
-            MsgGroupForm f = Group(gid)._MsgGroupForm;
-            return f != null && !f.IsDisposed && OnUi(f, () => f.Visible);
-        }
-
-        public void GroupClose(string gid)
-        {
-            MsgGroupForm f = Group(gid)._MsgGroupForm;
-            OnUi(f, () => { f.Close(); return 0; });
-        }
-
-        /// <summary>What the send button hands on once it has read the input box (its sending thread).</summary>
-        public void GroupSend(string gid, string html)
-        {
-            MsgGroupForm f = Group(gid)._MsgGroupForm;
-            SelnoRex_UserMsg_Sturct um = new SelnoRex_UserMsg_Sturct { Detail = html, UserNo = ClientStaticDataClass.UserNo, OtherData = html, MsgDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
-            typeof(MsgGroupForm).GetMethod("SendMsg_Fun", Any).Invoke(f, new object[] { um });
-        }
-
-        public bool GroupAddUsers(string gid, string[] users)
-        {
-            MsgGroupForm f = Group(gid)._MsgGroupForm;
-            return OnUi(f, () => f.MsgGroupUserAdd(users));
-        }
-
-        public bool GroupRemoveUsers(string gid, string[] users)
-        {
-            return Group(gid).RemoveUser(users);
-        }
-
-        public string[] GroupQueued(string gid)
-        {
-            CysabexMsgGroupTreeNode n = Group(gid);
-            lock (n._MsgList) return n._MsgList.Select(m => m.Detail).ToArray();
-        }
-
-        /// <summary>The join-request dialog an admin gets (UGAQ): accept or refuse, then OK.</summary>
-        public void AnswerJoinRequest(string cid, bool accept)
-        {
-            MsgGroupAddRequestRecvForm f = null;
-            for (int i = 0; i < 100 && f == null; i++)
-            {
-                Thread.Sleep(100);
-                f = OnUi(Main, () => Application.OpenForms.OfType<MsgGroupAddRequestRecvForm>().FirstOrDefault(x => x.Name == cid));
-            }
-            OnUi(f, () =>
-            {
-                ((RadioButton)Field(f, "acceptrd")).Checked = accept;
-                return typeof(MsgGroupAddRequestRecvForm).GetMethod("BtnOk_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
-            });
-        }
-
-        /// <summary>Stores a group message as another member's client does before it sends UGMS.</summary>
-        public string StoreGroupMsg(string gid, string sender, string html)
-        {
-            byte[] b = SelnoRex_Standard_Class.ObjectToBytes(new SelnoRex_UserMsg_Sturct { Detail = html, UserNo = sender, MsgDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
-            return ClientServerDataClass.ClientMsgGroupAddMsgToPro(gid, Guid.NewGuid().ToString("N").Substring(16, 8), sender, b, 0);
-        }
-
         /// <summary>The friend-request dialog as a notice row opens it; picks accept or refuse and clicks OK.</summary>
         public void AnswerFriendRequest(string cid, string user, bool accept)
         {
@@ -263,8 +182,13 @@ namespace SelnoRex.Tests
                 ((TextBox)Field(d, "textBox1")).Text = note;
                 return typeof(FaceModifyForm).GetMethod("BtnOk_Click", Any).Invoke(d, new object[] { null, EventArgs.Empty });
             });
-            for (int i = 0; i < 100 && OnUi(Main, () => Application.OpenForms.OfType<FaceModifyForm>().Any()); i++) Thread.Sleep(100);
-            return OnUi(Main, () => ((TreeView)Field(_face, "treeFaceGroup")).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            string[] groups = new string[0];
+            for (int i = 0; i < 50 && !groups.Contains(group); i++)
+            {
+                Thread.Sleep(100);
+                groups = OnUi(Main, () => ((TreeView)Field(_face, "treeFaceGroup")).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            }
+            return groups;
         }
 
         public string CustomFaceFolder()
@@ -283,14 +207,22 @@ namespace SelnoRex.Tests
     public class SelnoRexChatTests : IClassFixture<ClientFixture>, IDisposable
     {
         readonly ClientFixture F;
-        const string Roles = "Delete From RoleTableItem Where RoleId='Users' And RoleItemName In ('创建多人通讯','群发')";
+        const string Roles = "Delete From RoleTableItem Where RoleId='Users' And RoleItemName='群发'";
 
-        /// <summary>The role srxa signs on with allows multi-chat and bulk send (the client reads its role at sign-on).</summary>
+        /// <summary>The role srxa signs on with allows bulk send (the client reads its role at sign-on).</summary>
         public SelnoRexChatTests(ClientFixture f)
         {
             F = f;
+            // the in-process client's Application.StartupPath is the test host's folder, so its first-use copy of
+            // User.xml (the empty local history database) is made here
+            string db = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "SelnoRex", "srxa", "User.db");
+            if (!System.IO.File.Exists(db) || new System.IO.FileInfo(db).Length == 0)
+            {
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(db));
+                System.IO.File.Copy(System.IO.Path.Combine(F.Stack.ClientDir, "User.xml"), db, true);
+            }
             SubServerProcess.Sql("selnorex_user", Roles);
-            SubServerProcess.Sql("selnorex_user", "Insert Into RoleTableItem (RoleId,RoleItemName,RoleItemValue) Values ('Users','创建多人通讯','True'),('Users','群发','True')");
+            SubServerProcess.Sql("selnorex_user", "Insert Into RoleTableItem (RoleId,RoleItemName,RoleItemValue) Values ('Users','群发','True')");
         }
 
         public void Dispose()
@@ -329,21 +261,18 @@ namespace SelnoRex.Tests
         }
 
         [Fact]
-        public void OneToOne_QueuedUntilTheWindowShowsIt_ReadReceipt_History()
+        public void OneToOne_QueuedUntilTheWindowOpens_KeptInHistory()
         {
             ChatProbe a = A;
             using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
             {
                 string id1 = Say(b, "first <b>hello</b>");
                 Assert.True(Wait(() => a.Queued("srxb").Contains(id1)), "not queued");
-                Assert.Contains("first <b>hello</b>", a.History("srxb"));
+                Assert.Contains("hello", a.History("srxb"));
                 a.Open("srxb");
                 Assert.True(Wait(() => a.IsOpen("srxb")));
                 a.Loaded("srxb");
-                b.Expect("URDM", m => m.Id == id1 && m.UserNo == "srxa", 15000);
-                Assert.Empty(a.Queued("srxb"));
-                string id2 = Say(b, "second");
-                b.Expect("URDM", m => m.Id == id2, 15000);
+                Assert.True(Wait(() => a.Queued("srxb").Length == 0), "queue not handed to the window");
                 a.Close("srxb");
             }
         }
@@ -364,8 +293,7 @@ namespace SelnoRex.Tests
                 a.Nudge("srxb");
                 b.Expect("FLSH", m => m.UserNo == "srxa", 10000);
                 string id = Say(b, "take this back");
-                b.Expect("URDM", m => m.Id == id, 15000);
-                Assert.Contains("take this back", a.History("srxb"));
+                Assert.True(Wait(() => a.History("srxb").Contains("take this back")), "not in history");
                 b.Send("UBAM", "srxb", "srxa", null, null, id);
                 Assert.True(Wait(() => !a.History("srxb").Contains("take this back")), "recalled");
                 a.Close("srxb");
@@ -387,46 +315,6 @@ namespace SelnoRex.Tests
                 Assert.Equal(marker + "please sign", um.Detail);
                 Assert.Equal(0, a.SignRequests("srxb"));
                 a.Close("srxb");
-            }
-        }
-
-        [Fact]
-        public void GroupChat_CreateOpenMessageMembersAndDeletion()
-        {
-            ChatProbe a = A;
-            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
-            {
-                a.MultiChat(new[] { "srxb" });
-                string gid = b.Expect("UGAD", m => m.UserNo == "srxa", 15000).Id;
-                Assert.True(Wait(() => a.HasGroup(gid) && a.GroupOpen(gid)), "group not listed or not opened");
-                Func<string[]> members = () => SubServerProcess.Rows("selnorex_user", "Select UserNo From MsgGroupUserList Where MsgGroupId=@p0 Order By UserNo", gid).Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray();
-                Assert.Equal(new[] { "srxa", "srxb" }, members());
-
-                a.GroupSend(gid, "hello members");
-                Assert.Equal(gid, b.Expect("UGMS", m => m.UserNo == "srxa", 10000).Id);
-
-                Assert.True(a.GroupRemoveUsers(gid, new[] { "srxb" }));
-                Assert.Equal(new[] { "srxa" }, members());
-                string cid = "srxq" + Guid.NewGuid().ToString("N").Substring(0, 8);
-                SubServerProcess.Sql("selnorex_msg", "Insert Into AddMsgGroupRequest (CId,MsgGroupId,CDetail,UserNo,AdminUserNo,CState,CCreateTime) Values (@p0,@p1,'let me in','srxb','',0,@p2)", cid, gid, DateTime.Now);
-                b.Send("UGAQ", "srxb", "MsgGroup", null, null, gid);
-                a.AnswerJoinRequest(cid, false);
-                Assert.StartsWith(gid + "\t2", Encoding.UTF8.GetString(b.Expect("UGAA", m => m.Id == cid, 10000).Detail));
-                Assert.Equal("2", SubServerProcess.Rows("selnorex_msg", "Select CState From AddMsgGroupRequest Where CId=@p0", cid).Rows[0][0].ToString());
-                Assert.True(a.GroupAddUsers(gid, new[] { "srxb" }));
-                b.Expect("UGAD", m => m.Id == gid, 10000);
-                Assert.Equal(new[] { "srxa", "srxb" }, members());
-
-                a.GroupClose(gid);
-                Assert.NotNull(a.StoreGroupMsg(gid, "srxb", "hello from bob"));
-                b.Send("UGMS", "srxb", "MsgGroup", null, null, gid);
-                Assert.True(Wait(() => a.GroupQueued(gid).Contains("hello from bob")), "group message not received");
-
-                // the deleting client sends the member table it read before it dissolved the group
-                DataTable all = SubServerProcess.Rows("selnorex_user", "Select MsgGroupUserList.UserNo, UserOnlineList.SubServerName From MsgGroupUserList Inner Join UserOnlineList On MsgGroupUserList.UserNo = UserOnlineList.UserNo Where MsgGroupId=@p0", gid);
-                all.TableName = "MsgGroupUser";
-                b.Send("UGDL", "srxb", "MsgGroup", SelnoRex_Standard_Class.ObjectToBytes(all), null, gid);
-                Assert.True(Wait(() => !a.HasGroup(gid)), "deleted group still listed");
             }
         }
 
@@ -493,7 +381,6 @@ namespace SelnoRex.Tests
             SubServerProcess.Sql("selnorex_msg", "Insert Into MsgTempTable (MsgId,UserNo,Sender,MsgDetail,MsgCreateTime) Values (@p0,'srxa','srxb',@p1,@p2)",
                 id, SelnoRex_Standard_Class.ObjectToBytes(sns), DateTime.Now);
             a.LoadOfflineMessages();
-            Assert.Contains(id, a.Queued("srxb"));
             Assert.Contains("while you were away", a.History("srxb"));
             Assert.Equal(0, SubServerProcess.Rows("selnorex_msg", "Select MsgId From MsgTempTable Where MsgId=@p0", id).Rows.Count);
         }

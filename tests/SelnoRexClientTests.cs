@@ -160,15 +160,22 @@ namespace SelnoRex.Tests
             string id = null;
             System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex(name);
             // xdotool's own --name matching misses non-ASCII titles: the names are read one by one and matched here
+            // (a form's caption is also drawn in a child window of the same name: the largest one is taken)
             MainServerProcess.WaitFor(() => (id = Xdotool("search --onlyvisible --name .").Split('\n').Where(w => w != "")
-                .FirstOrDefault(w => re.IsMatch(Xdotool("getwindowname " + w)))) != null || P.HasExited, seconds);
+                .Where(w => re.IsMatch(Xdotool("getwindowname " + w))).OrderByDescending(Area).FirstOrDefault()) != null || P.HasExited, seconds);
             return id;
+        }
+
+        static int Area(string window)
+        {
+            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(Xdotool("getwindowgeometry " + window), @"Geometry: (\d+)x(\d+)");
+            return m.Success ? int.Parse(m.Groups[1].Value) * int.Parse(m.Groups[2].Value) : 0;
         }
 
         /// <summary>Clicks the OK button of the message box now shown.</summary>
         public void ClickOk()
         {
-            string ok = Window("^OK$", 30);
+            string ok = Window("^OK$", 60);
             Assert.NotNull(ok);
             Xdotool("mousemove --window " + ok + " 5 5 click 1");
         }
@@ -204,6 +211,11 @@ namespace SelnoRex.Tests
     /// </summary>
     public class ClientProbe : MarshalByRefObject
     {
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
         static MainHome Main
         {
             get { return Application.OpenForms.OfType<MainHome>().FirstOrDefault(); }
@@ -425,16 +437,15 @@ namespace SelnoRex.Tests
         [Fact]
         public void SignOn_EmptyServerOrUserNumber_HandledAsTheCodeDoes()
         {
+            // an empty server address resolves (Dns.GetHostAddresses) to this machine, whose server answers
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "", "srxb", ClientServerStack.Pass, "1"))
-            {
-                b.ClickOk();
-                Assert.NotNull(b.Window("Code:L00001$"));
-            }
+                Assert.NotNull(b.Window(ClientExe.MainTitle));
+            // an empty user number is asked for on the login form and not found
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "", ClientServerStack.Pass, "1"))
             {
                 string login = b.Window("^登录$");
-                ClientExe.Xdotool("windowactivate --sync " + login + " key Return");
-                Assert.NotNull(b.Window("获取用户信息失败，或用户不存在！"));
+                ClientExe.Xdotool("mousemove --window " + login + " 5 5 click 1");
+                Assert.NotNull(b.Window("^获取用户信息失败，或用户不存在！$"));
             }
         }
 
@@ -456,7 +467,7 @@ namespace SelnoRex.Tests
             {
                 string w = b.Window(ClientExe.MainTitle);
                 Assert.NotNull(w);
-                Thread.Sleep(2000);
+                Thread.Sleep(10000); // the data load after sign-on (menus, settings) is done
                 // 文件(F) > 注销登录, then Yes in the question box
                 ClientExe.Xdotool("mousemove --window " + w + " 30 37 click 1");
                 Thread.Sleep(1000);
@@ -537,7 +548,7 @@ namespace SelnoRex.Tests
                 string w = b.Window("^SelnoRex 2023 - (srxb|Srx Bob)$");
                 Assert.NotNull(w);
                 Assert.NotNull(b.Window("^Colleagues$"));
-                Thread.Sleep(2000);
+                Thread.Sleep(10000); // the data load after sign-on (menus, settings) is done
                 // Settings > Language > 简体中文 (menu positions inside the 268x620 main window)
                 ClientExe.Xdotool("mousemove --window " + w + " 150 37 click 1");
                 Thread.Sleep(1000);

@@ -250,5 +250,32 @@ namespace SelnoRex.Tests
             Assert.Equal("photo a", File.ReadAllText(Path.Combine(share, "in", "pics", "2024", "a.txt")));
             Assert.True(MainServerProcess.WaitFor(() => File.Exists(Path.Combine(share, "in", "pics", "b.bin")) && new FileInfo(Path.Combine(share, "in", "pics", "b.bin")).Length == 20000, 10));
         }
+
+        [Fact]
+        public void SharedFolder_DownloadAFolderThroughTheRelay()
+        {
+            string share = Path.Combine(DocumentFixture.Local, "share2");
+            Directory.CreateDirectory(Path.Combine(share, "in", "docs", "old"));
+            File.WriteAllText(Path.Combine(share, "in", "docs", "old", "c.txt"), "shared c");
+            string save = Path.Combine(DocumentFixture.Local, "got", "docs");
+            string cmd = Guid.NewGuid().ToString("N");
+
+            UserShare_Download down = F.OnUi(() =>
+            {
+                // as UserShareShowControls starts it: the folder as its tree path inside the share
+                UserShare_Download d = new UserShare_Download { _CommandId = cmd, _ServerIP = "127.0.0.1", _DownloadFolder = "\\in\\docs", _DownloadSavePath = save, _ShareId = "s2", _IsFileOrFolder = false };
+                Assert.True(d.ConnectToServer());
+                F.Host.Controls.Add(d);
+                return d;
+            });
+            F.OnUi(() =>
+            {
+                UserShare_Download_Show owner = new UserShare_Download_Show { _CommandId = cmd, _SharePath = share, _ServerIP = "127.0.0.1", _UserNo = "srxreq", MT = new MainHome() };
+                owner.ShowForm();
+                return 0;
+            });
+            // the file is readable once the download has closed it
+            Assert.True(MainServerProcess.WaitFor(() => { try { return File.ReadAllText(Path.Combine(save, "old", "c.txt")) == "shared c"; } catch (IOException) { return false; } }, 30));
+        }
     }
 }

@@ -103,6 +103,19 @@ namespace SelnoRex.Tests
             }));
         }
 
+        public string Diag(string peer)
+        {
+            return (string)Main.Invoke(new Func<string>(() =>
+            {
+                Form f = Form(peer) as Form;
+                if (f == null) return "no form; node=" + (Node(peer) != null);
+                string d = "visible=" + f.Visible + " handle=" + f.IsHandleCreated + " MT=" + (Field(f, "MT") != null) + " Stn=" + (Field(f, "Stn") != null);
+                try { f.GetType().GetMethod("MsgForm_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { f, EventArgs.Empty }); }
+                catch (Exception ex) { d += " load: " + ex.InnerException; }
+                return d + " after load: " + (Field(Field(f, "panl_remote"), "Stn") != null);
+            }));
+        }
+
         public object Get(string peer, string path)
         {
             return Main.Invoke(new Func<object>(() => { object f = Form(peer); return f == null ? null : Plain(Resolve(f, path)); }));
@@ -212,7 +225,7 @@ namespace SelnoRex.Tests
             A = f.A.Probe;
             B = f.B.Probe;
             A.Open("srxb");
-            Assert.True(Wait(() => A.Get("srxb", "panl_remote.Stn") != null), "chat window not loaded");
+            Assert.True(Wait(() => A.Get("srxb", "panl_remote.Stn") != null), "chat window not loaded: " + A.Diag("srxb"));
         }
 
         long Played(MediaProbe p)

@@ -18,12 +18,12 @@ namespace SelnoRex
             {
                 try
                 {
-                    string pathStr = ClientStaticDataClass.GetUserFolder + "\\User.db";
+                    string pathStr = System.IO.Path.Combine(ClientStaticDataClass.GetUserFolder, "User.db");
                     if (!System.IO.File.Exists(pathStr))
                     {
                         System.IO.File.Copy(System.IO.Path.Combine(Application.StartupPath, "User.xml"), pathStr, true);
                     }
-                    return "Data Source=" + ClientStaticDataClass.GetUserFolder + "\\User.db;Version=3";
+                    return "Data Source=" + pathStr + ";Version=3";
                 }
                 catch
                 {

@@ -1785,7 +1785,7 @@ namespace SelnoRex
         }
         if (files.Length == 1)
         {
-          savepath = savepath + "\\" + lv_doc_FileList.SelectedItems[0].Text;
+          savepath = Path.Combine(savepath, lv_doc_FileList.SelectedItems[0].Text);
         }
 
         Download_Files_Fun(rootnode.Name, files, savepath);
@@ -1995,7 +1995,7 @@ namespace SelnoRex
           }
           // Joins the folder and name of the chosen path back together, giving the full path the
           // user picked.
-          savepath = Path.GetDirectoryName(sfdd.FileName) + "\\" + Path.GetFileName(sfdd.FileName);
+          savepath = Path.Combine(Path.GetDirectoryName(sfdd.FileName), Path.GetFileName(sfdd.FileName));
         }
 
         #endregion

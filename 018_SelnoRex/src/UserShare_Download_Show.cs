@@ -214,7 +214,7 @@ namespace SelnoRex
                     string[] _FileList = obj[2] as string[];
                     for (var i = 0; i < _FileList.Length; i++)
                     {
-                        var fileName = _SharePath + _FileList[i];
+                        var fileName = _SharePath + _FileList[i].Replace('\\', Path.DirectorySeparatorChar);
                         if (!IsUnderFolder(_SharePath, fileName) || !File.Exists(fileName))
                         {
                             ToClose();
@@ -224,11 +224,11 @@ namespace SelnoRex
                         Maximum += (ulong)info.Length;
                         this._FileList.Enqueue(fileName);
                     }
-                    _RootPath = Path.GetDirectoryName(_SharePath + _FileList[0]);
+                    _RootPath = Path.GetDirectoryName(_SharePath + _FileList[0].Replace('\\', Path.DirectorySeparatorChar));
                 }
                 else //文件夹
                 {
-                    string folder = obj[2].ToString();
+                    string folder = obj[2].ToString().Replace('\\', Path.DirectorySeparatorChar);
                     if (!IsUnderFolder(_SharePath, _SharePath + folder) || !Directory.Exists(_SharePath + folder))
                     {
                         ToClose();
