@@ -140,7 +140,7 @@ CREATE TABLE IF NOT EXISTS MsgGroupList (
   MsgGroupName VARCHAR(200),
   MsgGroupDetail VARCHAR(1000),
   MsgGroupType INT,
-  MsgGroupLevel INT,
+  MsgGroupLevel INT NOT NULL DEFAULT 0,
   MsgGroupRemark VARCHAR(1000),
   MsgGroupCreateTime DATETIME
 );

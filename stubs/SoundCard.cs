@@ -49,13 +49,9 @@ namespace Stubs
             }
         }
 
-        /// <summary>Bytes of PCM samples played so far.</summary>
-        internal static long PlayedBytes;
-
-        /// <summary>Plays one buffer of PCM samples: to nothing (only counts them).</summary>
+        /// <summary>Plays one buffer of PCM samples: to nothing.</summary>
         internal static void Play(byte[] samples, int count)
         {
-            System.Threading.Interlocked.Add(ref PlayedBytes, count);
         }
 
         internal static void OpenFile(string fileName)

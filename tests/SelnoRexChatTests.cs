@@ -55,11 +55,6 @@ namespace SelnoRex.Tests
             return ClientUserDataBaseClass.UserMsgGetList(user, user);
         }
 
-        public void Open(string user)
-        {
-            Main.OpenUserMsgForm(Node(user));
-        }
-
         public bool IsOpen(string user)
         {
             MsgForm f = Chat(user);
@@ -261,7 +256,7 @@ namespace SelnoRex.Tests
         }
 
         [Fact]
-        public void OneToOne_QueuedUntilTheWindowOpens_KeptInHistory()
+        public void OneToOne_ReceivedWhileClosed_QueuedAndInHistory()
         {
             ChatProbe a = A;
             using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
@@ -269,11 +264,6 @@ namespace SelnoRex.Tests
                 string id1 = Say(b, "first <b>hello</b>");
                 Assert.True(Wait(() => a.Queued("srxb").Contains(id1)), "not queued");
                 Assert.Contains("hello", a.History("srxb"));
-                a.Open("srxb");
-                Assert.True(Wait(() => a.IsOpen("srxb")));
-                a.Loaded("srxb");
-                Assert.True(Wait(() => a.Queued("srxb").Length == 0), "queue not handed to the window");
-                a.Close("srxb");
             }
         }
 

@@ -155,14 +155,14 @@ namespace SelnoRex.Tests
 
         /// <summary>Id of the first visible window whose name matches (regex), or null. Mono's windows carry no
         /// pid, so each test gives its windows names no other window has.</summary>
-        public string Window(string name, int seconds = 40)
+        public string Window(string name, int seconds = 40, bool whileRunning = true)
         {
             string id = null;
             System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex(name);
             // xdotool's own --name matching misses non-ASCII titles: the names are read one by one and matched here
             // (a form's caption is also drawn in a child window of the same name: the largest one is taken)
             MainServerProcess.WaitFor(() => (id = Xdotool("search --onlyvisible --name .").Split('\n').Where(w => w != "")
-                .Where(w => re.IsMatch(Xdotool("getwindowname " + w))).OrderByDescending(Area).FirstOrDefault()) != null || P.HasExited, seconds);
+                .Where(w => re.IsMatch(Xdotool("getwindowname " + w))).OrderByDescending(Area).FirstOrDefault()) != null || (whileRunning && P.HasExited), seconds);
             return id;
         }
 
@@ -479,12 +479,13 @@ namespace SelnoRex.Tests
                 Assert.True(MainServerProcess.WaitFor(() => b.Started().Length == 1, 20), "no new client");
                 ClientServerStack.SignedOff("srxb");
                 // the new login form remembers the server and the user number: type the password and press Enter
-                string login = b.Window(" - 登录$");
+                string login = b.Window(" - 登录$", 40, false);
                 Assert.NotNull(login);
                 ClientExe.Xdotool("mousemove --window " + login + " 180 90 click 1");
+                Thread.Sleep(500);
                 ClientExe.Xdotool("type --delay 50 " + ClientServerStack.Pass);
                 ClientExe.Xdotool("key Return");
-                Assert.NotNull(b.Window(ClientExe.MainTitle));
+                Assert.NotNull(b.Window(ClientExe.MainTitle, 40, false));
                 Assert.True(Wait(() => ClientServerStack.State("srxb") == 1));
             }
         }
@@ -555,7 +556,7 @@ namespace SelnoRex.Tests
                 ClientExe.Xdotool("mousemove --window " + w + " 44 326 click 1");
                 Thread.Sleep(1500);
                 ClientExe.Xdotool("mousemove --window " + w + " 209 352 click 1");
-                Assert.NotNull(b.Window(ClientExe.MainTitle));
+                Assert.NotNull(b.Window("^布谷鸟 2023 ( V| - )"));
                 Assert.Equal("简体中文", File.ReadAllText(Path.Combine(b.Home, "SelnoRex\\CysabexDefaultLanguage.inf")).Trim('\uFEFF'));
             }
         }
