@@ -35,7 +35,8 @@ namespace SelnoRex.Tests
             props["bindTo"] = "127.0.0.1";
             Channel = new TcpChannel(props, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider());
             ChannelServices.RegisterChannel(Channel, false);
-            RemotingConfiguration.RegisterWellKnownServiceType(typeof(SelnoRexDocumentClass), "SelnoRexDocumentClass", WellKnownObjectMode.SingleCall);
+            if (!Array.Exists(RemotingConfiguration.GetRegisteredWellKnownServiceTypes(), t => t.ObjectUri == "SelnoRexDocumentClass"))
+                RemotingConfiguration.RegisterWellKnownServiceType(typeof(SelnoRexDocumentClass), "SelnoRexDocumentClass", WellKnownObjectMode.SingleCall);
         }
 
         public void Dispose()

@@ -42,7 +42,8 @@ namespace SelnoRex.Tests
             props["bindTo"] = "127.0.0.1";
             Channel = new TcpChannel(props, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider());
             ChannelServices.RegisterChannel(Channel, false);
-            RemotingConfiguration.RegisterWellKnownServiceType(typeof(SelnoRexDocumentClass), "SelnoRexDocumentClass", WellKnownObjectMode.SingleCall);
+            if (!Array.Exists(RemotingConfiguration.GetRegisteredWellKnownServiceTypes(), t => t.ObjectUri == "SelnoRexDocumentClass"))
+                RemotingConfiguration.RegisterWellKnownServiceType(typeof(SelnoRexDocumentClass), "SelnoRexDocumentClass", WellKnownObjectMode.SingleCall);
             // any relay on 9670 pairs the two ends (a relay service someone else left running is used as is)
             Assert.True(MainServerProcess.Listening(9670) || Relay.StartService(9670));
             Directory.CreateDirectory(Local);

@@ -4752,7 +4752,7 @@ namespace IxvaVio
             {
                 try
                 {
-                    string VersionFile = Application.StartupPath + "\\SelnoRexUpdate\\SelnoRexUpdate.xml";
+                    string VersionFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRexUpdate", "SelnoRexUpdate.xml");
                     if (!File.Exists(VersionFile)) { return null; }
                     DataSet ds = new DataSet();
                     ds.ReadXml(VersionFile);
