@@ -136,6 +136,7 @@ namespace SelnoRex.Tests
         public void Dispose()
         {
             WithServiceList(() => { CysabexTools.SystemServiceStop(ServiceName); return 0; });
+            System.Diagnostics.Process.Start("pkill", "-KILL -f " + Dir).WaitForExit();
             try { Directory.Delete(Dir, true); } catch { }
         }
     }

@@ -124,6 +124,7 @@ namespace SelnoRex.Tests
             }
             foreach (string l in Directory.GetFiles(Dir, "*.lock"))
                 try { Process.Start("kill", "-KILL " + File.ReadAllText(l).Trim()).WaitForExit(); } catch { }
+            Process.Start("pkill", "-KILL -f " + Dir).WaitForExit();
             Main.Dispose();
             ChannelServices.UnregisterChannel(_meeting);
             Clean();

@@ -92,6 +92,7 @@ namespace SelnoRex.Tests
             }
             foreach (string l in Directory.GetFiles(SubDir, "*.lock"))
                 try { Process.Start("kill", "-KILL " + File.ReadAllText(l).Trim()).WaitForExit(); } catch { }
+            Process.Start("pkill", "-KILL -f " + SubDir).WaitForExit();
             Main.Dispose();
             try { Directory.Delete(SubDir, true); } catch { }
             try { Directory.Delete(ClientDir, true); } catch { }
