@@ -74,7 +74,7 @@ namespace SelnoRex.Tests
             return up;
         }
 
-        [Fact(Skip = "Passes alone, fails after the server classes in the full run: open on issue 7")]
+        [Fact]
         public void FileServer_UploadsFolderAndDownloadsTreeAndList_ForEachDocType()
         {
             // DocType -> where the file server keeps path "p" sent from u1 to u2

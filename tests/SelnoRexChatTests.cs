@@ -255,7 +255,7 @@ namespace SelnoRex.Tests
             return id;
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 10")]
+        [Fact]
         public void OneToOne_ReceivedWhileClosed_QueuedAndInHistory()
         {
             ChatProbe a = A;
@@ -267,7 +267,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 10")]
+        [Fact]
         public void OneToOne_TypingNudgeAndRecall()
         {
             ChatProbe a = A;
@@ -290,7 +290,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 10")]
+        [Fact]
         public void OneToOne_SignedMessage_SigningAnswersTheSender()
         {
             ChatProbe a = A;
@@ -308,7 +308,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 10")]
+        [Fact]
         public void Contacts_FindUser_FriendRequestAcceptedAndRefused()
         {
             ChatProbe a = A;
@@ -334,7 +334,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 10")]
+        [Fact]
         public void BulkSend_TextReachesEachSelectedUser()
         {
             ChatProbe a = A;
@@ -348,7 +348,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 10")]
+        [Fact]
         public void Emoticons_AddCustomFaceThenChangeItsNote()
         {
             ChatProbe a = A;
@@ -362,7 +362,7 @@ namespace SelnoRex.Tests
             Assert.Contains("grin", System.IO.File.ReadAllText(face + ".xml"));
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 10")]
+        [Fact]
         public void OneToOne_OfflineMessagesFetchedAtSignOn()
         {
             ChatProbe a = A;

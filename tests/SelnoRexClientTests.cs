@@ -411,7 +411,7 @@ namespace SelnoRex.Tests
             return MainServerProcess.WaitFor(cond, seconds);
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void SignOn_RightPassword_InEachOnlineState()
         {
             foreach (int state in new[] { 1, 2, 3 })
@@ -424,7 +424,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Passes alone, fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void SignOn_WrongPassword_RefusedWithTheCodesMessage()
         {
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "srxb", "wrong", "1"))
@@ -435,7 +435,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void SignOn_EmptyServerOrUserNumber_HandledAsTheCodeDoes()
         {
             // an empty server address resolves (Dns.GetHostAddresses) to this machine, whose server answers
@@ -450,7 +450,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void SignOn_SameUserElsewhere_EndsTheFirst()
         {
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "srxb", ClientServerStack.Pass, "1"))
@@ -461,7 +461,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void LogOut_RestartsTheClient_AndSignsOnAgain()
         {
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "srxb", ClientServerStack.Pass, "1"))
@@ -491,7 +491,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Passes alone, fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void MainWindow_FriendPresenceFollowsTheFriend()
         {
             ClientProbe a = F.Alice;
@@ -507,7 +507,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Passes alone, fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void MainWindow_WorkGroupTreeAndOnlineUsers()
         {
             ClientProbe a = F.Alice;
@@ -515,7 +515,7 @@ namespace SelnoRex.Tests
             Assert.Contains("srxa", a.OnlineUsers());
         }
 
-        [Fact(Skip = "Passes alone, fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void MainWindow_OwnStateChange_ReachesServerAndFriends()
         {
             ClientProbe a = F.Alice;
@@ -531,7 +531,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void SystemConfig_SavedAndReadBack()
         {
             ClientProbe a = F.Alice;
@@ -541,7 +541,7 @@ namespace SelnoRex.Tests
             Assert.True(Wait(() => a.TopMost()));
         }
 
-        [Fact(Skip = "Signs on in-process; fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void Language_SavedDefaultAtStart_ThenSwitchedFromTheMenu()
         {
             // a language saved as the default (data folder) is used from the start
@@ -562,7 +562,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Passes alone, fails after other classes in the full run: open on issue 9")]
+        [Fact]
         public void NotifyIcon_AndNoticePopupOnNOTI()
         {
             ClientProbe a = F.Alice;

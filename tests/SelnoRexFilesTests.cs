@@ -252,7 +252,7 @@ namespace SelnoRex.Tests
             Assert.True(MainServerProcess.WaitFor(() => File.Exists(Path.Combine(share, "in", "pics", "b.bin")) && new FileInfo(Path.Combine(share, "in", "pics", "b.bin")).Length == 20000, 10));
         }
 
-        [Fact(Skip = "Passes alone, fails after other classes in the full run: open on issue 11")]
+        [Fact]
         public void SharedFolder_DownloadAFolderThroughTheRelay()
         {
             string share = Path.Combine(DocumentFixture.Local, "share2");

@@ -235,7 +235,7 @@ namespace SelnoRex.Tests
             return MainServerProcess.WaitFor(cond, seconds);
         }
 
-        [Fact(Skip = "Passes alone, fails after other classes in the full run: open on issue 12")]
+        [Fact]
         public void RemoteAssistance_RefuseThenAccept_ScreenArrives_InputGoesBack_Close()
         {
             A.Run("srxb", "", "btn_Remote_MouseClick");
