@@ -1,20 +1,22 @@
 using System;
-using System.Text;
 using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
 
 namespace CysabexStudioClass.Data
 {
     /// <summary>
-    /// SQL Server 数据库访问（System.Data.SqlClient）
+    /// SQL Server 数据库访问（System.Data.SqlClient），行为同 MineVo.MySqlDataClass：出错时异常抛给调用方
     /// </summary>
     public class SqlDBb : SisenDataInterface
     {
         public string SqlConnStr;
+        private static readonly string[] NoItems = new string[0];
+        private static readonly object[] NoValues = new object[0];
+
         public SqlDBb(string conntxt)
         {
             SqlConnStr = conntxt;
-
-
         }
 
         public void SetConn(string conntxt)
@@ -24,729 +26,157 @@ namespace CysabexStudioClass.Data
 
         public DataSet DSList(string SqlCmdText)
         {
-            DataSet _DataSet = null;
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlDataAdapter DA = null;
-            Exception err = null;
-            try
+            return Fill(SqlCmdText, NoItems, NoValues, DA =>
             {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                DA = new System.Data.SqlClient.SqlDataAdapter(SqlCmdText, conn);
-                DA.SelectCommand.CommandTimeout = 100;
-                _DataSet = new DataSet();
+                DataSet _DataSet = new DataSet();
                 DA.Fill(_DataSet);
-
-            }
-            catch (Exception ex)
-            {
-                _DataSet = null;
-                err = ex;
-            }
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
-                    {
-                        conn.Close();
-                    }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (DA != null)
-                {
-                    DA.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return _DataSet;
-
+                return _DataSet;
+            });
         }
 
         public DataTable DTList(string SqlCmdText)
         {
-            DataTable _DataTable = null;
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlDataAdapter DA = null;
-            Exception err = null;
-            try
-            {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                DA = new System.Data.SqlClient.SqlDataAdapter(SqlCmdText, conn);
-                DA.SelectCommand.CommandTimeout = 100;
-                _DataTable = new DataTable();
-                DA.Fill(_DataTable);
-
-            }
-            catch (Exception ex)
-            {
-                _DataTable = null;
-                err = ex;
-            }
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
-                    {
-                        conn.Close();
-                    }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (DA != null)
-                {
-                    DA.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return _DataTable;
-
+            return DTList(SqlCmdText, NoItems, NoValues);
         }
 
         public DataTable DTList(string SqlCmdText, string[] Items, object[] Values)
         {
-            DataTable _DataTable = null;
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlDataAdapter DA = null;
-            Exception err = null;
-            try
+            return Fill(SqlCmdText, Items, Values, DA =>
             {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                DA = new System.Data.SqlClient.SqlDataAdapter(SqlCmdText, conn);
-                DA.SelectCommand.CommandTimeout = 100;
-                for (int x = 0; x < Items.Length; x++)
-                {
-                    DA.SelectCommand.Parameters.AddWithValue("@" + Items[x], Values[x]);
-
-                }
-                _DataTable = new DataTable();
+                DataTable _DataTable = new DataTable();
                 DA.Fill(_DataTable);
-
-            }
-            catch (Exception ex)
-            {
-                _DataTable = null;
-                err = ex;
-            }
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
-                    {
-                        conn.Close();
-                    }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (DA != null)
-                {
-                    DA.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return _DataTable;
+                return _DataTable;
+            });
         }
+
+        // 分页：从第 StartNum 条起取 MaxNum 条
         public DataTable DTList(string SqlCmdText, int StartNum, int MaxNum)
         {
-            DataTable _DataTable = null;
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlDataAdapter DA = null;
-            Exception err = null;
-            try
+            return Fill(SqlCmdText, NoItems, NoValues, DA =>
             {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                DA = new System.Data.SqlClient.SqlDataAdapter(SqlCmdText, conn);
-                DA.SelectCommand.CommandTimeout = 100;
-                _DataTable = new DataTable();
+                DataTable _DataTable = new DataTable();
                 DA.Fill(StartNum, MaxNum, _DataTable);
-
-            }
-            catch (Exception ex)
-            {
-                _DataTable = null;
-                err = ex;
-            }
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
-                    {
-                        conn.Close();
-                    }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (DA != null)
-                {
-                    DA.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return _DataTable;
+                return _DataTable;
+            });
         }
 
         public int GetDataTableCount(string TableName)
         {
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlDataAdapter DA = null;
-            Exception err = null;
-            int _Count = 0;
-            try
-            {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                conn.Open();
-                DA = new System.Data.SqlClient.SqlDataAdapter("Select Count(*) From " + TableName, conn);
-                DA.SelectCommand.CommandTimeout = 100;
-                _Count = int.Parse(DA.SelectCommand.ExecuteScalar().ToString());
-
-            }
-            catch (Exception ex)
-            {
-                err = ex;
-            }
-
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
-                    {
-                        conn.Close();
-                    }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (DA != null)
-                {
-                    DA.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return _Count;
-
+            return Count("Select Count(*) From " + TableName);
         }
 
         public int GetDataTableCount(string TableName, string WhereStr)
         {
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlDataAdapter DA = null;
-            Exception err = null;
-            int _Count = 0;
-            try
-            {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                conn.Open();
-                DA = new System.Data.SqlClient.SqlDataAdapter("Select Count(*) From " + TableName + " Where " + WhereStr, conn);
-                DA.SelectCommand.CommandTimeout = 100;
-                _Count = int.Parse(DA.SelectCommand.ExecuteScalar().ToString());
-
-            }
-            catch (Exception ex)
-            {
-                err = ex;
-            }
-
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
-                    {
-                        conn.Close();
-                    }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (DA != null)
-                {
-                    DA.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return _Count;
-
+            return Count("Select Count(*) From " + TableName + " Where " + WhereStr);
         }
+
         public bool ModifyDataBase(string SqlCmdText)
         {
-
-            bool issuccess = false;
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlTransaction trans = null;
-            System.Data.SqlClient.SqlCommand cmd = null;
-            Exception err = null;
-            try
-            {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                conn.Open();
-                trans = conn.BeginTransaction();
-                cmd = new System.Data.SqlClient.SqlCommand(SqlCmdText, conn, trans);
-                cmd.CommandTimeout = 100;
-                int result = cmd.ExecuteNonQuery();
-                trans.Commit();
-                if (result > 0)
-                {
-                    issuccess = true;
-                }
-
-
-            }
-            catch (Exception ex)
-            {
-                try
-                {
-                    err = ex;
-                    if (trans != null)
-                    {
-                        trans.Rollback();
-                    }
-                }
-                catch
-                {
-
-                }
-
-            }
-
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
-                    {
-                        conn.Close();
-                    }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (cmd != null)
-                {
-                    cmd.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return issuccess;
+            return Execute(SqlCmdText, NoItems, NoValues, true);
         }
 
         public bool ModifyDataBase(string SqlCmdText, string[] Items, object[] Values)
         {
-            bool issuccess = false;
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlTransaction trans = null;
-            System.Data.SqlClient.SqlCommand cmd = null;
-            Exception err = null;
-            try
+            return Execute(SqlCmdText, Items, Values, true);
+        }
+
+        // 用 SqlCmdText 的查询生成增删改语句，把 UpdateDt 的改动写回 TableName
+        public bool DbUpDate(DataTable UpdateDt, string TableName, string SqlCmdText)
+        {
+            return Fill(SqlCmdText, NoItems, NoValues, DA =>
             {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                conn.Open();
-                trans = conn.BeginTransaction();
-                cmd = new System.Data.SqlClient.SqlCommand(SqlCmdText, conn, trans);
+                using (SqlCommandBuilder objCommandBuilder = new SqlCommandBuilder(DA))
+                {
+                    UpdateDt.TableName = TableName;
+                    DA.Update(UpdateDt);
+                    UpdateDt.AcceptChanges();
+                    return true;
+                }
+            });
+        }
+
+        // insert into TableName (a,b) values (@a,@b)
+        public bool InsertData(string TableName, string[] Items, object[] values)
+        {
+            string SqlCmdText = "insert into " + TableName + " (" + string.Join(",", Items)
+                + ") values (" + string.Join(",", Items.Select(item => "@" + item)) + ")";
+            return Execute(SqlCmdText, Items, values, false);
+        }
+
+        // update TableName set a=@a,b=@b Where WhereName WhereValue
+        public bool ModifyData(string TableName, string WhereName, string WhereValue, string[] Items, object[] values)
+        {
+            string SqlCmdText = "update " + TableName + " set " + string.Join(",", Items.Select(item => item + "=@" + item))
+                + " Where " + WhereName + WhereValue;
+            return Execute(SqlCmdText, Items, values, false);
+        }
+
+        // 打开连接前建好命令（超时 100 秒，参数 @Items[i] = Values[i]），交给 run；用完关闭连接
+        private T Run<T>(string SqlCmdText, string[] Items, object[] Values, Func<SqlCommand, T> run)
+        {
+            using (SqlConnection conn = new SqlConnection(SqlConnStr))
+            using (SqlCommand cmd = new SqlCommand(SqlCmdText, conn))
+            {
                 cmd.CommandTimeout = 100;
                 for (int i = 0; i < Items.Length; i++)
                 {
-
                     cmd.Parameters.AddWithValue("@" + Items[i], Values[i]);
                 }
-                int result = cmd.ExecuteNonQuery();
-                trans.Commit();
-                if (result > 0)
-                {
-                    issuccess = true;
-                }
+                return run(cmd);
             }
-            catch (Exception ex)
+        }
+
+        // 以命令为 SelectCommand 的 DataAdapter（Fill/Update 自己开关连接）
+        private T Fill<T>(string SqlCmdText, string[] Items, object[] Values, Func<SqlDataAdapter, T> fill)
+        {
+            return Run(SqlCmdText, Items, Values, cmd =>
             {
+                using (SqlDataAdapter DA = new SqlDataAdapter(cmd))
+                {
+                    return fill(DA);
+                }
+            });
+        }
+
+        private int Count(string SqlCmdText)
+        {
+            return Run(SqlCmdText, NoItems, NoValues, cmd =>
+            {
+                cmd.Connection.Open();
+                return int.Parse(cmd.ExecuteScalar().ToString());
+            });
+        }
+
+        // 执行语句，影响行数 > 0 为成功；useTrans 时在事务中执行，出错回滚后抛出
+        private bool Execute(string SqlCmdText, string[] Items, object[] Values, bool useTrans)
+        {
+            return Run(SqlCmdText, Items, Values, cmd =>
+            {
+                cmd.Connection.Open();
+                if (!useTrans)
+                {
+                    return cmd.ExecuteNonQuery() > 0;
+                }
+                SqlTransaction trans = cmd.Connection.BeginTransaction();
+                cmd.Transaction = trans;
                 try
                 {
-                    err = ex;
-                    if (trans != null)
-                    {
-                        trans.Rollback();
-                    }
+                    int result = cmd.ExecuteNonQuery();
+                    trans.Commit();
+                    return result > 0;
                 }
                 catch
                 {
-
-                }
-            }
-
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
+                    try
                     {
-                        conn.Close();
+                        trans.Rollback();
                     }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (cmd != null)
-                {
-                    cmd.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return issuccess;
-
-
-        }
-        public bool OleDbUpDate(DataTable UpdateDt, string TableName, string SqlCmdText)
-        {
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlDataAdapter DA = null;
-            Exception ers = null;
-            System.Data.SqlClient.SqlCommandBuilder objCommandBuilder = null;
-            bool returnResult = false;
-            try
-            {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                DA = new System.Data.SqlClient.SqlDataAdapter(SqlCmdText, conn);
-                objCommandBuilder = new System.Data.SqlClient.SqlCommandBuilder(DA);
-                UpdateDt.TableName = TableName;
-                DA.Update(UpdateDt);
-                returnResult = true;
-                UpdateDt.AcceptChanges();
-
-            }
-            catch (Exception ex)
-            {
-                ers = ex;
-            }
-            try
-            {
-                if (objCommandBuilder != null)
-                {
-                    objCommandBuilder.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            try
-            {
-                if (DA != null)
-                {
-                    DA.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
+                    catch
                     {
-                        conn.Close();
                     }
-                    conn.Dispose();
+                    throw;
                 }
-            }
-            catch
-            {
-
-            }
-            if (ers != null)
-            {
-                throw ers;
-            }
-            return returnResult;
-        }
-        public bool DbUpDate(DataTable UpdateDt, string TableName, string SqlCmdText)
-        {
-            return OleDbUpDate(UpdateDt, TableName, SqlCmdText);
-        }
-        public bool InsertData(string TableName, string[] Items, object[] values)
-        {
-            bool returnResult = false;
-            Exception err = null;
-            StringBuilder sb = new StringBuilder("insert into " + TableName + " (");
-            for (int i = 0; i < Items.Length; i++)
-            {
-                if (i == Items.Length - 1)
-                {
-                    sb.Append(Items[i]);
-                }
-                else
-                {
-                    sb.Append(Items[i] + ",");
-                }
-            }
-            sb.Append(") values (");
-            for (int i = 0; i < Items.Length; i++)
-            {
-                if (i == Items.Length - 1)
-                {
-                    sb.Append("@" + Items[i]);
-                }
-                else
-                {
-                    sb.Append("@" + Items[i] + ",");
-                }
-            }
-            sb.Append(")");
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlCommand cmd = null;
-            try
-            {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                cmd = new System.Data.SqlClient.SqlCommand(sb.ToString(), conn);
-                cmd.CommandTimeout = 100;
-                for (int i = 0; i < Items.Length; i++)
-                {
-                    cmd.Parameters.AddWithValue("@" + Items[i], values[i]);
-                }
-                if (conn.State != ConnectionState.Open)
-                {
-                    conn.Open();
-                }
-
-                int ret = cmd.ExecuteNonQuery();
-                if (ret > 0)
-                {
-                    returnResult = true;
-                }
-
-            }
-            catch (Exception ex)
-            {
-                err = ex;
-            }
-
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
-                    {
-                        conn.Close();
-                    }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (cmd != null)
-                {
-                    cmd.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return returnResult;
-
-        }
-
-
-        public bool ModifyData(string TableName, string WhereName, string WhereValue, string[] Items, object[] values)
-        {
-            bool returnResult = false;
-            Exception err = null;
-            StringBuilder sb = new StringBuilder("update " + TableName + " set ");
-            for (int i = 0; i < Items.Length; i++)
-            {
-                if (i == Items.Length - 1)
-                {
-                    sb.Append(Items[i] + "=@" + Items[i] + " ");
-                }
-                else
-                {
-                    sb.Append(Items[i] + "=@" + Items[i] + ",");
-                }
-            }
-            sb.Append("Where " + WhereName + WhereValue);
-
-            System.Data.SqlClient.SqlConnection conn = null;
-            System.Data.SqlClient.SqlCommand cmd = null;
-            try
-            {
-                conn = new System.Data.SqlClient.SqlConnection(SqlConnStr);
-                cmd = new System.Data.SqlClient.SqlCommand(sb.ToString(), conn);
-                cmd.CommandTimeout = 100;
-                for (int i = 0; i < Items.Length; i++)
-                {
-                    cmd.Parameters.AddWithValue("@" + Items[i], values[i]);
-                }
-                if (conn.State != ConnectionState.Open)
-                {
-                    conn.Open();
-                }
-
-                int ret = cmd.ExecuteNonQuery();
-                if (ret > 0)
-                {
-                    returnResult = true;
-                }
-
-            }
-            catch (Exception ex)
-            {
-                err = ex;
-            }
-
-            try
-            {
-                if (conn != null)
-                {
-                    if (conn.State != ConnectionState.Closed)
-                    {
-                        conn.Close();
-                    }
-                    conn.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-
-            try
-            {
-                if (cmd != null)
-                {
-                    cmd.Dispose();
-                }
-            }
-            catch
-            {
-
-            }
-            if (err != null)
-            {
-                throw err;
-            }
-            return returnResult;
+            });
         }
     }
 }
