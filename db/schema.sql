@@ -283,7 +283,7 @@ CREATE TABLE IF NOT EXISTS SendFileTempTable (
   ShowText TEXT,
   SendFileCount INT,
   SendIsFile INT,
-  SendType INT,
+  SendType INT DEFAULT 0,
   SendIdGroup VARCHAR(50),
   SendFileState INT NOT NULL DEFAULT 0
 );
@@ -303,3 +303,12 @@ INSERT IGNORE INTO UserList(UserId,UserNo,UserPass,UserTName,UserSex,UserAge,Use
   VALUES ('test1','test1',MD5('123456'),'Test One',1,30,'',1,'5','Users'),
          ('test2','test2',MD5('123456'),'Test Two',0,30,'',1,'5','Users');
 INSERT IGNORE INTO WorkGroupUserList(WId,UserNo,WorkGroupId) VALUES ('wgu-test1','test1','wg0001'),('wgu-test2','test2','wg0001');
+-- The items of role 'Users' that the client checks (SelnoRex_UserRole_Class); each is added when missing.
+INSERT INTO RoleTableItem(RoleId,RoleItemName,RoleItemValue)
+  SELECT 'Users',t.n,t.v FROM (SELECT '组织架构' n,'True' v UNION ALL SELECT '在线人员','True' UNION ALL SELECT '禁止隐身','False'
+    UNION ALL SELECT '修改个人资料','True' UNION ALL SELECT '修改密码','True' UNION ALL SELECT '发送文件','True'
+    UNION ALL SELECT '文件发送限制大小','10000' UNION ALL SELECT '群发','True' UNION ALL SELECT '创建群组','True'
+    UNION ALL SELECT '创建多人通讯','True' UNION ALL SELECT '共享目录','True' UNION ALL SELECT '语音视频','True'
+    UNION ALL SELECT '远程协助','True' UNION ALL SELECT '公告-用户','True' UNION ALL SELECT '公告-部门','True'
+    UNION ALL SELECT '公告-全部组织','True') t
+  WHERE NOT EXISTS (SELECT 1 FROM RoleTableItem r WHERE r.RoleId='Users' AND r.RoleItemName=t.n);

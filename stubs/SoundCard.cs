@@ -1,6 +1,6 @@
 // Stand-in for the sound card (wave in/out, mixer, MCI file playback), used by CysabexStudioClass.Sound.
 // There is no sound device here: recording fills each buffer with a generated quiet 440 Hz tone in the
-// asked PCM format, playback accepts the samples and plays them to nothing, file playback only notes
+// asked PCM format, playback counts the samples (PlayedBytes) and plays them to nothing, file playback only notes
 // which file is open, and the mixer volumes are kept in memory.
 using System;
 using System.Collections.Generic;
@@ -49,9 +49,13 @@ namespace Stubs
             }
         }
 
-        /// <summary>Plays one buffer of PCM samples: to nothing.</summary>
+        /// <summary>Bytes of PCM samples played so far.</summary>
+        internal static long PlayedBytes;
+
+        /// <summary>Plays one buffer of PCM samples: to nothing (only counts them).</summary>
         internal static void Play(byte[] samples, int count)
         {
+            System.Threading.Interlocked.Add(ref PlayedBytes, count);
         }
 
         internal static void OpenFile(string fileName)

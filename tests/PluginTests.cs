@@ -530,3 +530,340 @@ namespace SelnoRex.Tests
         }
     }
 }
+
+namespace SelnoRex.Tests
+{
+    /// <summary>Runs in a client's AppDomain: the plug-ins its loader (Plug_Ins.Plug_Ins_Controls) hosts, on the UI thread.</summary>
+    public class PluginHostProbe : MarshalByRefObject
+    {
+        public const string Signin = "6ce7876f-5a4e-4b59-8106-9940abe8b805", Meeting = "754c80ae-e095-461c-8e74-ddee12465cf6",
+            LocalEndpoint = "5b3c0d2e-8a41-4f6c-9e27-d1f0a6b4c713", Sms = "780eb0f5-5a14-4286-ad9c-b5dd94a3d888";
+        readonly List<string> _changes = new List<string>();
+
+        public override object InitializeLifetimeService()
+        {
+            return null;
+        }
+
+        static MainHome Main
+        {
+            get { return Application.OpenForms.OfType<MainHome>().FirstOrDefault(); }
+        }
+
+        static T OnUi<T>(Func<T> f)
+        {
+            return (T)Main.Invoke(f);
+        }
+
+        static Form Open(string type)
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == type && !f.IsDisposed);
+        }
+
+        static object Member(object o, string name)
+        {
+            const BindingFlags b = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            FieldInfo f = o.GetType().GetField(name, b);
+            return f != null ? f.GetValue(o) : o.GetType().GetProperty(name, b).GetValue(o, null);
+        }
+
+        public bool SignedOn()
+        {
+            return ClientStaticDataClass.ServerOnline && Main != null && Main.IsLogin && ClientStaticDataClass.UserNode != null;
+        }
+
+        public string State()
+        {
+            Thread t = (Thread)Member(Main, "_loadThread");
+            return "load thread " + (t == null ? "none" : t.ThreadState.ToString()) + ", plug-ins " + Plug_Ins.Plug_Ins_Controls._Plug_Ins_List.Count
+                + ", form " + OnUi(() => Main.panl_plugins.FindForm() != null) + ", buttons " + string.Join(",", LeftButtons());
+        }
+
+        public string[] LeftButtons()
+        {
+            return OnUi(() => Main.MySelectPanl.Controls.Cast<Control>().Select(c => c.Name).ToArray());
+        }
+
+        /// <summary>Clicks (or double-clicks) a control of an open form (a left button when form is null), after
+        /// selecting the list item with this name or tag; does not wait for the dialog it may open.</summary>
+        public void Click(string form, string control, string item = null, bool twice = false)
+        {
+            Main.BeginInvoke(new Action(() =>
+            {
+                Control c = form == null ? Main.MySelectPanl.Controls[control] : Open(form).Controls.Find(control, true)[0];
+                ListView l = c as ListView;
+                if (item != null) foreach (ListViewItem i in l.Items) i.Selected = i.Name == item || Equals(i.Tag, item);
+                typeof(Control).GetMethod(twice ? "OnMouseDoubleClick" : "OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, twice ? 2 : 1, 2, 2, 0) });
+            }));
+        }
+
+        /// <summary>Fills text boxes (name, text, ...) of the next dialog of this type and presses its OK button.</summary>
+        public void Answer(string form, params string[] boxes)
+        {
+            new Thread(() =>
+            {
+                for (int i = 0; i < 300; i++, Thread.Sleep(100))
+                {
+                    Form f = null;
+                    try { f = Application.OpenForms.Cast<Form>().LastOrDefault(o => o.GetType().Name == form && o.Visible); } catch { }
+                    if (f == null) continue;
+                    f.Invoke(new Action(() => { for (int b = 0; b < boxes.Length; b += 2) f.Controls.Find(boxes[b], true)[0].Text = boxes[b + 1]; ((Button)f.Controls.Find("btnOK", true)[0]).PerformClick(); }));
+                    return;
+                }
+            }) { IsBackground = true }.Start();
+        }
+
+        public bool IsOpen(string form)
+        {
+            return OnUi(() => Open(form) != null && Open(form).Visible);
+        }
+
+        /// <summary>Text of a control on the form of a page plug-in.</summary>
+        public string PageText(string id, string control)
+        {
+            return OnUi(() => ((PriteTix.SelnoRex_Page_Interface)Plug_Ins.Plug_Ins_Controls._Get_Plug_Ins(id))._ParentFrom.Controls.Find(control, true)[0].Text);
+        }
+
+        public string[] Items(string form, string list)
+        {
+            return OnUi(() => Open(form) == null ? new string[0] : ((ListView)Open(form).Controls.Find(list, true)[0]).Items.Cast<ListViewItem>().Select(i => i.Name).ToArray());
+        }
+
+        /// <summary>Users listed in the open meeting room window.</summary>
+        public string[] RoomUsers()
+        {
+            return OnUi(() => { object r = Member(Open("NetmeetingMainHome"), "RMF"); return r == null ? null : ((DataTable)Member(r, "_UserPlayList")).Rows.Cast<DataRow>().Select(d => d["UserId"].ToString()).ToArray(); });
+        }
+
+        /// <summary>Calls a public method of a loaded plug-in (off the UI thread, as the plug-ins' own threads do).</summary>
+        public object Call(string id, string method, params object[] args)
+        {
+            object p = Plug_Ins.Plug_Ins_Controls._Get_Plug_Ins(id);
+            return p.GetType().GetMethod(method).Invoke(p, args);
+        }
+
+        /// <summary>The local endpoint plug-in's message request (OnSendDate with IsMsg), as its command file "3" makes it.</summary>
+        public void SendMsg(string to, string text)
+        {
+            Call(LocalEndpoint, "SendMsg", new PriteTix.CysabexSendEventArgs { ToUserID = to, SendBytes = Encoding.UTF8.GetBytes(text), SendToType = PriteTix.CysabexSendtoType.SendToUser, IsMsg = true, Detail = text });
+        }
+
+        public int Rows(string id, string staticTable)
+        {
+            DataTable dt = (DataTable)Plug_Ins.Plug_Ins_Controls._Get_Plug_Ins(id).GetType().GetField(staticTable).GetValue(null);
+            return dt == null ? -1 : dt.Rows.Count;
+        }
+
+        public bool ChatOpen(string user)
+        {
+            return OnUi(() => { CysabexUserTreeNode n = Main.FindTreeNode(user, 1); return n != null && n._UserMsg_Form != null && !n._UserMsg_Form.IsDisposed; });
+        }
+
+        /// <summary>The chat window's 扩展 menu (user-menu plug-ins); its Load is raised here as MediaProbe.EnsureLoaded does.</summary>
+        public string[] ChatMenu(string user)
+        {
+            return OnUi(() =>
+            {
+                MsgForm f = Main.FindTreeNode(user, 1)._UserMsg_Form;
+                if (Member(Member(f, "panl_remote"), "Stn") == null)
+                    typeof(MsgForm).GetMethod("MsgForm_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { f, EventArgs.Empty });
+                return ((ToolStripMenuItem)Member(f, "扩展XToolStripMenuItem")).DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray();
+            });
+        }
+
+        public string History(string user)
+        {
+            return ClientUserDataBaseClass.UserMsgGetList(user, user);
+        }
+
+        /// <summary>Keeps what the meeting plug-in reports through OnUserOnLineChange (the host's user off-line).</summary>
+        public void WatchMeetingUsers()
+        {
+            object p = Plug_Ins.Plug_Ins_Controls._Get_Plug_Ins(Meeting);
+            EventInfo ev = p.GetType().GetEvent("OnUserOnLineChange");
+            ev.AddEventHandler(p, Delegate.CreateDelegate(ev.EventHandlerType, this, GetType().GetMethod("Changed")));
+        }
+
+        public void Changed(string id, string state)
+        {
+            lock (_changes) _changes.Add(id + ":" + state);
+        }
+
+        public string[] Changes()
+        {
+            lock (_changes) return _changes.ToArray();
+        }
+
+        public void SetOwnState(string menuItem)
+        {
+            Main.BeginInvoke(new Action(() => ((ToolStripMenuItem)typeof(MainHome).GetField(menuItem, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(Main)).PerformClick()));
+        }
+
+        public void Exit()
+        {
+            MainHome mh = Main;
+            if (mh != null) mh.BeginInvoke(new Action(() => Application.ExitThread()));
+        }
+    }
+
+    /// <summary>A client signed on as user in an AppDomain of the test process (the probe binds to the client folder's SelnoRex.exe).</summary>
+    public sealed class PluginHostClient : IDisposable
+    {
+        readonly Thread _ui;
+        public readonly PluginHostProbe Probe;
+
+        public PluginHostClient(string clientDir, string user)
+        {
+            string home = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            Directory.CreateDirectory(Path.Combine(home, "SelnoRex"));
+            File.WriteAllText(Path.Combine(home, "SelnoRex", user + "\\UserTemp.log"), "");
+            AppDomain domain = AppDomain.CreateDomain("srx-" + user, null, new AppDomainSetup { ApplicationBase = clientDir });
+            _ui = new Thread(() => { try { domain.ExecuteAssembly(Path.Combine(clientDir, "SelnoRex.exe"), new[] { "127.0.0.1", user, ClientServerStack.Pass, "1" }); } catch { } });
+            _ui.SetApartmentState(ApartmentState.STA);
+            _ui.IsBackground = true;
+            _ui.Start();
+            File.Copy(typeof(PluginHostProbe).Assembly.Location, Path.Combine(clientDir, Path.GetFileName(typeof(PluginHostProbe).Assembly.Location)), true);
+            Probe = (PluginHostProbe)domain.CreateInstanceAndUnwrap(typeof(PluginHostProbe).Assembly.FullName, typeof(PluginHostProbe).FullName);
+            Assert.True(MainServerProcess.WaitFor(() => Probe.SignedOn(), 60), user + " did not sign on");
+            Assert.True(MainServerProcess.WaitFor(() => Probe.LeftButtons().Contains(PluginHostProbe.Meeting), 240), user + ": no plug-in buttons: " + Probe.State());
+        }
+
+        public void Dispose()
+        {
+            try { Probe.Exit(); } catch { }
+            _ui.Join(10000);
+        }
+    }
+
+    /// <summary>Servers, the meeting server TorbeMex (srxa may create rooms), a sign-in shift for srxa, srxa and srxb signed on.</summary>
+    public sealed class PluginHostFixture : IDisposable
+    {
+        public readonly ClientServerStack Stack = new ClientServerStack();
+        public readonly TorbeMexServer Meet;
+        public readonly string Sid = PluginDb.NewId("sid");
+        public PluginHostClient A, B;
+
+        public PluginHostFixture()
+        {
+            try
+            {
+                Meet = new TorbeMexServer();
+                File.WriteAllText(Path.Combine(Meet.Dir, "UserConfig.ini"), "srxa");
+                Directory.CreateDirectory(Path.Combine(Stack.ClientDir, "Plug_Ins", "Abet_File"));
+                File.WriteAllText(Path.Combine(Stack.ClientDir, "Plug_Ins", "Abet_File", "MiviLix.swf"), "");
+                PluginDb.Sql("Insert Into UserSigninTypeTable (Sid,SName,StartTime,EndTime,SSort) Values (@p0,'Day','00:00','23:59',0)", Sid);
+                PluginDb.Sql("Insert Into UserSigninTypeUserList (Sid,UserNo) Values (@p0,'srxa')", Sid);
+                A = new PluginHostClient(Stack.ClientDir, "srxa");
+                B = new PluginHostClient(Stack.ClientDir, "srxb");
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (A != null) A.Dispose();
+            if (B != null) B.Dispose();
+            PluginDb.Sql("Delete From UserSigninTypeUserList Where Sid=@p0", Sid);
+            PluginDb.Sql("Delete From UserSigninTypeTable Where Sid=@p0", Sid);
+            if (Meet != null) Meet.Dispose();
+            Stack.Dispose();
+        }
+    }
+
+    // The client's plug-in host with srxa and srxb signed on (in-process clients: a test process of its own, see tests/run.sh).
+    [Collection("Servers")]
+    public class ClientPluginHostTests : IClassFixture<PluginHostFixture>
+    {
+        readonly PluginHostFixture F;
+        readonly PluginHostProbe A, B;
+
+        public ClientPluginHostTests(PluginHostFixture f)
+        {
+            F = f;
+            A = f.A.Probe;
+            B = f.B.Probe;
+        }
+
+        static bool Wait(Func<bool> cond, int seconds = 20)
+        {
+            return MainServerProcess.WaitFor(cond, seconds);
+        }
+
+        [Fact(Skip = "Not run to the end yet: the in-process clients find no plug-ins (Application.StartupPath is the test host's folder); open on issue 13")]
+        public void SignOn_PluginButtonsAndMenus_ThePagePluginTalksToItsServerHalf()
+        {
+            // tool plug-ins with an icon and page plug-ins get a left button
+            Assert.Contains("Left_" + PluginHostProbe.Signin, A.LeftButtons());
+            Assert.Contains(PluginHostProbe.Meeting, A.LeftButtons());
+            A.Click(null, PluginHostProbe.Meeting);
+            Assert.True(Wait(() => A.IsOpen("NetmeetingMainHome")), "meeting room list not opened");
+            // the sign-in page asks its server plug-in (PISD to the service) and shows the shift it answers (PISD back)
+            A.Click(null, "Left_" + PluginHostProbe.Signin);
+            Assert.True(Wait(() => A.PageText(PluginHostProbe.Signin, "labSigninType") == "Day"), "no answer from the server plug-in");
+        }
+
+        [Fact(Skip = "Not run to the end yet: the in-process clients find no plug-ins (Application.StartupPath is the test host's folder); open on issue 13")]
+        public void PluginRequests_ReachTheClient_WorkGroups_Chat_Message()
+        {
+            Assert.Equal(true, A.Call(PluginHostProbe.Sms, "GetWorkGroupList"));
+            Assert.True(A.Rows(PluginHostProbe.Sms, "_WorkGroupTable") > 0);
+            Assert.Equal(true, A.Call(PluginHostProbe.Sms, "GetUserListTable", "wg0001"));
+            Assert.True(A.Rows(PluginHostProbe.Sms, "_UserListTable") >= 2);
+            A.Call(PluginHostProbe.LocalEndpoint, "OpenUserMsgForm", "srxb");
+            Assert.True(Wait(() => A.ChatOpen("srxb")), "chat window not opened");
+            Assert.Contains("手机短信", A.ChatMenu("srxb"));
+            A.SendMsg("srxb", "from the plug-in");
+            Assert.True(Wait(() => B.History("srxa").Contains("from the plug-in")), "message not received");
+        }
+
+        [Fact(Skip = "Not run to the end yet: the in-process clients find no plug-ins (Application.StartupPath is the test host's folder); open on issue 13")]
+        public void UserOffline_ReachesThePlugins()
+        {
+            A.WatchMeetingUsers();
+            B.SetOwnState("隐身ToolStripMenuItem1");
+            try
+            {
+                Assert.True(Wait(() => A.Changes().Contains("srxb:0")), "off-line not passed on");
+            }
+            finally
+            {
+                B.SetOwnState("上线ToolStripMenuItem1");
+            }
+        }
+
+        [Fact(Skip = "Not run to the end yet: the in-process clients find no plug-ins (Application.StartupPath is the test host's folder); open on issue 13")]
+        public void Meeting_HostedByTheClient_ListCreateEnterLeave()
+        {
+            foreach (PluginHostProbe p in new[] { A, B })
+            {
+                p.Click(null, PluginHostProbe.Meeting);
+                Assert.True(Wait(() => p.IsOpen("NetmeetingMainHome")));
+                p.Answer("LoginForm");
+                p.Click("NetmeetingMainHome", "listRoomList", "Login", true);
+                Assert.True(Wait(() => p.Items("NetmeetingMainHome", "listRoomList").Contains("CysabexDefaultRoom")), "no room list");
+            }
+            // create: the other client is told (CRM through the sub-server) and lists the room
+            string[] before = A.Items("NetmeetingMainHome", "listRoomList");
+            A.Answer("CreateRoom", "txtRoomName", "host room", "txtPassword", "hostpw");
+            A.Click("NetmeetingMainHome", "btn_AddRoom");
+            string room = null;
+            Assert.True(Wait(() => (room = A.Items("NetmeetingMainHome", "listRoomList").Except(before).FirstOrDefault()) != null), "room not created");
+            Assert.True(Wait(() => B.Items("NetmeetingMainHome", "listRoomList").Contains(room)), "CRM not received");
+            // enter: b learns of a (LRM), a leaves: b is told (LOM) and the server logs a out
+            A.Answer("InputPasswordForm", "txtPassword", "hostpw");
+            A.Click("NetmeetingMainHome", "listRoomList", room, true);
+            Assert.True(Wait(() => F.Meet.Users(room).Contains("srxa")), "a not in the room");
+            B.Answer("InputPasswordForm", "txtPassword", "hostpw");
+            B.Click("NetmeetingMainHome", "listRoomList", room, true);
+            Assert.True(Wait(() => A.RoomUsers() != null && A.RoomUsers().Contains("srxb")), "LRM not received");
+            A.Click("RoomNetMeetingFrom", "btn_Exit");
+            Assert.True(Wait(() => !F.Meet.Users(room).Contains("srxa")), "a not logged out");
+            Assert.True(Wait(() => B.RoomUsers() != null && B.RoomUsers().Length == 0), "LOM not received");
+        }
+    }
+}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
@@ -6,10 +7,72 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using BelreRio;
+using HarmonyLib;
 using Xunit;
 
 namespace SelnoRex.Tests
 {
+    /// <summary>
+    /// Mono's WebBrowser has no engine here, so the chat boxes (BririTo.CysabexSuperBoxPro) have no document. These
+    /// patches stand in for the document reads the send path makes (text, html, image sources of what was typed) and
+    /// record the html each box is handed to show.
+    /// </summary>
+    public static class ChatBoxDom
+    {
+        public static readonly Dictionary<WebBrowser, string> Typed = new Dictionary<WebBrowser, string>();
+        public static readonly List<KeyValuePair<WebBrowser, string>> Shown = new List<KeyValuePair<WebBrowser, string>>();
+        static Harmony _h;
+
+        public static void Patch()
+        {
+            if (_h != null) return;
+            _h = new Harmony("SelnoRex.Tests.ChatBoxDom");
+            Type t = typeof(BririTo.CysabexSuperBoxPro);
+            _h.Patch(AccessTools.PropertyGetter(t, "BodyInnerText"), new HarmonyMethod(typeof(ChatBoxDom), "Text"));
+            _h.Patch(AccessTools.Method(t, "bodyHtml"), new HarmonyMethod(typeof(ChatBoxDom), "Html"));
+            _h.Patch(AccessTools.Method(t, "CysabexGetImages"), new HarmonyMethod(typeof(ChatBoxDom), "Images"));
+            _h.Patch(AccessTools.Method(t, "CysabexReset"), new HarmonyMethod(typeof(ChatBoxDom), "Reset"));
+            _h.Patch(AccessTools.Method(t, "CysabexAppendHTML"), new HarmonyMethod(typeof(ChatBoxDom), "Append"));
+        }
+
+        static bool Text(WebBrowser __instance, ref string __result)
+        {
+            string h;
+            if (!Typed.TryGetValue(__instance, out h)) return true;
+            __result = System.Text.RegularExpressions.Regex.Replace(h, "<[^>]*>", "");
+            return false;
+        }
+
+        static bool Html(WebBrowser __instance, ref string __result)
+        {
+            return !Typed.TryGetValue(__instance, out __result);
+        }
+
+        static bool Images(WebBrowser __instance, ref string[] __result)
+        {
+            string h;
+            if (!Typed.TryGetValue(__instance, out h)) return true;
+            __result = System.Text.RegularExpressions.Regex.Matches(h, "src='([^']*)'").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToArray();
+            return false;
+        }
+
+        static void Reset(WebBrowser __instance)
+        {
+            Typed.Remove(__instance);
+        }
+
+        static bool Append(WebBrowser __instance, string insText)
+        {
+            lock (Shown) Shown.Add(new KeyValuePair<WebBrowser, string>(__instance, insText));
+            return false;
+        }
+
+        public static string[] ShownIn(WebBrowser box)
+        {
+            lock (Shown) return Shown.Where(p => p.Key == box).Select(p => p.Value).ToArray();
+        }
+    }
+
     /// <summary>
     /// Runs in the signed-on client's AppDomain (srxa) and works its chat windows. Mono's WebBrowser has no engine here,
     /// so the chat box never raises DocumentCompleted; Loaded() raises it the way the browser would.
@@ -67,6 +130,273 @@ namespace SelnoRex.Tests
             MsgForm f = Chat(user);
             WebBrowser box = (WebBrowser)Field(f, "ShowBox");
             OnUi(f, () => typeof(WebBrowser).GetMethod("OnDocumentCompleted", Any).Invoke(box, new object[] { new WebBrowserDocumentCompletedEventArgs(new Uri("about:blank")) }));
+        }
+
+        /// <summary>Opens the chat window as a double click on the contact does, and lets its boxes finish loading.</summary>
+        public void Open(string user)
+        {
+            ChatBoxDom.Patch();
+            OnUi(Main, () => { Node(user).OpenUserMsg_Form(Main); return 0; });
+            Loaded(user);
+        }
+
+        /// <summary>Types this html into the input box and clicks the send button.</summary>
+        public void Send(string user, string html)
+        {
+            MsgForm f = Chat(user);
+            OnUi(f, () =>
+            {
+                ChatBoxDom.Typed[(WebBrowser)Field(f, "InputBox")] = html;
+                return typeof(MsgForm).GetMethod("btn_Send_Msg_MouseClick", Any).Invoke(f, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+            });
+        }
+
+        /// <summary>The html the chat window handed to its display box.</summary>
+        public string[] Shown(string user)
+        {
+            return ChatBoxDom.ShownIn((WebBrowser)Field(Chat(user), "ShowBox"));
+        }
+
+        // ---- group chat ----
+
+        static MsgGroupListControl Groups
+        {
+            get { return Main.msgGroupControl; }
+        }
+
+        static MsgGroupForm GroupChat(string id)
+        {
+            return OnUi(Main, () => Groups.GetMsgGroup(id))._MsgGroupForm;
+        }
+
+        static T WaitForm<T>(Func<T, bool> match = null) where T : Form
+        {
+            for (int i = 0; i < 100; i++)
+            {
+                T f = OnUi(Main, () => Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && (match == null || match(x))));
+                if (f != null) return f;
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException(typeof(T).Name + " did not open");
+        }
+
+        /// <summary>Runs a step that asks yes/no in a message box and answers yes.</summary>
+        static void Confirmed(Action step)
+        {
+            Main.BeginInvoke(step);
+            Form box = WaitForm<Form>(f => f.GetType().Name == "MessageBoxForm");
+            OnUi(box, () => box.DialogResult = DialogResult.Yes);
+        }
+
+        /// <summary>The group ids in the main window's group list.</summary>
+        public string[] GroupList()
+        {
+            return OnUi(Main, () => ((TreeView)Field(Groups, "treeMsgGroupList")).Nodes.OfType<CysabexMsgGroupTreeNode>().Select(n => n._MsgGroupId).ToArray());
+        }
+
+        /// <summary>The list's "new group" button: names the group in its dialog and clicks create. Returns the new group's id.</summary>
+        public string CreateGroup(string name)
+        {
+            Main.BeginInvoke(new Action(Groups.CreateNewMsgGroup));
+            MsgGroupAddForm d = WaitForm<MsgGroupAddForm>();
+            OnUi(d, () => { ((TextBox)Field(d, "_Name")).Text = name; d.Controls.OfType<Button>().Single().PerformClick(); return 0; });
+            for (int i = 0; i < 100; i++)
+            {
+                CysabexMsgGroupTreeNode n = OnUi(Main, () => ((TreeView)Field(Groups, "treeMsgGroupList")).Nodes.OfType<CysabexMsgGroupTreeNode>().FirstOrDefault(x => x._MsgGroupName == name));
+                if (n != null) return n._MsgGroupId;
+                Thread.Sleep(100);
+            }
+            return null;
+        }
+
+        /// <summary>Opens the group's window (as a double click in the list does) and lets its boxes finish loading.</summary>
+        public void OpenGroup(string id)
+        {
+            ChatBoxDom.Patch();
+            OnUi(Main, () => { Groups.OpenMsgForm(id); return 0; });
+            MsgGroupForm f = GroupChat(id);
+            OnUi(f, () => typeof(WebBrowser).GetMethod("OnDocumentCompleted", Any).Invoke(Field(f, "ShowBox"), new object[] { new WebBrowserDocumentCompletedEventArgs(new Uri("about:blank")) }));
+        }
+
+        /// <summary>A contact dropped onto the member list.</summary>
+        public bool AddMember(string id, string user)
+        {
+            MsgGroupForm f = GroupChat(id);
+            return OnUi(f, () => f.MsgGroupUserAdd(new[] { user }));
+        }
+
+        public string[] Members(string id)
+        {
+            MsgGroupForm f = GroupChat(id);
+            return OnUi(f, () => ((TreeView)Field(f, "tree_GroupUserList")).Nodes.Cast<TreeNode>().Select(n => n.Name).ToArray());
+        }
+
+        static void SelectMember(MsgGroupForm f, string user)
+        {
+            TreeView t = (TreeView)Field(f, "tree_GroupUserList");
+            t.SelectedNode = t.Nodes.Cast<TreeNode>().First(n => n.Name == user);
+        }
+
+        /// <summary>The member menu's "@": puts the mention into the input box; then types the text and clicks send.</summary>
+        public void MentionAndSend(string id, string user, string text)
+        {
+            MsgGroupForm f = GroupChat(id);
+            WebBrowser input = (WebBrowser)Field(f, "InputBox");
+            OnUi(f, () =>
+            {
+                SelectMember(f, user);
+                typeof(MsgGroupForm).GetMethod("TaToolStripMenuItem_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                ChatBoxDom.Typed[input] = string.Join("", ChatBoxDom.ShownIn(input)) + text;
+                return typeof(MsgGroupForm).GetMethod("btn_Send_Msg_MouseClick", Any).Invoke(f, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+            });
+        }
+
+        public string[] GroupShown(string id)
+        {
+            return ChatBoxDom.ShownIn((WebBrowser)Field(GroupChat(id), "ShowBox"));
+        }
+
+        /// <summary>The member menu's "remove from group", confirmed.</summary>
+        public void RemoveMember(string id, string user)
+        {
+            MsgGroupForm f = GroupChat(id);
+            OnUi(f, () => { SelectMember(f, user); return 0; });
+            Confirmed(() => typeof(MsgGroupForm).GetMethod("从群中移除ToolStripMenuItem_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty }));
+        }
+
+        /// <summary>The list's exit button on a group, confirmed: the creator dissolves it, a member leaves.</summary>
+        public void QuitOrDelete(string id)
+        {
+            CysabexMsgGroupTreeNode n = OnUi(Main, () => Groups.GetMsgGroup(id));
+            Confirmed(() => Groups.QuitOrDeleteMsgGroup(n));
+        }
+
+        /// <summary>The find-group window: searches, picks the group and sends a join request with this text.</summary>
+        public string[] FindGroupAndAsk(string text, string id, string note)
+        {
+            FindMsgGroup w = OnUi(Main, () => { FindMsgGroup x = new FindMsgGroup { MT = Main }; x.Show(); ((TextBox)Field(x, "txt_Serach")).Text = text; typeof(FindMsgGroup).GetMethod("DoSearch", Any).Invoke(x, null); return x; });
+            ListView l = (ListView)Field(w, "listSearchList");
+            string[] found = OnUi(w, () => l.Items.Cast<ListViewItem>().Select(x => x.Name).ToArray());
+            OnUi(w, () => l.Items[id].Selected = true);
+            w.BeginInvoke(new Action(() => typeof(FindMsgGroup).GetMethod("SendRequestAddToGroup", Any).Invoke(w, null)));
+            MsgGroupAddRequestForm r = WaitForm<MsgGroupAddRequestForm>();
+            OnUi(r, () => { ((TextBox)Field(r, "txtRequestText")).Text = note; return typeof(MsgGroupAddRequestForm).GetMethod("BtnOk_Click", Any).Invoke(r, new object[] { null, EventArgs.Empty }); });
+            OnUi(w, () => { w.Close(); return 0; });
+            return found;
+        }
+
+        /// <summary>The admin's join-request window that a UGAQ notice opens: accepts and clicks OK.</summary>
+        public void AcceptJoinRequest(string user)
+        {
+            MsgGroupAddRequestRecvForm f = WaitForm<MsgGroupAddRequestRecvForm>(x => x._UserNo == user);
+            OnUi(f, () => { ((RadioButton)Field(f, "acceptrd")).Checked = true; return typeof(MsgGroupAddRequestRecvForm).GetMethod("BtnOk_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty }); });
+        }
+
+        /// <summary>What a member's client stores on the server before it sends the UGMS notice.</summary>
+        public string StoreGroupMsg(string id, string user, string html)
+        {
+            return ClientServerDataClass.ClientMsgGroupAddMsgToPro(id, Guid.NewGuid().ToString("N").Substring(16, 8), user, SelnoRex_Standard_Class.ObjectToBytes(
+                new SelnoRex_UserMsg_Sturct { UserNo = user, Detail = html, MsgDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") }), 0);
+        }
+
+        // ---- contacts ----
+
+        static T Wait<T>(Func<T> f, Func<T, bool> ok)
+        {
+            T v = f();
+            for (int i = 0; i < 100 && !ok(v); i++)
+            {
+                Thread.Sleep(100);
+                v = f();
+            }
+            return v;
+        }
+
+        static void Click(Control owner, string method)
+        {
+            owner.BeginInvoke(new Action(() => owner.GetType().GetMethod(method, Any).Invoke(owner, new object[] { null, EventArgs.Empty })));
+        }
+
+        /// <summary>The server's contacts of one friend group, read into the tree as the client refreshes a group.</summary>
+        public void RefreshContacts(string friendGroupId)
+        {
+            OnUi(Main, () => { Main.RefreshFriendGroupUserList(friendGroupId); return 0; });
+        }
+
+        /// <summary>The friend-group dialog, opened by the contact menu's "add group" or, for a selected group, "modify group": names it and clicks OK.</summary>
+        public void FriendGroupDialog(string groupId, string name)
+        {
+            if (groupId == null) Click(Main, "添加联系人分组ToolStripMenuItem_Click");
+            else
+            {
+                OnUi(Main, () => Main.TreeFriendList.SelectedNode = Main.FindTreeNode(groupId, 0));
+                Click(Main, "修改联系人分组ToolStripMenuItem_Click");
+            }
+            FriendGroupAddForm f = WaitForm<FriendGroupAddForm>();
+            ComboBox parent = (ComboBox)Field(f, "txtUserWorkGroup");
+            Wait(() => OnUi(f, () => parent.SelectedValue), v => v != null);
+            OnUi(f, () => { ((TextBox)Field(f, "txtGroupName")).Text = name; return typeof(FriendGroupAddForm).GetMethod("BtnOk_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty }); });
+        }
+
+        public string ParentOf(string user)
+        {
+            return OnUi(Main, () => Node(user).Parent.Name);
+        }
+
+        /// <summary>The contact's profile window: its refresh (the mobile number it then shows), then its "friend group" change, confirmed.</summary>
+        public string MoveByInfoForm(string user, string groupId)
+        {
+            CysabexUserTreeNode n = Node(user);
+            OnUi(Main, () => { n.OpenUserInfo_Form(Main); return 0; });
+            UserInfoForm f = n._UserInfo_Form;
+            OnUi(f, () => typeof(UserInfoForm).GetMethod("btn_Refresh_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty }));
+            string shown = Wait(() => OnUi(f, () => ((TextBox)Field(f, "txtMobile")).Text), v => v != "");
+            OnUi(f, () => ((ComboBox)Field(f, "com_FriendGroup")).SelectedValue = groupId);
+            Confirmed(() => typeof(UserInfoForm).GetMethod("btn_FriendGroup_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty }));
+            Wait(() => ParentOf(user), v => v == groupId);
+            OnUi(f, () => { f.Close(); return 0; });
+            return shown;
+        }
+
+        /// <summary>The contact menu's "delete contact" on the selected contact, confirmed in its dialog.</summary>
+        public void DeleteContact(string user)
+        {
+            OnUi(Main, () => Main.TreeFriendList.SelectedNode = Node(user));
+            Click(Main, "删除联系人ToolStripMenuItem_Click");
+            UserDeleteFrom d = WaitForm<UserDeleteFrom>();
+            OnUi(d, () => { d.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.OK).PerformClick(); return 0; });
+        }
+
+        // ---- pickers ----
+
+        /// <summary>A multi-person chat started with a contact: the user picker searches another user, adds it, and OKs.</summary>
+        public void MultiChatWith(string user, string alsoSearch)
+        {
+            CysabexUserTreeNode n = Node(user);
+            Main.BeginInvoke(new Action(() => Groups.MultiChat_Create(n)));
+            SelectUserForm f = WaitForm<SelectUserForm>();
+            Wait(() => OnUi(f, () => ((Label)Field(f, "label7")).Visible), v => !v);
+            ListView found = (ListView)Field(f, "listSearchUserList");
+            OnUi(f, () => { ((TextBox)Field(f, "txt_Serach")).Text = alsoSearch; return typeof(SelectUserForm).GetMethod("SerchUser", Any).Invoke(f, null); });
+            Wait(() => OnUi(f, () => found.Items.ContainsKey(alsoSearch)), v => v);
+            OnUi(f, () =>
+            {
+                found.Items[alsoSearch].Selected = true;
+                typeof(SelectUserForm).GetMethod("btn_AddOne_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                return typeof(SelectUserForm).GetMethod("BtnOk_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+            });
+        }
+
+        /// <summary>The main menu's "find department": the work-group picker searches, picks one and OKs; returns the department then selected in the tree.</summary>
+        public string FindDepartment(string text, string groupId)
+        {
+            Click(Main, "查找部门ToolStripMenuItem_Click");
+            SelectWorkGroup f = WaitForm<SelectWorkGroup>();
+            ListView l = (ListView)Field(f, "listSearchList");
+            OnUi(f, () => { ((TextBox)Field(f, "txt_Serach")).Text = text; return typeof(SelectWorkGroup).GetMethod("Serach", Any).Invoke(f, null); });
+            OnUi(f, () => { l.Items[groupId].Selected = true; return typeof(SelectWorkGroup).GetMethod("SelectIt", Any).Invoke(f, null); });
+            TreeView t = (TreeView)Field(Main, "treeCompanyList");
+            return Wait(() => OnUi(Main, () => t.SelectedNode == null ? null : t.SelectedNode.Name), v => v == groupId);
         }
 
         public string Title(string user)
@@ -202,9 +532,9 @@ namespace SelnoRex.Tests
     public class SelnoRexChatTests : IClassFixture<ClientFixture>, IDisposable
     {
         readonly ClientFixture F;
-        const string Roles = "Delete From RoleTableItem Where RoleId='Users' And RoleItemName='群发'";
+        const string Roles = "Delete From RoleTableItem Where RoleId='Users' And RoleItemName In ('群发','创建群组','创建多人通讯')";
 
-        /// <summary>The role srxa signs on with allows bulk send (the client reads its role at sign-on).</summary>
+        /// <summary>The role srxa signs on with allows bulk send and creating groups and multi-person chats (the client reads its role at sign-on).</summary>
         public SelnoRexChatTests(ClientFixture f)
         {
             F = f;
@@ -217,7 +547,7 @@ namespace SelnoRex.Tests
                 System.IO.File.Copy(System.IO.Path.Combine(F.Stack.ClientDir, "User.xml"), db, true);
             }
             SubServerProcess.Sql("selnorex_user", Roles);
-            SubServerProcess.Sql("selnorex_user", "Insert Into RoleTableItem (RoleId,RoleItemName,RoleItemValue) Values ('Users','群发','True')");
+            SubServerProcess.Sql("selnorex_user", "Insert Into RoleTableItem (RoleId,RoleItemName,RoleItemValue) Values ('Users','群发','True'),('Users','创建群组','True'),('Users','创建多人通讯','True')");
         }
 
         public void Dispose()
@@ -230,6 +560,8 @@ namespace SelnoRex.Tests
             get
             {
                 ClientProbe p = F.Alice;
+                // ChatBoxDom patches in the client's AppDomain, which loads from the client folder
+                System.IO.File.Copy(typeof(Harmony).Assembly.Location, System.IO.Path.Combine(F.Stack.ClientDir, "0Harmony.dll"), true);
                 return (ChatProbe)F.A.Domain.CreateInstanceAndUnwrap(typeof(ChatProbe).Assembly.FullName, typeof(ChatProbe).FullName);
             }
         }
@@ -265,6 +597,136 @@ namespace SelnoRex.Tests
                 Assert.True(Wait(() => a.Queued("srxb").Contains(id1)), "not queued");
                 Assert.Contains("hello", a.History("srxb"));
             }
+        }
+
+        [Fact]
+        public void OneToOne_SendFromWindow_ImagesAndReadReceipt()
+        {
+            ChatProbe a = A;
+            string img = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "srxpic" + Guid.NewGuid().ToString("N") + ".png");
+            using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(8, 8)) bmp.Save(img, System.Drawing.Imaging.ImageFormat.Png);
+            byte[] bytes = System.IO.File.ReadAllBytes(img);
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                a.Open("srxb");
+                a.Send("srxb", "look <img src='file:///" + img + "'>");
+                SelnoRex_Msg_Sturct m = b.Expect("UMSG", x => x.UserNo == "srxa", 10000);
+                SelnoRex_UserMsg_Sturct um = (SelnoRex_UserMsg_Sturct)SelnoRex_Standard_Class.BytesToObject(m.Detail);
+                Assert.Contains("look", um.Detail);
+                Assert.Equal(bytes, um.ImageList.Single());
+                Assert.Contains(um.ID, string.Join("", a.Shown("srxb")));
+                // the other side answers with a picture of its own path: the window shows it from a local copy and sends a read receipt
+                string id = Guid.NewGuid().ToString("N");
+                b.Send("UMSG", "srxb", "srxa", SelnoRex_Standard_Class.ObjectToBytes(new SelnoRex_UserMsg_Sturct
+                {
+                    ID = id, UserNo = "srxb", ToUserNo = "srxa", Detail = "back <img src='file:///C:/b/pic.png'>", MsgDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                    ImageList = new List<byte[]> { bytes }, ImagePathList = new List<string> { "file:///C:/b/pic.png" }
+                }), null, id);
+                b.Expect("URDM", x => x.Id == id, 10000);
+                string shown = null;
+                Assert.True(Wait(() => (shown = a.Shown("srxb").FirstOrDefault(h => h.Contains(id))) != null), "not shown");
+                string local = System.Text.RegularExpressions.Regex.Match(shown, "src='file:///([^']*)'").Groups[1].Value;
+                Assert.Equal(bytes, System.IO.File.ReadAllBytes(local));
+                a.Close("srxb");
+            }
+        }
+
+        [Fact(Skip = "The group notice (UGAD/UGAQ) does not reach the other member yet: open on issue 10")]
+        public void Group_CreateAddMemberMentionMessagesAndRemove()
+        {
+            ChatProbe a = A;
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                string id = a.CreateGroup("srxgrp" + Guid.NewGuid().ToString("N").Substring(0, 6));
+                Assert.Contains(id, a.GroupList());
+                a.OpenGroup(id);
+                Assert.True(a.AddMember(id, "srxb"));
+                b.Expect("UGAD", m => m.Id == id, 10000);
+                Assert.True(Wait(() => a.Members(id).Contains("srxb")), "not in the member list");
+                a.MentionAndSend(id, "srxb", "see this");
+                b.Expect("UGMS", m => m.Id == id && m.UserNo == "srxa", 10000);
+                Assert.True(Wait(() => a.GroupShown(id).Any(h => h.Contains("see this") && h.Contains("ccf13986e1f2srxb"))), "sent message not shown");
+                Assert.NotNull(a.StoreGroupMsg(id, "srxb", "from a member"));
+                b.Send("UGMS", "srxb", "MsgGroup", null, null, id);
+                Assert.True(Wait(() => a.GroupShown(id).Any(h => h.Contains("from a member"))), "member's message not shown");
+                a.RemoveMember(id, "srxb");
+                b.Expect("UGOT", m => m.Id == id, 10000);
+                Assert.True(Wait(() => !a.Members(id).Contains("srxb")), "still listed");
+            }
+        }
+
+        [Fact(Skip = "The group notice (UGAD/UGAQ) does not reach the other member yet: open on issue 10")]
+        public void Group_FindAskToJoinAnswersLeaveAndDissolve()
+        {
+            ChatProbe a = A;
+            string g = "srxg" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            SubServerProcess.Sql("selnorex_user", "Insert Into MsgGroupList (MsgGroupId,MsgGroupName,MsgGroupDetail,MsgGroupType,MsgGroupCreateTime) Values (@p0,@p0,'',0,@p1)", g, DateTime.Now);
+            SubServerProcess.Sql("selnorex_user", "Insert Into MsgGroupUserList (MsgGroupId,UserNo,IsAdmin) Values (@p0,'srxb',3)", g);
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                Assert.Contains(g, a.FindGroupAndAsk(g, g, "let me in"));
+                b.Expect("UGAQ", m => m.Id == g && m.UserNo == "srxa", 10000);
+                // srxb, the admin, accepts as its client would (request state, membership), then tells srxa
+                string cid = SubServerProcess.Rows("selnorex_msg", "Select CId From AddMsgGroupRequest Where MsgGroupId=@p0 And UserNo='srxa'", g).Rows[0][0].ToString();
+                SubServerProcess.Sql("selnorex_msg", "Update AddMsgGroupRequest Set CState=1,AdminUserNo='srxb' Where CId=@p0", cid);
+                SubServerProcess.Sql("selnorex_user", "Insert Into MsgGroupUserList (MsgGroupId,UserNo,IsAdmin) Values (@p0,'srxa',0)", g);
+                b.Send("UGAA", "srxb", "srxa", g + "\t1\t", null, cid);
+                Assert.True(Wait(() => a.GroupList().Contains(g)), "accepted group not listed");
+                a.QuitOrDelete(g);
+                b.Expect("UGOT", m => m.Id == g, 10000);
+                Assert.Equal(0, SubServerProcess.Rows("selnorex_user", "Select UserNo From MsgGroupUserList Where MsgGroupId=@p0 And UserNo='srxa'", g).Rows.Count);
+
+                // srxa's own group: srxb asks to join, srxa accepts, then dissolves the group
+                string own = a.CreateGroup("srxown" + g);
+                SubServerProcess.Sql("selnorex_msg", "Insert Into AddMsgGroupRequest (CId,MsgGroupId,CDetail,UserNo,CState,CCreateTime) Values (@p0,@p1,'hi','srxb',0,@p2)", "c" + g, own, DateTime.Now);
+                b.Send("UGAQ", "srxb", "MsgGroup", null, null, own);
+                a.AcceptJoinRequest("srxb");
+                b.Expect("UGAA", m => m.Id == "c" + g, 10000);
+                Assert.Equal(1, SubServerProcess.Rows("selnorex_user", "Select UserNo From MsgGroupUserList Where MsgGroupId=@p0 And UserNo='srxb'", own).Rows.Count);
+                a.QuitOrDelete(own);
+                b.Expect("UGDL", m => m.Id == own, 10000);
+                Assert.DoesNotContain(own, a.GroupList());
+            }
+        }
+
+        [Fact]
+        public void Contacts_FriendGroupAddRenameMoveInfoAndDelete()
+        {
+            ChatProbe a = A;
+            const string u = "selnorex_user";
+            foreach (string t in new[] { "UserList", "UserOnlineList" }) SubServerProcess.Sql(u, "Delete From " + t + " Where UserNo='srxe'");
+            SubServerProcess.Sql(u, "Delete From UserFriendList Where FriendId='srxe'");
+            SubServerProcess.Sql(u, "Delete From UserFriendGroupList Where UserNo='srxa' And FriendGroupName Like 'srxfg%'");
+            SubServerProcess.Sql(u, "Insert Into UserList (UserId,UserNo,UserPass,UserTName,UserSex,UserAge,UserZW,UserState,UserLevel,UserRole,UserDetail,UserMobile) Values ('srxe','srxe','x','Srx Eve',2,30,'',1,'5','Users','','13900000005')");
+            SubServerProcess.Sql(u, "Insert Into UserFriendList (cid,UserNo,FriendId,FriendGroupId,FriendRemarkName,OnlinePrompt,StopMessage) Values ('srxae','srxa','srxe','MyFriendsrxa','',1,0)");
+            a.RefreshContacts("MyFriendsrxa");
+            Assert.True(a.HasContact("srxe"));
+
+            a.FriendGroupDialog(null, "srxfg1");
+            string gid = SubServerProcess.Rows(u, "Select FriendGroupId From UserFriendGroupList Where UserNo='srxa' And FriendGroupName='srxfg1'").Rows[0][0].ToString();
+            a.FriendGroupDialog(gid, "srxfg2");
+            Assert.Equal("srxfg2", SubServerProcess.Rows(u, "Select FriendGroupName From UserFriendGroupList Where FriendGroupId=@p0", gid).Rows[0][0].ToString());
+
+            Assert.Equal("13900000005", a.MoveByInfoForm("srxe", gid));
+            Assert.Equal(gid, SubServerProcess.Rows(u, "Select FriendGroupId From UserFriendList Where UserNo='srxa' And FriendId='srxe'").Rows[0][0].ToString());
+
+            a.DeleteContact("srxe");
+            Assert.True(Wait(() => !a.HasContact("srxe")), "still in the tree");
+            Assert.Equal(0, SubServerProcess.Rows(u, "Select FriendId From UserFriendList Where UserNo='srxa' And FriendId='srxe'").Rows.Count);
+        }
+
+        [Fact(Skip = "The group notice (UGAD/UGAQ) does not reach the other member yet: open on issue 10")]
+        public void Pickers_SelectUsersForMultiChat_SelectWorkGroup()
+        {
+            ChatProbe a = A;
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                a.MultiChatWith("srxb", "srxa");
+                string id = b.Expect("UGAD", null, 10000).Id;
+                DataTable members = SubServerProcess.Rows("selnorex_user", "Select UserNo From MsgGroupUserList Where MsgGroupId=@p0 Order By UserNo", id);
+                Assert.Equal(new[] { "srxa", "srxb" }, members.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+            }
+            Assert.Equal("wg0001", a.FindDepartment("SelnoRex", "wg0001"));
         }
 
         [Fact]

@@ -182,10 +182,10 @@ namespace SelnoRex.Tests
         }
 
         /// <summary>Clients this one started (same HOME), e.g. the one that log-out starts.</summary>
-        public int[] Started()
+        public int[] Started(string exe = "SelnoRex.exe")
         {
             return Directory.GetDirectories("/proc").Select(d => Path.GetFileName(d)).Where(n => n.All(char.IsDigit)).Select(int.Parse)
-                .Where(pid => pid != P.Id && Environ(pid).Contains("HOME=" + Home) && File.ReadAllText("/proc/" + pid + "/cmdline").Contains("SelnoRex.exe")).ToArray();
+                .Where(pid => pid != P.Id && Environ(pid).Contains("HOME=" + Home) && File.ReadAllText("/proc/" + pid + "/cmdline").Contains(exe)).ToArray();
         }
 
         static string Environ(int pid)
@@ -196,7 +196,7 @@ namespace SelnoRex.Tests
 
         public void Dispose()
         {
-            foreach (int pid in Started())
+            foreach (int pid in Started().Concat(Started("GalraNia.exe")))
                 try { Process.GetProcessById(pid).Kill(); } catch { }
             try { if (!P.HasExited) P.Kill(); } catch { }
             P.WaitForExit(5000);
@@ -243,6 +243,12 @@ namespace SelnoRex.Tests
         public int FriendState(string userNo)
         {
             return OnUi(mh => { CysabexUserTreeNode n = mh.FindTreeNode(userNo, 1); return n == null ? -1 : (int)n._UserOnline; });
+        }
+
+        /// <summary>Image key of a user node in the contact tree when its tree's image list holds it (what is drawn), else null.</summary>
+        public string FriendIcon(string userNo)
+        {
+            return OnUi(mh => { CysabexUserTreeNode n = mh.FindTreeNode(userNo, 1); return n == null || n.TreeView.ImageList == null || !n.TreeView.ImageList.Images.ContainsKey(n.ImageKey) ? null : n.ImageKey; });
         }
 
         public string FriendGroupOf(string userNo)
@@ -492,6 +498,32 @@ namespace SelnoRex.Tests
         }
 
         [Fact]
+        public void UpdateCheck_NewerServerVersion_StartsTheUpdater()
+        {
+            string dir = Path.Combine(F.Stack.SubDir, "SelnoRexUpdate"), config = Path.Combine(F.Stack.SubDir, "SubConfig", "SubConfig.xml");
+            string saved = File.ReadAllText(config);
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "SelnoRexUpdate.xml"), "<SelnoRexUpdate><Version><UpdateNo>99.1</UpdateNo></Version></SelnoRexUpdate>");
+            // a forced update asks nothing and looks up no update web server
+            File.WriteAllText(config, saved.Replace("</NewDataSet>", "<SystemConfig><ItemName>IsForceUpdate</ItemName><ItemValue>True</ItemValue></SystemConfig></NewDataSet>"));
+            try
+            {
+                using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "srxb", ClientServerStack.Pass, "1"))
+                {
+                    // the updater finds no update web server here: it starts the client again and ends
+                    Assert.True(Wait(() => b.Started("GalraNia.exe").Length + b.Started().Length > 0, 40), "updater not started:\n" + b.Log);
+                    Assert.True(b.P.WaitForExit(20000), "client still running:\n" + b.Log);
+                    Wait(() => b.Started("GalraNia.exe").Length == 0, 30); // then Dispose ends the client it started
+                }
+            }
+            finally
+            {
+                File.WriteAllText(config, saved);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void MainWindow_FriendPresenceFollowsTheFriend()
         {
             ClientProbe a = F.Alice;
@@ -499,11 +531,13 @@ namespace SelnoRex.Tests
             using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
             {
                 Assert.True(Wait(() => a.FriendState("srxb") == 1), "online");
+                Assert.True(Wait(() => new[] { "在线", "srxb-1" }.Contains(a.FriendIcon("srxb"))), "online icon");
                 b.Send("USOL", "srxb", null, "2");
                 Assert.True(Wait(() => a.FriendState("srxb") == 2), "busy");
                 Thread.Sleep(1500);
                 b.Send("USQT", "srxb", null);
                 Assert.True(Wait(() => a.FriendState("srxb") == 0), "signed off");
+                Assert.True(Wait(() => new[] { "下线", "srxb-2" }.Contains(a.FriendIcon("srxb"))), "offline icon");
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -7,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using HarmonyLib;
 using Xunit;
 
 namespace SelnoRex.Tests
@@ -15,16 +17,26 @@ namespace SelnoRex.Tests
     public class MediaProbe : MarshalByRefObject
     {
         // the client's own copies of its types (the test assembly may see other copies of SelnoRex.exe)
+        static Form _Main;
+
+        // kept once found: under Mono the main window may drop out of Application.OpenForms while it lives on
         static Form Main
         {
-            get { return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName == "SelnoRex.MainHome"); }
+            get
+            {
+                if (_Main == null || _Main.IsDisposed)
+                    _Main = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName == "SelnoRex.MainHome");
+                return _Main;
+            }
         }
 
         static Type ClientType(string name)
         {
             string dir = Path.GetDirectoryName(Main.GetType().Assembly.Location);
-            return AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && Path.GetDirectoryName(a.Location) == dir)
-                .Select(a => a.GetType(name)).First(t => t != null);
+            // a library the test assembly references too (CysabexStudioClass) may be bound to the test folder's copy
+            Assembly[] all = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && a.Location != "").ToArray();
+            return all.Where(a => Path.GetDirectoryName(a.Location) == dir).Select(a => a.GetType(name)).FirstOrDefault(t => t != null)
+                ?? all.Select(a => a.GetType(name)).First(t => t != null);
         }
 
         static object Member(Type t, object o, string name)
@@ -88,34 +100,72 @@ namespace SelnoRex.Tests
             Main.Invoke(new Action(() => Main.GetType().GetMethod("OpenShowMsgForm").Invoke(Main, new[] { Node(peer) })));
         }
 
-        /// <summary>Calls a method of the object at path (fields from the chat window with peer) on the UI thread.</summary>
-        public object Run(string peer, string path, string method)
+        /// <summary>
+        /// Calls a method of the object at path (fields from the chat window with peer, or an open form of that type
+        /// when peer starts with "form:") on the UI thread; a string parameter gets arg. Without wait it only posts the
+        /// call (for one that shows a modal dialog).
+        /// </summary>
+        public object Run(string peer, string path, string method, string arg = null, bool wait = true)
         {
-            return Main.Invoke(new Func<object>(() =>
+            Func<object> call = () =>
             {
-                object o = Resolve(Form(peer), path);
-                MethodInfo m = o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                object o = Resolve(peer == "main" ? Main : peer.StartsWith("form:") ? Application.OpenForms.Cast<Form>().First(f => f.GetType().Name == peer.Substring(5)) : Form(peer), path);
+                MethodInfo m = o.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Where(x => x.Name == method)
+                    .OrderBy(x => x.GetParameters().Length).First();
                 object[] args = m.GetParameters().Select(p =>
                     p.ParameterType == typeof(MouseEventArgs) ? new MouseEventArgs(MouseButtons.Left, 1, 40, 30, 0)
                     : p.ParameterType == typeof(KeyEventArgs) ? new KeyEventArgs(Keys.A)
+                    : p.ParameterType == typeof(string) ? arg
+                    : p.ParameterType == typeof(bool) ? true
                     : p.ParameterType == typeof(EventArgs) ? EventArgs.Empty : (object)null).ToArray();
                 return Plain(m.Invoke(o, args));
-            }));
+            };
+            if (wait) return Main.Invoke(call);
+            Main.BeginInvoke(call);
+            return null;
+        }
+
+        /// <summary>Selects the first item of the list view at path.</summary>
+        public void SelectFirst(string peer, string path)
+        {
+            Main.Invoke(new Action(() => ((ListView)Resolve(Form(peer), path)).Items[0].Selected = true));
+        }
+
+        public bool FormOpen(string type)
+        {
+            return (bool)Main.Invoke(new Func<bool>(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == type)));
+        }
+
+        static readonly List<string> _Inserted = new List<string>();
+        // object, not Harmony: other fixtures use this probe in clients without 0Harmony.dll
+        static object _h;
+
+        static bool InsertImage(string ImagePath, int _Width, int _Height)
+        {
+            lock (_Inserted) _Inserted.Add(ImagePath);
+            return false;
         }
 
         /// <summary>
-        /// Under Mono the chat window (MsgForm, shown by CysabexUserTreeNode.OpenUserMsg_Form) is shown without its Load
-        /// event being raised, so its panels never get MT/Stn; until that is mended (chat window part), raise it here.
+        /// Images put into the input box of a chat window (paths). Mono's WebBrowser has no engine here, so the box has no
+        /// document to insert into: CysabexInsertImage is patched to note the path instead.
         /// </summary>
+        public string[] Inserted()
+        {
+            if (_h == null)
+            {
+                Harmony h = new Harmony("SelnoRex.Tests.MediaProbe");
+                h.Patch(AccessTools.Method(ClientType("BririTo.CysabexSuperBoxPro"), "CysabexInsertImage", new[] { typeof(string), typeof(int), typeof(int) }),
+                    new HarmonyMethod(typeof(MediaProbe), "InsertImage"));
+                _h = h;
+            }
+            lock (_Inserted) return _Inserted.ToArray();
+        }
+
+        /// <summary>Waits until the chat window with peer is open and its Load has given its panels MT/Stn.</summary>
         public void EnsureLoaded(string peer)
         {
-            for (int i = 0; i < 100 && Form(peer) == null; i++) Thread.Sleep(200);
-            Main.Invoke(new Action(() =>
-            {
-                Form f = (Form)Form(peer);
-                if (Field(Field(f, "panl_remote"), "Stn") == null)
-                    f.GetType().GetMethod("MsgForm_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { f, EventArgs.Empty });
-            }));
+            for (int i = 0; i < 100 && Get(peer, "panl_remote.Stn") == null; i++) Thread.Sleep(200);
         }
 
         public object Get(string peer, string path)
@@ -199,6 +249,8 @@ namespace SelnoRex.Tests
                 Path.GetFileName(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))), "net48"));
             Process.Start("mono-service", "-l:" + RelayLock + " -d:" + r + " " + Path.Combine(r, "ValriLinService.exe")).WaitForExit();
             Assert.True(MainServerProcess.WaitFor(() => MainServerProcess.Listening(9670), 30), "relay did not start");
+            // MediaProbe patches in the client's AppDomain, which loads from the client folder
+            File.Copy(typeof(Harmony).Assembly.Location, Path.Combine(Stack.ClientDir, "0Harmony.dll"), true);
             A = new MediaClient(Stack.ClientDir, "srxa");
             B = new MediaClient(Stack.ClientDir, "srxb");
             Thread.Sleep(3000);
@@ -259,6 +311,103 @@ namespace SelnoRex.Tests
             B.Run("srxa", "remoteDesktop", "Close_Click");
             Assert.True(Wait(() => Equals(A.Get("srxb", "panl_remote._IsSelected"), false)), "sharer not closed");
             Assert.True(Wait(() => Equals(B.Get("srxa", "remoteDesktop._IsSelected"), false)), "viewer not closed");
+        }
+
+        /// <summary>srxb's panel shows srxa's latest call request.</summary>
+        bool Asked(string panel)
+        {
+            return Equals(B.Get("srxa", panel + ".pan_Recver.Visible"), true) && Equals(B.Get("srxa", panel + "._TempCommandID"), A.Get("srxb", panel + "._TempCommandID"));
+        }
+
+        static long Played(MediaProbe p)
+        {
+            return long.Parse(p.Stub("Stubs.SoundCard", "PlayedBytes"));
+        }
+
+        [Fact]
+        public void Voice_RefuseThenAccept_SamplesBothWays_Close()
+        {
+            A.Run("srxb", "", "btn_Voice_MouseClick");
+            B.EnsureLoaded("srxa");
+            Assert.True(Wait(() => Asked("panl_voice")), "request not shown");
+            B.Run("srxa", "panl_voice", "btn_Refuse_Click");
+            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_voice._IsSelected"), false)), "refuse not seen");
+
+            A.Run("srxb", "", "btn_Voice_MouseClick");
+            Assert.True(Wait(() => Asked("panl_voice")));
+            long a0 = Played(A), b0 = Played(B);
+            B.Run("srxa", "panl_voice", "btn_Accept_Click");
+            Assert.True(Wait(() => Played(A) > a0 + 8192 && Played(B) > b0 + 8192), "samples: " + Played(A) + " " + Played(B));
+
+            A.Run("srxb", "panl_voice", "btn_Close_Click");
+            Assert.True(Wait(() => Equals(B.Get("srxa", "panl_voice._IsSelected"), false)), "callee not closed");
+            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_voice._IsSelected"), false)), "caller not closed");
+        }
+
+        [Fact]
+        public void Video_RefuseThenAccept_FramesBothWays_Close()
+        {
+            A.Run("srxb", "", "btn_Video_MouseClick");
+            B.EnsureLoaded("srxa");
+            Assert.True(Wait(() => Asked("panl_vedio")), "request not shown");
+            B.Run("srxa", "panl_vedio", "btn_Refuse_Click");
+            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_vedio._IsSelected"), false)), "refuse not seen");
+
+            A.Run("srxb", "", "btn_Video_MouseClick");
+            Assert.True(Wait(() => Asked("panl_vedio")));
+            B.Run("srxa", "panl_vedio", "btn_Accept_Click");
+            Assert.True(Wait(() => A.Get("srxb", "panl_vedio.UserShowImage.Image") != null && B.Get("srxa", "panl_vedio.UserShowImage.Image") != null),
+                "frames: " + A.Get("srxb", "panl_vedio.UserShowImage.Image") + " / " + B.Get("srxa", "panl_vedio.UserShowImage.Image"));
+
+            A.Run("srxb", "panl_vedio", "btn_Close_Click");
+            Assert.True(Wait(() => Equals(B.Get("srxa", "panl_vedio._IsSelected"), false)), "callee not closed");
+            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_vedio._IsSelected"), false)), "caller not closed");
+        }
+
+        [Fact]
+        public void VoiceMessage_FetchedFromTheServer_PlayedInTheInbox()
+        {
+            SubServerProcess.Sql("selnorex_msg", "Insert Into RecordSoundTempTable (RecordSender,RecordToUserNo,Record,RecordDateTime,RecordPath) Values ('srxa','srxb',@p0,@p1,'m.mp3')",
+                new byte[] { 73, 68, 51, 4 }, DateTime.Now);
+            B.Run("main", "", "LoadRecordSound");
+            B.Open("srxa");
+            B.EnsureLoaded("srxa");
+            B.Run("srxa", "", "OpenRecordSound");
+            int n = 0;
+            Assert.True(Wait(() => (n = (int)B.Get("srxa", "_RecordSoundControls.list_RecordList.Items.Count")) > 0), "not in the inbox");
+            B.SelectFirst("srxa", "_RecordSoundControls.list_RecordList");
+            B.Run("srxa", "_RecordSoundControls", "_playrecord");
+            Assert.EndsWith(".nscd.mp3", B.Stub("Stubs.SoundCard", "_OpenFiles"));
+            Assert.Equal(n - 1, B.Get("srxa", "_RecordSoundControls.list_RecordList.Items.Count"));
+        }
+
+        static Size ImageSize(string file)
+        {
+            using (Image i = Image.FromFile(file)) return i.Size;
+        }
+
+        [Fact]
+        public void ScreenCapture_IntoTheMessage()
+        {
+            int before = A.Inserted().Length;
+            A.Run("srxb", "", "屏幕截图ToolStripMenuItem_Click");
+            string[] now = A.Inserted();
+            Assert.Equal(before + 1, now.Length);
+            Assert.Equal(new Size(320, 200), ImageSize(now.Last()));
+        }
+
+        [Fact]
+        public void DrawingBoard_ImageOfTheChatEditedIntoTheMessage()
+        {
+            string img = Path.Combine(Path.GetTempPath(), "srxdraw" + Guid.NewGuid().ToString("N") + ".jpg");
+            using (Bitmap b = new Bitmap(64, 48)) b.Save(img, System.Drawing.Imaging.ImageFormat.Jpeg);
+            int before = A.Inserted().Length;
+            A.Run("srxb", "", "ShowBox_OnDrawingImage", "file:///" + img, false);
+            Assert.True(Wait(() => A.FormOpen("DrawingImagePanel")), "drawing board not shown");
+            A.Run("form:DrawingImagePanel", "", "btn_Ok_LinkClicked");
+            Assert.True(Wait(() => A.Inserted().Length == before + 1), "nothing inserted");
+            Assert.True(File.Exists(A.Inserted().Last()));
+            File.Delete(img);
         }
     }
 }

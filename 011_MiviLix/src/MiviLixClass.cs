@@ -52,9 +52,12 @@ namespace MiviLix
             get { return "CysabexStudio"; }
         }
 
+        /// <summary>
+        /// 主程序左边按钮的图标（空白占位图）
+        /// </summary>
         public Image _Icon
         {
-            get { return null; }
+            get { return new Bitmap(20, 20); }
         }
         #endregion
 

@@ -239,6 +239,13 @@ namespace SelnoRex
         public static SelnoRex_UserMsg_Sturct CheckUserMsg(SelnoRex_UserMsg_Sturct smss)
         {
             smss.Detail = RemoveCommandStr(smss.Detail ?? "");
+            // 消息里的图片存到本机临时目录，消息中发送方的图片路径换成本机文件
+            for (int i = 0; smss.ImageList != null && smss.ImagePathList != null && i < smss.ImageList.Count && i < smss.ImagePathList.Count; i++)
+            {
+                string file = Path.Combine(GetUserTempFileFolder, Guid.NewGuid().ToString("N") + Path.GetExtension(smss.ImagePathList[i]));
+                File.WriteAllBytes(file, smss.ImageList[i]);
+                smss.Detail = smss.Detail.Replace(smss.ImagePathList[i], "file:///" + file);
+            }
             if (string.IsNullOrEmpty(smss.MsgDateTime))
             {
                 smss.MsgDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");

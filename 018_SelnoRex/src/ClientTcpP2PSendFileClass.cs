@@ -527,13 +527,13 @@ namespace SelnoRex
                 }
                 else
                 {
-                    if (filepath.Substring(0, 1) == "\\")
+                    if (filepath.Substring(0, 1) == Path.DirectorySeparatorChar.ToString())
                     {
                         savefilepath = _SavePath + filepath;
                     }
                     else
                     {
-                        savefilepath = _SavePath + "\\" + filepath;
+                        savefilepath = Path.Combine(_SavePath, filepath);
                     }
                     CheckInsideFolder(_SavePath, savefilepath);
                 }

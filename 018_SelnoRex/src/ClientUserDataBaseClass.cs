@@ -21,7 +21,7 @@ namespace SelnoRex
                     string pathStr = System.IO.Path.Combine(ClientStaticDataClass.GetUserFolder, "User.db");
                     if (!System.IO.File.Exists(pathStr))
                     {
-                        System.IO.File.Copy(System.IO.Path.Combine(Application.StartupPath, "User.xml"), pathStr, true);
+                        System.IO.File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "User.xml"), pathStr, true);
                     }
                     return "Data Source=" + pathStr + ";Version=3";
                 }

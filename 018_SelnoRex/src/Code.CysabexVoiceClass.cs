@@ -68,7 +68,7 @@ namespace SelnoRex
         }
         public void OpenSound()
         {
-            CloseSound();
+            CloseSoundFun(null);
 
             sound_input = new CysabexStudioClass.Sound.CysabexSoundInput(CysabexStudioClass.Sound.CysabexSecond.SampleRate11025, CysabexStudioClass.Sound.CysabexBits.Bits16, CysabexStudioClass.Sound.CysabexChannels.Mono, 2048, 3);
             sound_output = new CysabexStudioClass.Sound.CysabexSoundOutput(CysabexStudioClass.Sound.CysabexSecond.SampleRate11025, CysabexStudioClass.Sound.CysabexBits.Bits16, CysabexStudioClass.Sound.CysabexChannels.Mono, 2048, 3);

@@ -44,7 +44,7 @@ namespace SelnoRex
             string filepath = ClientStaticDataClass.GetUserTempFileFolder + @"\" + System.Guid.NewGuid().ToString("N") + ".jpg";
 
             ProcessStartInfo theReadStartInfo =
-                new ProcessStartInfo(Path.Combine(Application.StartupPath, "CopyScreenTools.exe"));
+                new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CopyScreenTools.exe"));
 
             // The path is quoted so that spaces in the temp folder arrive as one argument.
             theReadStartInfo.Arguments = "\"" + filepath + "\"";

@@ -199,7 +199,7 @@ namespace SelnoRex
                 um.ID = dr["MsgId"].ToString();
                 um.UserNo = dr["MsgSender"].ToString();
                 um.ToUserNo = _MsgGroupId;
-                RecvMsg(um);
+                RecvMsg(ClientStaticDataClass.CheckUserMsg(um));
             }
         }
 
@@ -279,9 +279,19 @@ namespace SelnoRex
         /// </summary>
         public void SetUserAddGroupRequestState(string cid, string userNo, string detail, int state)
         {
-            if (!ClientServerDataClass.ClientMsgGroupAddRequestSetState(cid, _MsgGroupId, userNo, detail, state))
+            if (!ClientServerDataClass.ClientMsgGroupAddRequestSetState(cid, _MsgGroupId, ClientStaticDataClass.UserNo, detail, state))
             {
                 return;
+            }
+            // 同意：把申请人加入群组并通知群成员（UGAD）
+            if (state == 1 && ClientServerDataClass.ClientMsgGroupAddUserTo(_MsgGroupId, ClientStaticDataClass.UserNo, new string[] { userNo }, 0))
+            {
+                SelnoRex_Msg_Sturct ad = new SelnoRex_Msg_Sturct();
+                ad.Id = _MsgGroupId;
+                ad.DataHead = "UGAD";
+                ad.ToUserNo = "MsgGroup";
+                ad.UserNo = ClientStaticDataClass.UserNo;
+                MT.SendDataToServer(ad);
             }
             SelnoRex_Msg_Sturct sns = new SelnoRex_Msg_Sturct();
             sns.Id = cid;

@@ -13,7 +13,7 @@ namespace SelnoRex
     /// <summary>
     /// 从文档服务器（端口 9665）下载文件或文件夹到本地目录，显示进度；成功时返回 OK
     /// </summary>
-    public class Document_Download : Form
+    public class Document_Download : Document_TransferForm
     {
         public string _DocumentServerAddress;
         public bool _IsWebDownload;
@@ -25,46 +25,17 @@ namespace SelnoRex
         public string _DownLoadFileSaveName;
         public long _WebDownloadFileCountLenght;
 
-        private ProgressBar _Bar = new ProgressBar();
-        private Label _Lab = new Label();
-        private LordaRa.CysabexStudioTcpFileClientClass _Client;
-        private long _Recv;
-
-        public Document_Download()
+        public Document_Download() : base("下载")
         {
-            Text = "下载";
-            Size = new Size(360, 120);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            _Lab.Dock = DockStyle.Top;
-            _Lab.Height = 30;
-            _Bar.Dock = DockStyle.Top;
-            Button cancel = new Button();
-            cancel.Text = "取消";
-            cancel.Dock = DockStyle.Bottom;
-            cancel.Click += delegate { Finish(false); };
-            Controls.Add(_Bar);
-            Controls.Add(_Lab);
-            Controls.Add(cancel);
-            Shown += delegate { ThreadPool.QueueUserWorkItem(Download); };
         }
 
-        private void Download(object obj)
+        protected override void Transfer(object obj)
         {
             try
             {
-                _Client = new LordaRa.CysabexStudioTcpFileClientClass();
+                NewClient();
                 _Client._DownLoadFileSaveFileName = _DownLoadFileSaveName;
-                _Client.OnGetDownFileCountLength += delegate(object s, ulong count)
-                {
-                    Invoke(new MainHome.MyVoid(delegate { _Bar.Maximum = (int)Math.Min(int.MaxValue, Math.Max(1UL, count)); }));
-                };
-                _Client.OnFileSending += delegate(object s, int len)
-                {
-                    _Recv += len;
-                    BeginInvoke(new MainHome.MyVoid(delegate { _Bar.Value = (int)Math.Min(_Bar.Maximum, _Recv); }));
-                };
-                _Client.OnFileSended += delegate(object s, bool finish) { Finish(finish); };
+                _Client.OnGetDownFileCountLength += delegate(object s, ulong count) { SetMaximum(count); };
                 if (_DocumentServerAddress == null || !_Client.ConnectToServer(_DocumentServerAddress, 9665))
                 {
                     Finish(false);
@@ -81,7 +52,7 @@ namespace SelnoRex
                     save = Path.Combine(_Savepath, _SendFolderPath);
                     Directory.CreateDirectory(save);
                 }
-                Invoke(new MainHome.MyVoid(delegate { _Lab.Text = save; }));
+                SetText(save);
                 // 本人文档按发送者(本人)存放，工作组/群/共享文档的路径已含其编号，接收者留空
                 _Client.DownloadFile(files, path, save, "", ClientStaticDataClass.UserNo, _DocumentType);
             }
@@ -89,25 +60,6 @@ namespace SelnoRex
             {
                 ClientStaticDataClass.LogWrite("下载文档异常:" + ex.ToString());
                 Finish(false);
-            }
-        }
-
-        private void Finish(bool ok)
-        {
-            try
-            {
-                Invoke(new MainHome.MyVoid(delegate
-                {
-                    if (_Client != null)
-                    {
-                        _Client.Close();
-                    }
-                    DialogResult = ok ? DialogResult.OK : DialogResult.Cancel;
-                    Close();
-                }));
-            }
-            catch
-            {
             }
         }
     }

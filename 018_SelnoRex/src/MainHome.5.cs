@@ -1197,6 +1197,44 @@ namespace SelnoRex
                 ClientStaticDataClass.LogWrite("收到文件接收提醒，产生异常:" + ex.ToString());
             }
         }
+        /// <summary>
+        /// 在线发送文件（UOSF，OtherData）：11 对方发来文件，12 对方取消接收，13 对方已直接连接，
+        /// 17 对方经中转服务器连接（Detail 为中转地址），14 对方无法连接
+        /// </summary>
+        private void UserOnlineSendFile_Fun(object obj)
+        {
+            try
+            {
+                SelnoRex_Msg_Sturct sns = (SelnoRex_Msg_Sturct)obj;
+                string detail = sns.Detail == null ? null : Encoding.UTF8.GetString(sns.Detail);
+                CysabexUserTreeNode stn = DoCmd_OpenForm(sns.UserNo);
+                if (stn == null)
+                {
+                    return;
+                }
+                MsgForm f = stn._UserMsg_Form;
+                switch (Convert.ToInt32(sns.OtherData))
+                {
+                    case 11:
+                        Invoke(new MyVoid(delegate { f.RecvFile_Online(sns.Id, detail.Split('\t')); }));
+                        break;
+                    case 12:
+                        Invoke(new MyVoidStringFun(f.SendOnlineFile_Cancel), sns.Id);
+                        break;
+                    case 13:
+                        f.SendOnlineFile_Accept(sns.Id, detail);
+                        break;
+                    case 14:
+                    case 17:
+                        f.SendOnlineFile_Tcp(sns.Id, detail);
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                ClientStaticDataClass.LogWrite("在线发送文件指令异常:" + ex.ToString());
+            }
+        }
 
         /// <summary>
         /// 用户接收文件，提醒 主程序

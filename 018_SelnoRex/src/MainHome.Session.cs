@@ -500,6 +500,9 @@ namespace SelnoRex
                     case "UUSF":
                         ThreadPool.QueueUserWorkItem(new WaitCallback(UserUndoSendFile_Fun), sns);
                         break;
+                    case "UOSF":
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(UserOnlineSendFile_Fun), sns);
+                        break;
                     case "UADD":
                         ThreadPool.QueueUserWorkItem(new WaitCallback(CmdAddSetFriend), sns);
                         break;
@@ -541,6 +544,16 @@ namespace SelnoRex
                         break;
                     case "UGAQ":
                         ThreadPool.QueueUserWorkItem(delegate { msgGroupControl.GetUserAddGroupRequest(sns.Id); });
+                        break;
+                    case "UGAA":
+                        ThreadPool.QueueUserWorkItem(delegate
+                        {
+                            DataTable dt = ClientServerDataClass.ClientMsgGroupAddRequestUserGet(ClientStaticDataClass.UserNo, sns.Id);
+                            for (int i = 0; dt != null && i < dt.Rows.Count; i++)
+                            {
+                                MsgGroupAddRequestAccept_fun(dt.Rows[i]["MsgGroupId"].ToString(), sns.Id, dt.Rows[i]["CDetail"].ToString(), dt.Rows[i]["AdminUserNo"].ToString(), int.Parse(dt.Rows[i]["CState"].ToString()));
+                            }
+                        });
                         break;
                     default:
                         break;
@@ -1246,13 +1259,14 @@ namespace SelnoRex
                 }
                 foreach (DataRow dr in dt.Rows)
                 {
-                    string sender = dt.Columns.Contains("UserNo") ? dr["UserNo"].ToString() : "";
-                    byte[] bytes = dt.Columns.Contains("RecordSound") ? dr["RecordSound"] as byte[] : null;
+                    string sender = dt.Columns.Contains("RecordSender") ? dr["RecordSender"].ToString() : "";
+                    byte[] bytes = dt.Columns.Contains("Record") ? dr["Record"] as byte[] : null;
                     if (bytes == null)
                     {
                         continue;
                     }
-                    string file = Path.Combine(ClientStaticDataClass.GetUserRecordSoundFolder, sender + "-" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".wav");
+                    // the inbox (RecordSoundControls) lists new messages as <sound folder>\<sender>\*.nscd
+                    string file = Path.Combine(Directory.CreateDirectory(Path.Combine(ClientStaticDataClass.GetUserRecordSoundFolder, sender)).FullName, DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".nscd");
                     File.WriteAllBytes(file, bytes);
                     CysabexUserTreeNode stn = FindTreeNode(sender, (int)ClientStaticDataClass.TreeTypes.UserNode);
                     if (stn != null)
@@ -1351,7 +1365,7 @@ namespace SelnoRex
         #region 聊天窗口的辅助操作
 
         /// <summary>
-        /// 截取屏幕，截图放入剪贴板供窗口粘贴
+        /// 截取屏幕，截图存入临时目录并插入窗口的输入框（同 MsgGroupForm.CopyScreens）
         /// </summary>
         public void CopyScreens(Form owner)
         {
@@ -1360,7 +1374,10 @@ namespace SelnoRex
                 CopyScreen cs = new CopyScreen();
                 if (cs.ShowDialog(owner) == DialogResult.OK && cs.myimg != null)
                 {
-                    Clipboard.SetImage(cs.myimg);
+                    string strpath = Path.Combine(ClientStaticDataClass.GetUserTempFileFolder, Guid.NewGuid().ToString("N") + ".jpg");
+                    cs.myimg.Save(strpath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    if (owner is MsgForm) ((MsgForm)owner).InsImage(strpath);
+                    if (owner is MsgGroupForm) ((MsgGroupForm)owner).InsImage(strpath);
                 }
                 cs.Dispose();
             }

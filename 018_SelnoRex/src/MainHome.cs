@@ -474,6 +474,11 @@ namespace SelnoRex
                 //软件版本检测
                 if (UpdateSoftware(serverip, pform))
                 {
+                    //Mono 不关闭有模式窗口打开时的窗口：先关登录窗口，FormLoad_Fun 随后关闭本窗口
+                    if (pform != null)
+                    {
+                        pform.Invoke(new MyVoid(pform.Close));
+                    }
                     Close();
                     return false;
                 }
@@ -682,6 +687,8 @@ namespace SelnoRex
                 MyOtherLinkUser = CreateNewGroupTreeNode("MyOtherLinkUser" + ClientStaticDataClass.UserNo, "临时联系人", "临时联系人", 9999);
                 MyBlackUser = CreateNewGroupTreeNode("MyBlackUser" + ClientStaticDataClass.UserNo, "黑名单", "黑名单", 10001);
                 TreeFriendList.Nodes.AddRange(new TreeNode[] { MyFriend, MyOtherLinkUser, MyBlackUser });
+                //联系人树的头像列表（大/小图标）
+                SetFreeFriendListUserIcon();
                 //窗口显示
                 Visible = true;
                 //设置窗口顶置.

@@ -860,7 +860,7 @@ namespace SelnoRex
         {
             try
             {
-                string SourceFile = imagePath.ToLower().Replace("file:///", "").Replace("/", @"\");//原文件
+                string SourceFile = imagePath.Replace("file:///", "").Replace('/', Path.DirectorySeparatorChar);//原文件
                 if (!File.Exists(SourceFile))
                 {
                     return;
@@ -895,7 +895,7 @@ namespace SelnoRex
         {
             try
             {
-                string SourceFile = imagePath.ToLower().Replace("file:///", "").Replace("/", @"\");//原文件
+                string SourceFile = imagePath.Replace("file:///", "").Replace('/', Path.DirectorySeparatorChar);//原文件
                 if (!File.Exists(SourceFile))
                 {
                     return;

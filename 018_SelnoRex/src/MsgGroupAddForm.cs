@@ -47,7 +47,7 @@ namespace SelnoRex
                 {
                     return;
                 }
-                if (ClientServerDataClass.ClientMsgGroupCreate(ClientStaticDataClass.GetNumId(), _Name.Text.Trim(), _Detail.Text.Trim(), 1, ClientStaticDataClass.UserNo))
+                if (ClientServerDataClass.ClientMsgGroupCreate(ClientStaticDataClass.GetNumId(), _Name.Text.Trim(), _Detail.Text.Trim(), 0, ClientStaticDataClass.UserNo))
                 {
                     DialogResult = DialogResult.OK;
                     Close();

@@ -121,17 +121,22 @@ namespace Plug_Ins
         /// </summary>
         public void _Set_Plugin_Finish()
         {
+            MainHome mt = (MainHome)FindForm();
             foreach (SelnoRex_Tools_Interface t in GetPlugIns<SelnoRex_Tools_Interface>())
             {
                 try
                 {
                     t._UserNo = ClientStaticDataClass.UserNo;
+                    t._UserId = ClientStaticDataClass.UserNo;
+                    t._UserName = ClientStaticDataClass.UserNode._UserTName;
                     t._UserPassWord = ClientStaticDataClass.UserPass;
                     t._ServerIp = ClientStaticDataClass.ServerIp;
+                    SetEvents(t, mt);
                     t._IsLogined = true;
                     SelnoRex_Tools_Interface tool = t;
-                    BeginInvoke(new MethodInvoker(delegate
+                    mt.BeginInvoke(new MethodInvoker(delegate
                     {
+                        AddLeftButton(tool, mt);
                         Button b = new Button();
                         b.Text = tool._Product;
                         b.Image = tool._Icon;
@@ -144,6 +149,79 @@ namespace Plug_Ins
                 {
                     ClientStaticDataClass.LogWrite("插件登录信息异常:" + ex.ToString());
                 }
+            }
+        }
+
+        /// <summary>
+        /// 主窗体左边的插件按钮：页面插件嵌入主面板，其余有图标的工具插件点击打开（联系人菜单插件在菜单中）
+        /// </summary>
+        private static void AddLeftButton(SelnoRex_Tools_Interface tool, MainHome mt)
+        {
+            SelnoRex_Page_Interface page = tool as SelnoRex_Page_Interface;
+            if (page != null)
+            {
+                CysabexMultePanls p = new CysabexMultePanls(tool, page);
+                p.MT = mt;
+                p.Visible = false;
+                mt.LeftButtonItemAdd(p.CysabexBtns, p, tool._Product);
+            }
+            else if (tool._Icon != null && !(tool is SelnoRex_Tools_UserDropMenu_Interface))
+            {
+                BririTo.CysabexImageFlatPanel b = new BririTo.CysabexImageFlatPanel();
+                b.Name = tool._ID;
+                b.Width = 28;
+                b.Height = 28;
+                b.Margin = new Padding(0, 0, 0, 3);
+                b.BackgroundImageLayout = ImageLayout.Center;
+                b.BackgroundImage = CysabexStudioClass.Drawing.ImageConvert.ReSetImageSize(tool._Icon, 20, 20);
+                mt.LeftButtonItem_Onclick_Add(b, tool._Product);
+            }
+        }
+
+        /// <summary>
+        /// 插件的请求交给主程序：数据经服务器发送(PISD，消息为UMSG)、取工作组与成员、打开聊天窗口、发送文件
+        /// </summary>
+        private static void SetEvents(SelnoRex_Tools_Interface t, MainHome mt)
+        {
+            SelnoRex_Tools_Extend_Interface x = t as SelnoRex_Tools_Extend_Interface;
+            if (x != null)
+            {
+                x._SetInvokeObj(mt);
+            }
+            SelnoRex_Tools_Msg_Interface m = t as SelnoRex_Tools_Msg_Interface;
+            if (m != null)
+            {
+                m._IsOnline = ClientStaticDataClass.ServerOnline;
+                m.OnSendDate += delegate(object sender, CysabexSendEventArgs e)
+                {
+                    SelnoRex_Msg_Sturct sns = new SelnoRex_Msg_Sturct();
+                    sns.DataHead = "PISD";
+                    sns.Id = m._ID;
+                    sns.ToUserNo = e.ToUserID;
+                    sns.OtherData = (int)e.SendToType;
+                    sns.Detail = e.SendBytes;
+                    if (e.IsMsg)
+                    {
+                        SelnoRex_UserMsg_Sturct um = new SelnoRex_UserMsg_Sturct();
+                        um.ID = sns.Id = Guid.NewGuid().ToString("N");
+                        um.UserNo = ClientStaticDataClass.UserNo;
+                        um.ToUserNo = e.ToUserID;
+                        um.Detail = System.Text.Encoding.UTF8.GetString(e.SendBytes);
+                        um.MsgDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                        sns.DataHead = "UMSG";
+                        sns.OtherData = null;
+                        sns.Detail = SelnoRex_Standard_Class.ObjectToBytes(um);
+                    }
+                    mt.SendDataToServer(sns);
+                };
+                m.OnGetWorkGroup += delegate { m._UpdateWorkGroup(ClientServerDataClass.ClientGetWorkGroupList()); };
+                m.OnGetUserList += delegate(object sender, CysabexGetWorkGroupUsersEventArgs e) { m._UpdateUserList(ClientServerDataClass.ClientGetWorkGroupUserList(e.WorkGroupId)); };
+                m.OnOpenUserMsgForm += delegate(object sender, string userid) { mt.OpenUserMsgForm(userid); };
+            }
+            SelnoRex_Tools_SendFile_Interface f = t as SelnoRex_Tools_SendFile_Interface;
+            if (f != null)
+            {
+                f.OnSendFile += delegate(object sender, CysabexSendFileEventArgs e) { mt.SendFileToUser(mt.FindTreeNode(e.ToUserID, 1) ?? mt.OpenUserMsgForm(e.ToUserID), new string[] { e.FilePath }); };
             }
         }
 

@@ -64,7 +64,7 @@ namespace SelnoRex
             try
             {
                 list_RecordList.Items.Clear();
-                string mypath = ClientStaticDataClass.GetUserRecordSoundFolder + "\\" + _UserNo;
+                string mypath = Path.Combine(ClientStaticDataClass.GetUserRecordSoundFolder, _UserNo);
                 string getstr = "*.nscd";
                 switch (msgtype)
                 {

@@ -36,6 +36,14 @@ namespace SelnoRex
             ok.Text = "删除";
             ok.Location = new Point(130, 80);
             ok.DialogResult = DialogResult.OK;
+            ok.Click += delegate
+            {
+                // 服务器上删除联系人，失败时窗口不关闭
+                if (!ClientServerDataClass.ClientUserFriendDelete(ClientStaticDataClass.UserNo, Stn._UserNo))
+                {
+                    DialogResult = DialogResult.None;
+                }
+            };
             Button cancel = new Button();
             cancel.Text = "取消";
             cancel.Location = new Point(215, 80);

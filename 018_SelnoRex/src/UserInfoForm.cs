@@ -755,6 +755,7 @@ namespace SelnoRex
                 // found, nothing moves.
                 CysabexUserTreeNode sftn = this.MT.FindTreeNode(com_FriendGroup.SelectedValue.ToString(), 0);
                 if (sftn == null) { return; }
+                if (!ClientServerDataClass.ClientModifyUserFriendGroup(ClientStaticDataClass.UserNo, Stn._UserNo, sftn.Name)) { return; }
                 // The node leaves its old group before joining the new one, since a tree node can
                 // belong to only one node collection; both groups then have their friend counts
                 // recomputed.

@@ -181,29 +181,29 @@ namespace SelnoRex
                 {
                     // With date folders enabled, adds a yyyy-MM-dd subfolder from the server's
                     // clock.
-                    hisPath = hisPath + @"\" + headText + @"\" + ClientServerDataClass.GetServerDateTime.ToString("yyyy-MM-dd");
+                    hisPath = Path.Combine(hisPath, headText, ClientServerDataClass.GetServerDateTime.ToString("yyyy-MM-dd"));
                 }
                 else
                 {
-                    hisPath = hisPath + @"\" + headText;
+                    hisPath = Path.Combine(hisPath, headText);
                 }
                 if (this._IsSendFile)
                 {
                     Directory.CreateDirectory(hisPath);
                     if (this._FileCount == 1)
                     {
-                        hisPath = hisPath + @"\" + GetRecvName(this._ShowText);
+                        hisPath = Path.Combine(hisPath, GetRecvName(this._ShowText));
                         // An existing file with the same name is renamed with a time-based suffix
                         // so the new one does not collide with it.
                         if (File.Exists(hisPath))
                         {
-                            File.Move(hisPath, Path.GetDirectoryName(hisPath) + @"\" + Path.GetFileNameWithoutExtension(hisPath) + "(" + DateTime.Now.ToString("hhMMssffff") + ")" + Path.GetExtension(hisPath));
+                            File.Move(hisPath, Path.Combine(Path.GetDirectoryName(hisPath), Path.GetFileNameWithoutExtension(hisPath) + "(" + DateTime.Now.ToString("hhMMssffff") + ")" + Path.GetExtension(hisPath)));
                         }
                     }
                 }
                 else
                 {
-                    hisPath = hisPath + @"\" + GetRecvName(this._ShowText);
+                    hisPath = Path.Combine(hisPath, GetRecvName(this._ShowText));
                     // An existing folder of the same name is renamed aside before a fresh one is
                     // created.
                     if (Directory.Exists(hisPath))

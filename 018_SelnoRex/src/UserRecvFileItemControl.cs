@@ -347,11 +347,11 @@ namespace SelnoRex
                     {
                         // Gives root\sender\server date\last segment of _SendId, so each sent path
                         // gets its own folder under the day.
-                        _SaveFilePath = _SaveFilePath + "\\" + _UserName + "\\" + ClientServerDataClass.GetServerDateTime.ToString("yyyy-MM-dd") + "\\" + GetPathSegment(_SendId.Substring(_SendId.LastIndexOf("\\") + 1));
+                        _SaveFilePath = Path.Combine(_SaveFilePath, _UserName, ClientServerDataClass.GetServerDateTime.ToString("yyyy-MM-dd"), GetPathSegment(_SendId.Substring(_SendId.LastIndexOf("\\") + 1)));
                     }
                     else
                     {
-                        _SaveFilePath = _SaveFilePath + "\\" + _UserName;
+                        _SaveFilePath = Path.Combine(_SaveFilePath, _UserName);
                     }
                 }
                 else
@@ -360,11 +360,11 @@ namespace SelnoRex
                     {
                         // Without a backslash in _SendId, the server time of day makes the folder
                         // unique, e.g. root\TomA(42)\2000-01-01\13.05.09.
-                        _SaveFilePath = _SaveFilePath + "\\" + _UserName + "\\" + ClientServerDataClass.GetServerDateTime.ToString("yyyy-MM-dd") + "\\" + ClientServerDataClass.GetServerDateTime.ToString("HH.mm.ss");
+                        _SaveFilePath = Path.Combine(_SaveFilePath, _UserName, ClientServerDataClass.GetServerDateTime.ToString("yyyy-MM-dd"), ClientServerDataClass.GetServerDateTime.ToString("HH.mm.ss"));
                     }
                     else
                     {
-                        _SaveFilePath = _SaveFilePath + "\\" + _UserName;
+                        _SaveFilePath = Path.Combine(_SaveFilePath, _UserName);
                     }
                 }
 
@@ -374,10 +374,10 @@ namespace SelnoRex
                     // An existing folder with the same name is moved aside with a time suffix, so
                     // the new download does not merge into it. A failed move is ignored and the
                     // download goes on.
-                    if (_IsSendFile == false && Directory.Exists(_SaveFilePath + "\\" + _FolderName) == true) //如果文件已经存在,则先修改旧文件.
+                    if (_IsSendFile == false && Directory.Exists(Path.Combine(_SaveFilePath, _FolderName)) == true) //如果文件已经存在,则先修改旧文件.
                     {
-                        Directory.Move(_SaveFilePath + "\\" + _FolderName,
-                            _SaveFilePath + "\\" + _FolderName + DateTime.Now.ToString("hhMMssffff"));
+                        Directory.Move(Path.Combine(_SaveFilePath, _FolderName),
+                            Path.Combine(_SaveFilePath, _FolderName) + DateTime.Now.ToString("hhMMssffff"));
                     }
                 }
                 catch (Exception) { };

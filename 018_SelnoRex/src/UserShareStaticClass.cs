@@ -274,7 +274,7 @@ namespace SelnoRex
                     return;
                 for (int i = 0; i < folderlist.Length; i++)
                 {
-                    folderlist[i] = folderlist[i].Substring((shpath.Length + 1));
+                    folderlist[i] = folderlist[i].Substring((shpath.Length + 1)).Replace(Path.DirectorySeparatorChar, '\\');
                 }
                 //返回目录对方可能未能接收所以使用捕获异常法
                 try
@@ -314,6 +314,7 @@ namespace SelnoRex
                 string shpath = sdt.Rows[0]["ShareFolderPath"].ToString();
                 string requestfolder = Encoding.UTF8.GetString(sns.Detail);
                 string showtoppath = sdt.Rows[0]["ShareFolderShowName"].ToString() + requestfolder;
+                requestfolder = requestfolder.Replace('\\', Path.DirectorySeparatorChar);
                 sdt.Dispose();
                 if (PathInShare(shpath, requestfolder) == false)
                     return;
@@ -358,7 +359,7 @@ namespace SelnoRex
         {
             try
             {
-                string[] filelist = Encoding.UTF8.GetString(sns.Detail).Split('\n');
+                string[] filelist = Encoding.UTF8.GetString(sns.Detail).Replace('\\', Path.DirectorySeparatorChar).Split('\n');
                 DataTable sdt = ClientUserDataBaseClass.ShareGetInfo(filelist[0]);
                 if (sdt == null)
                 {
@@ -404,7 +405,7 @@ namespace SelnoRex
         {
             try
             {
-                string[] filelist = Encoding.UTF8.GetString(sns.Detail).Split('\n');
+                string[] filelist = Encoding.UTF8.GetString(sns.Detail).Replace('\\', Path.DirectorySeparatorChar).Split('\n');
                 DataTable sdt = ClientUserDataBaseClass.ShareGetInfo(filelist[0]);
                 if (sdt == null)
                 {
@@ -450,7 +451,7 @@ namespace SelnoRex
         {
             try
             {
-                string[] filelist = Encoding.UTF8.GetString(sns.Detail).Split('\n');
+                string[] filelist = Encoding.UTF8.GetString(sns.Detail).Replace('\\', Path.DirectorySeparatorChar).Split('\n');
                 bool isfile = true;
                 try { isfile = bool.Parse(filelist[2]); }
                 catch { }
@@ -517,7 +518,7 @@ namespace SelnoRex
         {
             try
             {
-                string[] filelist = Encoding.UTF8.GetString(sns.Detail).Split('\n');
+                string[] filelist = Encoding.UTF8.GetString(sns.Detail).Replace('\\', Path.DirectorySeparatorChar).Split('\n');
                 DataTable sdt = ClientUserDataBaseClass.ShareGetInfo(filelist[0]);
                 if (sdt == null)
                 {
