@@ -736,7 +736,7 @@ namespace SelnoRex.Tests
         }
     }
 
-    /// <summary>Servers, the meeting server TorbeMex (srxa may create rooms), a sign-in shift for srxa, srxa and srxb signed on.</summary>
+    /// <summary>Servers, the meeting server TorbeMex (srxa and srxb may create and enter rooms), a sign-in shift for srxa, srxa and srxb signed on.</summary>
     public sealed class PluginHostFixture : IDisposable
     {
         public readonly ClientServerStack Stack = new ClientServerStack();
@@ -749,7 +749,7 @@ namespace SelnoRex.Tests
             try
             {
                 Meet = new TorbeMexServer();
-                File.WriteAllText(Path.Combine(Meet.Dir, "UserConfig.ini"), "srxa");
+                File.WriteAllText(Path.Combine(Meet.Dir, "UserConfig.ini"), "srxa;srxb");
                 Directory.CreateDirectory(Path.Combine(Stack.ClientDir, "Plug_Ins", "Abet_File"));
                 File.WriteAllText(Path.Combine(Stack.ClientDir, "Plug_Ins", "Abet_File", "MiviLix.swf"), "");
                 PluginDb.Sql("Insert Into UserSigninTypeTable (Sid,SName,StartTime,EndTime,SSort) Values (@p0,'Day','00:00','23:59',0)", Sid);
@@ -794,12 +794,12 @@ namespace SelnoRex.Tests
             return MainServerProcess.WaitFor(cond, seconds);
         }
 
-        [Fact(Skip = "Not run to the end yet: the in-process clients find no plug-ins (Application.StartupPath is the test host's folder); open on issue 13")]
+        [Fact]
         public void SignOn_PluginButtonsAndMenus_ThePagePluginTalksToItsServerHalf()
         {
-            // tool plug-ins with an icon and page plug-ins get a left button
-            Assert.Contains("Left_" + PluginHostProbe.Signin, A.LeftButtons());
-            Assert.Contains(PluginHostProbe.Meeting, A.LeftButtons());
+            // tool plug-ins with an icon (meeting, news, remote manager, schedule) and page plug-ins get a left button
+            Assert.Subset(new HashSet<string>(A.LeftButtons()), new HashSet<string> { "Left_" + PluginHostProbe.Signin, PluginHostProbe.Meeting,
+                "4e355ee7-2289-401d-85ff-ca1d67035896", "e490c9d8-cabd-49da-9340-457d4fba9589", "39c9d566-c4b6-419d-b3fc-680b44fcb888" });
             A.Click(null, PluginHostProbe.Meeting);
             Assert.True(Wait(() => A.IsOpen("NetmeetingMainHome")), "meeting room list not opened");
             // the sign-in page asks its server plug-in (PISD to the service) and shows the shift it answers (PISD back)
@@ -807,7 +807,7 @@ namespace SelnoRex.Tests
             Assert.True(Wait(() => A.PageText(PluginHostProbe.Signin, "labSigninType") == "Day"), "no answer from the server plug-in");
         }
 
-        [Fact(Skip = "Not run to the end yet: the in-process clients find no plug-ins (Application.StartupPath is the test host's folder); open on issue 13")]
+        [Fact]
         public void PluginRequests_ReachTheClient_WorkGroups_Chat_Message()
         {
             Assert.Equal(true, A.Call(PluginHostProbe.Sms, "GetWorkGroupList"));
@@ -821,7 +821,7 @@ namespace SelnoRex.Tests
             Assert.True(Wait(() => B.History("srxa").Contains("from the plug-in")), "message not received");
         }
 
-        [Fact(Skip = "Not run to the end yet: the in-process clients find no plug-ins (Application.StartupPath is the test host's folder); open on issue 13")]
+        [Fact]
         public void UserOffline_ReachesThePlugins()
         {
             A.WatchMeetingUsers();
@@ -836,7 +836,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Not run to the end yet: the in-process clients find no plug-ins (Application.StartupPath is the test host's folder); open on issue 13")]
+        [Fact]
         public void Meeting_HostedByTheClient_ListCreateEnterLeave()
         {
             foreach (PluginHostProbe p in new[] { A, B })

@@ -86,9 +86,13 @@ namespace SelnoRex.Tests
             get { return Application.OpenForms.OfType<MainHome>().First(); }
         }
 
+        /// <summary>Runs f on the window's thread; a window thread that stays blocked fails the test instead of hanging the run.</summary>
         static T OnUi<T>(Control c, Func<T> f)
         {
-            return (T)c.Invoke(f);
+            if (!c.InvokeRequired) return f();
+            IAsyncResult r = c.BeginInvoke(f);
+            if (!r.AsyncWaitHandle.WaitOne(60000)) throw new TimeoutException("the client's window thread did not answer");
+            return (T)c.EndInvoke(r);
         }
 
         static CysabexUserTreeNode Node(string user)
@@ -104,6 +108,16 @@ namespace SelnoRex.Tests
         static object Field(object o, string name)
         {
             return o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        /// <summary>
+        /// Waits for the sign-on's loading thread to end (contacts, groups, pending friend requests, offline messages), so a
+        /// test starts from the client as a user sees it once it has settled, not while that thread still reads the server.
+        /// </summary>
+        public bool Settled()
+        {
+            Thread t = (Thread)Field(Main, "_loadThread");
+            return t == null || t.Join(60000);
         }
 
         public string[] Queued(string user)
@@ -562,7 +576,9 @@ namespace SelnoRex.Tests
                 ClientProbe p = F.Alice;
                 // ChatBoxDom patches in the client's AppDomain, which loads from the client folder
                 System.IO.File.Copy(typeof(Harmony).Assembly.Location, System.IO.Path.Combine(F.Stack.ClientDir, "0Harmony.dll"), true);
-                return (ChatProbe)F.A.Domain.CreateInstanceAndUnwrap(typeof(ChatProbe).Assembly.FullName, typeof(ChatProbe).FullName);
+                ChatProbe a = (ChatProbe)F.A.Domain.CreateInstanceAndUnwrap(typeof(ChatProbe).Assembly.FullName, typeof(ChatProbe).FullName);
+                Assert.True(a.Settled(), "the client's sign-on loading did not end");
+                return a;
             }
         }
 
@@ -631,12 +647,13 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "The group notice (UGAD/UGAQ) does not reach the other member yet: open on issue 10")]
+        [Fact]
         public void Group_CreateAddMemberMentionMessagesAndRemove()
         {
             ChatProbe a = A;
             using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
             {
+                SubServerProcess.Online("srxb"); // as its client's login records it: group notices go to the members listed online
                 string id = a.CreateGroup("srxgrp" + Guid.NewGuid().ToString("N").Substring(0, 6));
                 Assert.Contains(id, a.GroupList());
                 a.OpenGroup(id);
@@ -655,7 +672,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "The group notice (UGAD/UGAQ) does not reach the other member yet: open on issue 10")]
+        [Fact]
         public void Group_FindAskToJoinAnswersLeaveAndDissolve()
         {
             ChatProbe a = A;
@@ -664,6 +681,7 @@ namespace SelnoRex.Tests
             SubServerProcess.Sql("selnorex_user", "Insert Into MsgGroupUserList (MsgGroupId,UserNo,IsAdmin) Values (@p0,'srxb',3)", g);
             using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
             {
+                SubServerProcess.Online("srxb"); // as its client's login records it: group notices go to the members listed online
                 Assert.Contains(g, a.FindGroupAndAsk(g, g, "let me in"));
                 b.Expect("UGAQ", m => m.Id == g && m.UserNo == "srxa", 10000);
                 // srxb, the admin, accepts as its client would (request state, membership), then tells srxa
@@ -689,7 +707,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "Hung in a fresh-clone CI run (passes in the working copy), not yet looked into: open on issue 10")]
+        [Fact]
         public void Contacts_FriendGroupAddRenameMoveInfoAndDelete()
         {
             ChatProbe a = A;
@@ -715,12 +733,13 @@ namespace SelnoRex.Tests
             Assert.Equal(0, SubServerProcess.Rows(u, "Select FriendId From UserFriendList Where UserNo='srxa' And FriendId='srxe'").Rows.Count);
         }
 
-        [Fact(Skip = "The group notice (UGAD/UGAQ) does not reach the other member yet: open on issue 10")]
+        [Fact]
         public void Pickers_SelectUsersForMultiChat_SelectWorkGroup()
         {
             ChatProbe a = A;
             using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
             {
+                SubServerProcess.Online("srxb"); // as its client's login records it: group notices go to the members listed online
                 a.MultiChatWith("srxb", "srxa");
                 string id = b.Expect("UGAD", null, 10000).Id;
                 DataTable members = SubServerProcess.Rows("selnorex_user", "Select UserNo From MsgGroupUserList Where MsgGroupId=@p0 Order By UserNo", id);

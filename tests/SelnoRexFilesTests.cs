@@ -254,7 +254,7 @@ namespace SelnoRex.Tests
             Assert.True(MainServerProcess.WaitFor(() => File.Exists(Path.Combine(share, "in", "pics", "b.bin")) && new FileInfo(Path.Combine(share, "in", "pics", "b.bin")).Length == 20000, 10));
         }
 
-        [Fact(Skip = "The download does not end in the full run, not yet looked into: open on issue 11")]
+        [Fact]
         public void SharedFolder_DownloadAFolderThroughTheRelay()
         {
             string share = Path.Combine(DocumentFixture.Local, "share2");
@@ -550,25 +550,32 @@ namespace SelnoRex.Tests
             SubServerProcess.Sql("selnorex_msg", "Delete From SendFileTempTable Where UserNo='srxb'");
             // srxb shows as offline to srxa: the item hands the file to the file server and tells srxb (USFL)
             A.SetItem("srxb", "node", "_UserOnline", 0);
+            A.Call("srxb", null, "SendFile", (object)new[] { Local("undone.txt", "undone u") });
+            F.B.Probe.EnsureLoaded("srxa");
+            Assert.True(Wait(() => B.Items("srxa") == "UserRecvFileItemControl"), "offer not shown: " + B.Items("srxa"));
+            // the sender withdraws it (the undo link): srxb's offer goes (its chat box marked loaded, as a browser
+            // does), and the next sign-on does not list it
+            B.SetItem("srxa", ".ShowBox", "_IsFinish", true);
+            A.Call("srxb", null, "userUndoSendFile", B.Get("srxa", "UserRecvFileItemControl", "_SendId"));
+            Assert.True(Wait(() => B.Items("srxa") == ""), "undo not seen: " + B.Items("srxa"));
             A.Call("srxb", null, "SendFile", (object)new[] { Local("off.txt", "offline o") });
             A.SetItem("srxb", "node", "_UserOnline", 1);
-            F.B.Probe.EnsureLoaded("srxa");
             Assert.True(Wait(() => B.Items("srxa") == "UserRecvFileItemControl"), "offer not shown: " + B.Items("srxa"));
             // signed off before receiving: the item goes with the window; the next sign-on lists it from the server
             B.Call("srxa", null, "UserDoUndoSendFile", B.Get("srxa", "UserRecvFileItemControl", "_SendId"));
             Assert.Equal("", B.Items("srxa"));
-            // the auto-receive option as the settings window saves it and sign-on reads it
+            // the auto-receive option, turned on from the Settings menu (saved, and read back as sign-on reads it)
             B.CallStatic("SelnoRex.SystemConfig", "SaveConfig", "AutoRecvFile_Path", Path.Combine(Dir, "recv"));
-            B.CallStatic("SelnoRex.SystemConfig", "SaveConfig", "AutoRecvFiles", "True");
-            B.Call(null, null, "LoadSystemConfig");
+            B.Call(null, ".自动接收文件ToolStripMenuItem", "PerformClick");
+            Assert.Equal("True", B.Get(null, ".自动接收文件ToolStripMenuItem", "Checked"));
             B.Call(null, null, "LoadUserRecvFileFromServer");
             Assert.True(Wait(() => Received("off.txt") != null && File.ReadAllText(Received("off.txt")) == "offline o"), "not received: " + B.Items("srxa"));
             Assert.True(Wait(() => B.Items("srxa") == ""));
+            Assert.Null(Received("undone.txt"));
             B.Call(null, ".panl_recvfilelist", "LoadFileList");
             Assert.True(Wait(() => B.ListTexts(null, ".panl_recvfilelist", "listFileList").Contains("off.txt")), "records: " + B.ListTexts(null, ".panl_recvfilelist", "listFileList"));
 
-            B.CallStatic("SelnoRex.SystemConfig", "SaveConfig", "AutoRecvFiles", "False");
-            B.Call(null, null, "LoadSystemConfig");
+            B.Call(null, ".自动接收文件ToolStripMenuItem", "PerformClick");
         }
 
         [Fact]

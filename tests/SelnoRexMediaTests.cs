@@ -365,10 +365,16 @@ namespace SelnoRex.Tests
         }
 
         [Fact]
-        public void VoiceMessage_FetchedFromTheServer_PlayedInTheInbox()
+        public void VoiceMessage_RecordedAndSent_FetchedIntoTheInbox_Played()
         {
-            SubServerProcess.Sql("selnorex_msg", "Insert Into RecordSoundTempTable (RecordSender,RecordToUserNo,Record,RecordDateTime,RecordPath) Values ('srxa','srxb',@p0,@p1,'m.mp3')",
-                new byte[] { 73, 68, 51, 4 }, DateTime.Now);
+            A.Run("srxb", "", "OpenRecordSound");
+            A.Run("srxb", "_RecordSoundControls", "btn_Add_MouseDown");
+            Assert.True(A.FormOpen("SendRecordSoundForm"), "recorder not shown");
+            A.Run("form:SendRecordSoundForm", "", "btn_Record_Click");
+            Thread.Sleep(1500);
+            A.Run("form:SendRecordSoundForm", "", "btn_Send_Click");
+            Assert.False(A.FormOpen("SendRecordSoundForm"), "not sent");
+
             B.Run("main", "", "LoadRecordSound");
             B.Open("srxa");
             B.EnsureLoaded("srxa");
@@ -377,7 +383,10 @@ namespace SelnoRex.Tests
             Assert.True(Wait(() => (n = (int)B.Get("srxa", "_RecordSoundControls.list_RecordList.Items.Count")) > 0), "not in the inbox");
             B.SelectFirst("srxa", "_RecordSoundControls.list_RecordList");
             B.Run("srxa", "_RecordSoundControls", "_playrecord");
-            Assert.EndsWith(".nscd.mp3", B.Stub("Stubs.SoundCard", "_OpenFiles"));
+            string played = B.Stub("Stubs.SoundCard", "_OpenFiles").Split('|').Last();
+            Assert.EndsWith(".nscd.mp3", played);
+            byte[] mp3 = File.ReadAllBytes(played);
+            Assert.True(mp3.Length > 1000 && mp3[0] == 'I' && mp3[1] == 'D' && mp3[2] == '3', "not the mp3 of the recording: " + mp3.Length);
             Assert.Equal(n - 1, B.Get("srxa", "_RecordSoundControls.list_RecordList.Items.Count"));
         }
 

@@ -268,6 +268,7 @@ namespace SelnoRex
             this.个人资料设置ToolStripMenuItem.Text = "个人资料设置";
             this.自动接收文件ToolStripMenuItem.Name = "自动接收文件ToolStripMenuItem";
             this.自动接收文件ToolStripMenuItem.Text = "自动接收文件";
+            this.自动接收文件ToolStripMenuItem.Click += new System.EventHandler(this.自动接收文件ToolStripMenuItem_Click);
             this.保存聊天记录ToolStripMenuItem.Name = "保存聊天记录ToolStripMenuItem";
             this.保存聊天记录ToolStripMenuItem.Text = "保存聊天记录";
             this.修改密码ToolStripMenuItem.Name = "修改密码ToolStripMenuItem";

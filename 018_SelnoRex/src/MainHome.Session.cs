@@ -856,6 +856,12 @@ namespace SelnoRex
             }
         }
 
+        void 自动接收文件ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            SystemConfig.SaveConfig("AutoRecvFiles", (!ClientStaticDataClass.AutoRecvFiles).ToString());
+            LoadSystemConfig();
+        }
+
         void 注销登录ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             LogOut();
@@ -1442,7 +1448,7 @@ namespace SelnoRex
         }
 
         /// <summary>
-        /// 打开与联系人的聊天窗口并显示语音留言面板
+        /// 打开录音窗口，录制语音留言发给联系人
         /// </summary>
         public void OpenSendRecordSoundForm(CysabexUserTreeNode stn)
         {
@@ -1452,8 +1458,9 @@ namespace SelnoRex
                 {
                     return;
                 }
-                OpenUserMsgForm(stn);
-                stn._UserMsg_Form.OpenRecordSound(true);
+                SendRecordSoundForm srf = new SendRecordSoundForm();
+                srf._Utn = stn;
+                srf.Show();
             }
             catch (Exception ex)
             {

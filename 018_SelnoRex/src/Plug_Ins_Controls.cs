@@ -63,7 +63,7 @@ namespace Plug_Ins
                     return;
                 }
                 _IsLoaded = true;
-                string dir = Path.Combine(Application.StartupPath, "Plug_Ins");
+                string dir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Plug_Ins");
                 if (!Directory.Exists(dir))
                 {
                     return;

@@ -268,7 +268,8 @@ namespace ValriLin
                 byte[] send_buffer = new byte[length.Length + send_byte.Length];
                 Array.Copy(length, 0, send_buffer, 0, length.Length);
                 Array.Copy(send_byte, 0, send_buffer, length.Length, send_byte.Length);
-                _Skt.BeginSend(send_buffer, 0, send_buffer.Length, SocketFlags.None, new AsyncCallback(SendData_Callback), null);
+                // sent before returning: a Close() right after (as the "99" goodbye is followed) must not drop it
+                _Skt.Send(send_buffer);
                 }
                 return true;
             }

@@ -3670,13 +3670,11 @@ namespace IxvaVio
             try
             {
                 string cmdid = Guid.NewGuid().ToString("N");
-                string amrFile = Application.StartupPath + @"\SelnoRex-Mobile-WebService\TempSendRecordAudio\"
-                    + userNo + "\\" + sendToUserNo + "\\" + cmdid + ".wav";
-                string mp3File = Application.StartupPath + @"\SelnoRex-Mobile-WebService\TempSendRecordAudio\"
-                    + userNo + "\\" + sendToUserNo + "\\" + cmdid + ".mp3";
+                string amrFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio", userNo, sendToUserNo, cmdid + ".wav");
+                string mp3File = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio", userNo, sendToUserNo, cmdid + ".mp3");
 
-                if (!IsPathUnderFolder(Application.StartupPath + @"\SelnoRex-Mobile-WebService\TempSendRecordAudio", amrFile) ||
-                    !IsPathUnderFolder(Application.StartupPath + @"\SelnoRex-Mobile-WebService\TempSendRecordAudio", mp3File))
+                if (!IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio"), amrFile) ||
+                    !IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio"), mp3File))
                 {
                     return false;
                 }
@@ -3750,14 +3748,14 @@ namespace IxvaVio
                 }
                 else//转换阶段
                 {
-                    Directory.CreateDirectory("c:\\Temp");
-                    string amrFile = @"c:\Temp\" + Path.GetFileNameWithoutExtension(audioFile) + Path.GetExtension(audioFile);
+                    Directory.CreateDirectory(Path.GetTempPath());
+                    string amrFile = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(audioFile) + Path.GetExtension(audioFile));
                     File.Delete(amrFile);
                     File.Move(audioFile, amrFile);
 
-                    string tmp3file = @"c:\Temp\" + Path.GetFileNameWithoutExtension(mp3File) + Path.GetExtension(mp3File);
+                    string tmp3file = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(mp3File) + Path.GetExtension(mp3File));
                     //转换
-                    System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(Application.StartupPath + "\\ffmpeg.exe");
+                    System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("ffmpeg");
 
                     switch (ext)
                     {
