@@ -73,7 +73,8 @@ namespace SelnoRex.Tests
         {
             for (int i = 0; i < seconds * 10; i++)
             {
-                if (cond()) return true;
+                // a file still being written by the program under test is shared-locked under Mono: look again
+                try { if (cond()) return true; } catch (IOException) { }
                 Thread.Sleep(100);
             }
             return cond();

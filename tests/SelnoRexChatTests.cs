@@ -90,7 +90,8 @@ namespace SelnoRex.Tests
         static T OnUi<T>(Control c, Func<T> f)
         {
             if (!c.InvokeRequired) return f();
-            IAsyncResult r = c.BeginInvoke(f);
+            // a window just shown may not have its handle yet: run on the main window's thread (the same thread) then
+            IAsyncResult r = (c.IsHandleCreated ? c : Main).BeginInvoke(f);
             if (!r.AsyncWaitHandle.WaitOne(60000)) throw new TimeoutException("the client's window thread did not answer");
             return (T)c.EndInvoke(r);
         }
