@@ -3670,11 +3670,12 @@ namespace IxvaVio
             try
             {
                 string cmdid = Guid.NewGuid().ToString("N");
-                string amrFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio", userNo, sendToUserNo, cmdid + ".wav");
-                string mp3File = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio", userNo, sendToUserNo, cmdid + ".mp3");
+                string audioFolder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio");
+                string amrFile = Path.Combine(audioFolder, userNo, sendToUserNo, cmdid + ".wav");
+                string mp3File = Path.Combine(audioFolder, userNo, sendToUserNo, cmdid + ".mp3");
 
-                if (!IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio"), amrFile) ||
-                    !IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio"), mp3File))
+                if (!IsPathUnderFolder(audioFolder, amrFile) ||
+                    !IsPathUnderFolder(audioFolder, mp3File))
                 {
                     return false;
                 }
