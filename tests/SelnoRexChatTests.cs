@@ -792,7 +792,7 @@ namespace SelnoRex.Tests
             }
         }
 
-        [Fact(Skip = "The client's main window goes away while this test answers a friend request (seen in a fresh-clone run), cause not found: open on issue 10")]
+        [Fact]
         public void Contacts_FindUser_FriendRequestAcceptedAndRefused()
         {
             ChatProbe a = A;

@@ -1,7 +1,7 @@
 /*
  * Shows an incoming contact request from the user in _UserNo and records the owner's answer. The
  * form's Name is used as the request identifier for every server request call and as the Id of the
- * "UAAD" message sent back to the requester. On load, a background thread fetches four things: the
+ * "UAAD" message sent back to the requester. Once it shows, the window's thread fetches four things: the
  * request row, the owner's contact groups flattened into an indented combo list, the requester's
  * profile, and the requester's picture. OK hides the form and runs either the accept path or the
  * decline path on another background thread, then closes. Any other close marks the request
@@ -180,10 +180,9 @@ namespace SelnoRex
             // Shows the raw user number at first; LoadUserInfo later replaces it with
             // "name(number)".
             this.link_UserNo.Text = this._UserNo;
-            new Thread(new ThreadStart(this.LoadData))
-            {
-                IsBackground = true
-            }.Start();
+            // Loads once the window shows, on its thread: Mono's LinkLabel fails to paint when it
+            // is laid out from another thread.
+            base.BeginInvoke(new MethodInvoker(this.LoadData));
             if (CysabexSetLanguage._SelectDefaultLanguage != 0)
             {
                 this.SetLanguage();
@@ -276,7 +275,7 @@ namespace SelnoRex
         }
 
         /// <summary>
-        /// Runs on a background thread. The order matters because LoadUserIcon needs the Stn
+        /// Runs on the window's thread once it shows. The order matters because LoadUserIcon needs the Stn
         /// created by LoadUserInfo.
         /// </summary>
         private void LoadData()

@@ -1,7 +1,7 @@
 /*
  * Fills a fixed dialog with the requesting user's name and number and the message sent with the
- * contact request. Both are loaded on a background thread started by the Load handler, while the
- * UI thread swaps the button captions for the chosen language. MT and _UserNo must be set before
+ * contact request. Both are loaded once the dialog shows, after the Load handler
+ * swaps the button captions for the chosen language. MT and _UserNo must be set before
  * the form is shown, because the loader reads them. Both buttons only close the dialog.
  */
 using System;
@@ -26,11 +26,9 @@ namespace SelnoRex
 
         private void AddUserToFriendRequestRevert_Load(object sender, EventArgs e)
         {
-            // Data loading runs off the UI thread so the server calls do not block the dialog from
-            // appearing, and as a background thread it does not keep the process alive.
-            Thread t_LoadData = new Thread(LoadData);
-            t_LoadData.IsBackground = true;
-            t_LoadData.Start();
+            // Data loading runs once the dialog has appeared, on its thread: Mono's LinkLabel fails
+            // to paint when it is laid out from another thread.
+            BeginInvoke(new MethodInvoker(LoadData));
 
             //设置语言
             if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)

@@ -1,6 +1,6 @@
 /*
  * Shows another user's request to join a chat group and sends the manager's decision back through
- * Mgn. On Load, a background thread fills in the name, the request text, the profile fields and
+ * Mgn. Once the dialog shows, its thread fills in the name, the request text, the profile fields and
  * the photo, trying local data first and then the server. The user node it builds is reused to
  * fetch the remote photo. OK reports 1 for accept or 2 for refuse, with the reason text. Any other
  * close by the user reports 3 once, guarded by IsDoit.
@@ -51,11 +51,9 @@ namespace SelnoRex
 
         private void MsgGroupAddRequestRecvForm_Load(object sender, EventArgs e)
 		{
-            // LoadData runs on its own background thread, so the dialog appears before the user
-            // record and photo have been fetched.
-            Thread frmThread = new Thread(LoadData);
-            frmThread.IsBackground = true;
-            frmThread.Start();
+            // LoadData runs once the dialog has appeared, on its thread: Mono's LinkLabel fails to
+            // paint when it is laid out from another thread.
+            BeginInvoke(new MethodInvoker(LoadData));
 
             if(CysabexSetLanguage._SelectDefaultLanguage!=0)
             SetLanguage();
