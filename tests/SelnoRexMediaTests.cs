@@ -324,44 +324,44 @@ namespace SelnoRex.Tests
             return long.Parse(p.Stub("Stubs.SoundCard", "PlayedBytes"));
         }
 
+        /// <summary>
+        /// A calls B with the chat window's button: B refuses, A calls again, B accepts and the media must then flow both
+        /// ways (flowing is asked just before the accept, for its starting point), and A's hang-up closes both panels.
+        /// </summary>
+        void CallRefusedThenAcceptedThenClosed(string button, string panel, Func<Func<bool>> flowing)
+        {
+            A.Run("srxb", "", button);
+            B.EnsureLoaded("srxa");
+            Assert.True(Wait(() => Asked(panel)), "request not shown");
+            B.Run("srxa", panel, "btn_Refuse_Click");
+            Assert.True(Wait(() => Equals(A.Get("srxb", panel + "._IsSelected"), false)), "refuse not seen");
+
+            A.Run("srxb", "", button);
+            Assert.True(Wait(() => Asked(panel)));
+            Func<bool> flows = flowing();
+            B.Run("srxa", panel, "btn_Accept_Click");
+            Assert.True(Wait(flows), "no media both ways");
+
+            A.Run("srxb", panel, "btn_Close_Click");
+            Assert.True(Wait(() => Equals(B.Get("srxa", panel + "._IsSelected"), false)), "callee not closed");
+            Assert.True(Wait(() => Equals(A.Get("srxb", panel + "._IsSelected"), false)), "caller not closed");
+        }
+
         [Fact]
         public void Voice_RefuseThenAccept_SamplesBothWays_Close()
         {
-            A.Run("srxb", "", "btn_Voice_MouseClick");
-            B.EnsureLoaded("srxa");
-            Assert.True(Wait(() => Asked("panl_voice")), "request not shown");
-            B.Run("srxa", "panl_voice", "btn_Refuse_Click");
-            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_voice._IsSelected"), false)), "refuse not seen");
-
-            A.Run("srxb", "", "btn_Voice_MouseClick");
-            Assert.True(Wait(() => Asked("panl_voice")));
-            long a0 = Played(A), b0 = Played(B);
-            B.Run("srxa", "panl_voice", "btn_Accept_Click");
-            Assert.True(Wait(() => Played(A) > a0 + 8192 && Played(B) > b0 + 8192), "samples: " + Played(A) + " " + Played(B));
-
-            A.Run("srxb", "panl_voice", "btn_Close_Click");
-            Assert.True(Wait(() => Equals(B.Get("srxa", "panl_voice._IsSelected"), false)), "callee not closed");
-            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_voice._IsSelected"), false)), "caller not closed");
+            CallRefusedThenAcceptedThenClosed("btn_Voice_MouseClick", "panl_voice", () =>
+            {
+                long a0 = Played(A), b0 = Played(B);
+                return () => Played(A) > a0 + 8192 && Played(B) > b0 + 8192;
+            });
         }
 
         [Fact]
         public void Video_RefuseThenAccept_FramesBothWays_Close()
         {
-            A.Run("srxb", "", "btn_Video_MouseClick");
-            B.EnsureLoaded("srxa");
-            Assert.True(Wait(() => Asked("panl_vedio")), "request not shown");
-            B.Run("srxa", "panl_vedio", "btn_Refuse_Click");
-            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_vedio._IsSelected"), false)), "refuse not seen");
-
-            A.Run("srxb", "", "btn_Video_MouseClick");
-            Assert.True(Wait(() => Asked("panl_vedio")));
-            B.Run("srxa", "panl_vedio", "btn_Accept_Click");
-            Assert.True(Wait(() => A.Get("srxb", "panl_vedio.UserShowImage.Image") != null && B.Get("srxa", "panl_vedio.UserShowImage.Image") != null),
-                "frames: " + A.Get("srxb", "panl_vedio.UserShowImage.Image") + " / " + B.Get("srxa", "panl_vedio.UserShowImage.Image"));
-
-            A.Run("srxb", "panl_vedio", "btn_Close_Click");
-            Assert.True(Wait(() => Equals(B.Get("srxa", "panl_vedio._IsSelected"), false)), "callee not closed");
-            Assert.True(Wait(() => Equals(A.Get("srxb", "panl_vedio._IsSelected"), false)), "caller not closed");
+            CallRefusedThenAcceptedThenClosed("btn_Video_MouseClick", "panl_vedio", () =>
+                () => A.Get("srxb", "panl_vedio.UserShowImage.Image") != null && B.Get("srxa", "panl_vedio.UserShowImage.Image") != null);
         }
 
         [Fact]
