@@ -375,6 +375,25 @@ namespace SelnoRex.Tests
             return shown;
         }
 
+        /// <summary>
+        /// The Settings menu turns the contact card on; hovering the contact then shows its card, which is pinned as its
+        /// stop button does. What the card shows once loaded: visible, caption and mobile number.
+        /// </summary>
+        public string HoverCard(string user)
+        {
+            CysabexUserTreeNode n = Node(user);
+            UserShowInfoPanel card = OnUi(Main, () =>
+            {
+                ((ToolStripMenuItem)Field(Main, "显示用户形象面板ToolStripMenuItem")).PerformClick();
+                typeof(MainHome).GetMethod("TreeFriendList_NodeMouseHover", Any).Invoke(Main, new object[] { Main.TreeFriendList, new TreeNodeMouseHoverEventArgs(n) });
+                typeof(UserShowInfoPanel).GetMethod("btn_Stop_MouseClick", Any).Invoke(n._UserShowInfoPanel, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                return n._UserShowInfoPanel;
+            });
+            string shown = Wait(() => OnUi(card, () => card.Visible + " " + ((LinkLabel)Field(card, "link_UserInfo")).Text + " " + ((TextBox)Field(card, "txtMobile")).Text), v => v.EndsWith("5"));
+            OnUi(card, () => { card.Close(); return 0; });
+            return shown;
+        }
+
         /// <summary>The contact menu's "delete contact" on the selected contact, confirmed in its dialog.</summary>
         public void DeleteContact(string user)
         {
@@ -728,6 +747,7 @@ namespace SelnoRex.Tests
             a.FriendGroupDialog(gid, "srxfg2");
             Assert.Equal("srxfg2", SubServerProcess.Rows(u, "Select FriendGroupName From UserFriendGroupList Where FriendGroupId=@p0", gid).Rows[0][0].ToString());
 
+            Assert.Equal("True Srx Eve 13900000005", a.HoverCard("srxe"));
             Assert.Equal("13900000005", a.MoveByInfoForm("srxe", gid));
             Assert.Equal(gid, SubServerProcess.Rows(u, "Select FriendGroupId From UserFriendList Where UserNo='srxa' And FriendId='srxe'").Rows[0][0].ToString());
 

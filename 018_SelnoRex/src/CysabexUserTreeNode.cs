@@ -140,7 +140,9 @@ namespace SelnoRex
                     _UserShowInfoPanel.SetFormLocation();
                 }
 
-                BririTo.CysabexForm.CysabexWindows.ShowWindow(_UserShowInfoPanel.Handle, 8);
+                // Mono has no user32: there WinForms shows the card.
+                if (Environment.OSVersion.Platform == PlatformID.Unix) _UserShowInfoPanel.Show();
+                else BririTo.CysabexForm.CysabexWindows.ShowWindow(_UserShowInfoPanel.Handle, 8);
                 _UserShowInfoPanel.ShowUserInfo();
             }
             catch (Exception ex)

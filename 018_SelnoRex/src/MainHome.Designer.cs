@@ -279,6 +279,7 @@ namespace SelnoRex
             this.使用小图标ToolStripMenuItem.Text = "使用小图标";
             this.显示用户形象面板ToolStripMenuItem.Name = "显示用户形象面板ToolStripMenuItem";
             this.显示用户形象面板ToolStripMenuItem.Text = "显示用户形象面板";
+            this.显示用户形象面板ToolStripMenuItem.CheckOnClick = true;
             this.使用提示小窗口ToolStripMenuItem.Name = "使用提示小窗口ToolStripMenuItem";
             this.使用提示小窗口ToolStripMenuItem.Text = "使用提示小窗口";
             this.禁用闪屏ToolStripMenuItem.Name = "禁用闪屏ToolStripMenuItem";

@@ -252,13 +252,9 @@ namespace SelnoRex
             //开始线程
             try
             {
-                // Loading runs off the UI thread because it may wait on the server; IsBackground
-                // keeps the thread from holding the process open.
-                readt = new Thread(new ThreadStart(LoadUsrInfo));
-                readt.IsBackground = true;
-                // Plugin buttons are added on the calling thread straight after the start, so they
-                // can appear before the fields are filled.
-                readt.Start();
+                // Loading runs once the card shows, on its thread: Mono's LinkLabel fails to paint
+                // when it is laid out from another thread.
+                BeginInvoke(new MethodInvoker(LoadUsrInfo));
             }
             catch { }
             //加载插件
@@ -274,8 +270,8 @@ namespace SelnoRex
             {
                 // The placement call and the caption have their own try, so a failure here still
                 // lets the data and photo load.
-                SetWindowPos(this.Handle, -1, 0, 0, 0, 0, 3);//智能置顶
                 link_UserInfo.Text = Stn.Text;
+                SetWindowPos(this.Handle, -1, 0, 0, 0, 0, 3);//智能置顶
             }
             catch { }
             // Data is loaded before the photo, because the server fallback in LoadUsrInfo_fun also
