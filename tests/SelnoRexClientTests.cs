@@ -239,6 +239,13 @@ namespace SelnoRex.Tests
             return ClientStaticDataClass.ServerOnline && Main != null && Main.IsLogin && ClientStaticDataClass.UserNode != null;
         }
 
+        /// <summary>What a sign-on that did not end shows: the client's windows and the steps it reached.</summary>
+        public string Shown()
+        {
+            return "ServerOnline=" + ClientStaticDataClass.ServerOnline + " IsLogin=" + (Main != null && Main.IsLogin) + " windows: "
+                + string.Join(" | ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " '" + f.Text + "'"));
+        }
+
         /// <summary>(int) state of a user node in the contact tree, -1 when absent.</summary>
         public int FriendState(string userNo)
         {
@@ -358,7 +365,7 @@ namespace SelnoRex.Tests
             // the probe's assembly is loaded from the client folder, so it binds to the same SelnoRex.exe as the client
             File.Copy(typeof(ClientProbe).Assembly.Location, Path.Combine(clientDir, Path.GetFileName(typeof(ClientProbe).Assembly.Location)), true);
             Probe = (ClientProbe)_domain.CreateInstanceAndUnwrap(typeof(ClientProbe).Assembly.FullName, typeof(ClientProbe).FullName);
-            Assert.True(MainServerProcess.WaitFor(() => Probe.SignedOn(), 60), "srxa did not sign on");
+            Assert.True(MainServerProcess.WaitFor(() => Probe.SignedOn(), 60), "srxa did not sign on; " + Probe.Shown());
             Thread.Sleep(3000);
         }
 
