@@ -7,7 +7,6 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using System.Threading;
 
 namespace SelnoRex
 {

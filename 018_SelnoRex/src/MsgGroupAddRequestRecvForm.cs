@@ -9,7 +9,6 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace SelnoRex

@@ -8,7 +8,6 @@
  */
 using System;
 using System.Data;
-using System.Threading;
 using System.Windows.Forms;
 using System.Drawing;
 using CysabexStudioClass.Drawing;
@@ -33,11 +32,6 @@ namespace SelnoRex
         /// becomes the link caption and its on-screen row anchors the card vertically.
         /// </summary>
         public CysabexUserTreeNode Stn;
-        /// <summary>
-        /// Worker thread that runs LoadUsrInfo, kept so FormClosing can abort it while it is still
-        /// loading.
-        /// </summary>
-        Thread readt;
 
         public UserShowInfoPanel()
         {
@@ -59,25 +53,6 @@ namespace SelnoRex
 
         private void UserShowInfoPanel_Load(object sender, EventArgs e)
         {
-        }
-
-        /// <summary>
-        /// 窗口关闭时停止加载线程
-        /// </summary>
-        /// <param name="sender"></param>
-        /// <param name="e"></param>
-        private void UserShowInfoPanel_FormClosing(object sender, FormClosingEventArgs e)
-        {
-            try
-            {
-                if (readt != null)
-                {
-                    // Exceptions are swallowed, so closing always goes ahead, whether or not the
-                    // loader is still running.
-                    readt.Abort();
-                }
-            }
-            catch { }
         }
 
         #region *** 拖动与避免闪烁 ***
@@ -887,7 +862,6 @@ namespace SelnoRex
             this.StartPosition = FormStartPosition.Manual;
             this.Text = "UserShowInfoPanel";
             this.Load += new EventHandler(this.UserShowInfoPanel_Load);
-            this.FormClosing += new FormClosingEventHandler(this.UserShowInfoPanel_FormClosing);
             ((System.ComponentModel.ISupportInitialize)(this.picUserPhoto)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -278,16 +278,6 @@ namespace ValriLin
             }
             return false;
         }
-        private void SendData_Callback(IAsyncResult ar)
-        {
-            try
-            {
-                _Skt.EndSend(ar);
-            }
-            catch
-            { }
-        }
-
         private int errornum = 0;
         private void NetCloseEventArgs()
         {
