@@ -453,13 +453,13 @@ namespace SelnoRex.Tests
         {
             // an empty server address resolves (Dns.GetHostAddresses) to this machine, whose server answers
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "", "srxb", ClientServerStack.Pass, "1"))
-                Assert.NotNull(b.Window(ClientExe.MainTitle));
+                Assert.True(b.Window(ClientExe.MainTitle) != null, "exited=" + b.P.HasExited + "\n" + b.Log);
             // an empty user number is asked for on the login form and not found
             using (ClientExe b = new ClientExe(F.Stack.ClientDir, "srxb", "127.0.0.1", "", ClientServerStack.Pass, "1"))
             {
                 string login = b.Window("^登录$");
                 ClientExe.Xdotool("mousemove --window " + login + " 5 5 click 1");
-                Assert.NotNull(b.Window("^获取用户信息失败，或用户不存在！$"));
+                Assert.True(b.Window("^获取用户信息失败，或用户不存在！$") != null, "login button " + login + "\n" + b.Log);
             }
         }
 

@@ -137,7 +137,7 @@ namespace SelnoRex
                     Camera_Window.Stop();
                 }
                 catch { }
-                IClose();
+                ICloseFun(null);
                 SelectVedio(false);
                 
 
