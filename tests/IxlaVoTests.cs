@@ -55,7 +55,8 @@ namespace SelnoRex.Tests
         {
             if (!File.Exists(LockFile)) return;
             Process.Start("kill", "-TERM " + File.ReadAllText(LockFile).Trim()).WaitForExit();
-            WaitFor(() => !File.Exists(LockFile) && !Listening(9667) && !Listening(9668));
+            // the services it started stop after it, each removing its own lock
+            WaitFor(() => Directory.GetFiles(Dir, "*.lock").Length == 0 && !Listening(9667) && !Listening(9668));
         }
 
         public string Log
@@ -193,12 +194,17 @@ namespace SelnoRex.Tests
         [Fact]
         public void Lser_IsSentToAllConnections()
         {
-            using (SubServerConnection a = new SubServerConnection())
             using (SubServerConnection b = new SubServerConnection())
             {
-                a.Send("LSER", Name1, null, new byte[0]);
-                Assert.Equal("LSER", a.Next().Value.DataHead);
-                Assert.Equal(Name1, b.Next().Value.ServerName);
+                // the server takes a connection in on a pool thread: b's own LSER coming back shows it has b
+                b.Send("LSER", F.Name2, null, new byte[0]);
+                Assert.Equal(F.Name2, b.Next().Value.ServerName);
+                using (SubServerConnection a = new SubServerConnection())
+                {
+                    a.Send("LSER", Name1, null, new byte[0]);
+                    Assert.Equal("LSER", a.Next().Value.DataHead);
+                    Assert.Equal(Name1, b.Next().Value.ServerName);
+                }
             }
         }
 

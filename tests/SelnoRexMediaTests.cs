@@ -19,6 +19,9 @@ namespace SelnoRex.Tests
         // the client's own copies of its types (the test assembly may see other copies of SelnoRex.exe)
         static Form _Main;
 
+        // Mono ends the client on an exception in its UI thread: what it was, to say why the main window is gone
+        static string _UiError;
+
         // kept once found: under Mono the main window may drop out of Application.OpenForms while it lives on
         static Form Main
         {
@@ -26,6 +29,8 @@ namespace SelnoRex.Tests
             {
                 if (_Main == null || _Main.IsDisposed)
                     _Main = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().FullName == "SelnoRex.MainHome");
+                if (_Main == null && !string.IsNullOrEmpty(_UiError))
+                    throw new InvalidOperationException("the client ended on an exception in its UI thread:" + _UiError);
                 return _Main;
             }
         }
@@ -54,6 +59,11 @@ namespace SelnoRex.Tests
 
         public bool SignedOn()
         {
+            if (_UiError == null)
+            {
+                _UiError = "";
+                Application.ThreadException += (o, e) => { _UiError += "\n" + e.Exception; Application.Exit(); };
+            }
             if (Main == null) return false;
             Type c = ClientType("SelnoRex.ClientStaticDataClass");
             return (bool)Member(c, null, "ServerOnline") && (bool)Member(Main.GetType(), Main, "IsLogin") && Member(c, null, "UserNode") != null;
