@@ -159,8 +159,7 @@ namespace SelnoRex
                 ShowWorkGroupUserCount(utn);
                 utn._GroupIsLoaded = false;
                 LoadWorkGoupUserList(utn);
-                utn.Expand();
-                treeCompanyList.SelectedNode = utn;
+                Invoke(new MyVoid(delegate { utn.Expand(); treeCompanyList.SelectedNode = utn; }));
                 // Walks up to the root, repeating the reset, reload and expand for each ancestor,
                 // so the whole path to the selected department ends up expanded.
                 while (utn.Parent != null)
@@ -168,7 +167,7 @@ namespace SelnoRex
                     utn = utn.Parent as CysabexUserTreeNode;
                     utn._GroupIsLoaded = false;
                     LoadWorkGoupUserList(utn);
-                    utn.Expand();
+                    Invoke(new MyVoid(utn.Expand));
                 }
             }
             catch (Exception er)
