@@ -4,7 +4,7 @@
  * "UAAD" message sent back to the requester. Once it shows, the window's thread fetches four things: the
  * request row, the owner's contact groups flattened into an indented combo list, the requester's
  * profile, and the requester's picture. OK hides the form and runs either the accept path or the
- * decline path on another background thread, then closes. Any other close marks the request
+ * decline path on a background thread, then closes. Any other close marks the request
  * finished with status "2" in the background.
  */
 namespace SelnoRex
