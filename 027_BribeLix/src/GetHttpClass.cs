@@ -112,7 +112,7 @@ namespace BribeLix
                         {
                         }
 
-                        responseResult.ResponseDetails = sUserNo + "\n" + sUserName + "\n" + sUserLevel + "\n" + b.ToString().ToLower() + "\n" + sUserDetail + "\n" + sUserRole + "\n" + sUserWorkGroupId;
+                        responseResult.ResponseDetails = sUserNo + "\n" + sUserName + "\n" + sUserLevel + "\n" + b.ToString().ToLower() + "\n" + sUserDetail + "\n" + sUserRole + "\n" + sUserWorkGroupId + "\n" + sToken;
                         break;
                     case 2:
                         responseResult.ResponseDetails = "服务器端数据库无法连接2...";
@@ -177,7 +177,7 @@ namespace BribeLix
                         {
                         }
 
-                        responseResult.ResponseDetails = sUserNo + "\n" + sUserName + "\n" + sUserLevel + "\n" + b.ToString().ToLower() + "\n" + sUserDetail + "\n" + sUserRole + "\n" + sUserWorkGroupId;
+                        responseResult.ResponseDetails = sUserNo + "\n" + sUserName + "\n" + sUserLevel + "\n" + b.ToString().ToLower() + "\n" + sUserDetail + "\n" + sUserRole + "\n" + sUserWorkGroupId + "\n" + sToken;
                         break;
                     case 2:
                         responseResult.ResponseDetails = "服务器端数据库无法连接2...";
