@@ -750,8 +750,6 @@ namespace SelnoRex.Tests
             {
                 Meet = new TorbeMexServer();
                 File.WriteAllText(Path.Combine(Meet.Dir, "UserConfig.ini"), "srxa;srxb");
-                Directory.CreateDirectory(Path.Combine(Stack.ClientDir, "Plug_Ins", "Abet_File"));
-                File.WriteAllText(Path.Combine(Stack.ClientDir, "Plug_Ins", "Abet_File", "MiviLix.swf"), "");
                 PluginDb.Sql("Insert Into UserSigninTypeTable (Sid,SName,StartTime,EndTime,SSort) Values (@p0,'Day','00:00','23:59',0)", Sid);
                 PluginDb.Sql("Insert Into UserSigninTypeUserList (Sid,UserNo) Values (@p0,'srxa')", Sid);
                 A = new PluginHostClient(Stack.ClientDir, "srxa");

@@ -391,8 +391,9 @@ namespace SelnoRex.Tests
             }
         }
 
-        /// <summary>From now on answers message boxes with Yes/OK and new-folder dialogs with name.</summary>
-        public void AnswerDialogs(string name)
+        /// <summary>From now on answers message boxes with Yes/OK, new-folder dialogs with name, and save dialogs with the name they
+        /// propose in folder save.</summary>
+        public void AnswerDialogs(string name, string save = null)
         {
             System.Windows.Forms.Timer t = null;
             Main.Invoke(new Action(() =>
@@ -402,6 +403,12 @@ namespace SelnoRex.Tests
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToArray())
                     {
+                        if (f.GetType().Name == "DialogForm" && save != null)
+                        {
+                            object d = Member(f, "owner");
+                            ((Control)Member(d, "fileNameComboBox")).Text = Path.Combine(save, ((Control)Member(d, "fileNameComboBox")).Text);
+                            ((Button)Member(d, "openSaveButton")).PerformClick();
+                        }
                         if (f.GetType().Name == "UserShare_NewFolder") ((Control)Member(f, "_Name")).Text = name;
                         if (f.GetType().Name != "UserShare_NewFolder" && f.GetType().Name != "MessageBoxForm") continue;
                         Button[] bs = Controls(f).OfType<Button>().ToArray();
@@ -411,6 +418,12 @@ namespace SelnoRex.Tests
                 };
                 t.Start();
             }));
+        }
+
+        /// <summary>Selects the items of a ListView field of the target whose text is text.</summary>
+        public void Select(string peer, string item, string list, string text)
+        {
+            Main.Invoke(new Action(() => { foreach (ListViewItem i in ((ListView)Member(Target(peer, item), list)).Items) i.Selected = i.Text == text; }));
         }
 
         /// <summary>The texts of the items of a ListView field of the target.</summary>
@@ -596,7 +609,9 @@ namespace SelnoRex.Tests
 
             F.B.Probe.Open("srxa");
             F.B.Probe.EnsureLoaded("srxa");
-            B.AnswerDialogs("made");
+            string save = Path.Combine(Path.GetTempPath(), "srx-share-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(save);
+            B.AnswerDialogs("made", save);
             const string ui = ".userShareShowControls";
             B.Call("srxa", null, "btn_UserShareFolder_MouseClick", null, null);
             Assert.True(Wait(() => B.Tree("srxa", ui, "treeFolderList").Split(',').Contains(name)), "shares: " + B.Tree("srxa", ui, "treeFolderList"));

@@ -30,9 +30,6 @@ namespace SelnoRex.Tests
             foreach (string f in Directory.GetFiles(from))
                 File.Copy(f, Path.Combine(Dir, Path.GetFileName(f)));
             File.WriteAllText(Path.Combine(Dir, "UserConfig.ini"), "tma;TMB");
-            // the meeting movie the client's Flash player loads (not in the repo: a placeholder for the stand-in)
-            Directory.CreateDirectory(Path.Combine(bin, "Plug_Ins", "Abet_File"));
-            File.WriteAllText(Path.Combine(bin, "Plug_Ins", "Abet_File", "MiviLix.swf"), "");
             Assert.False(MainServerProcess.Listening(10999), "port 10999 is in use");
             ProcessStartInfo psi = new ProcessStartInfo("mono-service", "-l:" + LockFile + " -d:" + Dir + " " + Path.Combine(Dir, "TorbeMex.exe"));
             psi.UseShellExecute = false;

@@ -1885,7 +1885,7 @@ namespace SelnoRex
         if (savepath == null)
         {
           SaveFileDialog sfdd = new SaveFileDialog();
-          sfdd.FileName = Path.GetFileName(files[0]);
+          sfdd.FileName = Path.GetFileName(files[0].Replace('\\', Path.DirectorySeparatorChar));
           string okename = Path.GetExtension(files[0]);
           sfdd.Filter = okename + "|" + okename;
           sfdd.RestoreDirectory = true;
