@@ -299,6 +299,7 @@ public partial class SelnoRex_Mobile_Main : System.Web.UI.Page
     {
         try
         {
+            Server.ClearError();
             Response.Redirect("ErrorPage.aspx");
         }
         catch
