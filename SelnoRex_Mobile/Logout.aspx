@@ -5,5 +5,6 @@
 <body>
   <form id="form1" runat="server">
   </form>
+  <script type="text/javascript">sessionStorage.clear();</script>
 </body>
 </html>

@@ -2,10 +2,19 @@
 <!DOCTYPE html>
 <html>
 <head><meta charset="utf-8" /><title>WorkGroup</title>
+<script type="text/javascript" src="../SelnoRex.js"></script>
 <script type="text/javascript">
+  // members: UserNo\rUserTName\r... a line each
   function ShowGroupUserList(id) {
-    var node = document.getElementById('ProNode-' + id);
-    node.style.display = node.style.display == 'none' ? 'block' : 'none';
+    SelnoRex.showGroup(id, function (list, token) {
+      SelnoRex.api('ClientGetWorkGroupUserList', { workgroupid: id, userNo: SelnoRex.get('UserNo'), token: token }, function (r) {
+        var rows = r.ResponseDetails.split('\n');
+        for (var i = 0; i < rows.length - 1; i++) {
+          var f = rows[i].split('\r');
+          SelnoRex.addUser(list, f[0], f[1]);
+        }
+      });
+    });
   }
 </script>
 </head>
