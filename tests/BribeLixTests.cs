@@ -215,6 +215,15 @@ namespace SelnoRex.Tests
         }
 
         [Fact]
+        public void HttpGet_WorkGroupMembers_WithTheTokenLoginHandsBack()
+        {
+            // as the mobile pages' script fills a group's member list
+            string[] login = ((string)BribeLixService.Get("Cmd=Login&userNo=blxa&userPass=blxpass")["ResponseDetails"]).Split('\n');
+            string members = (string)BribeLixService.Get("Cmd=ClientGetWorkGroupUserList&workgroupid=blxwg&userNo=blxa&token=" + login[login.Length - 1])["ResponseDetails"];
+            Assert.Contains("blxb\rBlx B\r", members);
+        }
+
+        [Fact]
         public void HttpPost_ReadChangeCountAndUnknownCmd()
         {
             Assert.Equal("Blx A", (string)JArray.Parse(BribeLixService.Post("ClientGetMyInfo", new { userNo = "blxa" }))[0]["UserTName"]);

@@ -192,6 +192,36 @@ namespace SelnoRex.Tests
         }
 
         [Fact]
+        public void MainPage_WithoutUserNo_LandsOnTheErrorPage()
+        {
+            var r = web.Send("SelnoRex_Mobile_Main.aspx");
+            Assert.Equal(302, r.Status);
+            Assert.EndsWith("/ErrorPage.aspx", r.Headers["Location"]);
+        }
+
+        [Fact]
+        public void MainPage_LinksToThePagesOfTheSite()
+        {
+            var main = web.Send("SelnoRex_Mobile_Main.aspx?UserNo=wpu1&UserPass=pw&UserOnline=1&ServerIP=127.0.0.1&UserTName=Tom");
+            var links = Regex.Matches(main.Body, "<a [^>]*href=\"([^\"]+)\"");
+            Assert.Equal(5, links.Count);
+            foreach (Match m in links)
+            {
+                // the page's script puts the user after a trailing "UserNo="
+                string href = m.Groups[1].Value + (m.Groups[1].Value.EndsWith("UserNo=") ? "wpu1" : "");
+                Assert.True(web.Send(href).Status == 200, href);
+            }
+        }
+
+        [Fact]
+        public void PagesImagesAndFaces_AreShipped()
+        {
+            foreach (var image in new[] { "Images/sppp.gif", "UserIcon/SelnoRex-User-None-Icon.gif", "DefaltFace/1.GIF" })
+                Assert.Equal("GIF8", Encoding.ASCII.GetString(web.Send(image).Bytes, 0, 4));
+            Assert.Contains("SelectFace('1.GIF');", web.Send("DefaltFace/DefaultFace.aspx").Body);
+        }
+
+        [Fact]
         public void StaticPages_Answer()
         {
             foreach (var page in new[] { "Logout.aspx", "ErrorPage.aspx", "WaitingPage.aspx", "Main.aspx", "Documents/DownloadFiles.aspx" })
@@ -231,6 +261,7 @@ namespace SelnoRex.Tests
             var key = Regex.Match(r.Body, "SendFileFinish\\('(\\w+)','hello.txt'\\)").Groups[1].Value;
             Assert.NotEqual("", key);
             Assert.Equal("hello", File.ReadAllText(Path.Combine(web.Site, "Documents", "OutlineFiles", "wpu2", "wpu1", key, "hello.txt")));
+            Assert.Contains(">hello.txt<", web.Send("Documents/ShowOfflineFile.aspx?UserNo=wpu2&Sender=wpu1&Id=" + key + "&UserTName=Tom").Body);
         }
 
         [Fact]
