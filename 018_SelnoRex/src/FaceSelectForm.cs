@@ -643,16 +643,16 @@ namespace SelnoRex
                 // Built-in faces live in a "DefaltFace" folder next to the executable and are
                 // listed by "SelnoRex-DefaltFace.xml", whose rows give each file's Title and
                 // Detail; a missing manifest throws and is logged, leaving the list empty.
-                string pp = System.Windows.Forms.Application.StartupPath + "\\DefaltFace";
+                string pp = ClientStaticDataClass.GetSelnoRexDefaltFaceFolder;
                 System.Data.DataTable tmp_dt = new System.Data.DataTable("");
-                tmp_dt.ReadXml(pp + "\\SelnoRex-DefaltFace.xml");
+                tmp_dt.ReadXml(Path.Combine(pp, "SelnoRex-DefaltFace.xml"));
                 List<ListViewItem> itemList = new List<ListViewItem>();
                 for (int i = 0; i < tmp_dt.Rows.Count; i++)
                 {
                     try
                     {
                         //本地表情工作:
-                        System.Drawing.Image img = System.Drawing.Image.FromFile(pp + "\\" + tmp_dt.Rows[i]["Title"].ToString());
+                        System.Drawing.Image img = System.Drawing.Image.FromFile(Path.Combine(pp, tmp_dt.Rows[i]["Title"].ToString()));
                         // Title serves both as the file name under the folder and as the image key
                         // that the item refers to.
                         this.userfaceList.Images.Add(tmp_dt.Rows[i]["Title"].ToString(), img.GetThumbnailImage(this.userfaceList.ImageSize.Width, this.userfaceList.ImageSize.Height, null, IntPtr.Zero));
@@ -661,7 +661,7 @@ namespace SelnoRex
                         // without paging.
                         ListViewItem item = new ListViewItem("", tmp_dt.Rows[i]["Title"].ToString(), this.FaceList.Groups[0]);
                         item.ToolTipText = tmp_dt.Rows[i]["Detail"].ToString();
-                        item.Name = pp + "\\" + tmp_dt.Rows[i]["Title"].ToString();
+                        item.Name = Path.Combine(pp, tmp_dt.Rows[i]["Title"].ToString());
                         item.Tag = 0;
                         itemList.Add(item);
                     }
