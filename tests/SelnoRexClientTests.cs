@@ -617,5 +617,112 @@ namespace SelnoRex.Tests
                 Assert.True(Wait(() => a.NoticePopups().Contains("srx notice")), "no notice pop-up");
             }
         }
+
+        LanguageFaceProbe LanguageFace
+        {
+            get
+            {
+                ClientProbe a = F.Alice;
+                return (LanguageFaceProbe)F.A.Domain.CreateInstanceAndUnwrap(typeof(LanguageFaceProbe).Assembly.FullName, typeof(LanguageFaceProbe).FullName);
+            }
+        }
+
+        /// <summary>The in-process client's Application.StartupPath is the test host's folder: a folder the client ships is
+        /// copied there from the client's output (the caller deletes it).</summary>
+        string BesideTheProgram(string folder)
+        {
+            string to = Path.Combine(Application.StartupPath, folder);
+            foreach (string f in Directory.GetFiles(Path.Combine(F.Stack.ClientDir, folder)))
+            {
+                Directory.CreateDirectory(to);
+                File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
+            }
+            return to;
+        }
+
+        [Fact]
+        public void Language_English_GivesTheLogoutQuestionAndTheMenusInEnglish()
+        {
+            string dir = BesideTheProgram("Language");
+            LanguageFaceProbe p = LanguageFace;
+            try
+            {
+                string[] english = p.SwitchLanguage("English");
+                Assert.Equal("Do you want to log out?", english[0]);
+                Assert.Contains("Log out", english);
+                Assert.All(english, t => Assert.False(string.IsNullOrEmpty(t) || t.Any(c => c >= '\u4e00' && c <= '\u9fff'), "menu text '" + t + "'"));
+                Assert.Contains("注销登录", p.SwitchLanguage("简体中文"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void FacePicker_ListsTheShippedFaces()
+        {
+            string dir = BesideTheProgram("DefaltFace");
+            try
+            {
+                string[] faces = LanguageFace.Faces("srxb");
+                Assert.Equal(6, faces.Length);
+                Assert.All(faces, f => Assert.True(File.Exists(f), f));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+
+    /// <summary>Reads the in-process client's windows for the language and face tests (runs in the client's AppDomain).</summary>
+    public class LanguageFaceProbe : MarshalByRefObject
+    {
+        static object Field(object o, string name)
+        {
+            return o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        static T OnUi<T>(Func<MainHome, T> f)
+        {
+            MainHome mh = Application.OpenForms.OfType<MainHome>().First();
+            return (T)mh.Invoke(new Func<T>(() => f(mh)));
+        }
+
+        static string[] Texts(ToolStripItemCollection items)
+        {
+            return items.OfType<ToolStripMenuItem>().Where(i => i.Name != "语言ToolStripMenuItem" && i.Name != "更换皮肤ToolStripMenuItem")
+                .SelectMany(i => new[] { i.Text }.Concat(Texts(i.DropDownItems))).ToArray();
+        }
+
+        /// <summary>Clicks 设置 > 语言 > (language); gives the logout question, then the texts of the main menu.</summary>
+        public string[] SwitchLanguage(string language)
+        {
+            return OnUi(mh =>
+            {
+                ToolStripMenuItem menu = (ToolStripMenuItem)Field(mh, "语言ToolStripMenuItem");
+                // the window lists the languages when it loads: again, now that the Language folder is beside the program
+                if (menu.DropDownItems[language] == null)
+                    typeof(MainHome).GetMethod("LoadLanguage", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mh, null);
+                menu.DropDownItems[language].PerformClick();
+                return new[] { CysabexSetLanguage.GetShowString(133) }.Concat(Texts(((ToolStrip)Field(mh, "MainMeun")).Items)).ToArray();
+            });
+        }
+
+        /// <summary>Opens the chat window with the user, clicks its face button; gives the files of the faces the picker lists.</summary>
+        public string[] Faces(string userNo)
+        {
+            MsgForm f = OnUi(mh => { CysabexUserTreeNode n = mh.FindTreeNode(userNo, 1); n.OpenUserMsg_Form(mh); return n._UserMsg_Form; });
+            ToolStrip bar = (ToolStrip)Field(f, "MsgToolBar");
+            ListView list = (ListView)Field(Field(Field(f, "_userFaceWindow"), "_Face"), "FaceList");
+            f.Invoke(new Action(() => typeof(MsgForm).GetMethod("MsgToolBar_ItemClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(f, new object[] { bar, new ToolStripItemClickedEventArgs(bar.Items.Cast<ToolStripItem>().First(i => "Face".Equals(i.Tag))) })));
+            string[] names = new string[0];
+            for (int i = 0; i < 40 && names.Length == 0; i++, Thread.Sleep(500))
+                names = (string[])f.Invoke(new Func<string[]>(() => list.Items.Cast<ListViewItem>().Select(x => x.Name).ToArray()));
+            f.Invoke(new Action(f.Close));
+            return names;
+        }
     }
 }
