@@ -186,13 +186,13 @@ namespace SelnoRex.Tests
             JObject login = BribeLixService.Get("Cmd=Login&userNo=blxa&userPass=blxpass");
             Assert.Equal(1, (int)login["ResponseStatus"]);
             Assert.StartsWith("blxa\nBlx A\n", (string)login["ResponseDetails"]);
-            string token = File.ReadAllText(Path.Combine(_svc.Dir, "SelnoRex-Mobile-WebService", "UserTemp", "blxa.txt"), Encoding.UTF8);
-            string me = "userNo=blxa&token=" + token;
+            string me = "userNo=blxa&token=" + ((string)login["ResponseDetails"]).Split('\n').Last();
 
             Assert.Equal(0, (int)BribeLixService.Get("Cmd=UserInfoGet&userNo=blxa&friendId=blxb&token=bad")["ResponseStatus"]);
             string info = (string)BribeLixService.Get("Cmd=UserInfoGet&friendId=blxb&" + me)["ResponseDetails"];
             Assert.Contains("<UserTName>Blx B</UserTName>", info);
             Assert.Contains("<IsFriend>1</IsFriend>", info);
+            Assert.Contains("blxb\rBlx B\r", (string)BribeLixService.Get("Cmd=ClientGetWorkGroupUserList&workgroupid=blxwg&" + me)["ResponseDetails"]);
             Assert.Contains("\rblxb\r", (string)BribeLixService.Get("Cmd=ClientUserFriendGetListPro&" + me)["ResponseDetails"]);
             Assert.Contains("blxwg\r1\rBlxGroup\r", (string)BribeLixService.Get("Cmd=ClientGetWorkGroupList")["ResponseDetails"]);
             Assert.StartsWith("blxmg\rblxa\rBlxChat\r", (string)BribeLixService.Get("Cmd=ClientMsgGroupGetList&" + me)["ResponseDetails"]);

@@ -1732,7 +1732,7 @@ namespace BribeLix
                 if (dt.Rows[i]["Record"] is byte[])
                 {
                     String s = dt.Rows[i]["RecordPath"].ToString();
-                    if (File.Exists(GetServerPath + "\\TempSendRecordAudio\\" + dt.Rows[i]["RecordSender"].ToString() + "\\" + dt.Rows[i]["RecordToUserNo"].ToString() + "\\" + s))
+                    if (File.Exists(Path.Combine(GetServerPath, "TempSendRecordAudio", dt.Rows[i]["RecordSender"].ToString(), dt.Rows[i]["RecordToUserNo"].ToString(), s)))
                     {
                         String sSendTime = DateTime.Parse(dt.Rows[i]["RecordDateTime"].ToString()).ToString("yyyy-MM-dd HH:mm:ss").Replace("/", "-");
                         TempMsgList.Add("AudioMsg\n" + dt.Rows[i]["RecordSender"].ToString() + "\n" + s + "\n" + sSendTime);
@@ -2307,12 +2307,12 @@ namespace BribeLix
                     return;
                 }
 
-                string sPath = GetServerPath + "\\LMImage";
+                string sPath = Path.Combine(GetServerPath, "LMImage");
                 if (!Directory.Exists(sPath))
                 {
                     Directory.CreateDirectory(sPath);
                 }
-                sPath += "\\" + id + ".png";
+                sPath = Path.Combine(sPath, id + ".png");
 
                 if (!File.Exists(sPath))
                 {
@@ -2407,11 +2407,11 @@ namespace BribeLix
 
         public void ClientGetAppList()
         {
-            if (!File.Exists(GetServerPath + "\\AppList.ini"))
+            if (!File.Exists(Path.Combine(GetServerPath, "AppList.ini")))
                 return;
 
             ResponseResult responseResult = new ResponseResult();
-            String[] sArray = File.ReadAllText(GetServerPath + "\\AppList.ini", Encoding.UTF8).Replace("\r", "").Split('\n');
+            String[] sArray = File.ReadAllText(Path.Combine(GetServerPath, "AppList.ini"), Encoding.UTF8).Replace("\r", "").Split('\n');
             foreach (String s in sArray)
             {
                 if (s.Trim() == "")
@@ -2427,11 +2427,11 @@ namespace BribeLix
 
         public void ClientGetWxList()
         {
-            if (!File.Exists(GetServerPath + "\\WxList.ini"))
+            if (!File.Exists(Path.Combine(GetServerPath, "WxList.ini")))
                 return;
 
             ResponseResult responseResult = new ResponseResult();
-            String[] sArray = File.ReadAllText(GetServerPath + "\\WxList.ini", Encoding.UTF8).Replace("\r", "").Split('\n');
+            String[] sArray = File.ReadAllText(Path.Combine(GetServerPath, "WxList.ini"), Encoding.UTF8).Replace("\r", "").Split('\n');
             foreach (String s in sArray)
             {
                 if (s.Trim() == "")
@@ -2447,11 +2447,11 @@ namespace BribeLix
 
         public void ClientGetBookList()
         {
-            if (!File.Exists(GetServerPath + "\\BookList.ini"))
+            if (!File.Exists(Path.Combine(GetServerPath, "BookList.ini")))
                 return;
 
             ResponseResult responseResult = new ResponseResult();
-            String[] sArray = File.ReadAllText(GetServerPath + "\\BookList.ini", Encoding.UTF8).Replace("\r", "").Split('\n');
+            String[] sArray = File.ReadAllText(Path.Combine(GetServerPath, "BookList.ini"), Encoding.UTF8).Replace("\r", "").Split('\n');
             foreach (String s in sArray)
             {
                 if (s.Trim() == "")
@@ -2467,11 +2467,11 @@ namespace BribeLix
 
         public void ClientRequestFeekback(String userNo, String detail)
         {
-            String sPath = GetServerPath + "\\Feedback\\" + DateTime.Now.ToString("yyyy-MM-dd") + "\\" + userNo;
+            String sPath = Path.Combine(GetServerPath, "Feedback", DateTime.Now.ToString("yyyy-MM-dd"), userNo);
 
             Directory.CreateDirectory(sPath);
 
-            File.AppendAllText(sPath + "\\" + DateTime.Now.ToString("HHmmss") + ".txt", detail, Encoding.UTF8);
+            File.AppendAllText(Path.Combine(sPath, DateTime.Now.ToString("HHmmss") + ".txt"), detail, Encoding.UTF8);
 
             ResponseResult responseResult = new ResponseResult();
             responseResult.ResponseStatus = 1;
@@ -2561,7 +2561,7 @@ namespace BribeLix
                     StreamReader sr = null;
                     try
                     {
-                        sr = new StreamReader(Application.StartupPath + "\\SubConfig\\ConfigMainServer.ini", Encoding.UTF8);
+                        sr = new StreamReader(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SubConfig", "ConfigMainServer.ini"), Encoding.UTF8);
 
                         _SqlConnStr_MainServer = CysabexStudioClass.CysabexJM.JMin(sr.ReadLine(), IxvaVio.IxvaVio.GetServerName());
                     }

@@ -24,7 +24,7 @@ namespace BribeLix
         }
         private string GetTempFolder()
         {
-            string folder = Application.StartupPath + @"\HttpServiceTemp";
+            string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "HttpServiceTemp");
             if (!Directory.Exists(folder))
             {
                 Directory.CreateDirectory(folder);

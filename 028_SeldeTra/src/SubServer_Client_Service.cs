@@ -135,7 +135,7 @@ namespace SeldeTra
                 lock (writeLoginLog_ob)
                 {
                     txt = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\t" + txt + "\r\n";
-                    System.IO.File.AppendAllText(Application.StartupPath + "\\SystemLog\\login_" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt", txt, System.Text.Encoding.UTF8);
+                    System.IO.File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemLog", "login_" + DateTime.Now.ToString("yyyy-MM-dd") + ".txt"), txt, System.Text.Encoding.UTF8);
                 }
             }
             catch { }
@@ -359,6 +359,7 @@ namespace SeldeTra
                 {
                     System.Threading.Thread.Sleep(1000);
                     UserOnlineModify(ucc);
+                    writeLoginLog(ucc.UserNo + "\t" + mac + "\t" + sstt.PSocket.RemoteEndPoint);
                     #region 插件接口
                     try
                     {

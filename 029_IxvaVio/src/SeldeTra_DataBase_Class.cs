@@ -2021,9 +2021,9 @@ namespace IxvaVio
                 DataTable uIcons = UserIconServerGetDataTable("Select UserIcon,UserPhoto,UserNo From UserIconList", "SetUserDefaultIcon");
                 for (int i = 0; i < utable.Rows.Count; i++)
                 {
-                    string fpath = Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserData\\" + utable.Rows[i]["UserNo"].ToString();
-                    if (!IsPathUnderFolder(Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserData", fpath) ||
-                        !IsPathUnderFolder(Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserData", fpath + @"\Icon-" + utable.Rows[i]["UserNo"].ToString() + "-Photo.png"))
+                    string fpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserData", utable.Rows[i]["UserNo"].ToString());
+                    if (!IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserData"), fpath) ||
+                        !IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserData"), Path.Combine(fpath, "Icon-" + utable.Rows[i]["UserNo"].ToString() + "-Photo.png")))
                     {
                         continue;
                     }
@@ -2032,36 +2032,36 @@ namespace IxvaVio
                         Directory.CreateDirectory(fpath);
                     }
                     //得到终端的默认头像
-                    if (!File.Exists(fpath + @"\Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png") ||
-                        !File.Exists(fpath + @"\Icon-" + utable.Rows[i]["UserNo"].ToString() + "-Photo.png"))
+                    if (!File.Exists(Path.Combine(fpath, "Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png")) ||
+                        !File.Exists(Path.Combine(fpath, "Icon-" + utable.Rows[i]["UserNo"].ToString() + "-Photo.png")))
                     {
                         try
                         {
                             DataRow[] rows = uIcons.Select("UserNo = '" + utable.Rows[i]["UserNo"].ToString() + "'");
                             if (rows.Length == 0)
                             {
-                                File.Copy(Application.StartupPath + "\\UserIcon.png",
-                                    fpath + @"\Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png", true);
+                                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserIcon.png"),
+                                    Path.Combine(fpath, "Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png"), true);
                             }
                             else
                             {
                                 byte[] bytes = rows[0]["UserIcon"] as byte[];
                                 if (bytes == null)
                                 {
-                                    File.Copy(Application.StartupPath + "\\UserIcon.png",
-                                       fpath + @"\Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png", true);
+                                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserIcon.png"),
+                                       Path.Combine(fpath, "Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png"), true);
                                 }
                                 else
                                 {
                                     System.Drawing.Image tImg = ImageConvert.ByteToImage(bytes);
                                     if (tImg == null)
                                     {
-                                        File.Copy(Application.StartupPath + "\\UserIcon.png",
-                                            fpath + @"\Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png", true);
+                                        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserIcon.png"),
+                                            Path.Combine(fpath, "Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png"), true);
                                     }
                                     else
                                     {
-                                        tImg.Save(fpath + @"\Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png",
+                                        tImg.Save(Path.Combine(fpath, "Icon-" + utable.Rows[i]["UserNo"].ToString() + ".png"),
                                             System.Drawing.Imaging.ImageFormat.Png);
                                         tImg.Dispose();
                                     }
@@ -2073,7 +2073,7 @@ namespace IxvaVio
                                     System.Drawing.Image tImg = ImageConvert.ByteToImage(bytes);
                                     if (tImg != null)
                                     {
-                                        tImg.Save(fpath + @"\Icon-" + utable.Rows[i]["UserNo"].ToString() + "-Photo.png",
+                                        tImg.Save(Path.Combine(fpath, "Icon-" + utable.Rows[i]["UserNo"].ToString() + "-Photo.png"),
                                             System.Drawing.Imaging.ImageFormat.Png);
                                         tImg.Dispose();
                                     }
@@ -2173,16 +2173,16 @@ namespace IxvaVio
                 try
                 {
                     System.Drawing.Image tImg = ImageConvert.ByteToImage(bytes);
-                    string fpath = Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserData\\" + userNo;
-                    if (IsPathUnderFolder(Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserData", fpath) &&
-                        IsPathUnderFolder(Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserData", fpath + @"\Icon-" + userNo + ".png"))
+                    string fpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserData", userNo);
+                    if (IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserData"), fpath) &&
+                        IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserData"), Path.Combine(fpath, "Icon-" + userNo + ".png")))
                     {
                         if (!Directory.Exists(fpath))
                         {
                             Directory.CreateDirectory(fpath);
                         }
-                        File.Delete(fpath + @"\Icon-" + userNo + ".png");
-                        tImg.Save(fpath + @"\Icon-" + userNo + ".png", System.Drawing.Imaging.ImageFormat.Png);
+                        File.Delete(Path.Combine(fpath, "Icon-" + userNo + ".png"));
+                        tImg.Save(Path.Combine(fpath, "Icon-" + userNo + ".png"), System.Drawing.Imaging.ImageFormat.Png);
                     }
                     tImg.Dispose();
                 }
@@ -2230,16 +2230,16 @@ namespace IxvaVio
                 try
                 {
                     System.Drawing.Image tImg = ImageConvert.ByteToImage(bytes);
-                    string fpath = Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserData\\" + userNo;
-                    if (IsPathUnderFolder(Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserData", fpath) &&
-                        IsPathUnderFolder(Application.StartupPath + "\\SelnoRex-Mobile-WebService\\UserData", fpath + @"\Icon-" + userNo + "-Photo.png"))
+                    string fpath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserData", userNo);
+                    if (IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserData"), fpath) &&
+                        IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "UserData"), Path.Combine(fpath, "Icon-" + userNo + "-Photo.png")))
                     {
                         if (!Directory.Exists(fpath))
                         {
                             Directory.CreateDirectory(fpath);
                         }
-                        File.Delete(fpath + @"\Icon-" + userNo + "-Photo.png");
-                        tImg.Save(fpath + @"\Icon-" + userNo + "-Photo.png", System.Drawing.Imaging.ImageFormat.Png);
+                        File.Delete(Path.Combine(fpath, "Icon-" + userNo + "-Photo.png"));
+                        tImg.Save(Path.Combine(fpath, "Icon-" + userNo + "-Photo.png"), System.Drawing.Imaging.ImageFormat.Png);
                     }
                     tImg.Dispose();
                 }
@@ -3706,9 +3706,9 @@ namespace IxvaVio
             {
                 string cmdid = Guid.NewGuid().ToString("N");
 
-                string mp3File = Application.StartupPath + @"\SelnoRex-Mobile-WebService\TempSendRecordAudio\"
-                    + userNo + "\\" + sendToUserNo + "\\" +cmdid + ".mp3";
-                if (!IsPathUnderFolder(Application.StartupPath + @"\SelnoRex-Mobile-WebService\TempSendRecordAudio", mp3File))
+                string mp3File = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio",
+                    userNo, sendToUserNo, cmdid + ".mp3");
+                if (!IsPathUnderFolder(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService", "TempSendRecordAudio"), mp3File))
                 {
                     return false;
                 }
