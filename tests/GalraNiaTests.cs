@@ -96,7 +96,9 @@ namespace SelnoRex.Tests
         {
             string serverXml = UpdateXml(19101, "2", true);
             var served = new List<string>();
-            string app = Run(19101, UpdateXml(19101, "1", false),
+            // the local copy is the client's shipped one, as the client writes it to ~/SelnoRex at sign-on
+            string shipped = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRexUpdate.xml"));
+            string app = Run(19101, shipped.Replace("http://127.0.0.1/", "http://127.0.0.1:19101/"),
                 new Dictionary<string, string> { { "SelnoRexUpdate.xml", serverXml }, { "a.txt", "new-a" }, { "Plug_Ins/b.txt", "new-b" } }, served);
 
             Assert.Equal("new-a", File.ReadAllText(Path.Combine(app, "a.txt")));
