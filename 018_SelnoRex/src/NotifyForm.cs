@@ -35,16 +35,20 @@ namespace SelnoRex
 
         private void LoadList()
         {
-            DataTable dt = ClientServerDataClass.ClientNotifyGetList(ClientStaticDataClass.UserNo);
-            if (dt == null)
+            // 0:用户,1:部门,2:公共；结束日期按日比较，取到明天
+            for (int type = 0; type <= 2; type++)
             {
-                return;
-            }
-            foreach (DataRow dr in dt.Rows)
-            {
-                ListViewItem li = new ListViewItem(new string[] { dr["NotifyTitle"].ToString(), dr["NotifyDateTime"].ToString() });
-                li.Name = dr["NotifyId"].ToString();
-                _List.Items.Add(li);
+                DataTable dt = ClientServerDataClass.ClientNotifyGetList(ClientStaticDataClass.UserNo, "", type, DateTime.MinValue, DateTime.Now.AddDays(1));
+                if (dt == null)
+                {
+                    continue;
+                }
+                foreach (DataRow dr in dt.Rows)
+                {
+                    ListViewItem li = new ListViewItem(new string[] { dr["NotifyTitle"].ToString(), dr["NotifyDateTime"].ToString() });
+                    li.Name = dr["NotifyId"].ToString();
+                    _List.Items.Add(li);
+                }
             }
         }
 
