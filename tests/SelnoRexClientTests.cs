@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using BelreRio;
 using Xunit;
 
 namespace SelnoRex.Tests
@@ -52,6 +53,7 @@ namespace SelnoRex.Tests
                 CysabexStudioClass.CysabexJM.MD5String(Pass, true));
             SubServerProcess.Sql(u, "Insert Into UserFriendList (cid,UserNo,FriendId,FriendGroupId,FriendRemarkName,OnlinePrompt,StopMessage) Values ('srxab','srxa','srxb','MyFriendsrxa','',1,0),('srxba','srxb','srxa','MyFriendsrxb','',1,0)");
             SubServerProcess.Sql(u, "Insert Into WorkGroupUserList (WId,UserNo,WorkGroupId) Values ('wgu-srxa','srxa','wg0001'),('wgu-srxb','srxb','wg0001')");
+            SubServerProcess.Sql("selnorex_msg", "Delete From AddFriendRequest Where ToUserNo In ('srxa','srxb')");
         }
 
         public ClientServerStack()
@@ -229,9 +231,22 @@ namespace SelnoRex.Tests
             return (T)mh.Invoke(new Func<T>(() => f(mh)));
         }
 
-        static object Field(MainHome mh, string name)
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+        static object Field(object o, string name)
         {
-            return typeof(MainHome).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(mh);
+            return o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        static T Opened<T>(Func<T, bool> match) where T : Form
+        {
+            T f = null;
+            for (int i = 0; i < 75 && f == null; i++)
+            {
+                Thread.Sleep(200);
+                f = OnUi(mh => Application.OpenForms.OfType<T>().FirstOrDefault(match));
+            }
+            return f;
         }
 
         public bool SignedOn()
@@ -328,6 +343,95 @@ namespace SelnoRex.Tests
         public string[] NoticePopups()
         {
             return OnUi(mh => Application.OpenForms.OfType<NotifyMidiForm>().Select(f => ((Control)f).Controls[0].Text).ToArray());
+        }
+
+        /// <summary>Texts of the message notice pop-ups (MsgRsMidiWindows) now open.</summary>
+        public string[] MsgPopups()
+        {
+            return OnUi(mh => Application.OpenForms.OfType<MsgRsMidiWindows>().Select(f => f.Text).ToArray());
+        }
+
+        /// <summary>Left clicks on the tray icon (each opens the next waiting notice) until the contact-request dialog for
+        /// this request is open; then accepts it. False when the dialog did not open.</summary>
+        public bool AcceptRequestFromTray(string cid)
+        {
+            AddUserToFriendRequest f = null;
+            for (int i = 0; i < 5 && f == null; i++)
+            {
+                OnUi(mh => typeof(MainHome).GetMethod("MainMdiIcon_MouseClick", Any).Invoke(mh, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) }));
+                f = Opened<AddUserToFriendRequest>(r => r.Name == cid);
+            }
+            if (f == null) return false;
+            ComboBox groups = (ComboBox)Field(f, "txtUserWorkGroup");
+            for (int i = 0; i < 100 && OnUi(mh => groups.SelectedValue) == null; i++) Thread.Sleep(100);
+            OnUi(mh => typeof(AddUserToFriendRequest).GetMethod("BtnOk_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty }));
+            return true;
+        }
+
+        /// <summary>Selects a node of the contact tree (a user, or a group by its id; null: leaves it), clicks a menu item and
+        /// describes the window it opened, which is then closed; null when none opened.</summary>
+        public string Opens(string item, string select = null)
+        {
+            Form[] before = OnUi(mh =>
+            {
+                if (select != null) ((TreeView)Field(mh, "TreeFriendList")).SelectedNode = mh.FindTreeNode(select, 1) ?? mh.FindTreeNode(select, 0);
+                return Application.OpenForms.Cast<Form>().ToArray();
+            });
+            Click(item);
+            Form f = Opened<Form>(x => !before.Contains(x) && x.Visible);
+            if (f == null) return null;
+            Thread.Sleep(1000);
+            return OnUi(mh =>
+            {
+                string d = f.GetType().Name;
+                if (f is UserInfoForm) d += " " + ((UserInfoForm)f).Stn._UserNo + " page " + ((UserInfoForm)f).SelectedIndex;
+                if (f is MsgForm) d += " " + ((MsgForm)f).Stn._UserNo;
+                if (f is GroupSendForm) d += " " + string.Join(",", ((ListView)Field(f, "listSelectItems")).Items.Cast<ListViewItem>().Select(x => x.Name).OrderBy(x => x));
+                f.Close();
+                return d;
+            });
+        }
+
+        /// <summary>Selects a group of the contact tree and clicks its 群发: in the bulk-send window that opens, types the text
+        /// and clicks send. Returns the users the window listed.</summary>
+        public string[] BulkSendToGroup(string groupId, string text)
+        {
+            OnUi(mh => ((TreeView)Field(mh, "TreeFriendList")).SelectedNode = mh.FindTreeNode(groupId, 0));
+            Click("群发联系人分组ToolStripMenuItem");
+            GroupSendForm f = Opened<GroupSendForm>(x => true);
+            if (f == null) return new string[0];
+            return OnUi(mh =>
+            {
+                string[] listed = ((ListView)Field(f, "listSelectItems")).Items.Cast<ListViewItem>().Select(x => x.Name).ToArray();
+                ((TextBox)Field(f, "txtMsg")).Text = text;
+                typeof(GroupSendForm).GetMethod("BtnLogin_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
+                return listed;
+            });
+        }
+
+        /// <summary>Reloads one contact group from the server, as accepting a contact does.</summary>
+        public void RefreshGroup(string groupId)
+        {
+            Main.RefreshFriendGroupUserList(groupId);
+        }
+
+        /// <summary>The announcement window as the left bar's button opens it: the announcement ids it lists.</summary>
+        public string[] Announcements()
+        {
+            OnUi(mh => typeof(MainHome).GetMethod("btn_Notify_MouseClick", Any).Invoke(mh, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) }));
+            NotifyForm f = Opened<NotifyForm>(x => true);
+            return OnUi(mh => { string[] ids = ((ListView)Field(f, "_List")).Items.Cast<ListViewItem>().Select(x => x.Name).ToArray(); f.Close(); return ids; });
+        }
+
+        public bool Checked(string item)
+        {
+            return OnUi(mh => ((ToolStripMenuItem)Field(mh, item)).Checked);
+        }
+
+        /// <summary>Row height of the contact tree (small icons 25, large 32).</summary>
+        public int ContactRowHeight()
+        {
+            return OnUi(mh => ((TreeView)Field(mh, "TreeFriendList")).ItemHeight);
         }
 
         public void Exit()
@@ -616,6 +720,103 @@ namespace SelnoRex.Tests
                 b.Send("NOTI", "srxb", "{srxa}", "srxn1", "0");
                 Assert.True(Wait(() => a.NoticePopups().Contains("srx notice")), "no notice pop-up");
             }
+        }
+
+        static void AddUser(string user, string name)
+        {
+            SubServerProcess.Sql("selnorex_user", "Delete From UserList Where UserNo=@p0", user);
+            SubServerProcess.Sql("selnorex_user", "Delete From UserFriendList Where UserNo=@p0 Or FriendId=@p0", user);
+            SubServerProcess.Sql("selnorex_user", "Insert Into UserList (UserId,UserNo,UserPass,UserTName,UserSex,UserAge,UserZW,UserState,UserLevel,UserRole,UserDetail) Values (@p0,@p0,@p1,@p2,1,30,'',1,'5','Users','')",
+                user, CysabexStudioClass.CysabexJM.MD5String(ClientServerStack.Pass, true), name);
+        }
+
+        static string Text(SelnoRex_Msg_Sturct m)
+        {
+            return ((SelnoRex_UserMsg_Sturct)SelnoRex_Standard_Class.BytesToObject(m.Detail)).Detail;
+        }
+
+        [Fact]
+        public void ContactRequest_NoticePopup_TrayOpensTheRequest_AcceptedIntoBothLists()
+        {
+            ClientProbe a = F.Alice;
+            AddUser("srxf", "Srx Fred");
+            SubServerProcess.Sql("selnorex_msg", "Delete From AddFriendRequest Where UserNo='srxf'");
+            SubServerProcess.Sql("selnorex_msg", "Insert Into AddFriendRequest (Cid,CDetail,CRemarkName,CFriendGroupId,UserNo,ToUserNo,CState,CFinish,CCreateTime) Values ('srxq1','hi','Alice','MyFriendsrxf','srxf','srxa',0,0,@p0)", DateTime.Now);
+            using (SubClient f = SubClient.SignOn("srxf", "MAC-F"))
+            {
+                f.Send("UADD", "srxf", "srxa", null, null, "srxq1");
+                Assert.True(Wait(() => a.MsgPopups().Contains("请求设为联系人")), "no notice pop-up");
+                Assert.True(a.AcceptRequestFromTray("srxq1"), "the tray opened no request dialog");
+                f.Expect("UAAD", m => m.Id == "srxq1" && Encoding.UTF8.GetString(m.Detail) == "1", 20000);
+                Assert.Equal(2, SubServerProcess.Rows("selnorex_user", "Select UserNo From UserFriendList Where (UserNo='srxa' And FriendId='srxf') Or (UserNo='srxf' And FriendId='srxa')").Rows.Count);
+                Assert.True(Wait(() => a.FriendGroupOf("srxf") != null), "srxf not in srxa's contacts");
+            }
+        }
+
+        [Fact]
+        public void BulkSend_OnAContactGroup_ListsItsMembers_AndReachesEach()
+        {
+            ClientProbe a = F.Alice;
+            AddUser("srxg", "Srx Gina");
+            SubServerProcess.Sql("selnorex_user", "Insert Into UserFriendList (cid,UserNo,FriendId,FriendGroupId,FriendRemarkName,OnlinePrompt,StopMessage) Values ('srxag','srxa','srxg','MyFriendsrxa','',1,0)");
+            a.RefreshGroup("MyFriendsrxa");
+            Assert.True(Wait(() => a.FriendGroupOf("srxg") == "MyFriendsrxa"));
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            using (SubClient g = SubClient.SignOn("srxg", "MAC-G"))
+            {
+                string[] listed = a.BulkSendToGroup("MyFriendsrxa", "to the group");
+                Assert.Contains("srxb", listed);
+                Assert.Contains("srxg", listed);
+                Assert.Contains("to the group", Text(b.Expect("UMSG", x => x.UserNo == "srxa", 15000)));
+                Assert.Contains("to the group", Text(g.Expect("UMSG", x => x.UserNo == "srxa", 15000)));
+            }
+        }
+
+        [Fact]
+        public void Announcements_WindowListsTheUsersAndThePublicOnes()
+        {
+            ClientProbe a = F.Alice;
+            SubServerProcess.Sql("selnorex_msg", "Delete From NotifyTable Where NotifyId In ('srxn2','srxn3')");
+            SubServerProcess.Sql("selnorex_msg", "Insert Into NotifyTable (NotifyId,NotifyTitle,NotifyDetail,NotifyFiles,NotifyTo,NotifyType,NotifyDateTime,NotifyAddrss,NotifySender,NotifyForce,NotifyReaderList) Values ('srxn2','to alice',@p0,'','{srxa}',0,@p1,'','srxb',0,''),('srxn3','to all',@p0,'','',2,@p1,'','srxb',0,'')",
+                Encoding.UTF8.GetBytes("body"), DateTime.Now);
+            string[] listed = a.Announcements();
+            Assert.Contains("srxn2", listed);
+            Assert.Contains("srxn3", listed);
+        }
+
+        [Fact]
+        public void MainWindowMenus_ItemsOpenWhatTheyName()
+        {
+            ClientProbe a = F.Alice;
+            // own profile (settings menu, tray menu, short menu) and its password page
+            Assert.Equal("UserInfoForm srxa page 0", a.Opens("个人资料设置ToolStripMenuItem"));
+            Assert.Equal("UserInfoForm srxa page 0", a.Opens("个人资料ToolStripMenuItem"));
+            Assert.Equal("UserInfoForm srxa page 2", a.Opens("修改密码ToolStripMenuItem"));
+            // a contact's menu: its messages, bulk send to it
+            Assert.Equal("MsgForm srxb", a.Opens("查看聊天记录ToolStripMenuItem", "srxb"));
+            Assert.Equal("GroupSendForm srxb", a.Opens("sendfiledown4", "srxb"));
+            // find / add contact, shared disk
+            Assert.Equal("FindUserForm", a.Opens("查找添加联系人ToolStripMenuItem"));
+            Assert.Equal("UserShareFolderCenter", a.Opens("共享网盘ToolStripMenuItem1"));
+        }
+
+        [Fact]
+        public void SettingsOptions_ToggleAndWhatReadsThemFollows()
+        {
+            ClientProbe a = F.Alice;
+            // notices, sound and saving are on, small icons off, until the user changes them
+            Assert.True(a.Checked("使用提示小窗口ToolStripMenuItem") && a.Checked("有消息时播放声音ToolStripMenuItem") && a.Checked("保存聊天记录ToolStripMenuItem"));
+            Assert.Equal(32, a.ContactRowHeight());
+            a.Click("使用小图标ToolStripMenuItem");
+            Assert.True(Wait(() => a.ContactRowHeight() == 25), "small icons");
+            Assert.True(a.Checked("toolStripMenuItem1"), "the group menu's item follows");
+            a.Click("toolStripMenuItem1");
+            Assert.True(Wait(() => a.ContactRowHeight() == 32), "large icons");
+            Assert.False(a.Checked("使用小图标ToolStripMenuItem"));
+            a.Click("使用提示小窗口ToolStripMenuItem");
+            Assert.True(Wait(() => !a.Checked("使用提示小窗口ToolStripMenuItem")));
+            a.Click("使用提示小窗口ToolStripMenuItem");
+            Assert.True(Wait(() => a.Checked("使用提示小窗口ToolStripMenuItem")));
         }
     }
 }

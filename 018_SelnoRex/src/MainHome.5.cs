@@ -395,6 +395,15 @@ namespace SelnoRex
             
             ShowUserInfoWindows(TreeFriendList.SelectedNode as CysabexUserTreeNode);
         }
+        private void 查看聊天记录ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            CysabexUserTreeNode stn = TreeFriendList.SelectedNode as CysabexUserTreeNode;
+            if (stn == null || stn._TreeType != (int)ClientStaticDataClass.TreeTypes.UserNode)
+            {
+                return;
+            }
+            OpenShowMsgForm(stn);
+        }
         private void 加入黑名单ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try

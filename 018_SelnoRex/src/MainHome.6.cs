@@ -214,6 +214,51 @@ namespace SelnoRex
             {
             }
         }
+
+        private void toolStripMenuItem43_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                CysabexUserTreeNode SNode = treeLastLinkList.SelectedNode as CysabexUserTreeNode;
+                msgGroupControl.MultiChat_Create(SNode);
+            }
+            catch
+            {
+            }
+        }
+
+        //群发
+        private void sendfiledown4_Click(object sender, EventArgs e)
+        {
+            OpenGroupSendForm(TreeFriendList.SelectedNode as CysabexUserTreeNode);
+        }
+        private void 群发在线人员toolStripMenuItemaa_Click(object sender, EventArgs e)
+        {
+            OpenGroupSendForm(treeCompanyList.SelectedNode as CysabexUserTreeNode);
+        }
+        private void 群发联系人分组ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            CysabexUserTreeNode SNode = TreeFriendList.SelectedNode as CysabexUserTreeNode;
+            if (SNode == null)
+            {
+                return;
+            }
+            List<CysabexUserTreeNode> OutUserNodeList = new List<CysabexUserTreeNode>();
+            GetFriendGroupAllUserList(SNode, OutUserNodeList);
+            OpenGroupSendForm(OutUserNodeList.ToArray());
+        }
+        private void OpenGroupSendForm(params CysabexUserTreeNode[] UserNodeList)
+        {
+            if (!ClientStaticDataClass.ServerOnline || UserNodeList.Length == 0 || UserNodeList[0] == null)
+            {
+                return;
+            }
+            GroupSendForm GSF = new GroupSendForm();
+            GSF.MT = this;
+            GSF._SelectedUserList = UserNodeList;
+            GSF.ShowDialog();
+            GSF.Dispose();
+        }
         #endregion
 
         //远程协助消息处理方法

@@ -788,7 +788,7 @@ namespace SelnoRex
         }
 
         /// <summary>
-        /// 托盘单击：有未读消息时打开消息窗口，否则显示主窗口
+        /// 托盘单击：有未读消息时打开消息窗口（联系人请求打开请求窗口），否则显示主窗口
         /// </summary>
         private void ShowFormOrShowMsg()
         {
@@ -804,6 +804,17 @@ namespace SelnoRex
                 {
                     FlashMdiIcon_Stop();
                 }
+            }
+            if (stn != null && stn._TreeType == 4)
+            {
+                // 联系人请求及其回复：与提示窗口中的一行相同（3 请求 / 4 回复）
+                MsgRsItem item = new MsgRsItem();
+                item.MT = this;
+                item._SuTreeNode = stn;
+                item._ShowText = stn.Text;
+                item._MsgType = ((SelnoRex_Msg_Sturct)stn._OtherData1).DataHead == "UADD" ? 3 : 4;
+                item.ShowMsg();
+                return;
             }
             if (stn != null)
             {
@@ -860,6 +871,36 @@ namespace SelnoRex
         {
             SystemConfig.SaveConfig("AutoRecvFiles", (!ClientStaticDataClass.AutoRecvFiles).ToString());
             LoadSystemConfig();
+        }
+
+        void 个人资料ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ShowUserInfoWindows(ClientStaticDataClass.UserNode);
+        }
+
+        void 修改密码ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            // 资料窗口的第 3 页为修改密码
+            ShowUserInfoWindows(ClientStaticDataClass.UserNode, 2);
+        }
+
+        void 查看未读信息ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            ShowFormOrShowMsg();
+        }
+
+        /// <summary>
+        /// 设置菜单与分组菜单中的同一选项保持一致
+        /// </summary>
+        void 使用小图标ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            使用小图标ToolStripMenuItem.Checked = toolStripMenuItem1.Checked = ((ToolStripMenuItem)sender).Checked;
+            SetFreeFriendListUserIcon();
+        }
+
+        void 显示用户形象面板ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            显示用户形象面板ToolStripMenuItem.Checked = toolStripMenuItem3.Checked = ((ToolStripMenuItem)sender).Checked;
         }
 
         void 注销登录ToolStripMenuItem_Click(object sender, EventArgs e)

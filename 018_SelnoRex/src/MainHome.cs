@@ -54,6 +54,28 @@ namespace SelnoRex
         }
 
         /// <summary>
+        /// 共享网盘菜单选项
+        /// </summary>
+        void 共享网盘ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            btn_UserShareDir_MouseClick(sender, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+        }
+
+        /// <summary>
+        /// 计算器菜单选项
+        /// </summary>
+        void 计算器ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Process.Start("calc.exe");
+            }
+            catch
+            {
+            }
+        }
+
+        /// <summary>
         /// 日程安排菜单选项
         /// </summary>
         void 日程安排ToolStripMenuItem_Click(object sender, EventArgs e)
