@@ -54,6 +54,9 @@ namespace SelnoRex.Tests
             SubServerProcess.Sql(u, "Insert Into UserFriendList (cid,UserNo,FriendId,FriendGroupId,FriendRemarkName,OnlinePrompt,StopMessage) Values ('srxab','srxa','srxb','MyFriendsrxa','',1,0),('srxba','srxb','srxa','MyFriendsrxb','',1,0)");
             SubServerProcess.Sql(u, "Insert Into WorkGroupUserList (WId,UserNo,WorkGroupId) Values ('wgu-srxa','srxa','wg0001'),('wgu-srxb','srxb','wg0001')");
             SubServerProcess.Sql("selnorex_msg", "Delete From AddFriendRequest Where ToUserNo In ('srxa','srxb')");
+            // role items the menus check (other classes' tests remove them); the client reads them on first use
+            SubServerProcess.Sql(u, "Delete From RoleTableItem Where RoleId='Users' And RoleItemName In ('群发','共享目录')");
+            SubServerProcess.Sql(u, "Insert Into RoleTableItem (RoleId,RoleItemName,RoleItemValue) Values ('Users','群发','True'),('Users','共享目录','True')");
         }
 
         public ClientServerStack()
@@ -228,7 +231,10 @@ namespace SelnoRex.Tests
         {
             MainHome mh = Main;
             if (mh == null) return default(T);
-            return (T)mh.Invoke(new Func<T>(() => f(mh)));
+            // a window thread that stays blocked fails the test instead of hanging the run
+            IAsyncResult r = mh.BeginInvoke(new Func<T>(() => f(mh)));
+            if (!r.AsyncWaitHandle.WaitOne(60000)) throw new TimeoutException("the client's window thread did not answer; windows: " + Windows());
+            return (T)mh.EndInvoke(r);
         }
 
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
@@ -236,6 +242,12 @@ namespace SelnoRex.Tests
         static object Field(object o, string name)
         {
             return o.GetType().GetField(name, Any).GetValue(o);
+        }
+
+        static string Windows()
+        {
+            try { return string.Join(" | ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " '" + f.Text + "'")); }
+            catch (Exception e) { return e.Message; }
         }
 
         static T Opened<T>(Func<T, bool> match) where T : Form
@@ -764,6 +776,7 @@ namespace SelnoRex.Tests
             using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
             using (SubClient g = SubClient.SignOn("srxg", "MAC-G"))
             {
+                Assert.True(Wait(() => a.FriendState("srxb") == 1 && a.FriendState("srxg") == 1), "online");
                 string[] listed = a.BulkSendToGroup("MyFriendsrxa", "to the group");
                 Assert.Contains("srxb", listed);
                 Assert.Contains("srxg", listed);
