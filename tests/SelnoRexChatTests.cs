@@ -7,75 +7,13 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using BelreRio;
-using HarmonyLib;
 using Xunit;
 
 namespace SelnoRex.Tests
 {
     /// <summary>
-    /// Mono's WebBrowser has no engine here, so the chat boxes (BririTo.CysabexSuperBoxPro) have no document. These
-    /// patches stand in for the document reads the send path makes (text, html, image sources of what was typed) and
-    /// record the html each box is handed to show.
-    /// </summary>
-    public static class ChatBoxDom
-    {
-        public static readonly Dictionary<WebBrowser, string> Typed = new Dictionary<WebBrowser, string>();
-        public static readonly List<KeyValuePair<WebBrowser, string>> Shown = new List<KeyValuePair<WebBrowser, string>>();
-        static Harmony _h;
-
-        public static void Patch()
-        {
-            if (_h != null) return;
-            _h = new Harmony("SelnoRex.Tests.ChatBoxDom");
-            Type t = typeof(BririTo.CysabexSuperBoxPro);
-            _h.Patch(AccessTools.PropertyGetter(t, "BodyInnerText"), new HarmonyMethod(typeof(ChatBoxDom), "Text"));
-            _h.Patch(AccessTools.Method(t, "bodyHtml"), new HarmonyMethod(typeof(ChatBoxDom), "Html"));
-            _h.Patch(AccessTools.Method(t, "CysabexGetImages"), new HarmonyMethod(typeof(ChatBoxDom), "Images"));
-            _h.Patch(AccessTools.Method(t, "CysabexReset"), new HarmonyMethod(typeof(ChatBoxDom), "Reset"));
-            _h.Patch(AccessTools.Method(t, "CysabexAppendHTML"), new HarmonyMethod(typeof(ChatBoxDom), "Append"));
-        }
-
-        static bool Text(WebBrowser __instance, ref string __result)
-        {
-            string h;
-            if (!Typed.TryGetValue(__instance, out h)) return true;
-            __result = System.Text.RegularExpressions.Regex.Replace(h, "<[^>]*>", "");
-            return false;
-        }
-
-        static bool Html(WebBrowser __instance, ref string __result)
-        {
-            return !Typed.TryGetValue(__instance, out __result);
-        }
-
-        static bool Images(WebBrowser __instance, ref string[] __result)
-        {
-            string h;
-            if (!Typed.TryGetValue(__instance, out h)) return true;
-            __result = System.Text.RegularExpressions.Regex.Matches(h, "src='([^']*)'").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value).ToArray();
-            return false;
-        }
-
-        static void Reset(WebBrowser __instance)
-        {
-            Typed.Remove(__instance);
-        }
-
-        static bool Append(WebBrowser __instance, string insText)
-        {
-            lock (Shown) Shown.Add(new KeyValuePair<WebBrowser, string>(__instance, insText));
-            return false;
-        }
-
-        public static string[] ShownIn(WebBrowser box)
-        {
-            lock (Shown) return Shown.Where(p => p.Key == box).Select(p => p.Value).ToArray();
-        }
-    }
-
-    /// <summary>
-    /// Runs in the signed-on client's AppDomain (srxa) and works its chat windows. Mono's WebBrowser has no engine here,
-    /// so the chat box never raises DocumentCompleted; Loaded() raises it the way the browser would.
+    /// Runs in the signed-on client's AppDomain (srxa) and works its chat windows: types into their input boxes and reads
+    /// their display boxes through the WebBrowser (on the engine stand-in stubs/mono-webkit).
     /// </summary>
     public class ChatProbe : MarshalByRefObject
     {
@@ -141,37 +79,95 @@ namespace SelnoRex.Tests
             return f != null && !f.IsDisposed && OnUi(f, () => f.Visible);
         }
 
-        /// <summary>Raises the chat box's DocumentCompleted, as a browser does once its page has loaded.</summary>
+        /// <summary>Waits until both boxes of the window have loaded their page (DocumentCompleted).</summary>
+        static void Loaded(Form f)
+        {
+            foreach (string box in new[] { "ShowBox", "InputBox" })
+            {
+                BririTo.CysabexSuperBoxPro b = (BririTo.CysabexSuperBoxPro)Field(f, box);
+                if (!Wait(() => OnUi(f, () => b.IsFinish), v => v)) throw new TimeoutException(box + " did not load");
+            }
+        }
+
         public void Loaded(string user)
         {
-            MsgForm f = Chat(user);
-            WebBrowser box = (WebBrowser)Field(f, "ShowBox");
-            OnUi(f, () => typeof(WebBrowser).GetMethod("OnDocumentCompleted", Any).Invoke(box, new object[] { new WebBrowserDocumentCompletedEventArgs(new Uri("about:blank")) }));
+            Loaded(Chat(user));
         }
 
         /// <summary>Opens the chat window as a double click on the contact does, and lets its boxes finish loading.</summary>
         public void Open(string user)
         {
-            ChatBoxDom.Patch();
             OnUi(Main, () => { Node(user).OpenUserMsg_Form(Main); return 0; });
             Loaded(user);
         }
 
-        /// <summary>Types this html into the input box and clicks the send button.</summary>
-        public void Send(string user, string html)
+        static readonly MethodInfo KeyPress = typeof(Control).GetMethod("OnKeyPress", Any), PreviewKey = typeof(Control).GetMethod("OnPreviewKeyDown", Any),
+            KeyDown = typeof(Control).GetMethod("OnKeyDown", Any), MouseDown = typeof(Control).GetMethod("OnMouseDown", Any), MouseClick = typeof(Control).GetMethod("OnMouseClick", Any);
+
+        /// <summary>Types text into the window's input box key by key, then presses the key, if any (on the window's thread).</summary>
+        static void TypeKeys(Form f, string text, Keys key = Keys.None)
         {
-            MsgForm f = Chat(user);
+            WebBrowser input = (WebBrowser)Field(f, "InputBox");
             OnUi(f, () =>
             {
-                ChatBoxDom.Typed[(WebBrowser)Field(f, "InputBox")] = html;
+                foreach (char c in text) KeyPress.Invoke(input, new object[] { new KeyPressEventArgs(c) });
+                if (key == Keys.None) return 0;
+                PreviewKey.Invoke(input, new object[] { new PreviewKeyDownEventArgs(key) });
+                return KeyDown.Invoke(input, new object[] { new KeyEventArgs(key) });
+            });
+        }
+
+        /// <summary>Types text (and puts in a picture, as the picture button does) into the input box and clicks the send button.</summary>
+        public void Send(string user, string text, string picture = null)
+        {
+            MsgForm f = Chat(user);
+            TypeKeys(f, text);
+            OnUi(f, () =>
+            {
+                if (picture != null) ((BririTo.CysabexSuperBoxPro)Field(f, "InputBox")).CysabexInsertImage(picture);
                 return typeof(MsgForm).GetMethod("btn_Send_Msg_MouseClick", Any).Invoke(f, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
             });
         }
 
-        /// <summary>The html the chat window handed to its display box.</summary>
+        /// <summary>Types text into the input box and sends it with Ctrl+Enter (the default of SendMsgKeys).</summary>
+        public void Write(string user, string text)
+        {
+            TypeKeys(Chat(user), text, Keys.Control | Keys.Enter);
+        }
+
+        /// <summary>The html of the display box's body.</summary>
+        static string[] Shown(Form f)
+        {
+            WebBrowser box = (WebBrowser)Field(f, "ShowBox");
+            return new[] { OnUi(f, () => box.Document.Body.InnerHtml) };
+        }
+
         public string[] Shown(string user)
         {
-            return ChatBoxDom.ShownIn((WebBrowser)Field(Chat(user), "ShowBox"));
+            return Shown(Chat(user));
+        }
+
+        /// <summary>A left click in the display box where it shows the element with this id.</summary>
+        public void ClickShown(string user, string id)
+        {
+            MsgForm f = Chat(user);
+            WebBrowser box = (WebBrowser)Field(f, "ShowBox");
+            OnUi(f, () =>
+            {
+                System.Drawing.Rectangle r = box.Document.GetElementById(id).OffsetRectangle;
+                MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2 - box.Document.Body.ScrollTop, 0);
+                MouseDown.Invoke(box, new object[] { e });
+                return MouseClick.Invoke(box, new object[] { e });
+            });
+        }
+
+        /// <summary>Clicks the item of the message menu (that a recall mark opens) with this text.</summary>
+        public void MessageMenu(string user, string item)
+        {
+            MsgForm f = Chat(user);
+            ContextMenuStrip m = (ContextMenuStrip)Field(f, "menu_Msg");
+            if (!Wait(() => OnUi(f, () => m.Visible), v => v)) throw new TimeoutException("no message menu");
+            OnUi(f, () => { m.Items.Cast<ToolStripItem>().First(i => i.Name.StartsWith(item)).PerformClick(); return 0; });
         }
 
         // ---- group chat ----
@@ -229,10 +225,8 @@ namespace SelnoRex.Tests
         /// <summary>Opens the group's window (as a double click in the list does) and lets its boxes finish loading.</summary>
         public void OpenGroup(string id)
         {
-            ChatBoxDom.Patch();
             OnUi(Main, () => { Groups.OpenMsgForm(id); return 0; });
-            MsgGroupForm f = GroupChat(id);
-            OnUi(f, () => typeof(WebBrowser).GetMethod("OnDocumentCompleted", Any).Invoke(Field(f, "ShowBox"), new object[] { new WebBrowserDocumentCompletedEventArgs(new Uri("about:blank")) }));
+            Loaded(GroupChat(id));
         }
 
         /// <summary>A contact dropped onto the member list.</summary>
@@ -258,19 +252,18 @@ namespace SelnoRex.Tests
         public void MentionAndSend(string id, string user, string text)
         {
             MsgGroupForm f = GroupChat(id);
-            WebBrowser input = (WebBrowser)Field(f, "InputBox");
             OnUi(f, () =>
             {
                 SelectMember(f, user);
-                typeof(MsgGroupForm).GetMethod("TaToolStripMenuItem_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
-                ChatBoxDom.Typed[input] = string.Join("", ChatBoxDom.ShownIn(input)) + text;
-                return typeof(MsgGroupForm).GetMethod("btn_Send_Msg_MouseClick", Any).Invoke(f, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                return typeof(MsgGroupForm).GetMethod("TaToolStripMenuItem_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
             });
+            TypeKeys(f, text);
+            OnUi(f, () => typeof(MsgGroupForm).GetMethod("btn_Send_Msg_MouseClick", Any).Invoke(f, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) }));
         }
 
         public string[] GroupShown(string id)
         {
-            return ChatBoxDom.ShownIn((WebBrowser)Field(GroupChat(id), "ShowBox"));
+            return Shown(GroupChat(id));
         }
 
         /// <summary>The member menu's "remove from group", confirmed.</summary>
@@ -596,8 +589,6 @@ namespace SelnoRex.Tests
             get
             {
                 ClientProbe p = F.Alice;
-                // ChatBoxDom patches in the client's AppDomain, which loads from the client folder
-                System.IO.File.Copy(typeof(Harmony).Assembly.Location, System.IO.Path.Combine(F.Stack.ClientDir, "0Harmony.dll"), true);
                 ChatProbe a = (ChatProbe)F.A.Domain.CreateInstanceAndUnwrap(typeof(ChatProbe).Assembly.FullName, typeof(ChatProbe).FullName);
                 Assert.True(a.Settled(), "the client's sign-on loading did not end");
                 return a;
@@ -647,7 +638,7 @@ namespace SelnoRex.Tests
             using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
             {
                 a.Open("srxb");
-                a.Send("srxb", "look <img src='file:///" + img + "'>");
+                a.Send("srxb", "look ", img);
                 SelnoRex_Msg_Sturct m = b.Expect("UMSG", x => x.UserNo == "srxa", 10000);
                 SelnoRex_UserMsg_Sturct um = (SelnoRex_UserMsg_Sturct)SelnoRex_Standard_Class.BytesToObject(m.Detail);
                 Assert.Contains("look", um.Detail);
@@ -663,8 +654,31 @@ namespace SelnoRex.Tests
                 b.Expect("URDM", x => x.Id == id, 10000);
                 string shown = null;
                 Assert.True(Wait(() => (shown = a.Shown("srxb").FirstOrDefault(h => h.Contains(id))) != null), "not shown");
-                string local = System.Text.RegularExpressions.Regex.Match(shown, "src='file:///([^']*)'").Groups[1].Value;
+                string local = System.Text.RegularExpressions.Regex.Match(shown.Substring(shown.IndexOf(id)), "src='file:///([^']*)'").Groups[1].Value;
                 Assert.Equal(bytes, System.IO.File.ReadAllBytes(local));
+                a.Close("srxb");
+            }
+        }
+
+        [Fact]
+        public void OneToOne_TwoTypedMessagesSent_RecallMarkClicked()
+        {
+            ChatProbe a = A;
+            using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
+            {
+                a.Open("srxb");
+                string[] ids = new string[2];
+                for (int i = 0; i < 2; i++)
+                {
+                    a.Write("srxb", "typed " + i);
+                    ids[i] = b.Expect("UMSG", x => x.UserNo == "srxa" && ((SelnoRex_UserMsg_Sturct)SelnoRex_Standard_Class.BytesToObject(x.Detail)).Detail.Contains("typed " + i), 10000).Id;
+                }
+                Assert.True(Wait(() => a.Shown("srxb")[0].Contains("typed 0") && a.Shown("srxb")[0].Contains("typed 1")), "not both shown");
+                a.ClickShown("srxb", "img_" + ids[1]);
+                a.MessageMenu("srxb", "撤回消息");
+                b.Expect("UBAM", m => m.Id == ids[1], 10000);
+                Assert.True(Wait(() => !a.Shown("srxb")[0].Contains("typed 1")), "recalled message still shown");
+                Assert.Contains("typed 0", a.Shown("srxb")[0]);
                 a.Close("srxb");
             }
         }

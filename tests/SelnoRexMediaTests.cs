@@ -8,7 +8,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using HarmonyLib;
 using Xunit;
 
 namespace SelnoRex.Tests
@@ -146,36 +145,17 @@ namespace SelnoRex.Tests
             return (bool)Main.Invoke(new Func<bool>(() => Application.OpenForms.Cast<Form>().Any(f => f.GetType().Name == type)));
         }
 
-        static readonly List<string> _Inserted = new List<string>();
-        // object, not Harmony: other fixtures use this probe in clients without 0Harmony.dll
-        static object _h;
-
-        static bool InsertImage(string ImagePath, int _Width, int _Height)
+        /// <summary>Images in the input box of the chat window with peer (their paths).</summary>
+        public string[] Inserted(string peer)
         {
-            lock (_Inserted) _Inserted.Add(ImagePath);
-            return false;
-        }
-
-        /// <summary>
-        /// Images put into the input box of a chat window (paths). Mono's WebBrowser has no engine here, so the box has no
-        /// document to insert into: CysabexInsertImage is patched to note the path instead.
-        /// </summary>
-        public string[] Inserted()
-        {
-            if (_h == null)
-            {
-                Harmony h = new Harmony("SelnoRex.Tests.MediaProbe");
-                h.Patch(AccessTools.Method(ClientType("BririTo.CysabexSuperBoxPro"), "CysabexInsertImage", new[] { typeof(string), typeof(int), typeof(int) }),
-                    new HarmonyMethod(typeof(MediaProbe), "InsertImage"));
-                _h = h;
-            }
-            lock (_Inserted) return _Inserted.ToArray();
+            return (string[])Main.Invoke(new Func<string[]>(() => ((WebBrowser)Resolve(Form(peer), "InputBox")).Document.Images.Cast<HtmlElement>()
+                .Select(i => i.GetAttribute("src").Substring("file:///".Length)).ToArray()));
         }
 
         /// <summary>Waits until the chat window with peer is open and its Load has given its panels MT/Stn.</summary>
         public void EnsureLoaded(string peer)
         {
-            for (int i = 0; i < 100 && Get(peer, "panl_remote.Stn") == null; i++) Thread.Sleep(200);
+            for (int i = 0; i < 100 && (Get(peer, "panl_remote.Stn") == null || !true.Equals(Get(peer, "InputBox.IsFinish"))); i++) Thread.Sleep(200);
         }
 
         public object Get(string peer, string path)
@@ -259,8 +239,6 @@ namespace SelnoRex.Tests
                 Path.GetFileName(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))), "net48"));
             Process.Start("mono-service", "-l:" + RelayLock + " -d:" + r + " " + Path.Combine(r, "ValriLinService.exe")).WaitForExit();
             Assert.True(MainServerProcess.WaitFor(() => MainServerProcess.Listening(9670), 30), "relay did not start");
-            // MediaProbe patches in the client's AppDomain, which loads from the client folder
-            File.Copy(typeof(Harmony).Assembly.Location, Path.Combine(Stack.ClientDir, "0Harmony.dll"), true);
             A = new MediaClient(Stack.ClientDir, "srxa");
             B = new MediaClient(Stack.ClientDir, "srxb");
             Thread.Sleep(3000);
@@ -408,9 +386,9 @@ namespace SelnoRex.Tests
         [Fact]
         public void ScreenCapture_IntoTheMessage()
         {
-            int before = A.Inserted().Length;
+            int before = A.Inserted("srxb").Length;
             A.Run("srxb", "", "屏幕截图ToolStripMenuItem_Click");
-            string[] now = A.Inserted();
+            string[] now = A.Inserted("srxb");
             Assert.Equal(before + 1, now.Length);
             Assert.Equal(new Size(320, 200), ImageSize(now.Last()));
         }
@@ -420,12 +398,12 @@ namespace SelnoRex.Tests
         {
             string img = Path.Combine(Path.GetTempPath(), "srxdraw" + Guid.NewGuid().ToString("N") + ".jpg");
             using (Bitmap b = new Bitmap(64, 48)) b.Save(img, System.Drawing.Imaging.ImageFormat.Jpeg);
-            int before = A.Inserted().Length;
+            int before = A.Inserted("srxb").Length;
             A.Run("srxb", "", "ShowBox_OnDrawingImage", "file:///" + img, false);
             Assert.True(Wait(() => A.FormOpen("DrawingImagePanel")), "drawing board not shown");
             A.Run("form:DrawingImagePanel", "", "btn_Ok_LinkClicked");
-            Assert.True(Wait(() => A.Inserted().Length == before + 1), "nothing inserted");
-            Assert.True(File.Exists(A.Inserted().Last()));
+            Assert.True(Wait(() => A.Inserted("srxb").Length == before + 1), "nothing inserted");
+            Assert.True(File.Exists(A.Inserted("srxb").Last()));
             File.Delete(img);
         }
     }

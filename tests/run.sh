@@ -5,6 +5,8 @@
 # LordaRaTests, too: its file server's transfers need pool threads, which earlier classes' servers keep busy (a closed
 # connection holds one for 25 s).
 cd "$(dirname "$0")/.."
+# the WebBrowser's engine: the stand-in stubs/mono-webkit (mono-webkit.dll beside the client and the tests)
+export MONO_BROWSER_ENGINE=webkit
 own="LordaRaTests SelnoRexClientTests SelnoRexChatTests SelnoRexFilesTests SelnoRexMediaTests ClientPluginHostTests SelnoRexFileSendTests"
 rest=""
 for c in $own; do rest="$rest&FullyQualifiedName!~SelnoRex.Tests.$c."; done
