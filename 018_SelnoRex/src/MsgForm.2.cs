@@ -286,7 +286,7 @@ namespace SelnoRex
                         DoSendCallBackMsg(msg.ID);
                     }
                 }
-                html.Append("<span style='MARGIN-LEFT: 10px;'>" + ClientStaticDataClass.RemoveCommandStr(msg.Detail).Replace("CysabexStudioFaceImagesReplace2008", ClientStaticDataClass.GetSelnoRexDefaltFaceFolder + "\\") + "</span>");
+                html.Append("<span style='MARGIN-LEFT: 10px;'>" + ClientStaticDataClass.RemoveCommandStr(msg.Detail).Replace("CysabexStudioFaceImagesReplace2008", ClientStaticDataClass.GetSelnoRexDefaltFaceFolder + "/") + "</span>");
                 html.Append("</div>");
                 ShowMsgToShowBox(html.ToString(), false);
             }

@@ -650,7 +650,7 @@ namespace SelnoRex
                 }
                 string detailHtml = ClientStaticDataClass.RemoveCommandStr(msg.Detail ?? "");
                 strmsg.Append("<span style='MARGIN-LEFT: 10px;'>" + detailHtml
-                               .Replace("CysabexStudioFaceImagesReplace2008", ClientStaticDataClass.GetSelnoRexDefaltFaceFolder + "\\") + "</span>");
+                               .Replace("CysabexStudioFaceImagesReplace2008", ClientStaticDataClass.GetSelnoRexDefaltFaceFolder + "/") + "</span>");
                 strmsg.Append("</div>");
 
                 ShowMsgToShowBox(strmsg.ToString(), false);
