@@ -126,7 +126,8 @@ namespace Mono.WebKit
             int w = Px(css, "width", n.GetAttributeValue("width", 0));
             if ((n.Name == "td" || n.Name == "th") && w > _x - x0)
             {
-                if (_items.Count == first) Add(new Item { R = new Rectangle(x0, _y, w, f.Height), Image = Picture(Regex.Match(css.ContainsKey("background-image") ? css["background-image"] : "", "url\\([\"']?([^\"')]*)").Groups[1].Value), Node = n }, f);
+                string url = Regex.Match(css.ContainsKey("background-image") ? css["background-image"] : "", "url\\([\"']?([^\"')]*)").Groups[1].Value;
+                if (_items.Count == first) Add(new Item { R = new Rectangle(x0, _y, w, f.Height), Image = Picture(url), Text = url == "" ? "" : null, Node = n }, f);
                 _x = x0 + w;
             }
             if (Block(n.Name)) NewLine(f);
