@@ -398,6 +398,12 @@ namespace SelnoRex.Tests
                 string d = f.GetType().Name;
                 if (f is UserInfoForm) d += " " + ((UserInfoForm)f).Stn._UserNo + " page " + ((UserInfoForm)f).SelectedIndex;
                 if (f is MsgForm) d += " " + ((MsgForm)f).Stn._UserNo;
+                if (f is MsgForm && ((Control)Field(f, "panl_usermsg")).Visible)
+                {
+                    d += " records";
+                    // hidden again before the close, as a user would (with a panel open the window asks first)
+                    typeof(MsgForm).GetMethod("set_panl_Right_show_control", Any).Invoke(f, new[] { Field(f, "panl_usermsg"), false });
+                }
                 if (f is GroupSendForm) d += " " + string.Join(",", ((ListView)Field(f, "listSelectItems")).Items.Cast<ListViewItem>().Select(x => x.Name).OrderBy(x => x));
                 f.Close();
                 return d;
@@ -806,7 +812,7 @@ namespace SelnoRex.Tests
             Assert.Equal("UserInfoForm srxa page 0", a.Opens("个人资料ToolStripMenuItem"));
             Assert.Equal("UserInfoForm srxa page 2", a.Opens("修改密码ToolStripMenuItem"));
             // a contact's menu: its messages, bulk send to it
-            Assert.Equal("MsgForm srxb", a.Opens("查看聊天记录ToolStripMenuItem", "srxb"));
+            Assert.Equal("MsgForm srxb records", a.Opens("查看聊天记录ToolStripMenuItem", "srxb"));
             Assert.Equal("GroupSendForm srxb", a.Opens("sendfiledown4", "srxb"));
             // find / add contact, shared disk
             Assert.Equal("FindUserForm", a.Opens("查找添加联系人ToolStripMenuItem"));

@@ -566,9 +566,7 @@ namespace SelnoRex.Tests
             A.Call("srxb", null, "SendFile", (object)new[] { Local("undone.txt", "undone u") });
             F.B.Probe.EnsureLoaded("srxa");
             Assert.True(Wait(() => B.Items("srxa") == "UserRecvFileItemControl"), "offer not shown: " + B.Items("srxa"));
-            // the sender withdraws it (the undo link): srxb's offer goes (its chat box marked loaded, as a browser
-            // does), and the next sign-on does not list it
-            B.SetItem("srxa", ".ShowBox", "_IsFinish", true);
+            // the sender withdraws it (the undo link): srxb's offer goes, and the next sign-on does not list it
             A.Call("srxb", null, "userUndoSendFile", B.Get("srxa", "UserRecvFileItemControl", "_SendId"));
             Assert.True(Wait(() => B.Items("srxa") == ""), "undo not seen: " + B.Items("srxa"));
             A.Call("srxb", null, "SendFile", (object)new[] { Local("off.txt", "offline o") });

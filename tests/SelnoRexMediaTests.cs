@@ -106,7 +106,7 @@ namespace SelnoRex.Tests
 
         public void Open(string peer)
         {
-            Main.Invoke(new Action(() => Main.GetType().GetMethod("OpenShowMsgForm").Invoke(Main, new[] { Node(peer) })));
+            Main.Invoke(new Action(() => { object n = Node(peer); Main.GetType().GetMethod("OpenUserMsgForm", new[] { n.GetType() }).Invoke(Main, new[] { n }); }));
         }
 
         /// <summary>

@@ -1406,6 +1406,9 @@ namespace SelnoRex
                 return;
             }
             OpenUserMsgForm(stn);
+            // 消息记录: the chat window's message-record panel, as its own record button shows it
+            CysabexUserTreeNode n = FindTreeNode(stn._UserNo, 1);
+            if (n != null && n._UserMsg_Form != null) n._UserMsg_Form.showmsg_fun();
         }
 
         #endregion

@@ -82,7 +82,7 @@ namespace SelnoRex
             }
             catch { }
         }
-        private void showmsg_fun()
+        internal void showmsg_fun()
         {
             try
             {
