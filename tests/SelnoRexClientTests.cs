@@ -34,7 +34,7 @@ namespace SelnoRex.Tests
             get { return Path.GetFileName(Path.GetDirectoryName(AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'))); }
         }
 
-        static void CopyDir(string from, string to)
+        internal static void CopyDir(string from, string to)
         {
             foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
             {
@@ -852,11 +852,7 @@ namespace SelnoRex.Tests
         string BesideTheProgram(string folder)
         {
             string to = Path.Combine(Application.StartupPath, folder);
-            foreach (string f in Directory.GetFiles(Path.Combine(F.Stack.ClientDir, folder)))
-            {
-                Directory.CreateDirectory(to);
-                File.Copy(f, Path.Combine(to, Path.GetFileName(f)), true);
-            }
+            ClientServerStack.CopyDir(Path.Combine(F.Stack.ClientDir, folder), to);
             return to;
         }
 
