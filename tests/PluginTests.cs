@@ -254,6 +254,9 @@ namespace SelnoRex.Tests
                 Assert.Equal("http://127.0.0.1:" + port + "/SelnoRex_News/?userno=newsa", page.ServerIP);
                 Assert.Equal("主题资讯", page.Text);
                 Assert.Contains("/SelnoRex_News/?userno=newsa", asked);
+                WebBrowser shown = Ui.Get<WebBrowser>(page, "webBrowser2");
+                Ui.PumpUntil(() => shown.Document != null && shown.Document.Body.InnerText == "news");
+                Assert.Equal("news", shown.Document.Body.InnerText);
                 page.Close();
             }
             finally

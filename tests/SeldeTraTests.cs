@@ -97,7 +97,9 @@ namespace SelnoRex.Tests
             psi.UseShellExecute = false;
             psi.EnvironmentVariables.Remove("SELNOREX_SERVICE_LIST");
             using (Process p = Process.Start(psi)) p.WaitForExit();
-            Assert.True(MainServerProcess.WaitFor(() => Directory.GetFiles(Path.Combine(Dir, "Server_Plug_in"), "*.plugin").Length == 4, 90), "sub-server did not start:\n" + Log);
+            // the copy may bring the plug-in registrations of a sub-server started from its own folder: the port tells it is up
+            Assert.True(MainServerProcess.WaitFor(() => Directory.GetFiles(Path.Combine(Dir, "Server_Plug_in"), "*.plugin").Length == 4 && MainServerProcess.Listening(9660), 90),
+                "sub-server did not start:\n" + Log);
             Online("sdta");
             Online("sdtb");
             Online("sdtd", Peer);

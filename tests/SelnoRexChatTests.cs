@@ -73,6 +73,22 @@ namespace SelnoRex.Tests
             return ClientUserDataBaseClass.UserMsgGetList(user, user);
         }
 
+        /// <summary>Opens the chat window as a double click does, with its message-record panel (查看聊天记录).</summary>
+        public void OpenRecords(string user)
+        {
+            Open(user);
+            MsgForm f = Chat(user);
+            OnUi(f, () => typeof(MsgForm).GetMethod("showmsg_fun", Any).Invoke(f, null));
+        }
+
+        /// <summary>What the chat window's message-record panel lists.</summary>
+        public string RecordPanel(string user)
+        {
+            MsgForm f = Chat(user);
+            WebBrowser b = (WebBrowser)Field(Field(f, "panl_usermsg"), "webBrowser1");
+            return OnUi(f, () => b.Document == null ? "" : b.Document.Body.InnerText ?? "");
+        }
+
         public bool IsOpen(string user)
         {
             MsgForm f = Chat(user);
@@ -101,16 +117,23 @@ namespace SelnoRex.Tests
             Loaded(user);
         }
 
-        static readonly MethodInfo KeyPress = typeof(Control).GetMethod("OnKeyPress", Any), PreviewKey = typeof(Control).GetMethod("OnPreviewKeyDown", Any),
+        static readonly MethodInfo PreviewKey = typeof(Control).GetMethod("OnPreviewKeyDown", Any),
             KeyDown = typeof(Control).GetMethod("OnKeyDown", Any), MouseDown = typeof(Control).GetMethod("OnMouseDown", Any), MouseClick = typeof(Control).GetMethod("OnMouseClick", Any);
 
-        /// <summary>Types text into the window's input box key by key, then presses the key, if any (on the window's thread).</summary>
+        static readonly MethodInfo Post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage", BindingFlags.Static | BindingFlags.NonPublic, null,
+            new[] { typeof(IntPtr), typeof(Control).Assembly.GetType("System.Windows.Forms.Msg"), typeof(IntPtr), typeof(IntPtr) }, null);
+
+        /// <summary>Types text into the window's input box key by key, each a typed character (WM_CHAR) through the window's
+        /// message loop, so the form's menus see it first as they see a typed key; then presses the key, if any.</summary>
         static void TypeKeys(Form f, string text, Keys key = Keys.None)
         {
             WebBrowser input = (WebBrowser)Field(f, "InputBox");
+            OnUi(f, () => text.All(c => (bool)Post.Invoke(null, new object[] { input.Handle, Enum.ToObject(Post.GetParameters()[1].ParameterType, 0x0102), (IntPtr)c, IntPtr.Zero })));
+            string typed = text.Replace(" ", "");
+            if (!Wait(() => OnUi(f, () => (input.Document.Body.InnerText ?? "").Replace(" ", "")), t => t.EndsWith(typed)).EndsWith(typed))
+                throw new TimeoutException("typed text not in the input box");
             OnUi(f, () =>
             {
-                foreach (char c in text) KeyPress.Invoke(input, new object[] { new KeyPressEventArgs(c) });
                 if (key == Keys.None) return 0;
                 PreviewKey.Invoke(input, new object[] { new PreviewKeyDownEventArgs(key) });
                 return KeyDown.Invoke(input, new object[] { new KeyEventArgs(key) });
@@ -150,9 +173,12 @@ namespace SelnoRex.Tests
         /// <summary>A left click in the display box where it shows the element with this id.</summary>
         public void ClickShown(string user, string id)
         {
-            MsgForm f = Chat(user);
-            WebBrowser box = (WebBrowser)Field(f, "ShowBox");
-            OnUi(f, () =>
+            Click((WebBrowser)Field(Chat(user), "ShowBox"), id);
+        }
+
+        internal static void Click(WebBrowser box, string id)
+        {
+            OnUi(box, () =>
             {
                 System.Drawing.Rectangle r = box.Document.GetElementById(id).OffsetRectangle;
                 MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2 - box.Document.Body.ScrollTop, 0);
@@ -465,9 +491,11 @@ namespace SelnoRex.Tests
             });
         }
 
+        /// <summary>Closes the chat window; a message-record panel left open would first ask whether to close.</summary>
         public void Close(string user)
         {
             MsgForm f = Chat(user);
+            OnUi(f, () => typeof(MsgForm).GetMethod("set_panl_Right_show_control", Any).Invoke(f, new object[] { Field(f, "panl_usermsg"), false }));
             OnUi(f, () => { f.Close(); return 0; });
         }
 
@@ -624,7 +652,10 @@ namespace SelnoRex.Tests
             {
                 string id1 = Say(b, "first <b>hello</b>");
                 Assert.True(Wait(() => a.Queued("srxb").Contains(id1)), "not queued");
-                Assert.Contains("hello", a.History("srxb"));
+                a.OpenRecords("srxb");
+                string listed = null;
+                Assert.True(Wait(() => (listed = a.RecordPanel("srxb")).Contains("hello")), "not listed in the message records: " + listed);
+                a.Close("srxb");
             }
         }
 

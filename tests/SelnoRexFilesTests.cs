@@ -334,6 +334,14 @@ namespace SelnoRex.Tests
             }));
         }
 
+        /// <summary>Clicks the element with this id in the display box of the chat window with peer, once it is shown.</summary>
+        public void ClickShown(string peer, string id)
+        {
+            WebBrowser box = (WebBrowser)Member(Target(peer, null), "ShowBox");
+            if (!SpinWait.SpinUntil(() => (bool)Main.Invoke(new Func<bool>(() => box.Document.GetElementById(id) != null)), 30000)) throw new TimeoutException(id + " not shown");
+            ChatProbe.Click(box, id);
+        }
+
         public void SetItem(string peer, string item, string field, object value)
         {
             Main.Invoke(new Action(() =>
@@ -567,7 +575,7 @@ namespace SelnoRex.Tests
             F.B.Probe.EnsureLoaded("srxa");
             Assert.True(Wait(() => B.Items("srxa") == "UserRecvFileItemControl"), "offer not shown: " + B.Items("srxa"));
             // the sender withdraws it (the undo link): srxb's offer goes, and the next sign-on does not list it
-            A.Call("srxb", null, "userUndoSendFile", B.Get("srxa", "UserRecvFileItemControl", "_SendId"));
+            A.ClickShown("srxb", "undo_sendFile_" + B.Get("srxa", "UserRecvFileItemControl", "_SendId"));
             Assert.True(Wait(() => B.Items("srxa") == ""), "undo not seen: " + B.Items("srxa"));
             A.Call("srxb", null, "SendFile", (object)new[] { Local("off.txt", "offline o") });
             A.SetItem("srxb", "node", "_UserOnline", 1);

@@ -303,6 +303,7 @@ namespace SelnoRex
                 switch (mst)
                 {
                     case SelnoRex_UserMsg_Type.NoneType:
+                    case SelnoRex_UserMsg_Type.Warn:
                         ShowMsgToShowBox(html, true);
                         break;
                     case SelnoRex_UserMsg_Type.Tip:

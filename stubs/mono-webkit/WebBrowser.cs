@@ -13,7 +13,7 @@ using Mono.WebBrowser.DOM;
 
 namespace Mono.WebKit
 {
-    public class WebBrowser : IWebBrowser, INavigation, IWindow
+    public class WebBrowser : IWebBrowser, INavigation, IWindow, IMessageFilter
     {
         internal Control Host;
         Document _doc;
@@ -53,6 +53,17 @@ namespace Mono.WebKit
             Host.PreviewKeyDown += (s, e) => e.IsInputKey |= _doc.Editable && e.KeyCode == Keys.Enter;
             Host.KeyDown += (s, e) => _doc.Key(e);
             Host.KeyPress += (s, e) => _doc.Type(e.KeyChar);
+            Application.AddMessageFilter(this);
+            Host.Disposed += (s, e) => Application.RemoveMessageFilter(this);
+            return true;
+        }
+
+        /// <summary>A character typed into an editable page goes to the page, as to an engine's own window; Mono would
+        /// first offer it to the form's menus, which take a mnemonic letter even without Alt.</summary>
+        public bool PreFilterMessage(ref Message m)
+        {
+            if (m.Msg != 0x0102 || Host.IsDisposed || !Host.IsHandleCreated || m.HWnd != Host.Handle || !_doc.Editable) return false;
+            Host.WindowTarget.OnMessage(ref m);
             return true;
         }
 
@@ -72,8 +83,9 @@ namespace Mono.WebKit
             else Host.Invalidate();
         }
 
-        /// <summary>Loads html as the page at url, as a browser does: after the caller's turn, with the navigation events.</summary>
-        internal void Open(string url, string html)
+        /// <summary>Loads html as the page at url, as a browser does: after the caller's turn (or at once, now), with the
+        /// navigation events.</summary>
+        internal void Open(string url, string html, bool now = false)
         {
             Action open = () =>
             {
@@ -85,7 +97,8 @@ namespace Mono.WebKit
                 if (LoadCommited != null) LoadCommited(this, new LoadCommitedEventArgs(url));
                 if (LoadFinished != null) LoadFinished(this, new LoadFinishedEventArgs(url));
             };
-            Host.BeginInvoke(open);
+            if (now && !Host.InvokeRequired) open();
+            else Host.BeginInvoke(open);
         }
 
         internal void OnError()
@@ -157,10 +170,14 @@ namespace Mono.WebKit
         public bool Forward() { return false; }
         public void Home() { }
 
-        /// <summary>Loads the page again as it is now (Mono's WebBrowser.Refresh, which Mono also calls when a parent's Enabled changes).</summary>
+        /// <summary>Loads the page again as it is now (Mono's WebBrowser.Refresh, which Mono also calls when a parent's Enabled
+        /// changes, as the chat window's do around its dialogs). At once: Mono has dropped the document until the load ends, and the caller
+        /// may write to it right after the dialog.</summary>
         public void Reload()
         {
-            Open(_doc.Url, _doc.H.OuterHtml);
+            int y = ScrollY;
+            Open(_doc.Url, _doc.H.OuterHtml, true);
+            ScrollY = y;
         }
 
         public void Reload(ReloadOption option) { Reload(); }
