@@ -61,9 +61,9 @@ namespace SelnoRex.Tests
 
         public ClientServerStack()
         {
-            Seed();
-            // the servers' ports are fixed: wait while another run still holds them
+            // the servers' ports are fixed: wait while another run still holds them (its servers may still write sign-ons)
             MainServerProcess.WaitFor(() => !new[] { 9660, 9661, 9667, 9668 }.Any(MainServerProcess.Listening), 300);
+            Seed();
             Main.Start();
             CopyDir(Path.Combine(Root, "028_SeldeTra", "bin", Config, "net48"), SubDir);
             ProcessStartInfo psi = new ProcessStartInfo("mono-service", "-l:" + Path.Combine(SubDir, "SeldeTra.lock") + " -d:" + SubDir + " " + Path.Combine(SubDir, "SeldeTra.exe"));
