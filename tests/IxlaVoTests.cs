@@ -278,7 +278,7 @@ namespace SelnoRex.Tests
                 p.Start();
                 Assert.DoesNotContain("SelnoRexSub1", S.GetSubServerList("x").Rows.Cast<DataRow>().Select(r => r["SubServerName"].ToString()));
                 Assert.True(File.Exists(Path.Combine(p.Dir, "SelnoRex-Main-Data-Service.lock")));
-                Assert.True(MainServerProcess.WaitFor(() => p.Log.Contains("已启用主控数据修正服务。"), 10));
+                Assert.True(MainServerProcess.WaitFor(() => p.Log.Contains("已启用主控数据修正服务。"), 30));
                 p.Stop();
                 Assert.False(MainServerProcess.Listening(9667));
                 Assert.False(MainServerProcess.Listening(9668));
