@@ -165,6 +165,16 @@ namespace SelnoRex.Tests
             this.web = web;
         }
 
+        /// <summary>Every picture the page names (src and CSS url(), relative to the page) answers 200.</summary>
+        void AssertPicturesLoad(string page, string body)
+        {
+            foreach (Match m in Regex.Matches(body, "(?:src=['\"]|url\\()([^'\")]+)"))
+            {
+                string path = new Uri(new Uri("http://site/" + page), WebUtility.HtmlDecode(m.Groups[1].Value)).PathAndQuery.TrimStart('/');
+                Assert.True(web.Send(path).Status == 200, path);
+            }
+        }
+
         [Fact]
         public void MainPage_ShowsUserAndSavesIconFromIconDatabase()
         {
@@ -249,6 +259,7 @@ namespace SelnoRex.Tests
             Assert.Contains("OpenUserMsg('wpu3','Bob');", r.Body);
             Assert.Contains("id ='msg_count_wpu3'>1<", r.Body);
             Assert.Contains("LoadLastMsgUserList();", r.Body);
+            AssertPicturesLoad("Msg/MsgList.aspx", r.Body);
         }
 
         [Fact]
@@ -268,8 +279,10 @@ namespace SelnoRex.Tests
         public void ShowOfflineFile_ListsTheFilesAndDownloadsTheSelectedOne()
         {
             web.PutOfflineFile("wpu2", "wpu1", "wpkey1", "a.txt", "offline A");
+            web.PutOfflineFile("wpu2", "wpu1", "wpkey1/sub", "c.txt", "in a folder");
             var page = web.Send("Documents/ShowOfflineFile.aspx?UserNo=wpu2&Sender=wpu1&Id=wpkey1&UserTName=Tom");
             Assert.Equal(200, page.Status);
+            AssertPicturesLoad("Documents/ShowOfflineFile.aspx", page.Body);
             var link = Regex.Match(page.Body, "__doPostBack\\(&#39;treeFolderList&#39;,&#39;([^&]*)&#39;\\)\"[^>]*>a.txt<");
             Assert.True(link.Success, page.Body);
             string arg = link.Groups[1].Value;
@@ -282,9 +295,11 @@ namespace SelnoRex.Tests
         public void DownloadFile_LinksTheFilesForDirectDownload()
         {
             web.PutOfflineFile("wpu2", "wpu1", "wpkey2", "b.txt", "offline B");
+            web.PutOfflineFile("wpu2", "wpu1", "wpkey2/sub", "c.txt", "in a folder");
             var page = web.Send("Documents/DownloadFile.aspx?UserNo=wpu2&Sender=wpu1&Id=wpkey2");
             Assert.Equal(200, page.Status);
             Assert.Contains("<a href='OutlineFiles/wpu2/wpu1/wpkey2/b.txt'>b.txt</a>", page.Body);
+            AssertPicturesLoad("Documents/DownloadFile.aspx", page.Body);
             Assert.Equal("offline B", web.Send("Documents/OutlineFiles/wpu2/wpu1/wpkey2/b.txt").Body);
         }
 
