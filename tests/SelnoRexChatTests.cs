@@ -283,8 +283,23 @@ namespace SelnoRex.Tests
                 SelectMember(f, user);
                 return typeof(MsgGroupForm).GetMethod("TaToolStripMenuItem_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
             });
-            TypeKeys(f, text);
+            GroupSend(id, text);
+        }
+
+        /// <summary>Types the lines into the group window's input box, each but the last ended with Shift+Enter (a line break), and clicks send.</summary>
+        public void GroupSend(string id, params string[] lines)
+        {
+            MsgGroupForm f = GroupChat(id);
+            for (int i = 0; i < lines.Length; i++) TypeKeys(f, lines[i], i < lines.Length - 1 ? Keys.Shift | Keys.Enter : Keys.None);
             OnUi(f, () => typeof(MsgGroupForm).GetMethod("btn_Send_Msg_MouseClick", Any).Invoke(f, new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) }));
+        }
+
+        /// <summary>Waits for the group's window, as the client opens it by itself, to show and load its boxes.</summary>
+        public void GroupOpened(string id)
+        {
+            if (!Wait(() => OnUi(Main, () => { CysabexMsgGroupTreeNode n = Groups.GetMsgGroup(id); return n != null && n._MsgGroupForm != null && n._MsgGroupForm.Visible; }), v => v))
+                throw new TimeoutException("the group's window did not open");
+            Loaded(GroupChat(id));
         }
 
         public string[] GroupShown(string id)
@@ -586,7 +601,7 @@ namespace SelnoRex.Tests
     }
 
     [Collection("Servers")]
-    public class SelnoRexChatTests : IClassFixture<ClientFixture>, IDisposable
+    public class SelnoRexChatTests : IClassFixture<ClientFixture>
     {
         readonly ClientFixture F;
         const string Roles = "Delete From RoleTableItem Where RoleId='Users' And RoleItemName In ('群发','创建群组','创建多人通讯')";
@@ -605,11 +620,6 @@ namespace SelnoRex.Tests
             }
             SubServerProcess.Sql("selnorex_user", Roles);
             SubServerProcess.Sql("selnorex_user", "Insert Into RoleTableItem (RoleId,RoleItemName,RoleItemValue) Values ('Users','群发','True'),('Users','创建群组','True'),('Users','创建多人通讯','True')");
-        }
-
-        public void Dispose()
-        {
-            SubServerProcess.Sql("selnorex_user", Roles);
         }
 
         ChatProbe A
@@ -802,7 +812,7 @@ namespace SelnoRex.Tests
         }
 
         [Fact]
-        public void Pickers_SelectUsersForMultiChat_SelectWorkGroup()
+        public void Pickers_MultiChatWindowSendsTypedLines_SelectWorkGroup()
         {
             ChatProbe a = A;
             using (SubClient b = SubClient.SignOn("srxb", "MAC-B"))
@@ -812,6 +822,13 @@ namespace SelnoRex.Tests
                 string id = b.Expect("UGAD", null, 10000).Id;
                 DataTable members = SubServerProcess.Rows("selnorex_user", "Select UserNo From MsgGroupUserList Where MsgGroupId=@p0 Order By UserNo", id);
                 Assert.Equal(new[] { "srxa", "srxb" }, members.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToArray());
+                // the window the client opens once the picker has closed
+                a.GroupOpened(id);
+                a.GroupSend(id, "first line", "second line");
+                b.Expect("UGMS", m => m.Id == id && m.UserNo == "srxa", 10000);
+                byte[] stored = (byte[])SubServerProcess.Rows("selnorex_msg", "Select MsgDetail From MsgGroupMessageTable Where MsgGroupId=@p0", id).Rows[0][0];
+                Assert.Matches("first line.*second line", ((SelnoRex_UserMsg_Sturct)SelnoRex_Standard_Class.BytesToObject(stored)).Detail);
+                Assert.True(Wait(() => a.GroupShown(id).Any(h => h.Contains("first line") && h.Contains("second line"))), "sent lines not shown");
             }
             Assert.Equal("wg0001", a.FindDepartment("SelnoRex", "wg0001"));
         }

@@ -1078,8 +1078,9 @@ namespace SelnoRex
                     if (GetMsgGroup(_MsgGroupId.ToString()) != null)
                     {
                         // The window is opened through Invoke so it is created on the UI thread,
-                        // not on this polling thread.
-                        this.Invoke(new MainHome.MyVoidStringFun(OpenMsgForm), _MsgGroupId.ToString());
+                        // not on this polling thread: through the main window, since this list has
+                        // no handle until its tab is shown, and Invoke then runs on the caller.
+                        MT.Invoke(new MainHome.MyVoidStringFun(OpenMsgForm), _MsgGroupId.ToString());
                         return;
                     }
                 }
