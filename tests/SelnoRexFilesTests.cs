@@ -565,6 +565,43 @@ namespace SelnoRex.Tests
             Assert.Null(Received("c.txt"));
         }
 
+        static int Count(string items, string type)
+        {
+            return items.Split(',').Count(x => x == type);
+        }
+
+        /// <summary>The command endpoint of srxa's client (the first signed on in this process, which holds the port).</summary>
+        static string Post(string json)
+        {
+            using (WebClient web = new WebClient()) return web.UploadString("http://127.0.0.1:49876/SelnoRex_MsgService/", json);
+        }
+
+        [Fact]
+        public void CommandEndpoint_MessageThenFileBackToBack_FileOfferedEachTime()
+        {
+            string file = Local("cmd.txt", "12345678901234567890");
+            for (int i = 1; i <= 5; i++)
+            {
+                System.Threading.Tasks.Task<string> msg = System.Threading.Tasks.Task.Run(() => Post("{\"Cmd\":\"msg\",\"ToUserNo\":\"srxb\",\"Msg\":\"via endpoint " + i + "\"}"));
+                Thread.Sleep(50);
+                Assert.Equal("0", Post("{\"Cmd\":\"file\",\"ToUserNo\":\"srxb\",\"File\":\"" + file + "\"}"));
+                Assert.Equal("0", msg.Result);
+                int n = i;
+                Assert.True(Wait(() => Count(A.Items("srxb"), "UserOnlineSendFileContorl") == n && Count(B.Items("srxa"), "UserOnlineRecvFileControl") == n),
+                    "try " + i + ": " + A.Items("srxb") + " / " + B.Items("srxa"));
+            }
+            // srxb turns down all offers but the last, takes that one and gets the bytes
+            for (int left = 4; left > 0; left--)
+            {
+                B.Call("srxa", "UserOnlineRecvFileControl", "btn_Cancel_MouseClick", null, null);
+                int n = left;
+                Assert.True(Wait(() => Count(A.Items("srxb"), "UserOnlineSendFileContorl") == n && Count(B.Items("srxa"), "UserOnlineRecvFileControl") == n));
+            }
+            B.Call("srxa", "UserOnlineRecvFileControl", "btn_Recv_MouseClick", null, null);
+            Assert.True(Wait(() => Received("cmd.txt") != null && File.ReadAllText(Received("cmd.txt")) == "12345678901234567890"), "file not received");
+            Assert.True(Wait(() => A.Items("srxb") == "" && B.Items("srxa") == ""), "items left: " + A.Items("srxb") + " / " + B.Items("srxa"));
+        }
+
         [Fact]
         public void Offline_ReceivedAtNextSignOn_AutoReceive_Records()
         {
