@@ -55,8 +55,9 @@ namespace SelnoRex.Tests
         {
             if (!File.Exists(LockFile)) return;
             Process.Start("kill", "-TERM " + File.ReadAllText(LockFile).Trim()).WaitForExit();
-            // the services it started stop after it, each removing its own lock
-            WaitFor(() => Directory.GetFiles(Dir, "*.lock").Length == 0 && !Listening(9667) && !Listening(9668));
+            // the services it started stop after it, each removing its own lock (the revise service lets its pass end
+            // first, for up to 30 s)
+            WaitFor(() => Directory.GetFiles(Dir, "*.lock").Length == 0 && !Listening(9667) && !Listening(9668), 60);
         }
 
         public string Log
@@ -282,7 +283,7 @@ namespace SelnoRex.Tests
                 p.Stop();
                 Assert.False(MainServerProcess.Listening(9667));
                 Assert.False(MainServerProcess.Listening(9668));
-                Assert.Empty(Directory.GetFiles(p.Dir, "*.lock"));
+                Assert.Empty(Directory.GetFiles(p.Dir, "*.lock").Select(Path.GetFileName));
                 Assert.Contains("-----------停止服务-----------", p.Log);
             }
         }
