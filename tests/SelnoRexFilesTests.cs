@@ -570,10 +570,15 @@ namespace SelnoRex.Tests
             return items.Split(',').Count(x => x == type);
         }
 
-        /// <summary>The command endpoint of srxa's client (the first signed on in this process, which holds the port).</summary>
+        /// <summary>The command endpoint of srxa's client (which the fixture lets take the port first).</summary>
         static string Post(string json)
         {
-            using (WebClient web = new WebClient()) return web.UploadString("http://127.0.0.1:49876/SelnoRex_MsgService/", json);
+            using (WebClient web = new WebClient())
+            {
+                System.Threading.Tasks.Task<string> r = web.UploadStringTaskAsync("http://127.0.0.1:49876/SelnoRex_MsgService/", json);
+                if (!r.Wait(30000)) throw new TimeoutException("the command endpoint did not answer");
+                return r.Result;
+            }
         }
 
         [Fact]

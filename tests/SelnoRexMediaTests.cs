@@ -240,6 +240,8 @@ namespace SelnoRex.Tests
             Process.Start("mono-service", "-l:" + RelayLock + " -d:" + r + " " + Path.Combine(r, "ValriLinService.exe")).WaitForExit();
             Assert.True(MainServerProcess.WaitFor(() => MainServerProcess.Listening(9670), 30), "relay did not start");
             A = new MediaClient(Stack.ClientDir, "srxa");
+            // the machine's command endpoint goes to the client whose plug-ins start first: srxa's, before srxb signs on
+            Assert.True(MainServerProcess.WaitFor(() => MainServerProcess.Listening(49876), 30), "srxa's command endpoint did not open");
             B = new MediaClient(Stack.ClientDir, "srxb");
             Thread.Sleep(3000);
         }
