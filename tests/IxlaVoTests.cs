@@ -55,8 +55,8 @@ namespace SelnoRex.Tests
         {
             if (!File.Exists(LockFile)) return;
             Process.Start("kill", "-TERM " + File.ReadAllText(LockFile).Trim()).WaitForExit();
-            // the services it started stop after it, each removing its own lock (the revise service lets its pass end
-            // first, for up to 30 s)
+            // the services it started stop after it, each removing its own lock (it waits up to 30 s for each, and the
+            // revise service lets its running pass end first)
             WaitFor(() => Directory.GetFiles(Dir, "*.lock").Length == 0 && !Listening(9667) && !Listening(9668), 60);
         }
 

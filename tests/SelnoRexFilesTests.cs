@@ -587,11 +587,11 @@ namespace SelnoRex.Tests
             string file = Local("cmd.txt", "12345678901234567890");
             for (int i = 1; i <= 5; i++)
             {
-                System.Threading.Tasks.Task<string> msg = System.Threading.Tasks.Task.Run(() => Post("{\"Cmd\":\"msg\",\"ToUserNo\":\"srxb\",\"Msg\":\"via endpoint " + i + "\"}"));
+                int n = i;
+                System.Threading.Tasks.Task<string> msg = System.Threading.Tasks.Task.Run(() => Post("{\"Cmd\":\"msg\",\"ToUserNo\":\"srxb\",\"Msg\":\"via endpoint " + n + "\"}"));
                 Thread.Sleep(50);
                 Assert.Equal("0", Post("{\"Cmd\":\"file\",\"ToUserNo\":\"srxb\",\"File\":\"" + file + "\"}"));
                 Assert.Equal("0", msg.Result);
-                int n = i;
                 Assert.True(Wait(() => Count(A.Items("srxb"), "UserOnlineSendFileContorl") == n && Count(B.Items("srxa"), "UserOnlineRecvFileControl") == n),
                     "try " + i + ": " + A.Items("srxb") + " / " + B.Items("srxa"));
             }
