@@ -44,11 +44,17 @@ public class DefaltFace_DefaultFace : System.Web.UI.Page, System.Web.SessionStat
             return System.IO.Path.GetFileName(imagepath) + ".jpg";
         }
         System.Drawing.Image objImage = System.Drawing.Image.FromFile(imagepath);
-        // Full width and height, so the copy keeps the original size and only changes format.
-        System.Drawing.Image objTNImage = objImage.GetThumbnailImage(objImage.Width, objImage.Height, null, System.IntPtr.Zero);
-        objTNImage.Save(imagepath + ".jpg");
-        objTNImage.Dispose();
-        objImage.Dispose();
+        System.Drawing.Image objTNImage = null;
+        try {
+            // Full width and height, so the copy keeps the original size and only changes format.
+            objTNImage = objImage.GetThumbnailImage(objImage.Width, objImage.Height, null, System.IntPtr.Zero);
+            objTNImage.Save(imagepath + ".jpg");
+        } finally {
+            if (objTNImage != null) {
+                objTNImage.Dispose();
+            }
+            objImage.Dispose();
+        }
         return System.IO.Path.GetFileName(imagepath) + ".jpg";
     }
 }
