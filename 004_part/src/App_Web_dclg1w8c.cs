@@ -208,7 +208,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
         string filename;
         byte[] data;
         filename = FilePath.Substring((FilePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1));
-        using (System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open)) {
+        using (System.IO.FileStream fs = new System.IO.FileStream(FilePath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite)) {
             int fsLen = ((int)(fs.Length));
             data = new byte[fsLen];
             fs.Read(data, 0, fsLen);
