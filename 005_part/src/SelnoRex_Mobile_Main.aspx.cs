@@ -28,7 +28,7 @@ public partial class SelnoRex_Mobile_Main : System.Web.UI.Page
             this.txt_UserPass.Value = userPass.Replace("\t", "&");
             this.txt_UserOnline.Value = userOnline;
             this.txt_UserTName.Value = userTName;
-            this.userInfoLable.InnerText = userTName.Replace("\t", "&amp;") + "("+userNo.Replace("\t", "&amp;") + ")"; 
+            this.userInfoLable.InnerText = userTName.Replace("\t", "&") + "("+userNo.Replace("\t", "&") + ")"; 
 
             string[] sqlParName = { "UserNo" };
             object[] sqlParVlaue = { this.txt_UserNo.Value };
@@ -36,7 +36,7 @@ public partial class SelnoRex_Mobile_Main : System.Web.UI.Page
             MineVo.MineVo sismessDB;
 
             sismessDB = GetUserIconDbClass();
-            DataTable userIconDt = sismessDB.DTList("Select UserIcon From UserIconList Where UserNo=@UserNo", sqlParName, sqlParVlaue);
+            DataTable userIconDt = sismessDB == null ? null : sismessDB.DTList("Select UserIcon From UserIconList Where UserNo=@UserNo", sqlParName, sqlParVlaue);
 
             string iconPath = null;
 
@@ -49,13 +49,19 @@ public partial class SelnoRex_Mobile_Main : System.Web.UI.Page
                         System.Drawing.Image useIcon = CysabexStudioClass.Drawing.ImageConvert.ByteToImage(userIconDt.Rows[0]["UserIcon"] as byte[]);
                         if (useIcon != null)
                         {
-                            string filePath = GetUserIconFilePath(this.txt_UserNo.Value);
-                            if (filePath != null)
+                            try
                             {
-                                useIcon.Save(filePath);
-                                iconPath = "UserIcon/" + this.txt_UserNo.Value + ".jpg";
+                                string filePath = GetUserIconFilePath(this.txt_UserNo.Value);
+                                if (filePath != null)
+                                {
+                                    useIcon.Save(filePath);
+                                    iconPath = "UserIcon/" + this.txt_UserNo.Value + ".jpg";
+                                }
                             }
-                            useIcon.Dispose();
+                            finally
+                            {
+                                useIcon.Dispose();
+                            }
                         }
                     }
                     userIconDt.Dispose();
