@@ -61,8 +61,8 @@ namespace SelnoRex.Tests
             Exec(user, "DELETE FROM UserFriendList WHERE UserNo=@a", "wpu1");
             Exec(user, "DELETE FROM UserFriendGroupList WHERE UserNo=@a", "wpu1");
             Exec(user, "DELETE FROM WorkGroup WHERE WorkGroupId IN (@a,@b)", "wpw1", "wpw2");
-            Exec(msg, "DELETE FROM MsgTempTable WHERE UserNo=@a", "wpu1");
-            Exec(msg, "DELETE FROM SendFileTempTable WHERE UserNo=@a", "wpu1");
+            Exec(msg, "DELETE FROM MsgTempTable WHERE UserNo IN (@a,@b)", "wpu1", "wpu9");
+            Exec(msg, "DELETE FROM SendFileTempTable WHERE UserNo IN (@a,@b)", "wpu1", "wpu9");
             Exec(icon, "DELETE FROM UserIconList WHERE UserNo=@a", "wpu1");
 
             Exec(user, "INSERT INTO UserList(UserId,UserNo,UserPass,UserTName,UserDetail) VALUES (@i,@n,@p,@t,@d)", "wpu1", "wpu1", "p", "Tom", "");
@@ -78,6 +78,9 @@ namespace SelnoRex.Tests
             Exec(msg, "INSERT INTO MsgTempTable(MsgId,UserNo,MsgDetail,Sender,MsgCreateTime) VALUES (@i,@u,@d,@s,@t)", "wpm2", "wpu1", new byte[] { 2 }, "wpu2", DateTime.Now);
             Exec(msg, "INSERT INTO SendFileTempTable(SendFileId,UserNo,FromUserNo,SendedTime,SendFileState) VALUES (@i,@u,@f,@t,@s)", "wpf1", "wpu1", "wpu2", DateTime.Now, 0);
             Exec(msg, "INSERT INTO SendFileTempTable(SendFileId,UserNo,FromUserNo,SendedTime,SendFileState) VALUES (@i,@u,@f,@t,@s)", "wpf2", "wpu1", "wpu3", DateTime.Now, 0);
+            // for wpu9: a message from wpu33 and a file from wpu3, whose number starts wpu33's
+            Exec(msg, "INSERT INTO MsgTempTable(MsgId,UserNo,MsgDetail,Sender,MsgCreateTime) VALUES (@i,@u,@d,@s,@t)", "wpm9", "wpu9", new byte[] { 9 }, "wpu33", DateTime.Now);
+            Exec(msg, "INSERT INTO SendFileTempTable(SendFileId,UserNo,FromUserNo,SendedTime,SendFileState) VALUES (@i,@u,@f,@t,@s)", "wpf9", "wpu9", "wpu3", DateTime.Now, 0);
             using (var bmp = new System.Drawing.Bitmap(8, 8))
             using (var ms = new MemoryStream())
             {
@@ -260,6 +263,10 @@ namespace SelnoRex.Tests
             Assert.Contains("id ='msg_count_wpu3'>1<", r.Body);
             Assert.Contains("LoadLastMsgUserList();", r.Body);
             AssertPicturesLoad("Msg/MsgList.aspx", r.Body);
+            var prefix = web.Send("Msg/MsgList.aspx?UserNo=wpu9");
+            Assert.Equal(200, prefix.Status);
+            Assert.Contains("id ='msg_count_wpu33'>1<", prefix.Body);
+            Assert.Contains("id ='msg_count_wpu3'>1<", prefix.Body);
         }
 
         [Fact]

@@ -75,7 +75,7 @@ public partial class Msg_MsgList : System.Web.UI.Page
     {
         StringBuilder myhtml = new StringBuilder();
         myhtml.Append("<div id = \"SelnoRexUserItem-" + userno + "\" class ='MsgListDivPro' onclick=\"OpenUserMsg('"
-            +userno+"','"+showname+"');\">");
+            +userno+"','"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(showname))+"');\">");
 
         myhtml.Append("<table width=\"100%\" height=\"100%\" border=\"0\" cellspacing=\"0\" cellpadding=\"0\">");
 
@@ -84,8 +84,8 @@ public partial class Msg_MsgList : System.Web.UI.Page
 			+ "' style='border:1px #e0e1e3 solid;background-color:#FFFFFF' src=\"" + imagepath 
 			+ "\" width=\"32\" height=\"32\"></td>");
 
-        myhtml.Append("<td style='color:#4f5152;'><span id ='UserInfo-UserName-"+userno+"'>"+showname+"</span><br><span class = 'UserDetail' id ='UserInfo-UserDetail-" + userno + "'>"
-            + detail + "&nbsp;</span></td>");
+        myhtml.Append("<td style='color:#4f5152;'><span id ='UserInfo-UserName-"+userno+"'>"+HttpUtility.HtmlEncode(showname)+"</span><br><span class = 'UserDetail' id ='UserInfo-UserDetail-" + userno + "'>"
+            + HttpUtility.HtmlEncode(detail) + "&nbsp;</span></td>");
         myhtml.Append("<td align='right'>");
         myhtml.Append(" <table id ='MsgCount-" + userno + "' style='height:16px;visibility:visible' border='0' cellspacing='0' cellpadding='0'>");
 		myhtml.Append(" <tr style='height:16px; '>");
@@ -193,7 +193,7 @@ public partial class Msg_MsgList : System.Web.UI.Page
         for (int i = 0; i < fileinfo.Rows.Count; i++)
         {
             string userno = fileinfo.Rows[i]["FromUserNo"].ToString() ;
-            if (MsgUserList.InnerHtml.IndexOf("SelnoRexUserItem-" + userno) != -1)
+            if (MsgUserList.InnerHtml.IndexOf("SelnoRexUserItem-" + userno + "\"") != -1)
             {
                 string  countinfo = MsgUserList.InnerHtml.Substring(MsgUserList.InnerHtml.IndexOf("msg_count_" + userno + "'>"));
                 countinfo = countinfo.Substring(0, countinfo.IndexOf("<") + 1);
