@@ -58,7 +58,7 @@ public class WorkGroup_WorkGroup : System.Web.UI.Page
                 // here and sits after the child groups.
                 GroupStr += "<div id = '" + drs[i]["WorkGroupId"].ToString() + "' style='padding-left: 16px;'>"
                                 + "<div style='height:26px;color:#333333;vertical-align:middle;'  onclick=\"ShowGroupUserList('" + drs[i]["WorkGroupId"].ToString() + "');\">"
-                                + "<img id='ShowPoint-" + drs[i]["WorkGroupId"].ToString() + "' alt='' src='../Images/sppp.gif' width='12' height='12' style='padding-left: 4px;' />&nbsp;&nbsp;" + drs[i]["WorkGroupName"].ToString()
+                                + "<img id='ShowPoint-" + drs[i]["WorkGroupId"].ToString() + "' alt='' src='../Images/sppp.gif' width='12' height='12' style='padding-left: 4px;' />&nbsp;&nbsp;" + Server.HtmlEncode(drs[i]["WorkGroupName"].ToString())
                                 + "</div>"
                                 + "<div id='ProNode-" + drs[i]["WorkGroupId"].ToString() + "' style='display:none;'>"
                                 + ss
@@ -89,7 +89,7 @@ public class WorkGroup_WorkGroup : System.Web.UI.Page
             string ss = SetGroupList_Sub(GroupDt, drs[j]["WorkGroupId"].ToString());
             SubGroupStr += "<div id = '" + drs[j]["WorkGroupId"].ToString() + "' style='padding-left: 16px;'>"
                                 + "<div style='height:26px;color:#333333;vertical-align:middle;'  onclick=\"ShowGroupUserList('" + drs[j]["WorkGroupId"].ToString() + "');\">"
-                                + "<img id='ShowPoint-" + drs[j]["WorkGroupId"].ToString() + "' alt='' src='../Images/sppp.gif' width='12' height='12' style='padding-left: 4px;' />&nbsp;&nbsp;" + drs[j]["WorkGroupName"].ToString()
+                                + "<img id='ShowPoint-" + drs[j]["WorkGroupId"].ToString() + "' alt='' src='../Images/sppp.gif' width='12' height='12' style='padding-left: 4px;' />&nbsp;&nbsp;" + Server.HtmlEncode(drs[j]["WorkGroupName"].ToString())
                                 + "</div>"
                                 + "<div id='ProNode-" + drs[j]["WorkGroupId"].ToString() + "' style='display:none;'>"
                                 + ss
