@@ -6,6 +6,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using MiviLix;
 using CysabexStudioClass;
@@ -55,6 +56,16 @@ namespace MiviLix
             // _SNC must be assigned before the form loads, since the handlers are attached here.
             _SNC.OnReceive += new MiviLixClass.OnReceiveHandler(this._SNC_OnReceive);
             _SNC.OnUserOnLineChange += new MiviLixClass.OnUserOnLineChangeHandler(this._SNC_OnUserOnLineChange);
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (_SNC != null)
+            {
+                _SNC.OnReceive -= new MiviLixClass.OnReceiveHandler(this._SNC_OnReceive);
+                _SNC.OnUserOnLineChange -= new MiviLixClass.OnUserOnLineChangeHandler(this._SNC_OnUserOnLineChange);
+            }
+            base.OnFormClosed(e);
         }
 
         /// <summary>
@@ -246,6 +257,7 @@ namespace MiviLix
         /// </summary>
         private void LoginServer()
         {
+            ListViewItem[] oldItems = null;
             try
             {
                 LoginForm lf = new LoginForm();
@@ -256,12 +268,22 @@ namespace MiviLix
                     return;
                 }
                 this._ServerIP = lf.ServerIP;
+                oldItems = new ListViewItem[this.listRoomList.Items.Count];
+                this.listRoomList.Items.CopyTo(oldItems, 0);
                 // Clear also removes the designer's Login item, so after a successful login the
                 // list holds only rooms.
                 this.listRoomList.Items.Clear();
                 this.LoadRoomList();
             }
-            catch { }
+            catch
+            {
+                if (oldItems != null)
+                {
+                    this.listRoomList.Items.Clear();
+                    this.listRoomList.Items.AddRange(oldItems);
+                    Dialog.ShowMsgBox("会议室列表加载失败!", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                }
+            }
         }
 
         /// <summary>
@@ -343,7 +365,19 @@ namespace MiviLix
             Bitmap bimg = this.imageList1.Images[rtn.ImageKey] as Bitmap;
             if (bimg != null)
             {
-                rtn._RNMF.Icon = Icon.FromHandle(bimg.GetHicon());
+                IntPtr hicon = bimg.GetHicon();
+                using (Icon tmp = Icon.FromHandle(hicon))
+                {
+                    rtn._RNMF.Icon = (Icon)tmp.Clone();
+                }
+                try
+                {
+                    DestroyIcon(hicon);
+                }
+                catch (TypeLoadException)
+                {
+                    // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the handle is left as before
+                }
             }
             // Clearing RMF on close is what lets another room be entered.
             rtn._RNMF.FormClosed += new FormClosedEventHandler(this._RNMF_FormClosed);
@@ -453,6 +487,9 @@ namespace MiviLix
         {
             this.RMF = null;
         }
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         /// <summary>
         /// UserState is not read, so any online-state change is passed to the open room as a leave
