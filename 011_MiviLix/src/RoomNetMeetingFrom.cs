@@ -427,7 +427,7 @@ namespace MiviLix
 
             if (e.KeyCode == Keys.Enter)
             {
-                e.Handled = true;
+                e.SuppressKeyPress = true;
                 SendMsg();
             }
         }
