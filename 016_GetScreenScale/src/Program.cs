@@ -16,6 +16,9 @@ namespace GetScreenScale
         [DllImport("user32")]
         public static extern IntPtr GetDC(IntPtr hWnd);
 
+        [DllImport("user32")]
+        static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
         [DllImport("gdi32")]
         static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
 
@@ -25,8 +28,15 @@ namespace GetScreenScale
             {
                 // A zero handle requests the whole screen's device context.
                 var hdc = GetDC(IntPtr.Zero);
-                // The float cast avoids integer division, so 1920 over 1536 prints 1.25.
-                Console.Write((float)GetDeviceCaps(hdc, DESKTOPHORZRES) / GetDeviceCaps(hdc, HORZRES));
+                try
+                {
+                    // The float cast avoids integer division, so 1920 over 1536 prints 1.25.
+                    Console.Write((float)GetDeviceCaps(hdc, DESKTOPHORZRES) / GetDeviceCaps(hdc, HORZRES));
+                }
+                finally
+                {
+                    ReleaseDC(IntPtr.Zero, hdc);
+                }
             }
             catch
             {
