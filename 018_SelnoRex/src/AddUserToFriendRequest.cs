@@ -125,7 +125,7 @@ namespace SelnoRex
                             if (this.MT.MyOtherLinkUser.Nodes.ContainsKey(this._UserNo))
                             {
                                 CysabexUserTreeNode node = this.MT.MyOtherLinkUser.Nodes[this._UserNo] as CysabexUserTreeNode;
-                                node.Remove();
+                                this.Invoke(new MethodInvoker(node.Remove));
                                 CysabexUserTreeNode parent = this.MT.FindTreeNode(this.txtUserWorkGroup.SelectedValue.ToString(), 0);
                                 this.Invoke(new MainHome.MyTreeNodeRemove(this.MyTreeNodeRemove), new object[] { parent, node });
                                 this.MT.SetFriendNumCount(this.MT.MyOtherLinkUser);
@@ -134,7 +134,7 @@ namespace SelnoRex
                             // node's count is refreshed.
                             if (this.MT.MyBlackUser.Nodes.ContainsKey(this._UserNo))
                             {
-                                this.MT.MyBlackUser.Nodes.RemoveByKey(this._UserNo);
+                                this.Invoke(new MethodInvoker(delegate { this.MT.MyBlackUser.Nodes.RemoveByKey(this._UserNo); }));
                                 this.MT.SetFriendNumCount(this.MT.MyBlackUser);
                             }
                             this.MT.RefreshFriendGroupUserList(this.txtUserWorkGroup.SelectedValue.ToString());
