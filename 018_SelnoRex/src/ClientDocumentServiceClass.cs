@@ -45,7 +45,8 @@ namespace SelnoRex
             {
                 // Uses the first address DNS returns. If resolution throws, the given string is
                 // used unchanged, so a plain IP address still works.
-                serverip = System.Net.Dns.GetHostAddresses(serverip)[0].ToString();
+                System.Net.IPAddress address = System.Net.Dns.GetHostAddresses(serverip)[0];
+                serverip = address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6 ? "[" + address.ToString() + "]" : address.ToString();
             }
             catch { }
             // Drops any earlier proxy, so after a failed reconnect the methods that check for null
