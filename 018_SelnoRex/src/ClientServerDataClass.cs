@@ -1094,19 +1094,22 @@ namespace SelnoRex
 
             try
             {
-                if (_WorkUserTable == null)
+                lock (_WorkUserTable_Ojb)
                 {
-                    return null;
+                    if (_WorkUserTable == null)
+                    {
+                        return null;
+                    }
+                    DataRow[] WorkUserRows = _WorkUserTable.Select("UserNo='" + FilterValue(userNo) + "'");
+                    if (WorkUserRows.Length == 0) return null;
+                    string[] Rlt = new string[WorkUserRows.Length];
+                    for (int i = 0; i < WorkUserRows.Length; i++)
+                    {
+                        string WorkGroupId = WorkUserRows[i]["WorkGroupId"].ToString();
+                        Rlt[i] = ClientGetUserWorkGroupName(WorkGroupId, WorkGroupDt);
+                    }
+                    return Rlt;
                 }
-                DataRow[] WorkUserRows = _WorkUserTable.Select("UserNo='" + FilterValue(userNo) + "'");
-                if (WorkUserRows.Length == 0) return null;
-                string[] Rlt = new string[WorkUserRows.Length];
-                for (int i = 0; i < WorkUserRows.Length; i++)
-                {
-                    string WorkGroupId = WorkUserRows[i]["WorkGroupId"].ToString();
-                    Rlt[i] = ClientGetUserWorkGroupName(WorkGroupId, WorkGroupDt);
-                }
-                return Rlt;
             }
             catch { }
             return null;
@@ -1167,15 +1170,18 @@ namespace SelnoRex
             try
             {
                 string[] Rlt = null;
-                if (_WorkUserTable != null)
+                lock (_WorkUserTable_Ojb)
                 {
-                    DataRow[] drs = _WorkUserTable.Select("UserNo='" + FilterValue(userNo) + "'");
-                    for (int i = 0; i < drs.Length; i++)
+                    if (_WorkUserTable != null)
                     {
-                        if (Rlt == null) Rlt = new string[drs.Length];
-                        Rlt[i] = drs[i]["WorkGroupId"].ToString();
+                        DataRow[] drs = _WorkUserTable.Select("UserNo='" + FilterValue(userNo) + "'");
+                        for (int i = 0; i < drs.Length; i++)
+                        {
+                            if (Rlt == null) Rlt = new string[drs.Length];
+                            Rlt[i] = drs[i]["WorkGroupId"].ToString();
+                        }
+                        if (Rlt != null) return Rlt;
                     }
-                    if (Rlt != null) return Rlt;
                 }
             }
             catch { }
@@ -1325,13 +1331,12 @@ namespace SelnoRex
                         if (ClientStaticDataClass.IsHideTopUser && ClientStaticDataClass.UserNode._UserLevel == 5)//过滤
                         {
                             //主管用户过滤
-                            for (int i = 0; i < ClientStaticDataClass.UserWorkGroupId.Length; i++)
+                            List<string> ClientWorkGroupId = new List<string>(ClientStaticDataClass.UserWorkGroupId);
+                            DataRow[] drTop = _WorkUserTable.Select("UserLevel = 1 Or UserLevel = 2");
+                            foreach (DataRow dr in drTop)
                             {
-                                DataRow[] drTop = _WorkUserTable.Select("(UserLevel = 1 Or UserLevel = 2) And WorkGroupId <> '" + FilterValue(ClientStaticDataClass.UserWorkGroupId[i]) + "'");
-                                foreach (DataRow dr in drTop)
-                                {
+                                if (!ClientWorkGroupId.Contains(dr["WorkGroupId"].ToString()))
                                     dr.Delete();
-                                }
                             }
                             _WorkUserTable.AcceptChanges();
                         }
