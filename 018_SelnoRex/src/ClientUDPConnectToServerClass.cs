@@ -164,7 +164,7 @@ namespace SelnoRex
                 string serip = ClientStaticDataClass.ServerIp;
                 try
                 {
-                    serip = Dns.GetHostAddresses(ClientStaticDataClass.ServerIp)[0].ToString();
+                    serip = Array.Find(Dns.GetHostAddresses(ClientStaticDataClass.ServerIp), a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
                 }
                 catch { }
                 IPEndPoint ipend = new IPEndPoint(IPAddress.Parse(serip), 9660);
