@@ -75,7 +75,10 @@ namespace SelnoRex
             }
             catch
             {
-                OnFileSended(this, false);
+                if (OnFileSended != null)
+                {
+                    OnFileSended(this, false);
+                }
             }
         }
 
@@ -90,7 +93,7 @@ namespace SelnoRex
         {
             try
             {
-                ip = Dns.GetHostAddresses(ip)[0].ToString();
+                ip = Array.Find(Dns.GetHostAddresses(ip), a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
             }
             catch { }
             IPAddress ia = null;
@@ -164,10 +167,14 @@ namespace SelnoRex
                 IPEndPoint ipend = new IPEndPoint(ia, port);
                 byte[] sendd = new byte[1];
                 _UdpClient.Send(sendd, sendd.Length, ipend);
+                IPEndPoint serverend = ipend;
                 byte[] recvd = _UdpClient.Receive(ref ipend);
 
-                CysabexStudioClass.Net.Udp.CysabexStudioUdpDataItemClass sus = (CysabexStudioClass.Net.Udp.CysabexStudioUdpDataItemClass)ObjectConvert.BytesToObject(recvd);
-                returns = Encoding.UTF8.GetString(sus.DataByte);
+                if (ipend.ToString() == serverend.ToString())
+                {
+                    CysabexStudioClass.Net.Udp.CysabexStudioUdpDataItemClass sus = (CysabexStudioClass.Net.Udp.CysabexStudioUdpDataItemClass)ObjectConvert.BytesToObject(recvd);
+                    returns = Encoding.UTF8.GetString(sus.DataByte);
+                }
             }
             catch { }
             _UdpClient.Client.ReceiveTimeout = 0;
@@ -316,6 +323,13 @@ namespace SelnoRex
                     {
                         OnFileSended(this, false);
                         return;
+                    }
+                    finally
+                    {
+                        if (fs != null)
+                        {
+                            fs.Dispose();
+                        }
                     }
                     if (fs != null) 
                     {
@@ -520,7 +534,7 @@ namespace SelnoRex
                 {
                     return false;
                 }
-                _tempFileStream = new FileStream(spath, FileMode.OpenOrCreate, FileAccess.Write);
+                _tempFileStream = new FileStream(spath, FileMode.Create, FileAccess.Write);
                 return true;
             }
             catch { }
@@ -546,8 +560,9 @@ namespace SelnoRex
                 {
                     _tempFileStream.Position = posi;
                 }
+                long oldLength = _tempFileStream.Length;
                 _tempFileStream.Write(byt, 0, byt.Length);
-                RecvLong += byt.Length;
+                RecvLong += _tempFileStream.Length - oldLength;
                 OnFileSending(this, byt.Length);
                 return true;
             }
@@ -555,9 +570,16 @@ namespace SelnoRex
             return false;
         }
 
+        /// <summary>
+        /// 接收是否已完成
+        /// </summary>
+        private bool _RecvFinished = false;
+
         //接受文件完成
         private void Recv_Finish()
         {
+            if (_RecvFinished) { return; }
+            _RecvFinished = true;
             if (RecvLong == FileCountLength)
             {
                 OnFileSended(this, true);
