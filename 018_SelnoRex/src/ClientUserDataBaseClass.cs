@@ -910,7 +910,7 @@ namespace SelnoRex
                         sb.AppendLine("<span style='color:#0000FF'><b>" + LastDateTime.ToString("yyyy-MM-dd") + "</b></span><br><hr>");
                     }
                     sb.Append("<div id='" + dt.DefaultView[i]["MsgId"].ToString()
-                            + "' title='" + DateTime.Parse(dt.DefaultView[i]["MsgDateTime"].ToString()).ToString()
+                            + "' title='" + DateTime.Parse(dt.DefaultView[i]["MsgDateTime"].ToString().Replace(".", ":")).ToString()
                             + "' style='line-height:1.8;margin-top:6px;'>");
 
                     String thisstr = dt.DefaultView[i]["MsgDetail"].ToString();
@@ -1002,7 +1002,8 @@ namespace SelnoRex
                 DataTable DT = DTList("Select * From LastLinkUserList Where UserNo ='" + SQLTool.GetDataStr(ClientStaticDataClass.UserNo) + "' Order By LinkDateTime DESC");
                 for (int i = 50; i < DT.Rows.Count; i++)
                 {
-                    LastLinkUserDelete(DT.Rows[i]["LinkUserNo"].ToString());
+                    ModifyDataBase("Delete From LastLinkUserList Where UserNo ='" + SQLTool.GetDataStr(ClientStaticDataClass.UserNo)
+                        + "' And LinkUserNo ='" + SQLTool.GetDataStr(DT.Rows[i]["LinkUserNo"].ToString()) + "' And LinkType =" + int.Parse(DT.Rows[i]["LinkType"].ToString()));
                     DT.Rows[i].Delete();
                 }
                 DT.AcceptChanges();
@@ -1035,6 +1036,8 @@ namespace SelnoRex
                 linkUserNo = SQLTool.GetDataStr(linkUserNo);
                 String strSql = "Select * From LastLinkUserList Where UserNo ='" + SQLTool.GetDataStr(ClientStaticDataClass.UserNo)
                     + "' And LinkUserNo ='" + linkUserNo + "' And LinkType =" + type + " Order By LinkDateTime DESC";
+                lock (databaselockobj)
+                {
                 DataTable DT2 = DTList(strSql);
                 if (DT2.Rows.Count == 0)
                 {
@@ -1049,6 +1052,7 @@ namespace SelnoRex
                 }
                 DT2.Dispose();
                 ModifyDataBase(strSql);
+                }
             }
             catch
             {
@@ -1275,11 +1279,11 @@ namespace SelnoRex
                         {
                             try
                             {
-                                string FromUserNo = SQLTool.GetDataStr(Msgdt2.Rows[i]["FromUserNo"].ToString());
-                                string ToUserNo = SQLTool.GetDataStr(Msgdt2.Rows[i]["ToUserNo"].ToString());
-                                string MsgDetail = SQLTool.GetDataStr(Msgdt2.Rows[i]["MsgDetail"].ToString());
-                                string MsgDateTime = SQLTool.GetDataStr(Msgdt2.Rows[i]["MsgDateTime"].ToString());
-                                string MsgType = SQLTool.GetDataStr(Msgdt2.Rows[i]["MsgType"].ToString());
+                                string FromUserNo = Msgdt2.Rows[i]["FromUserNo"].ToString();
+                                string ToUserNo = Msgdt2.Rows[i]["ToUserNo"].ToString();
+                                string MsgDetail = Msgdt2.Rows[i]["MsgDetail"].ToString();
+                                string MsgDateTime = Msgdt2.Rows[i]["MsgDateTime"].ToString();
+                                string MsgType = Msgdt2.Rows[i]["MsgType"].ToString();
                                 UserMsgInsert_Input(FromUserNo, ToUserNo, MsgDetail, MsgDateTime, MsgType);
                             }
                             catch
