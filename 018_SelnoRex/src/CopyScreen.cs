@@ -53,6 +53,7 @@ namespace SelnoRex
 
             // The UI thread blocks here until the capture tool exits.
             p.WaitForExit();
+            p.Dispose();
 
             if (File.Exists(filepath))
             {
