@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Drawing.Drawing2D;
+using System.Runtime.InteropServices;
 
 namespace SelnoRex
 {
@@ -54,7 +55,7 @@ namespace SelnoRex
             try
             {
                 float[][] matrixItems ={
-               new float[] {0.3f, 0.3f, 0.3f, 0.3f, 0.3f},
+               new float[] {0.3f, 0.3f, 0.3f, 0, 0},
                new float[] {0.59f, 0.59f, 0.59f, 0, 0},
                new float[] {0.11f,0.11f, 0.11f, 0, 0},
                new float[] {0, 0, 0, 1, 0},
@@ -87,6 +88,9 @@ namespace SelnoRex
             return CysabexStudioClass.Drawing.ImageConvert.ByteToImage(bytes);
         }
 
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         //转Icon类型
         public static System.Drawing.Icon ImageToIcon(System.Drawing.Image img)
         {
@@ -96,7 +100,22 @@ namespace SelnoRex
                 System.Drawing.Bitmap bmp = img as Bitmap;
                 if (bmp != null)
                 {
-                    convertedIcon = Icon.FromHandle(bmp.GetHicon());
+                    IntPtr hIcon = bmp.GetHicon();
+                    try
+                    {
+                        convertedIcon = (Icon)Icon.FromHandle(hIcon).Clone();
+                    }
+                    finally
+                    {
+                        try
+                        {
+                            DestroyIcon(hIcon);
+                        }
+                        catch (TypeLoadException)
+                        {
+                            // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the handle is left as before
+                        }
+                    }
                 }
                 return convertedIcon;
             }
@@ -114,7 +133,14 @@ namespace SelnoRex
                 System.Drawing.Bitmap bmp = img.GetThumbnailImage(width, height, null, new IntPtr()) as Bitmap;
                 if (bmp != null)
                 {
-                    convertedIcon = Icon.FromHandle(bmp.GetHicon());
+                    try
+                    {
+                        convertedIcon = ImageToIcon(bmp);
+                    }
+                    finally
+                    {
+                        bmp.Dispose();
+                    }
                 }
                 return convertedIcon;
             }
@@ -143,6 +169,7 @@ namespace SelnoRex
                 g.DrawImage(img, new Rectangle(0, 0, bmp.Width, bmp.Height), 0, 0, bmp.Width, bmp.Height,
                    GraphicsUnit.Pixel, imgAttr);
                 g.Dispose();
+                imgAttr.Dispose();
                 return bmp;
             }
             catch
