@@ -238,10 +238,16 @@ namespace SelnoRex
             if (WBrowser != null)
             {
                 // Removed from Controls before Dispose, then cleared so that SetPage or GoAddress
-                // builds a new browser on the next selection; the toolbar and TempText stay.
+                // builds a new browser on the next selection; the toolbar stays.
                 this.Controls.Remove(WBrowser);
                 WBrowser.Dispose();
                 WBrowser = null;
+                if (TempText != null)
+                {
+                    this.Controls.Remove(TempText);
+                    TempText.Dispose();
+                    TempText = null;
+                }
             }
         }
 
