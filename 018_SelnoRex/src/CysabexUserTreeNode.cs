@@ -317,10 +317,14 @@ namespace SelnoRex
             try
             {
                 Thread.Sleep(1000);
-                _UserMsg_Form.StartPosition = FormStartPosition.CenterScreen;
-                _UserMsg_Form.WindowState = FormWindowState.Minimized;
-                _UserMsg_Form.Left = (Screen.PrimaryScreen.WorkingArea.Width - 568) / 2;
-                _UserMsg_Form.Top = (Screen.PrimaryScreen.WorkingArea.Height - 498) / 2;
+                MsgForm frm = _UserMsg_Form;
+                frm.Invoke(new MethodInvoker(delegate
+                {
+                    frm.StartPosition = FormStartPosition.CenterScreen;
+                    frm.WindowState = FormWindowState.Minimized;
+                    frm.Left = (Screen.PrimaryScreen.WorkingArea.Width - 568) / 2;
+                    frm.Top = (Screen.PrimaryScreen.WorkingArea.Height - 498) / 2;
+                }));
             }
             catch { }
         }
