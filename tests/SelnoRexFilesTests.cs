@@ -219,8 +219,11 @@ namespace SelnoRex.Tests
             Assert.Contains("删除失败!", F.TakeBoxes());
 
             F.OnUi(() => { dc.DocumentSubKey = "ZenroTor2011SelnoRex"; dc.FindFile("plan"); dc.DeleteFile(true); return 0; });
-            F.Answer = DialogResult.OK;
             Assert.False(File.Exists(Path.Combine(DocumentFixture.Root, "MsgGroupDocuments", "G100", "plan.txt")));
+            // a folder delete with no folder selected leaves the group's store alone
+            F.OnUi(() => { Field<TreeView>(dc, "treeFolderList").SelectedNode = null; dc.DeleteFile(false); return 0; });
+            F.Answer = DialogResult.OK;
+            Assert.True(Directory.Exists(Path.Combine(DocumentFixture.Root, "MsgGroupDocuments", "G100")));
         }
 
         [Fact]

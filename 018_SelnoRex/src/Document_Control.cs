@@ -808,7 +808,7 @@ namespace SelnoRex
             try
             {
                 //如果该目录下已存在文件则无法上传
-                if (panel1.Visible && files != null && lv_doc_FileList.Items[Path.GetFileName(files[0])] != null)
+                if (panel1.Visible && files != null && Array.Exists(files, f => lv_doc_FileList.Items[Path.GetFileName(f)] != null))
                 {
                     string Info = "文件已存在，无法上传同名文件!";
                     if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
@@ -882,8 +882,8 @@ namespace SelnoRex
 
                 }
                 // In scoped mode, SetFileInfo is called for every file name after the dialog
-                // closes, whatever its result.
-                if (DocumentRootId != null)
+                // closes, only when it returned OK.
+                if (DocumentRootId != null && up.DialogResult == DialogResult.OK)
                 {
                     if (files != null)
                     {
@@ -975,9 +975,21 @@ namespace SelnoRex
         private void Fsw_Changed(object sender, FileSystemEventArgs e)
         {
             // The folder holding the newly seen placeholder is taken as the drop destination. With
-            // no SynchronizingObject set, this runs on a thread-pool thread rather than the UI
-            // thread.
-            DownloadFile_fun(Path.GetDirectoryName(e.FullPath));
+            // no SynchronizingObject set, this is raised on a thread-pool thread and is passed on
+            // to the UI thread.
+            try
+            {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new FileSystemEventHandler(Fsw_Changed), sender, e);
+                    return;
+                }
+                DownloadFile_fun(Path.GetDirectoryName(e.FullPath));
+            }
+            catch (Exception er)
+            {
+                ClientStaticDataClass.LogWrite("文档拖出文件异常:" + er.ToString());
+            }
         }
         //拖动文件
         private void DownloadFile_fun(object obj)
@@ -1416,6 +1428,7 @@ namespace SelnoRex
                 else
                 {
                     // The folder branch sends the folder path itself as the folder to delete.
+                    if (treeFolderList.SelectedNode == null || treeFolderList.SelectedNode.Name == "..") return;
                     if (_DocumentClass.DeleteFolders(path, ClientStaticDataClass.UserNo, DocumentType, DocumentSubKey))
                     {
                         lv_doc_FileList.Items.Clear();
@@ -1448,8 +1461,8 @@ namespace SelnoRex
                     }
                 }
 
-                // The dialog receives the parent path. It is disposed only when cancelled;
-                // otherwise its FolderName is read below.
+                // The dialog receives the parent path. It is disposed when cancelled, or after
+                // its FolderName is read below.
                 Document_Folder FolderWindow = new Document_Folder();
                 FolderWindow.FolderPath = path;
                 if (FolderWindow.ShowDialog(this) != DialogResult.OK)
@@ -1458,6 +1471,7 @@ namespace SelnoRex
                     return;
                 }
                 CreateFolder(FolderWindow.FolderName, path);
+                FolderWindow.Dispose();
             }
             catch (Exception er)
             {
