@@ -261,8 +261,9 @@ namespace SelnoRex
             try
             {
                 // Clearing the TreeView only detaches _RootNode; the child nodes it holds survive.
-                // That is why the loop below looks each name up before adding it.
+                // They are cleared as well, so the rebuild shows only the folders the server returns.
                 this.treeFolderList.Nodes.Clear();
+                this._RootNode.Nodes.Clear();
                 // The tree is disabled while it is rebuilt and enabled again on both normal exits,
                 // the null result and the end of the loop.
                 this.treeFolderList.Enabled = false;
@@ -328,8 +329,10 @@ namespace SelnoRex
                 this._RootNode.Expand();
                 this.treeFolderList.Enabled = true;
             }
-            catch
+            catch (Exception exx)
             {
+                this.treeFolderList.Enabled = true;
+                ClientStaticDataClass.LogWrite("获取文档目录失败:" + exx.ToString());
             }
         }
 
@@ -509,10 +512,12 @@ namespace SelnoRex
                 e.CancelEdit = true;
                 return;
             }
-            // Name is updated to the label as typed so later key lookups in GetFolderList find
-            // this node under its new name. The visible Text is updated by the TreeView itself
-            // once the edit is accepted.
-            e.Node.Name = e.Label;
+            // Name and Text are set to the trimmed name the server stored, so later key lookups
+            // in GetFolderList find this node under its new name. The edit is cancelled so the
+            // TreeView does not put the untrimmed label back over Text.
+            e.Node.Name = e.Label.Trim();
+            e.CancelEdit = true;
+            e.Node.Text = e.Node.Name;
         }
 
         #endregion
@@ -562,6 +567,7 @@ namespace SelnoRex
                 // The name from the dialog is passed on unchanged; the overload below does the
                 // server call and the refresh.
                 this.CreateFolder(dbox.FolderName, tempstr);
+                dbox.Dispose();
 
             }
             catch (Exception exx)
@@ -1091,7 +1097,7 @@ namespace SelnoRex
                 {
                     oldpath = this._DocumentRootPath;
                 }
-                else
+                else if (this.treeFolderList.SelectedNode != null)
                 {
                     oldpath = this._DocumentRootPath + "\\" + this.treeFolderList.SelectedNode.FullPath.Replace("..\\", "");
                 }
@@ -1177,6 +1183,11 @@ namespace SelnoRex
         private List<System.IO.FileSystemWatcher> FileSystemWatcherList = new List<System.IO.FileSystemWatcher>();
 
         /// <summary>
+        /// 拖出文件是否等待下载
+        /// </summary>
+        private bool _DragDownloadPending = false;
+
+        /// <summary>
         /// 开始监控拖出的文件
         /// </summary>
         /// <param name="filename">指定文件名称</param>
@@ -1184,6 +1195,7 @@ namespace SelnoRex
         {
             //先停止已有的文件监控
             StopWatcher();
+            this._DragDownloadPending = true;
 
             // One watcher is created for each drive returned by DriveList, with subdirectories
             // included, because the drop could land anywhere. Any earlier watchers were already
@@ -1199,6 +1211,7 @@ namespace SelnoRex
                     // Subdirectories must be included, or only drops into a drive's top folder
                     // would be seen.
                     tempfsw.IncludeSubdirectories = true;
+                    tempfsw.SynchronizingObject = this;
                     //监视创建文件事件
                     tempfsw.Created += new System.IO.FileSystemEventHandler(Fsw_Changed);
                     //监视文件修改事件
@@ -1253,6 +1266,11 @@ namespace SelnoRex
             // The directory of the changed file is taken as the user's chosen drop location. For
             // example, a placeholder that appears as "D:\\Work\\a.txt" sends the download to
             // "D:\\Work".
+            if (!this._DragDownloadPending)
+            {
+                return;
+            }
+            this._DragDownloadPending = false;
             this.DownloadFile_fun(System.IO.Path.GetDirectoryName(e.FullPath));
         }
 
@@ -1538,6 +1556,10 @@ namespace SelnoRex
         /// </summary>
         public void UploadFolder()
         {
+            if (this.treeFolderList.SelectedNode == null)
+            {
+                return;
+            }
             //获取当前文本路径
             string topath = null;
             // The target folder is fixed from the tree selection before the folder browser opens.
@@ -1778,7 +1800,7 @@ namespace SelnoRex
                     // is built from its extension.
                     dia.FileName = lv_doc_FileList.SelectedItems[0].Text;
                     string tempstr = System.IO.Path.GetExtension(lv_doc_FileList.SelectedItems[0].Text);
-                    dia.Filter = tempstr + "|" + tempstr;
+                    dia.Filter = "*" + tempstr + "|*" + tempstr;
 
                     if (dia.ShowDialog() != DialogResult.OK)
                     {
@@ -1923,7 +1945,9 @@ namespace SelnoRex
 
             // Any result other than OK, including the user closing the dialog, is reported as a
             // failed download.
-            if (dbox.ShowDialog(this) != DialogResult.OK)
+            DialogResult dr = dbox.ShowDialog(this);
+            dbox.Dispose();
+            if (dr != DialogResult.OK)
             {
                 this.Invoke(new MainHome.MyShowMsgBox(MyShowMsgBox_Fun), new object[] { showinfo, MessageBoxButtons.OK, MessageBoxIcon.Warning });
                 return;
@@ -2009,7 +2033,9 @@ namespace SelnoRex
                 }
 
                 // A cancelled or failed dialog shows the failure message, and nothing is opened.
-                if (dbox.ShowDialog(this) != DialogResult.OK)
+                DialogResult dr = dbox.ShowDialog(this);
+                dbox.Dispose();
+                if (dr != DialogResult.OK)
                 {
                     this.Invoke(new MainHome.MyShowMsgBox(MyShowMsgBox_Fun), new object[] { showinfo, MessageBoxButtons.OK, MessageBoxIcon.Warning });
                     return;
