@@ -29,14 +29,21 @@ namespace SelnoRex
             try
             {
                 DImage = this.cysabexDrawingPanel1.DestImage;
+                if (DImage == null)
+                {
+                    // nothing drawn: the board closes as a cancel, without a message
+                    this.DialogResult = DialogResult.Cancel;
+                    return;
+                }
                 SavePath = ClientStaticDataClass.GetUserTempFileFolder + "\\" + Guid.NewGuid().ToString("N") + ".jpg";
                 DImage.Save(SavePath, System.Drawing.Imaging.ImageFormat.Jpeg);
                 DImage.Dispose();
                 this.DialogResult = DialogResult.OK;
             }
-            catch
+            catch (Exception ex)
             {
-                this.DialogResult = DialogResult.Cancel;
+                MessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.DialogResult = DialogResult.None;
             }
         }
 
