@@ -95,19 +95,30 @@ namespace SelnoRex
                 {
                     this.pictureBox1.SizeMode = PictureBoxSizeMode.CenterImage;
                 }
+            }
+            catch (Exception ee)
+            {
+                ClientStaticDataClass.LogWrite("读取表情失败:" + ee.ToString());
+            }
 
+            try
+            {
                 // The note sits in a side file named after the image plus ".xml"; only the Detail
                 // column of its first row is shown.
                 if (File.Exists(ImageFilePath + ".xml") == true)
                 {
                     DataTable dataTableEmotion = new DataTable("");
                     dataTableEmotion.ReadXml(ImageFilePath + ".xml");
-                    this.textBox1.Text = dataTableEmotion.Rows[0]["Detail"].ToString();
+                    if (dataTableEmotion.Rows.Count > 0)
+                    {
+                        this.textBox1.Text = dataTableEmotion.Rows[0]["Detail"].ToString();
+                    }
                     dataTableEmotion.Dispose();
                 }
             }
-            catch
+            catch (Exception ee)
             {
+                ClientStaticDataClass.LogWrite("读取表情备注失败:" + ee.ToString());
             }
 
             if (CysabexSetLanguage._SelectDefaultLanguage != CysabexLanguage.Chinese_CHS)
