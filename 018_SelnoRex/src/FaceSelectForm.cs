@@ -699,7 +699,9 @@ namespace SelnoRex
                 fs.Dispose();
                 MemoryStream ms = new System.IO.MemoryStream(imgbyte); ms.Position = 0;
                 System.Drawing.Image img = System.Drawing.Image.FromStream(ms);
+                System.Drawing.Image oldimg = this.pictureBox1.Image;
                 this.pictureBox1.Image = img;
+                if (oldimg != null) oldimg.Dispose();
                 // Images larger than the 64x64 box are stretched to fit, and smaller ones are
                 // centred at their own size.
                 if (this.pictureBox1.Image.Width > this.pictureBox1.Width || this.pictureBox1.Image.Height > this.pictureBox1.Height)
@@ -899,6 +901,7 @@ namespace SelnoRex
             {
                 this.AddImage(dlg.FileName);
             }
+            dlg.Dispose();
             this._IsOpendOthrerWindow = false;
         }
 
