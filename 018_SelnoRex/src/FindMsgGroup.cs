@@ -66,6 +66,7 @@ namespace SelnoRex
 
             //设置语言
             MT.OnSetLanguage += new MainHome.OnSetLanguageHandler(MT_OnSetLanguage);
+            this.FormClosed += delegate { MT.OnSetLanguage -= new MainHome.OnSetLanguageHandler(MT_OnSetLanguage); };
         }
 
         private void txt_Serach_KeyDown(object sender, KeyEventArgs e)
