@@ -160,20 +160,23 @@ namespace SelnoRex
                 // Accepting changes after Delete removes the row from the table before it is
                 // bound.
                 theQuerySqls1.AcceptChanges();
-                this.txtUserWorkGroup.DisplayMember = "FriendGroupName";
-                this.txtUserWorkGroup.ValueMember = "FriendGroupId";
-                this.txtUserWorkGroup.DataSource = theQuerySqls1;
-                todt.Dispose();
+                this.Invoke((MethodInvoker)delegate
+                {
+                    this.txtUserWorkGroup.DisplayMember = "FriendGroupName";
+                    this.txtUserWorkGroup.ValueMember = "FriendGroupId";
+                    this.txtUserWorkGroup.DataSource = theQuerySqls1;
 
-                if (_PGroupId != null)
-                {
-                    // If the id is not in the list, the selection is not changed to it.
-                    this.txtUserWorkGroup.SelectedValue = _PGroupId;
-                }
-                else
-                {
-                    this.txtUserWorkGroup.SelectedValue = "";
-                }
+                    if (_PGroupId != null)
+                    {
+                        // If the id is not in the list, the selection is not changed to it.
+                        this.txtUserWorkGroup.SelectedValue = _PGroupId;
+                    }
+                    else
+                    {
+                        this.txtUserWorkGroup.SelectedValue = "";
+                    }
+                });
+                todt.Dispose();
             }
             catch
             {
@@ -229,7 +232,7 @@ namespace SelnoRex
         private void AddFriendGroup()
         {
             // The blank top row maps to "1", so the new group is created at top level.
-            string PWorkGroupId = this.txtUserWorkGroup.SelectedValue.ToString();
+            string PWorkGroupId = Convert.ToString(this.txtUserWorkGroup.SelectedValue ?? _PGroupId);
             if (PWorkGroupId == "")
             {
                 PWorkGroupId = "1";
@@ -271,11 +274,10 @@ namespace SelnoRex
 
                 if (ClientServerDataClass.ClientUserFriendGroupModify(ClientStaticDataClass.UserNo, this._GroupId, PWorkGroupId, this.txtGroupName.Text.Trim(), this.txtSortNum.Value.ToString()))
                 {
-                    // The node's cached name and sort are updated before MT recounts it. int.Parse
-                    // succeeds because the control shows no decimal places, so Value gives text
-                    // such as "3".
+                    // The node's cached name and sort are updated before MT recounts it. The sort
+                    // is rounded as the control displays it, since Value may hold a typed fraction.
                     this._Gtn._TempText = this.txtGroupName.Text.Trim();
-                    this._Gtn._GroupSort = int.Parse(this.txtSortNum.Value.ToString());
+                    this._Gtn._GroupSort = (int)Math.Round(this.txtSortNum.Value, MidpointRounding.AwayFromZero);
                     MT.SetFriendNumCount(this._Gtn);
 
                     MT.RefreshFriendGroupList(PWorkGroupId);
