@@ -316,7 +316,10 @@ namespace SelnoRex
 			
 			// Only OK from the upload dialog counts as success. Recipients are told about the file
 			// only after that.
-			if (winc.ShowDialog(this) == DialogResult.OK)
+			DialogResult _result = winc.ShowDialog(this);
+			winc.Dispose();
+
+			if (_result == DialogResult.OK)
 			{				
                 string[] _tonolist = new string[listSelectItems.Items.Count];
 				string _toNolist = null;
@@ -443,7 +446,10 @@ namespace SelnoRex
                 // message body.
                 MT.UserMsgSaveToLocal(data1.Id, ClientStaticDataClass.UserNo, this.Text, @"<font style=""font-size:12px;"">" + label3.Text + _unamelist + "<br>" + label1.Text + TextToHtml(txtMsg.Text) + @"</font>", _data.MsgDateTime, ClientUserDataBaseClass.UserMsgType.Msg, 0);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Dialog.ShowMsgBox(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
 		}
 
         private static string TextToHtml(string text)
