@@ -347,16 +347,20 @@ namespace SelnoRex
                     // cached icon 5 against server icon 6 triggers a download, while 5 against 5
                     // does not.
                     string iconid = dt.Rows[0]["UserIcon"].ToString();
-                    dt.Dispose();
-                    dt = GetMyRemoteInfo();
-                    if (dt != null && dt.Rows[0]["UserIcon"].ToString() != iconid)
+                    DataTable remotedt = GetMyRemoteInfo();
+                    if (remotedt != null)
+                    {
+                        dt.Dispose();
+                        dt = remotedt;
+                    }
+                    if (remotedt != null && dt.Rows[0]["UserIcon"].ToString() != iconid)
                     {
                         GetRemoteUserIcon(ClientStaticDataClass.UserNode);
                         GetRemoteUserPhoto(ClientStaticDataClass.UserNode);
                     }
                 }
-                // A failed server read leaves dt null and ends the method here, even when a local
-                // copy existed, because that copy was disposed above.
+                // A failed server read with no local copy leaves dt null and ends the method here;
+                // when a local copy existed, that copy is used instead.
                 if (dt == null)
                     return;
                 
@@ -1164,47 +1168,71 @@ namespace SelnoRex
                 if (toim == null)
                     return;
 
+                Image decoded = toim;
                 toim = CysabexImageClass.ImageGetThumbnailImage(toim);
-                // For the own number, a second set is written to GetUserFolder for GetMyUserFace.
-                // -1 is the plain image, -2 the ColorToWB result, and -3 the image overlaid with
-                // atew's Image.
-                if (userid == ClientStaticDataClass.UserNo)
+                decoded.Dispose();
+                Image onlineim = null;
+                Image offlineim = null;
+                Image messim = null;
+                try
                 {
-                    //保存经过处理的用户图像
-                    Image userimg = CysabexImageClass.ImageAddImage(toim, _TempObjForm.atew.Image);
-                    Image userimg2 = CysabexImageClass.ColorToWB(toim);
-                    toim.Save(ClientStaticDataClass.GetUserFolder + @"\" + userid + "-1.jpg");
-                    userimg2.Save(ClientStaticDataClass.GetUserFolder + @"\" + userid + "-2.jpg");
-                    userimg.Save(ClientStaticDataClass.GetUserFolder + @"\" + userid + "-3.jpg");
+                    // For the own number, a second set is written to GetUserFolder for GetMyUserFace.
+                    // -1 is the plain image, -2 the ColorToWB result, and -3 the image overlaid with
+                    // atew's Image.
+                    if (userid == ClientStaticDataClass.UserNo)
+                    {
+                        //保存经过处理的用户图像
+                        Image userimg = CysabexImageClass.ImageAddImage(toim, _TempObjForm.atew.Image);
+                        Image userimg2 = CysabexImageClass.ColorToWB(toim);
+                        try
+                        {
+                            toim.Save(ClientStaticDataClass.GetUserFolder + @"\" + userid + "-1.jpg");
+                            userimg2.Save(ClientStaticDataClass.GetUserFolder + @"\" + userid + "-2.jpg");
+                            userimg.Save(ClientStaticDataClass.GetUserFolder + @"\" + userid + "-3.jpg");
+                        }
+                        finally
+                        {
+                            if (userimg != null)
+                                userimg.Dispose();
+                            if (userimg2 != null)
+                                userimg2.Dispose();
+                        }
+                    }
+                    //添加水印，得到各种处理状态的图片
+                    onlineim = CysabexImageClass.ImageAddImage(toim, _TempObjForm.atew.Image);
+                    offlineim = CysabexImageClass.ColorToWB(toim);
+                    messim = CysabexImageClass.ImageAddImage(toim, _TempObjForm.msgshow.Image);
+
+                    // Only the atew overlay and the ColorToWB result are checked. If either is null,
+                    // nothing is deleted or written and the previous files stay.
+                    if (onlineim == null || offlineim == null)
+                        return;
+
+                    // The old files are deleted first, and File.Delete ignores absent files. The saved
+                    // mapping is -1 for the plain image, -2 for the ColorToWB result, -3 for the atew
+                    // overlay and -4 for the msgshow overlay, so the file read as busy holds the atew
+                    // overlay.
+                    File.Delete(localfolder + userid + "-1.jpg");
+                    File.Delete(localfolder + userid + "-2.jpg");
+                    File.Delete(localfolder + userid + "-3.jpg");
+                    File.Delete(localfolder + userid + "-4.jpg");
+                    toim.Save(localfolder + userid + "-1.jpg");
+                    offlineim.Save(localfolder + userid + "-2.jpg");
+                    onlineim.Save(localfolder + userid + "-3.jpg");
+                    messim.Save(localfolder + userid + "-4.jpg");
                 }
-                //添加水印，得到各种处理状态的图片
-                Image onlineim = CysabexImageClass.ImageAddImage(toim, _TempObjForm.atew.Image);
-                Image offlineim = CysabexImageClass.ColorToWB(toim);
-                Image messim = CysabexImageClass.ImageAddImage(toim, _TempObjForm.msgshow.Image);
-
-                // Only the atew overlay and the ColorToWB result are checked. If either is null,
-                // nothing is deleted or written and the previous files stay.
-                if (onlineim == null || offlineim == null)
-                    return;
-
-                // The old files are deleted first, and File.Delete ignores absent files. The saved
-                // mapping is -1 for the plain image, -2 for the ColorToWB result, -3 for the atew
-                // overlay and -4 for the msgshow overlay, so the file read as busy holds the atew
-                // overlay.
-                File.Delete(localfolder + userid + "-1.jpg");
-                File.Delete(localfolder + userid + "-2.jpg");
-                File.Delete(localfolder + userid + "-3.jpg");
-                File.Delete(localfolder + userid + "-4.jpg");
-                toim.Save(localfolder + userid + "-1.jpg");
-                offlineim.Save(localfolder + userid + "-2.jpg");
-                onlineim.Save(localfolder + userid + "-3.jpg");
-                messim.Save(localfolder + userid + "-4.jpg");
-
-                //释放资源
-                toim.Dispose();
-                offlineim.Dispose();
-                onlineim.Dispose();
-                messim.Dispose();
+                finally
+                {
+                    //释放资源
+                    if (toim != null)
+                        toim.Dispose();
+                    if (offlineim != null)
+                        offlineim.Dispose();
+                    if (onlineim != null)
+                        onlineim.Dispose();
+                    if (messim != null)
+                        messim.Dispose();
+                }
             }
             catch (Exception e)
             {
