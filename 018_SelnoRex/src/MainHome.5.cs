@@ -353,6 +353,8 @@ namespace SelnoRex
                 Graphics g = Graphics.FromHwnd(LabUserDetail.Handle);
                 SizeF FontSize = g.MeasureString(ClientStaticDataClass.UserNode.RemarkText, LabUserDetail.Font);
                 SizeF charFontSize = g.MeasureString(ClientStaticDataClass.UserNode.RemarkText.Substring(0, 1), LabUserDetail.Font);
+                g.Dispose();
+                b.Dispose();
                 int n = LabUserDetail.Width / (int)((float)charFontSize.Width * 0.9);
                 string showtext = null;
                 if (ClientStaticDataClass.UserNode.RemarkText.Length < n)
@@ -471,6 +473,7 @@ namespace SelnoRex
             }
 
             SendFileToUser(stn, fd.FileNames);
+            fd.Dispose();
         }
 
         private void 传送文件夹ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -489,6 +492,7 @@ namespace SelnoRex
             }
 
             SendFileToUser(stn, new string[] { fd.SelectedPath });
+            fd.Dispose();
         }
 
         private void 发送留言ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1155,8 +1159,9 @@ namespace SelnoRex
                         }
                         
                     }
-                    catch
+                    catch (Exception ee)
                     {
+                        ClientStaticDataClass.LogWrite("处理用户接收文件记录出错:" + ee.ToString());
                     }
                     Thread.Sleep(200);
                 }
