@@ -47,6 +47,7 @@ namespace SelnoRex
                 {
                     GetWorkGroupUserList(gid, OutUserNodeList);
                 }
+                SSF.Dispose();
                 StringBuilder MailTo = new StringBuilder("mailto:");
                 foreach (CysabexUserTreeNode UNode in OutUserNodeList)
                 {
@@ -163,6 +164,7 @@ namespace SelnoRex
                 {
                     GetWorkGroupUserList(gid, OutUserNodeList);
                 }
+                SSF.Dispose();
                 List<String> UserList = new List<String>();
                 foreach (CysabexUserTreeNode SNode in OutUserNodeList)
                 {
@@ -535,11 +537,11 @@ namespace SelnoRex
             {
                 if (nohideLeftBtn >= 0)
                 {
-                    MySelectPanl.Controls[nohideLeftBtn].Visible = true;
-                    if (nohideLeftBtn > 0)
+                    if (nohideLeftBtn > 0 && MySelectPanl.Controls[nohideLeftBtn].Visible)
                     {
                         nohideLeftBtn--;
                     }
+                    MySelectPanl.Controls[nohideLeftBtn].Visible = true;
                 }
             }
             catch
@@ -747,28 +749,39 @@ namespace SelnoRex
                 NotifyFormClass.GetNewNotifyList();
                 while (true)
                 {
-                    //一分钟
-                    for (int i = 0; i < VERTRES; i++)
+                    try
                     {
-                        Thread.Sleep(60000);
-                        //五分钟进行一次在线的更新
-                        if ((i % 5) == 0)
+                        //一分钟
+                        for (int i = 0; i < VERTRES; i++)
                         {
-                            Thread.Sleep(1000);
-                            UserOnlineRevise();
+                            Thread.Sleep(60000);
+                            //五分钟进行一次在线的更新
+                            if ((i % 5) == 0)
+                            {
+                                Thread.Sleep(1000);
+                                UserOnlineRevise();
+                            }
                         }
+                        Thread.Sleep(1000);
+                        LoadServerUserMsg();
+                        Thread.Sleep(1000);
+                        panl_plugins.LoadServerPlugMsg();
+                        Thread.Sleep(1000);
+                        NotifyFormClass.GetNewNotifyList();
+                        Thread.Sleep(1000);
+                        LoadMsgGroupMsg();
+                        Thread.Sleep(1000);
+                        ClientServerDataClass.ClientGetWorkGroupUserList();
+                        SetFormText();
                     }
-                    Thread.Sleep(1000);
-                    LoadServerUserMsg();
-                    Thread.Sleep(1000);
-                    panl_plugins.LoadServerPlugMsg();
-                    Thread.Sleep(1000);
-                    NotifyFormClass.GetNewNotifyList();
-                    Thread.Sleep(1000);
-                    LoadMsgGroupMsg();
-                    Thread.Sleep(1000);
-                    ClientServerDataClass.ClientGetWorkGroupUserList();
-                    SetFormText();
+                    catch (ThreadInterruptedException)
+                    {
+                        throw;
+                    }
+                    catch (Exception zme)
+                    {
+                        ClientStaticDataClass.LogWrite("定时刷新异常:" + zme.ToString());
+                    }
                 }
             }
             catch
