@@ -106,7 +106,7 @@ namespace SelnoRex
                         if (targeNode._TreeType != 0)
                         {
                             targeNode = targeNode.Parent as CysabexUserTreeNode;
-                            if (targeNode == null)
+                            if (targeNode == null || targeNode.Name == MyOtherLinkUser.Name)
                                 return;
                         }
                         try
@@ -539,12 +539,15 @@ namespace SelnoRex
                     var usertn = FindTreeNode(smss.UserNo, 1);//移除相关节点
                     if (usertn != null)
                     {
-                        CysabexUserTreeNode ogtn = usertn.Parent as CysabexUserTreeNode;
-                        usertn.Remove();
-                        if (ogtn != null)
+                        this.Invoke((MethodInvoker)delegate
                         {
-                            SetFriendNumCount(ogtn);
-                        }
+                            CysabexUserTreeNode ogtn = usertn.Parent as CysabexUserTreeNode;
+                            usertn.Remove();
+                            if (ogtn != null)
+                            {
+                                SetFriendNumCount(ogtn);
+                            }
+                        });
                     }
                     // usertn is null here when the user had no node; the group's user list is
                     // still refreshed.
