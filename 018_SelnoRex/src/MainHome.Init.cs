@@ -356,7 +356,7 @@ namespace SelnoRex
                 toolStripMenuItem16.Image = 注销登录ToolStripMenuItem.Image;
                 toolStripMenuItem5.Image = 注销登录ToolStripMenuItem.Image;
 
-                退出ToolStripMenuItem.Image = CysabexImageClass.SetButtonImage(toolStripMenuItem16.Image, path + @"Menu\Quit.png");
+                退出ToolStripMenuItem.Image = CysabexImageClass.SetButtonImage(退出ToolStripMenuItem.Image, path + @"Menu\Quit.png");
                 toolStripMenuItem17.Image = 退出ToolStripMenuItem.Image;
                 toolStripMenuItem2.Image = 退出ToolStripMenuItem.Image;
 
