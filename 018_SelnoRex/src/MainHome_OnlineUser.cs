@@ -35,7 +35,7 @@ namespace SelnoRex
                 //加载用户总数
                 int onlinetotalcount = ClientServerDataClass.ClientGetOnlineUserListCount();
                 int totalcount = ClientServerDataClass.ClientGetUserListCount();
-                lab_onlineCount.Text = onlinetotalcount.ToString() + " / " + totalcount.ToString();
+                this.Invoke(new MethodInvoker(delegate { lab_onlineCount.Text = onlinetotalcount.ToString() + " / " + totalcount.ToString(); }));
 
                 DataTable UserList = ClientServerDataClass.ClientGetOnlineUserList(onlineuser_show_index, 20);
                 if (UserList == null)
@@ -135,7 +135,7 @@ namespace SelnoRex
                 UserList.Dispose();
                 // Rewrites the label with the online count after hidden users have been
                 // subtracted.
-                lab_onlineCount.Text = onlinetotalcount.ToString() + " / " + totalcount.ToString();
+                this.Invoke(new MethodInvoker(delegate { lab_onlineCount.Text = onlinetotalcount.ToString() + " / " + totalcount.ToString(); }));
                 CysabexUserTreeNode[] ToShowList = new CysabexUserTreeNode[ShowUserList.Count];
                 for (int i = 0; i < ToShowList.Length; i++)
                 {
