@@ -96,7 +96,9 @@ namespace SelnoRex
                 return;
             }
             //创建传送文件内存保存信息,并将指定文件发送对方
-            SendFile(op.FileNames);
+            string[] selectedFiles = op.FileNames;
+            op.Dispose();
+            SendFile(selectedFiles);
         }
 
         //传送文件夹
@@ -108,7 +110,9 @@ namespace SelnoRex
                 fb.Dispose();
                 return;
             }
-            SendFile(new string[] { fb.SelectedPath });
+            string selectedPath = fb.SelectedPath;
+            fb.Dispose();
+            SendFile(new string[] { selectedPath });
         }
 
         //关闭
@@ -920,7 +924,7 @@ namespace SelnoRex
                 }
 
                 inp = "   " + inp;
-                this.Text = ((TreeNode)Stn).Text + inp;
+                this.BeginInvoke(new MethodInvoker(delegate { this.Text = ((TreeNode)Stn).Text + inp; }));
 
                 Thread.Sleep(10000);
 
@@ -930,7 +934,7 @@ namespace SelnoRex
             try
             {
                 SetInputInfos_thread = null;
-                this.Text = ((TreeNode)Stn).Text;
+                this.BeginInvoke(new MethodInvoker(delegate { this.Text = ((TreeNode)Stn).Text; }));
             }
             catch { }
         }
