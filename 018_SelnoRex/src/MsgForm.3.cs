@@ -767,6 +767,7 @@ namespace SelnoRex
                 // The result line is saved under a new GUID, separate from the _SendId used for
                 // the sending line.
                 MT.UserMsgSaveToLocal(System.Guid.NewGuid().ToString("N"), ClientStaticDataClass.UserNo, this.Stn._UserNo, text, ClientServerDataClass.GetServerDateTime.ToString("yyyy-MM-dd HH:mm:ss"), ClientUserDataBaseClass.UserMsgType.Msg, 1);
+                c.Dispose();
             }
             catch(Exception ex)
             {
