@@ -250,7 +250,9 @@ namespace SelnoRex
                 if (this.Stn == null || this.MT == null)
                 {
                     this.Opacity = 0;
-                    _AutoCloseForm();
+                    Thread th_AutoClose = new Thread(_AutoCloseForm);
+                    th_AutoClose.IsBackground = true;
+                    th_AutoClose.Start();
                     return;
                 }
                 // Pairs with the Remove in MsgForm_FormClosing, which only runs for user-initiated
@@ -460,12 +462,12 @@ namespace SelnoRex
                 if (!IsLoaded)
                 {
                     LoadLastMsgList();
+                    Thread th_ReadMsg = new Thread(ReadMsg);
+                    th_ReadMsg.IsBackground = true;
+                    th_ReadMsg.Start();
+                    ShowBox.SizeChanged += new EventHandler(ShowBox_SizeChanged);
                 }
                 IsLoaded = true;
-                Thread th_ReadMsg = new Thread(ReadMsg);
-                th_ReadMsg.IsBackground = true;
-                th_ReadMsg.Start();
-                ShowBox.SizeChanged += new EventHandler(ShowBox_SizeChanged);
             }
             catch { }
         }
@@ -888,6 +890,7 @@ namespace SelnoRex
                     }
                 }
                 showPanel.Dispose();
+                simg.Dispose();
             }
             catch { }
         }
@@ -904,6 +907,7 @@ namespace SelnoRex
                 // the saved result into the input box as a new image.
                 System.Drawing.Image simg = System.Drawing.Image.FromFile(SourceFile);
                 Drawingimage_fun(simg);
+                simg.Dispose();
             }
             catch { }
         }
@@ -978,6 +982,7 @@ namespace SelnoRex
                 // JPEG, because InsImage needs a path on disk; JPEG keeps no transparency.
                 string tempFile = ClientStaticDataClass.GetUserTempFileFolder + @"\" + Guid.NewGuid().ToString("N") + ".jpg";
                 nimg.Save(tempFile, System.Drawing.Imaging.ImageFormat.Jpeg);
+                nimg.Dispose();
                 System.Threading.Thread.Sleep(50);
                 InsImage(tempFile);
             }
