@@ -247,7 +247,8 @@ namespace SelnoRex
             }
             else
             {
-                Icon _icon = CysabexImageClass.ImageToIcon(PicUserIcon.Image.Clone() as Image);
+                Image _clone = PicUserIcon.Image.Clone() as Image;
+                Icon _icon = CysabexImageClass.ImageToIcon(_clone);
 
                 UserInfoForm_Shortcut _UIF = new UserInfoForm_Shortcut();
                 if (_icon != null)
@@ -266,6 +267,10 @@ namespace SelnoRex
                 _UIF.Name = _UserNo;
                 _UIF.ShowDialog(this);
                 _UIF.Dispose();
+                if (_icon != null)
+                    _icon.Dispose();
+                if (_clone != null)
+                    _clone.Dispose();
             }
         }
 
