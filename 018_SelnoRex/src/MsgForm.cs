@@ -834,7 +834,7 @@ namespace SelnoRex
         /// such as *.BMP;*.DIB; each pattern loses its leading * and is compared ignoring case, so
         /// .jpg matches *.JPG. A path without an extension returns false.
         /// </summary>
-        private static bool IsImageFileExtension(string path)
+        internal static bool IsImageFileExtension(string path)
         {
             string ext = Path.GetExtension(path);
             if (string.IsNullOrEmpty(ext))
