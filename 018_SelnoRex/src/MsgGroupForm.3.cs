@@ -115,7 +115,11 @@ namespace SelnoRex
                 InputBox.CysabexInsertImage(filepath, image.Width, image.Height);
                 image.Dispose();
             }
-            catch { }
+            catch (Exception err)
+            {
+                ClientStaticDataClass.LogWrite("插入图片异常:" + err.ToString());
+                Dialog.ShowMsgBox("图片插入失败。", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
         }
         private void 隐藏当前窗口截图ToolStripMenuItem1_Click(object sender, EventArgs e)
         {
