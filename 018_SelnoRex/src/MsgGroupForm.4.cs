@@ -160,8 +160,8 @@ namespace SelnoRex
                 string[] _SendFiles = SendFiles;
                 if (_SendFiles == null)
                 {
-                    // If SendFolderPath is null as well, GetFiles throws and the outer catch makes
-                    // the method return 0.
+                    // If SendFolderPath is null as well, GetFiles throws and the outer catch shows
+                    // the error and makes the method return Int64.MaxValue.
                     _SendFiles = System.IO.Directory.GetFiles(SendFolderPath, "*.*", System.IO.SearchOption.AllDirectories);
                 }
                 foreach (string File in _SendFiles)
@@ -185,8 +185,10 @@ namespace SelnoRex
                     { myfile.Dispose(); }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                CysabexStudioClass.Dialog.ShowMsgBox(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return Int64.MaxValue;
             }
             return n;
 
@@ -454,7 +456,9 @@ namespace SelnoRex
             fru._ToNo = "";
             fru.StartPosition = FormStartPosition.CenterParent;
             // If the upload dialog does not end with OK, nothing is shown, stored or pushed.
-            if (fru.ShowDialog((this)) != DialogResult.OK)
+            DialogResult _UploadResult = fru.ShowDialog((this));
+            fru.Dispose();
+            if (_UploadResult != DialogResult.OK)
             {
                 return;
             }
@@ -518,7 +522,9 @@ namespace SelnoRex
             fru._ToPath = this.MGn._MsgGroupId + "\\" + _CmdId;
             fru._ToNo = "";
             fru.StartPosition = FormStartPosition.CenterParent;
-            if (fru.ShowDialog((this)) != DialogResult.OK)
+            DialogResult _UploadResult = fru.ShowDialog((this));
+            fru.Dispose();
+            if (_UploadResult != DialogResult.OK)
             {
                 return;
             }
@@ -735,8 +741,8 @@ namespace SelnoRex
                         {
                             // Without a temp save name, the opened path is the save folder plus
                             // the shown name, joined with '?'.
-                            str += "&nbsp;&nbsp;<span style='text-decoration:underline; cursor:hand;color: #0000FF ' onclick=\"_OpenFiles('" + ToScriptArgument(f._SavePath.Replace("\\", "?") + "?" + f.ShowTempText) + "');\">" + b + "</span>";
-                            reSendparam = f._SavePath.Replace("\\", "?") + "?" + f.ShowTempText;
+                            str += "&nbsp;&nbsp;<span style='text-decoration:underline; cursor:hand;color: #0000FF ' onclick=\"_OpenFiles('" + ToScriptArgument(f._SavePath.Replace("\\", "?") + "?" + System.IO.Path.GetFileName(f.ShowTempText.Replace("?", "\\"))) + "');\">" + b + "</span>";
+                            reSendparam = f._SavePath.Replace("\\", "?") + "?" + System.IO.Path.GetFileName(f.ShowTempText.Replace("?", "\\"));
                         }
                         str += "&nbsp;&nbsp;<span style='text-decoration:underline; cursor:hand;color: #0000FF ' onclick=\"_OpenFiles('" + ToScriptArgument(f._SavePath.Replace("\\", "?")) + "');\">" + c + "</span>";
                         // Forwarding is offered for folders or single-file sends, since
@@ -872,6 +878,7 @@ namespace SelnoRex
         }
         private void LoadSkin()
         {
+            List<Image> _OldImages = this.GetSkinImages();
             try
             {
                 // Window-specific images come from "<startup>\ConfigSkin\<skin>\msgform"; caption
@@ -926,16 +933,20 @@ namespace SelnoRex
                     // below are not loaded.
                     if (_CusColor.Rows.Count == 0)
                     {
+                        this.DisposeReplacedSkinImages(_OldImages);
                         this.Refresh();
                         return;
                     }
                     // The back colour is built from the R, G and B columns of row index 1, then
                     // applied to both panels, the splitter and the right panel.
-                    Color _Back = Color.FromArgb(Int32.Parse(_CusColor.Rows[1]["R"].ToString()), Int32.Parse(_CusColor.Rows[1]["G"].ToString()), Int32.Parse(_CusColor.Rows[1]["B"].ToString()));
-                    this.panel3.BackColor = _Back;
-                    this.panel2.BackColor = _Back;
-                    this.splitter1.BackColor = _Back;
-                    this.panl_Right.BackColor = _Back;
+                    if (_CusColor.Rows.Count > 1)
+                    {
+                        Color _Back = Color.FromArgb(Int32.Parse(_CusColor.Rows[1]["R"].ToString()), Int32.Parse(_CusColor.Rows[1]["G"].ToString()), Int32.Parse(_CusColor.Rows[1]["B"].ToString()));
+                        this.panel3.BackColor = _Back;
+                        this.panel2.BackColor = _Back;
+                        this.splitter1.BackColor = _Back;
+                        this.panl_Right.BackColor = _Back;
+                    }
                 }
                 cysabexImagePanels4.BackgroundImage = Image.FromFile(_Path + "\\SpaceBar.jpg");
                 cysabexImagePanels5.BackgroundImage = Image.FromFile(_Path + "\\SpaceBarBack.jpg");
@@ -945,7 +956,27 @@ namespace SelnoRex
 
             }
 
+            this.DisposeReplacedSkinImages(_OldImages);
             this.Refresh();
+        }
+        private List<Image> GetSkinImages()
+        {
+            return new List<Image> { this.CysabexAngleBottomLeftImage, this.CysabexAngleBottomRightImage, this.CysabexAngleTopLeftImage, this.CysabexAngleTopRightImage,
+                this.CysabexBorderBottomImage, this.CysabexBorderLeftImage, this.CysabexBorderRightImage, this.CysabexBorderTopImage,
+                this.menuStrip1.BackgroundImage, panlLine.CysabexBackImage, pan_Top_Toolbar.BackgroundImage, btn_MySelectPanl_Up.BackgroundImage, btn_MySelectPanl_Down.BackgroundImage, this.MsgToolBar.BackgroundImage,
+                this.btn_Close.MouseLeaveImage, this.btn_Close.MouseMoveImage, this.btn_Send_Msg.MouseLeaveImage, this.btn_Send_Msg.MouseMoveImage,
+                cysabexImagePanels2.CysabexBackImage, cysabexImagePanels3.CysabexBackImage, cysabexImagePanels4.BackgroundImage, cysabexImagePanels5.BackgroundImage };
+        }
+        private void DisposeReplacedSkinImages(List<Image> oldImages)
+        {
+            List<Image> _NewImages = this.GetSkinImages();
+            foreach (Image _Old in oldImages)
+            {
+                if (_Old != null && !_NewImages.Contains(_Old))
+                {
+                    _Old.Dispose();
+                }
+            }
         }
         private void MT_OnSetLanguage(object sender, EventArgs e)
         {
