@@ -30,6 +30,7 @@ namespace SelnoRex
          /// one after it has been disposed.
          /// </summary>
          private FindMsgGroup _FindMsgGroup = null;
+         private readonly object _LoadMsgGroupLock = new object();
         public MsgGroupListControl()
         {
             InitializeComponent();
@@ -62,6 +63,8 @@ namespace SelnoRex
         /// <param name="obj"></param>
         private void LoadMsgGroupList_Fun(object obj)
         {
+            lock (_LoadMsgGroupLock)
+            {
             try
             {
                 #region 默认设置
@@ -81,6 +84,7 @@ namespace SelnoRex
                 // those are removed. Once it is empty, it collects the newly built nodes that are
                 // added.
                 Queue<CysabexMsgGroupTreeNode> _LoadMsgGroupList = new Queue<CysabexMsgGroupTreeNode>();
+                DataTable _AllMsgGroupDt = dt.Copy();
                 // The foreach casts every root node to CysabexMsgGroupTreeNode. A root node of
                 // another type throws, and the outer catch only logs it.
                 foreach (CysabexMsgGroupTreeNode tn in treeMsgGroupList.Nodes)
@@ -182,8 +186,7 @@ namespace SelnoRex
                         // Each removal has its own try, so one failing node does not stop the rest
                         // from being removed.
                         CysabexMsgGroupTreeNode tn = _LoadMsgGroupList.Dequeue();
-                        tn.Remove();
-                        tn.Close();
+                        this.Invoke(new MethodInvoker(delegate { tn.Remove(); tn.Close(); }));
                     }
                     catch
                     {
@@ -191,9 +194,9 @@ namespace SelnoRex
                 }
                 #endregion
 
-                // Copied after the deletions were committed, so the static table holds only the
-                // rows of groups added in this pass.
-                MsgGroupDtList = dt.Copy();
+                // Copied before any rows were deleted, so the static table holds every group
+                // returned by the server.
+                MsgGroupDtList = _AllMsgGroupDt;
                 // The new nodes are built in this order, by type and then by name.
                 dt.DefaultView.Sort = "MsgGroupType,MsgGroupName";
                 for (int i = 0; i < dt.DefaultView.Count; i++)
@@ -295,6 +298,7 @@ namespace SelnoRex
             {
                 // Any failure is only logged, and the tree may be left partly refreshed.
                 ClientStaticDataClass.LogWrite("加载群组信息异常:" + ex.ToString());
+            }
             }
         }
         /// <summary>
