@@ -72,6 +72,10 @@ namespace SelnoRex
 
         private void MsgRsItem_Disposed(object sender, EventArgs e)
         {
+            if (MT != null)
+            {
+                MT.OnSetLanguage -= new MainHome.OnSetLanguageHandler(MT_OnSetLanguage);
+            }
         }
 
         /// <summary>
