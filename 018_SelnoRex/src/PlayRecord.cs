@@ -95,18 +95,16 @@ namespace SelnoRex
                     m_PlayBuffer = new byte[size];
                 }
 
-                // Only whole buffers are read. With 1000 bytes left and size 3072, zeros play
-                // instead, so a tail shorter than one buffer is never heard.
-                if (sundstream.Length >= size)
+                // Whatever data is available, up to size bytes, is read. With 1000 bytes left and
+                // size 3072, those bytes play and the rest of the buffer is filled with zeros.
+                int got = 0;
+                if (sundstream.Length > 0)
                 {
-                    sundstream.Read(m_PlayBuffer, 0, size);
+                    got = sundstream.Read(m_PlayBuffer, 0, (int)Math.Min(size, sundstream.Length));
                 }
-                else
+                for (int a = got; a < m_PlayBuffer.Length; a++)
                 {
-                    for (int a = 0; a < m_PlayBuffer.Length; a++)
-                    {
-                        m_PlayBuffer[a] = 0;
-                    }
+                    m_PlayBuffer[a] = 0;
                 }
 
                 // Exactly size bytes are copied into the player's native buffer.
