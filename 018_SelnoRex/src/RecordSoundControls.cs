@@ -164,20 +164,24 @@ namespace SelnoRex
             // ".wav" copy. The copy overwrites any earlier file with that name.
             _TempPlayFile = orgfile + extfile;
 
-            _SoundPlay = new CysabexSoundPlay();
-            System.IO.File.Copy(orgfile, _TempPlayFile, true);
-            _SoundPlay.playMusic(_TempPlayFile);
-            // Blocks the UI thread for one second after playback starts; the rename below runs
-            // only after that.
-            System.Threading.Thread.Sleep(1000);
-            // A new message is marked heard by appending "s" to its extension, so "x.nscd" becomes
-            // "x.nscds" and moves to the heard list. The temporary copy keeps its old name until
-            // it is deleted.
-            if (list_RecordList.SelectedItems[0].Tag.ToString() == "0")
+            try
             {
-                list_RecordList.SelectedItems[0].Remove();
-                System.IO.File.Move(orgfile, orgfile + "s");
+                _SoundPlay = new CysabexSoundPlay();
+                System.IO.File.Copy(orgfile, _TempPlayFile, true);
+                _SoundPlay.playMusic(_TempPlayFile);
+                // Blocks the UI thread for one second after playback starts; the rename below runs
+                // only after that.
+                System.Threading.Thread.Sleep(1000);
+                // A new message is marked heard by appending "s" to its extension, so "x.nscd" becomes
+                // "x.nscds" and moves to the heard list. The temporary copy keeps its old name until
+                // it is deleted.
+                if (list_RecordList.SelectedItems[0].Tag.ToString() == "0")
+                {
+                    list_RecordList.SelectedItems[0].Remove();
+                    System.IO.File.Move(orgfile, orgfile + "s");
+                }
             }
+            catch { }
         }
 
         private void btn_StopRecord_MouseClick(object sender, MouseEventArgs e)
@@ -205,8 +209,8 @@ namespace SelnoRex
             try
             {
                 // The selection is copied first, because removing items changes SelectedItems
-                // while it is being walked. A failure on one file is ignored and leaves that item
-                // listed; the warning appears only if building the queue throws.
+                // while it is being walked. A failure on one file shows the warning and leaves
+                // that item listed.
                 Queue<ListViewItem> getlist = new Queue<ListViewItem>();
                 for (int i = 0; i < list_RecordList.SelectedItems.Count; i++)
                 {
@@ -216,7 +220,7 @@ namespace SelnoRex
                 {
                     ListViewItem vv = getlist.Dequeue();
                     try { File.Delete(vv.ToolTipText); vv.Remove(); }
-                    catch { }
+                    catch { Dialog.ShowMsgBox(errStr, MessageBoxButtons.OK, MessageBoxIcon.Warning); }
                 }
             }
             catch
