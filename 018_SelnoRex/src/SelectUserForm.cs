@@ -180,9 +180,7 @@ namespace SelnoRex
 
                 if (srcDt == null)
                 {
-                    groupBox1.Enabled = true;
-                    label7.Visible =false;
-                    this.BtnOk.Enabled = true;
+                    EnableSearchArea();
                     return;
                 }
 
@@ -207,11 +205,14 @@ namespace SelnoRex
                     GetWorkgroupTN(srcDt, Prows[p]["WorkGroupId"].ToString(), "", resultDt);
                 }
 
+                this.Invoke(new MethodInvoker(delegate
+                {
                 this.txtUserWorkGroup.DisplayMember = "WorkGroupName";
                 this.txtUserWorkGroup.ValueMember = "WorkGroupId";
                 // Binding the data source selects the first entry and fires SelectedIndexChanged;
                 // SerchUser returns early then because the loading label is still visible.
                 this.txtUserWorkGroup.DataSource = resultDt;
+                }));
                 srcDt.Dispose();
             }
             catch (Exception ex)
@@ -219,6 +220,22 @@ namespace SelnoRex
                 ClientStaticDataClass.LogWrite("选择用户加载部门信息失败:" + ex.ToString());
             }
 
+            EnableSearchArea();
+        }
+
+        private void EnableSearchArea()
+        {
+            if (this.InvokeRequired)
+            {
+                try
+                {
+                    this.Invoke(new MethodInvoker(EnableSearchArea));
+                }
+                catch (InvalidOperationException)
+                {
+                }
+                return;
+            }
             groupBox1.Enabled = true;
             label7.Visible = false;
             this.BtnOk.Enabled = true;
@@ -440,6 +457,7 @@ namespace SelnoRex
                 frm.MT = this.MT;
                 frm.Name = item.Name;
                 frm.ShowDialog(this);
+                frm.Dispose();
             }
             catch
             {
