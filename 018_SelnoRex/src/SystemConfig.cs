@@ -27,6 +27,8 @@ namespace SelnoRex
         /// </summary>
         public MainHome MT;
 
+        private static bool saveFailed;
+
         #region 载入配置
         private void SystemConfig_Load(object sender, EventArgs e)
         {
@@ -182,11 +184,12 @@ namespace SelnoRex
         #region 保存配置
         /// <summary>
         /// Each SaveConfig call reads and rewrites the whole file, so saving these settings takes
-        /// one full read and write per key. SaveConfig logs its own errors and never throws, so
-        /// this method always reaches the final return true.
+        /// one full read and write per key. SaveConfig logs its own errors and never throws; a
+        /// failed save is recorded in saveFailed, so this method returns false when any key failed.
         /// </summary>
         private bool WriteConfig()
         {
+             saveFailed = false;
              //呼出热键
              SaveConfig("HotKeys", this.txtHotKey.Text);
              // bool.ToString writes True or False, which bool.Parse in LoadConfig accepts on the
@@ -240,7 +243,7 @@ namespace SelnoRex
              SaveConfig("DesktopAltKeys", this.chkDesktopAlt.Checked.ToString());
              SaveConfig("DesktopShiftKeys", this.chkDesktopShift.Checked.ToString());
              
-             return true;
+             return !saveFailed;
         }
 
         /// <summary>
@@ -323,8 +326,9 @@ namespace SelnoRex
             }
             catch (Exception ex)
             {
-                // Errors are logged and swallowed, so a failed save leaves the file as it was and
-                // the caller is not told.
+                // Errors are logged and recorded in saveFailed rather than thrown, so a failed save
+                // leaves the file as it was.
+                saveFailed = true;
                 ClientStaticDataClass.LogWrite("保存系统设置异常:" + ex.ToString());
             }
         }
