@@ -188,6 +188,7 @@ namespace SelnoRex
             {
                 // Pairs with the Add in Load so the main window stops tracking this form.
                 MT._OpenFormList.Remove(this);
+                MT.OnSetLanguage -= new MainHome.OnSetLanguageHandler(MT_OnSetLanguage);
             }
             catch
             { }
@@ -241,6 +242,7 @@ namespace SelnoRex
             {
                 // Reads the contact's stored profile through the main window; nothing is filled
                 // when no table or no row comes back.
+                if (this.InvokeRequired) { this.Invoke(new ThreadStart(LoadUserData)); return; }
                 UserDt = MT.GetUserLocalData(Stn);
                 if (UserDt == null) { return; }
                 if (UserDt.Rows.Count == 0) { return; }
@@ -310,6 +312,7 @@ namespace SelnoRex
             {
                 // Same filling as LoadUserData but for the signed-in user, without the node flags,
                 // the remark name and RemarkText.
+                if (this.InvokeRequired) { this.Invoke(new ThreadStart(LoadMyData)); return; }
                 UserDt = MT.GetMyLocalInfo();
                 if (UserDt == null) { return; }
                 if (UserDt.Rows.Count == 0) { return; }
@@ -530,7 +533,7 @@ namespace SelnoRex
                 // Contact photo from the main window's local store; called on a background thread
                 // from Load and directly from the refresh button.
                 Image im = this.MT.UserPhotoLoadLocal(Stn._UserNo);
-                this.picUserPhoto.Image = im;
+                this.Invoke(new MethodInvoker(delegate { this.picUserPhoto.Image = im; }));
             }
             catch { }
         }
@@ -544,7 +547,7 @@ namespace SelnoRex
             {
                 // Own photo, read the same way by the signed-in user number.
                 Image im = this.MT.UserPhotoLoadLocal(ClientStaticDataClass.UserNo);
-                this.picUserPhoto.Image = im;
+                this.Invoke(new MethodInvoker(delegate { this.picUserPhoto.Image = im; }));
             }
             catch { }
         }
@@ -566,7 +569,9 @@ namespace SelnoRex
                 if (fileDialog.ShowDialog() == DialogResult.OK)
                 {
                     // Only displays the chosen file; sending it needs the upload button.
-                    this.picUserPhoto.Image = Image.FromFile(fileDialog.FileName);
+                    Image oldImage = this.picUserPhoto.Image;
+                    this.picUserPhoto.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(fileDialog.FileName)));
+                    if (oldImage != null) { oldImage.Dispose(); }
                 }
             }
             catch { }
