@@ -67,7 +67,7 @@ namespace SelnoRex
                     ShowMsgGroupMsgFun(stn);
                     break;
                 default:
-                    return;
+                    break;
             }
             Invoke(new HideProgressbarVoid(HideProgressbarVoid_Fun), false);
         }
@@ -312,8 +312,11 @@ namespace SelnoRex
         {
             int rCount;
             rCount = ClientUserDataBaseClass.UserMsgGetCount(stn._UserNo);
-            SetPageNum(rCount);
-            GetUserMsgDetail(stn);
+            Invoke(new MethodInvoker(delegate
+            {
+                SetPageNum(rCount);
+                GetUserMsgDetail(stn);
+            }));
         }
         /// <summary>
         /// 显示消息明细
@@ -395,8 +398,11 @@ namespace SelnoRex
         {
             int rCount;
             rCount = ClientUserDataBaseClass.MsgGroupMsgGetCount(stn.Name);
-            SetPageNum(rCount);
-            GetUserMsgDetail(stn);
+            Invoke(new MethodInvoker(delegate
+            {
+                SetPageNum(rCount);
+                GetUserMsgDetail(stn);
+            }));
         }
         public bool MsgGroupMsgClear(string msgGroupId)
         {
