@@ -120,6 +120,9 @@ namespace SelnoRex
 					return;
 				}
 				Queue<ListViewItem> queue = new Queue<ListViewItem>();
+				// The ListView is read and changed only on its owning thread.
+				base.Invoke(new MethodInvoker(delegate
+				{
 				// Matches each shown item to a row by FileId. For example, if A and B are shown
 				// and the table holds B and C, then A is queued for removal, B's row is dropped,
 				// and only C is added.
@@ -172,6 +175,7 @@ namespace SelnoRex
 					// The same queue, now empty after the removals, carries the new items.
 					queue.Enqueue(listViewItem2);
 				}
+				}));
 				// Invoke blocks until the UI thread has added the items, so IsLoading is cleared
 				// only afterwards.
 				base.Invoke(new UserRecvFileRecordControls.MyAddToListview(this.AddToListview), new object[]
