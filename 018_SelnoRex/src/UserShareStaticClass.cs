@@ -495,7 +495,8 @@ namespace SelnoRex
                         DoCommand_ReCallback(sns, UserShareCommand.ReCommand, true);
                         return;
                     }
-                    if (PathInShare(shpath, filelist[1]) && Directory.Exists(shpath + filelist[1]))
+                    if (PathInShare(shpath, filelist[1]) && Directory.Exists(shpath + filelist[1])
+                        && string.Equals(Path.GetFullPath(shpath + filelist[1]).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar), Path.GetFullPath(shpath.Length == 0 ? "." : shpath).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar), StringComparison.OrdinalIgnoreCase) == false)
                     {
                         Directory.Delete(shpath + filelist[1], true);
                         DoCommand_ReCallback(sns, UserShareCommand.ReCommand, true);
