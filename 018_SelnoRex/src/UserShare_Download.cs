@@ -299,12 +299,14 @@ namespace SelnoRex
                         saac = ValueD / second;
                     }
 
+                    string text;
                     if (saac > 0.1)
-                        label3.Text = ValueD.ToString("0.00") + "M/" + MaximumD.ToString("0.00") + "M" + "  (" +
+                        text = ValueD.ToString("0.00") + "M/" + MaximumD.ToString("0.00") + "M" + "  (" +
                                       saac.ToString("0.00") + "M/s)";
                     else
-                        label3.Text = ValueD.ToString("0.00") + "M/" + MaximumD.ToString("0.00") + "M" + "  (" +
+                        text = ValueD.ToString("0.00") + "M/" + MaximumD.ToString("0.00") + "M" + "  (" +
                                       (saac * 1024).ToString("0.00") + "K/s)";
+                    label3.BeginInvoke((MethodInvoker)(() => label3.Text = text));
                 }
             }
             catch
