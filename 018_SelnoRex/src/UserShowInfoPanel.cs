@@ -111,7 +111,7 @@ namespace SelnoRex
             try
             {
                 //判断鼠标是否可以移动这个窗口
-                if (!IsMoveform) return;
+                if (!IsMoveform || e.Button != System.Windows.Forms.MouseButtons.Left) return;
                 // Capture held by the picture box after the press is released first, so the
                 // following message can hand the drag to Windows as if the caption had been
                 // pressed.
@@ -412,6 +412,10 @@ namespace SelnoRex
                 {
                     //加载插件模块界面
                     PriteTix.SelnoRex_Tools_Interface _Plug = Plug_Ins_Controls._Get_Plug_Ins(_Dropmenu._ID);
+                    if (_Plug == null)
+                    {
+                        continue;
+                    }
                     //初始化界面
                     CysabexImageFlatPanel si = new CysabexImageFlatPanel();
                     si.Name = _Plug._ID;
