@@ -102,10 +102,18 @@ namespace PelneVan
                     applicationChildeTable.AcceptChanges();
 
                     //保存参数文件
-                    File.Delete(file_personAbsolutePath);
+                    string file_tempPath = file_personAbsolutePath + ".tmp";
                     // The schema is written with the data so ReadXml can rebuild the table name
                     // and columns on the next read.
-                    applicationChildeTable.WriteXml(file_personAbsolutePath, XmlWriteMode.WriteSchema);
+                    applicationChildeTable.WriteXml(file_tempPath, XmlWriteMode.WriteSchema);
+                    if (File.Exists(file_personAbsolutePath))
+                    {
+                        File.Replace(file_tempPath, file_personAbsolutePath, null);
+                    }
+                    else
+                    {
+                        File.Move(file_tempPath, file_personAbsolutePath);
+                    }
                     applicationChildeTable.Dispose();
                 }
             }
