@@ -50,6 +50,7 @@ namespace LordaRa
         private string _SavePath;
 
         private Queue<string> SendFileList = new Queue<string>();
+        private List<string> TempCopyFiles = new List<string>();
 
         private bool IsGetFileCountLength;
         private ulong _DownFileCountLength;
@@ -110,7 +111,7 @@ namespace LordaRa
             string serverip_last = serverip;
             try
             {
-                serverip_last = Dns.GetHostAddresses(serverip)[0].ToString();
+                serverip_last = Array.Find(Dns.GetHostAddresses(serverip), a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
             }
             catch
             {}
@@ -171,6 +172,16 @@ namespace LordaRa
             {
                 
             }
+            foreach (string tempfile in TempCopyFiles)
+            {
+                try
+                {
+                    System.IO.File.Delete(tempfile);
+                }
+                catch
+                { }
+            }
+            TempCopyFiles.Clear();
         }
 
         #endregion
@@ -224,7 +235,14 @@ namespace LordaRa
             try
             {
                 NetDataItemClass netitemclass = (NetDataItemClass)ar.AsyncState;
-                netitemclass.head_RecvLength += _Skt.EndReceive(ar);
+                int recvlen = _Skt.EndReceive(ar);
+                if (recvlen == 0)
+                {
+                    //掉线
+                    OnConnectClose((System.Object)this, new EventArgs());
+                    throw new SocketException((int)SocketError.ConnectionReset);
+                }
+                netitemclass.head_RecvLength += recvlen;
                 if (netitemclass.head_RecvLength < netitemclass.head_byte.Length)
                 {
                     //没有接收完
@@ -486,6 +504,7 @@ namespace LordaRa
                         {
                             _CurrFileName = System.IO.Path.GetDirectoryName(ff).Replace("\\", "/") + "/" + System.IO.Path.GetFileNameWithoutExtension(ff) + System.DateTime.Now.ToString("yyyyMMddHHmmssffff") + System.IO.Path.GetExtension(ff);
                             System.IO.File.Copy(ff, _CurrFileName, true);
+                            TempCopyFiles.Add(_CurrFileName);
                             fs = new FileStream(_CurrFileName, FileMode.Open, FileAccess.Read);
                             MaxSendFileCountLength += (ulong)fs.Length;
                             IsLock = true;
@@ -579,7 +598,10 @@ namespace LordaRa
                 SendFileDataItemClass tempsendclass = new SendFileDataItemClass();
                 try
                 {
-                    tempsendclass.Open(fullname);
+                    if (!tempsendclass.Open(fullname))
+                    {
+                        throw new IOException(fullname);
+                    }
                     tempsendclass._SendedLength = 0;
                     _SendFileDataItem = tempsendclass;
                 }
@@ -869,6 +891,10 @@ namespace LordaRa
                 }
                 is_wait = !is_wait;
                 int reclen = _Skt.EndReceive(ar);
+                if (reclen == 0)
+                {
+                    throw new SocketException((int)SocketError.ConnectionReset);
+                }
                 _SendFileDataItem._SendedLength -= reclen;
                 __DownedFileCountLength += (ulong)reclen;
                 _SendFileDataItem._FileStream.Write(_SendFileDataItem._SendByte, 0, reclen);
