@@ -75,8 +75,9 @@ namespace LordaRa
                 itemclient.PSocket.SendBufferSize = 655350;
                 itemclient.Start();
             }
-            catch
+            catch (Exception err)
             {
+                LordaRa.Write_LogFile("处理连接失败:" + err.ToString());
                 
             }
         }
