@@ -97,6 +97,9 @@ namespace SelnoRex.Tests
                 Assert.True(Transfer(c => c.DownloadFile(new[] { "a.txt" }, "p\\up", list, "u2", "u1", 1)));
                 Assert.Equal(new[] { Path.Combine(list, "a.txt") }, Directory.GetFiles(list));
             });
+            // an empty folder has nothing to send: the download ends, unsent, instead of waiting
+            Directory.CreateDirectory(Path.Combine(Root, "UserDocuments", "u1", "empty"));
+            Assert.False(Transfer(c => c.DownloadFile(null, "empty", Local, "u2", "u1", 1)));
         }
 
         [Fact]

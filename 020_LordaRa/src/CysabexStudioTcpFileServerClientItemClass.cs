@@ -162,7 +162,7 @@ namespace LordaRa
                         break;
                 }
             }
-            catch (Exception er) { LordaRa.Write_LogFile("文档指令操作时，出现异常:" + er.ToString()); }
+            catch (Exception er) { LordaRa.Write_LogFile("文档指令操作时，出现异常:" + er.ToString()); Close(); }
         }
         private void recvFinishRecall(byte commandtype, bool ok)
         {
@@ -263,7 +263,7 @@ namespace LordaRa
                 recv_file_fun();
                 return true;
             }
-            catch (Exception er) { LordaRa.Write_LogFile("接收文件失败:" + er.ToString()); }
+            catch (Exception er) { LordaRa.Write_LogFile("接收文件失败:" + er.ToString()); recvFinishRecall(1, false); Close(); }
             return false;
         }
         private void recv_file_fun()
@@ -357,7 +357,7 @@ namespace LordaRa
                     allfolders = System.IO.Directory.GetDirectories(paths, "*.*", SearchOption.AllDirectories);
                 }
                 _DownLoadPath = paths;
-                if (_DownLoadFileList.Count == 0) return;
+                if (_DownLoadFileList.Count == 0) { recvFinishRecall(2, false); Recv_Head(); return; }
                 //发送数据说明
                 if (allfolders != null)
                 {
