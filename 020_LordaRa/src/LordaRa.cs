@@ -48,23 +48,26 @@ namespace LordaRa
             string path = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "DocumentConfig", "DocumentConfig.xml");
 
             string re_value = null;
-            if (!System.IO.File.Exists(path))
+            lock (configobj)
             {
-                return null;
-            }
-            System.Data.DataTable dt = new System.Data.DataTable();
-            try
-            {
-                dt.ReadXml(path);
-                System.Data.DataRow[] rows = dt.Select("ItemName ='" + (itemName ?? "").Replace("'", "''") + "'");
-                if (rows.Length != 0)
+                if (!System.IO.File.Exists(path))
                 {
-                    re_value = rows[0]["ItemValue"].ToString();
+                    return null;
                 }
+                System.Data.DataTable dt = new System.Data.DataTable();
+                try
+                {
+                    dt.ReadXml(path);
+                    System.Data.DataRow[] rows = dt.Select("ItemName ='" + (itemName ?? "").Replace("'", "''") + "'");
+                    if (rows.Length != 0)
+                    {
+                        re_value = rows[0]["ItemValue"].ToString();
+                    }
+                }
+                catch
+                { }
+                dt.Dispose();
             }
-            catch
-            { }
-            dt.Dispose();
             return re_value;
         }
 
@@ -108,13 +111,23 @@ namespace LordaRa
                         dt.Rows.Add(row);
                     }
                     dt.AcceptChanges();
-                    System.IO.File.Delete(path);
-                    dt.WriteXml(path, System.Data.XmlWriteMode.WriteSchema);
+                    string tmpPath = path + ".tmp";
+                    dt.WriteXml(tmpPath, System.Data.XmlWriteMode.WriteSchema);
+                    if (System.IO.File.Exists(path))
+                    {
+                        System.IO.File.Replace(tmpPath, path, null);
+                    }
+                    else
+                    {
+                        System.IO.File.Move(tmpPath, path);
+                    }
                     dt.Dispose();
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                Write_LogFile("保存系统设置参数失败:" + ex.Message);
+            }
         }
 
         private static Object configobj = new object();
