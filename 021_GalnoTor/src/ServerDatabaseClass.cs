@@ -897,17 +897,22 @@ namespace GalnoTor
           _LIST += "'" + SQLTool.GetDataStr(_fid) + "'";
       }
 
-      ServerUserDataBaseModify("Delete From WorkGroupUserList WHERE UserNo In (" + _LIST + ")", "ServerUserModifyWorkGroup");
-
+      string _WIDS = null;
       StringBuilder tempSb = new StringBuilder("INSERT INTO WorkGroupUserList(WId,UserNo,WorkGroupId) ");
       for (int i = 0; i < userNolist.Length; i++)
       {
+        string _wid = Guid.NewGuid().ToString("N");
+        _WIDS += (i == 0 ? "'" : ",'") + _wid + "'";
         if (i == userNolist.Length - 1)
-          tempSb.Append("SELECT  '" + Guid.NewGuid().ToString("N") + "','" + SQLTool.GetDataStr(userNolist[i]) + "','" + SQLTool.GetDataStr(WorkGroupId) + "' ");
+          tempSb.Append("SELECT  '" + _wid + "','" + SQLTool.GetDataStr(userNolist[i]) + "','" + SQLTool.GetDataStr(WorkGroupId) + "' ");
         else
-          tempSb.Append("SELECT  '" + Guid.NewGuid().ToString("N") + "','" + SQLTool.GetDataStr(userNolist[i]) + "','" + SQLTool.GetDataStr(WorkGroupId) + "' UNION ");
+          tempSb.Append("SELECT  '" + _wid + "','" + SQLTool.GetDataStr(userNolist[i]) + "','" + SQLTool.GetDataStr(WorkGroupId) + "' UNION ");
       }
-      return ServerUserDataBaseModify(tempSb.ToString(), "ServerUserModifyWorkGroup");
+      if (!ServerUserDataBaseModify(tempSb.ToString(), "ServerUserModifyWorkGroup"))
+        return false;
+
+      ServerUserDataBaseModify("Delete From WorkGroupUserList WHERE UserNo In (" + _LIST + ") And WId Not In (" + _WIDS + ")", "ServerUserModifyWorkGroup");
+      return true;
     }
 
     /// <summary>
@@ -1004,9 +1009,11 @@ namespace GalnoTor
         if (_Dt.Rows.Count > 0)
           _ID = _Dt.Rows[0]["WorkGroupName"].ToString();
 
-        if (_Dt.Rows[0]["PWorkGroupId"].ToString() != "1")
+        if (_Dt.Rows.Count > 0 && _Dt.Rows[0]["PWorkGroupId"].ToString() != "1")
         {
-          _ID = ServerUserGetWorkGroupList_Name(_Dt.Rows[0]["PWorkGroupId"].ToString()) + "\\" + _ID;
+          string _PName = ServerUserGetWorkGroupList_Name(_Dt.Rows[0]["PWorkGroupId"].ToString());
+          if (_PName != null)
+            _ID = _PName + "\\" + _ID;
         }
         _Dt.Dispose();
       }
@@ -1169,6 +1176,8 @@ namespace GalnoTor
     public static bool ServerUserRoleItemAdd(string RoleId, string RoleItemName, string RoleItemValue)
     {
       DataTable tempdt = ServerUserDataBaseTable("Select * From RoleTableItem Where RoleId ='" + SQLTool.GetDataStr(RoleId) + "' And RoleItemName ='" + SQLTool.GetDataStr(RoleItemName) + "'", "ServerUserRoleItemAdd");
+      if (tempdt == null)
+        return false;
       if (tempdt.Rows.Count > 0)
       {
         tempdt.Dispose();
@@ -1551,10 +1560,23 @@ namespace GalnoTor
     /// <returns></returns>
     public static bool ServerLinkLabelModify(string LId, string LTitle, string LLinkAddress, byte[] LIcon, int LSort, int LType, int LNewWindow, string SubServerName, int LLinkType)
     {
+      DataTable _OldDt = ServerLinkLabelGetDetail(LId);
       if (!ServerLinkLabelDelete(LId))
         return false;
 
-      return ServerLinkLabelAdd(LId, LTitle, LLinkAddress, LIcon, LSort, LType, LNewWindow, SubServerName, LLinkType);
+      if (ServerLinkLabelAdd(LId, LTitle, LLinkAddress, LIcon, LSort, LType, LNewWindow, SubServerName, LLinkType))
+        return true;
+
+      try
+      {
+        if (_OldDt != null && _OldDt.Rows.Count > 0)
+        {
+          DataRow _Row = _OldDt.Rows[0];
+          ServerLinkLabelAdd(LId, _Row["LTitle"].ToString(), _Row["LLinkAddress"].ToString(), _Row["LIcon"] as byte[], Convert.ToInt32(_Row["LSort"]), Convert.ToInt32(_Row["LType"]), Convert.ToInt32(_Row["LNewWindow"]), _Row["SubServerName"].ToString(), Convert.ToInt32(_Row["LLinkType"]));
+        }
+      }
+      catch { }
+      return false;
     }
 
     /// <summary>
@@ -1752,6 +1774,8 @@ namespace GalnoTor
           }
 
           DataTable dt_Lasttime = ServerUserMsgDataBaseTable(_sqltxt_Lasttime, "ReviseClearTempMsgGroup");
+          if (dt_Lasttime == null)
+            continue;
 
           if (dt_Lasttime.Rows.Count == 0)
           {
@@ -1907,7 +1931,7 @@ namespace GalnoTor
     /// <returns></returns>
     public static DataTable ShowUserMsg(string userno, string sender, DateTime startdate, DateTime enddate)
     {
-      return ServerUserMsgDataBaseTable("Select * From MsgTempRecordTable Where ((UserNo ='" + SQLTool.GetDataStr(userno) + "' And Sender ='" + SQLTool.GetDataStr(sender) + "') Or (UserNo ='" + SQLTool.GetDataStr(sender) + "' And Sender ='" + SQLTool.GetDataStr(userno) + "')) And (MsgCreateTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgCreateTime <='" + enddate.ToString("yyyy-MM-dd") + "') Order By MsgCreateTime", "ShowUserMsg");
+      return ServerUserMsgDataBaseTable("Select * From MsgTempRecordTable Where ((UserNo ='" + SQLTool.GetDataStr(userno) + "' And Sender ='" + SQLTool.GetDataStr(sender) + "') Or (UserNo ='" + SQLTool.GetDataStr(sender) + "' And Sender ='" + SQLTool.GetDataStr(userno) + "')) And (MsgCreateTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgCreateTime <'" + enddate.AddDays(1).ToString("yyyy-MM-dd") + "') Order By MsgCreateTime", "ShowUserMsg");
     }
 
     /// <summary>
