@@ -85,6 +85,7 @@ namespace DrabeTra
                     DoPOST(context);
                     return;
                 }
+                ResponseResultOnlyText(context, "");
             }
             catch
             {
@@ -100,9 +101,10 @@ namespace DrabeTra
                 var request = context.Request;
                 if (!request.HasEntityBody)
                 {
+                    ResponseResultOnlyText(context, "");
                     return;
                 }
-                byte[] data = new byte[context.Request.ContentLength64];
+                MemoryStream ms = new MemoryStream();
                 int szread = 0;
                 int s;
                 using (Stream sm = request.InputStream)
@@ -111,10 +113,11 @@ namespace DrabeTra
                     {
                         byte[] rt = new byte[5120];
                         s = sm.Read(rt, 0, rt.Length);
-                        Array.Copy(rt, 0, data, szread, s);
+                        ms.Write(rt, 0, s);
                         szread += s;
                     } while (s > 0);
                 }
+                byte[] data = ms.ToArray();
                 string jsonTxt = Encoding.UTF8.GetString(data, 0, data.Length);
                 DoPostCommand(context, jsonTxt);
             }
@@ -132,7 +135,11 @@ namespace DrabeTra
             {
                 jobj = JObject.Parse(jsontxt);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                ResponseResultOnlyText(context, ex.Message);
+                return;
+            }
             string cmd = jobj["Cmd"].ToString().ToLower();
             switch (cmd)
             {
