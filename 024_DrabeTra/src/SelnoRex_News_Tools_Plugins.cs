@@ -171,8 +171,17 @@ namespace DrabeTra
             // Reuse an open form rather than creating a second one.
             if (_newsForm != null && !_newsForm.IsDisposed)
             {
-                _newsForm.TopLevel = true;
-                _newsForm.Activate();
+                try
+                {
+                    _InvokeObj.Invoke(new MethodInvoker(delegate
+                    {
+                        _newsForm.TopLevel = true;
+                        _newsForm.Activate();
+                    }));
+                }
+                catch
+                {
+                }
                 return;
             }
             System.Net.WebClient web = new WebClient();
@@ -216,7 +225,7 @@ namespace DrabeTra
                     // by ?userno=1001.
                     if (strA.Trim() != "")
                     {
-                        _returntmp = strA + "?userno=" + this._userno;
+                        _returntmp = strA.Trim() + "?userno=" + this._userno;
                     }
                 }
             }
