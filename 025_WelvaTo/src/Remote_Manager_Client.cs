@@ -523,7 +523,7 @@ namespace WelvaTo
             try
             {
                 listUserList.Items.Clear();
-                // Both views are cleared first. An exception swallowed below therefore leaves an
+                // Both views are cleared first. An exception caught below therefore leaves an
                 // empty tree, not a stale one.
                 treeGroupList.Nodes.Clear();
                 DataTable GroupListDT = _RemoteManager.GetWorkGroupList();
@@ -632,8 +632,8 @@ namespace WelvaTo
                     LIV.Name = tempdt.Rows[i]["UserNo"].ToString();
                     LIV.Text = tempdt.Rows[i]["UserNo"].ToString();
                     LIV.SubItems.Add(tempdt.Rows[i]["UserTName"].ToString());
-                    // Codes 0, 1 and 2 each add one sex column. Any other code adds nothing, so
-                    // the position and phone values move one column to the left.
+                    // Codes 0, 1 and 2 each add one sex column. Any other code adds an empty
+                    // sex column, so the position and phone values keep their columns.
                     switch (tempdt.Rows[i]["UserSex"].ToString())
                     {
                         case "0":
@@ -644,6 +644,9 @@ namespace WelvaTo
                             break;
                         case "2":
                             LIV.SubItems.Add("女");
+                            break;
+                        default:
+                            LIV.SubItems.Add("");
                             break;
                     }
                     LIV.SubItems.Add(tempdt.Rows[i]["UserZW"].ToString());
@@ -886,6 +889,7 @@ namespace WelvaTo
                 return;
             }
             this.listUserList.SelectedItems[0].ForeColor = Color.Silver;
+            this.listUserList.SelectedItems[0].ToolTipText = "0";
             Dialog.ShowMsgBox("当前用户已禁用!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
@@ -902,7 +906,8 @@ namespace WelvaTo
                 Dialog.ShowMsgBox("启用失败!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            this.listUserList.SelectedItems[0].ForeColor = Color.Black;
+            this.GetUserList(this.listUserList.Tag.ToString());
+            this.listUserList.Items[no[0]].Selected = true;
             Dialog.ShowMsgBox("当前用户已启用!", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
     }
