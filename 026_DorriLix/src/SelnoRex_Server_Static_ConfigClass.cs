@@ -22,6 +22,8 @@ namespace DorriLix
             string FileName = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.xml");
 
             string rtn = null;
+            lock (configobj)
+            {
             if (!(File.Exists(FileName)))
             {
                 return null;
@@ -45,6 +47,7 @@ namespace DorriLix
             
             }
             dt.Dispose();
+            }
             return rtn;
         }
 
@@ -87,12 +90,20 @@ namespace DorriLix
                         systemconfig.Rows.Add(dr);
                     }
                     systemconfig.AcceptChanges();
-                    // The old file is removed before the new one is written. If the write then
-                    // fails, the file is left missing.
-                    File.Delete(FileName);
+                    // The new content is written to a temporary file first and then swapped in, so
+                    // a failed write leaves the old file in place.
+                    string TempFileName = FileName + ".tmp";
                     // The schema is written so a later ReadXml can rebuild the columns before any
                     // rows load.
-                    systemconfig.WriteXml(FileName, XmlWriteMode.WriteSchema);
+                    systemconfig.WriteXml(TempFileName, XmlWriteMode.WriteSchema);
+                    if (File.Exists(FileName))
+                    {
+                        File.Replace(TempFileName, FileName, null);
+                    }
+                    else
+                    {
+                        File.Move(TempFileName, FileName);
+                    }
                     systemconfig.Dispose();
                 }
             }
