@@ -90,7 +90,7 @@ namespace SelnoRex.Tests
         private static void Seed()
         {
             string[] u = { "selnorex_user" };
-            Sql(u[0], "Delete From UserList Where UserNo In (@p0,@p1)", "blxa", "blxb");
+            Sql(u[0], "Delete From UserList Where UserNo In (@p0,@p1,@p2)", "blxa", "blxb", "blxc");
             Sql(u[0], "Delete From UserOnlineList Where UserNo In (@p0,@p1)", "blxa", "blxb");
             Sql(u[0], "Delete From UserFriendList Where UserNo In (@p0,@p1)", "blxa", "blxb");
             Sql(u[0], "Delete From UserFriendGroupList Where UserNo In (@p0,@p1)", "blxa", "blxb");
@@ -106,6 +106,8 @@ namespace SelnoRex.Tests
                     r[0], CysabexJM.MD5String("blxpass", true), r[1]);
                 Sql(u[0], "Insert Into WorkGroupUserList (WId,UserNo,WorkGroupId) Values (@p0,@p1,@p2)", "wgu-" + r[0], r[0], "blxwg");
             }
+            // blxc is in no work group
+            Sql(u[0], "Insert Into UserList (UserId,UserNo,UserPass,UserTName,UserSex,UserAge,UserZW,UserState,UserLevel,UserRole,UserDetail) Values (@p0,@p0,@p1,@p0,1,30,'',1,'5','Users','')", "blxc", CysabexJM.MD5String("blxpass", true));
             Sql(u[0], "Insert Into WorkGroup (WorkGroupId,PWorkGroupId,WorkGroupName,SortNum,WorkGroupRestrict) Values (@p0,'1',@p1,0,'')", "blxwg", "BlxGroup");
             Sql(u[0], "Insert Into UserFriendGroupList (UserNo,FriendGroupId,PFriendGroupId,FriendGroupName,FriendGroupSort) Values (@p0,@p1,'1',@p2,-1)", "blxa", "MyFriendblxa", "联系人");
             Sql(u[0], "Insert Into UserFriendList (cid,UserNo,FriendId,FriendGroupId,FriendRemarkName,OnlinePrompt,StopMessage) Values (@p0,@p1,@p2,@p3,'',1,0)", "blxab", "blxa", "blxb", "MyFriendblxa");
@@ -186,6 +188,7 @@ namespace SelnoRex.Tests
             JObject login = BribeLixService.Get("Cmd=Login&userNo=blxa&userPass=blxpass");
             Assert.Equal(1, (int)login["ResponseStatus"]);
             Assert.StartsWith("blxa\nBlx A\n", (string)login["ResponseDetails"]);
+            Assert.Equal(1, (int)BribeLixService.Get("Cmd=Login&userNo=blxc&userPass=blxpass")["ResponseStatus"]);
             string me = "userNo=blxa&token=" + ((string)login["ResponseDetails"]).Split('\n').Last();
 
             Assert.Equal(0, (int)BribeLixService.Get("Cmd=UserInfoGet&userNo=blxa&friendId=blxb&token=bad")["ResponseStatus"]);
@@ -199,7 +202,8 @@ namespace SelnoRex.Tests
             Assert.StartsWith("User\nblxb\nBlx B\n", (string)BribeLixService.Get("Cmd=ClientFindUser&findtxt=blxb&" + me)["ResponseDataList"][0]);
 
             BribeLixService.AddOfflineMsg("blxget1", "get hello");
-            string offline = (string)BribeLixService.Get("Cmd=ClientGetMsgList&userNo=blxa&password=x")["ResponseDataList"][0];
+            Assert.Equal(0, (int)BribeLixService.Get("Cmd=ClientGetMsgList&userNo=blxa&password=x")["ResponseStatus"]);
+            string offline = (string)BribeLixService.Get("Cmd=ClientGetMsgList&userNo=blxa&password=blxpass")["ResponseDataList"][0];
             Assert.StartsWith("Msg\nblxb\nblxget1\n", offline);
             Assert.EndsWith("\nget hello", offline);
             Assert.Equal(0, BribeLixService.Rows("selnorex_msg", "Select MsgId From MsgTempTable Where UserNo = @p0", "blxa").Rows.Count);

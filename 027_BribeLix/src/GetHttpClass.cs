@@ -275,7 +275,7 @@ namespace BribeLix
                 dt.Dispose();
 
                 string[] sUserWorkGroup = GetUserWorkGroupInfo(userNo);
-                foreach (string gDetail in sUserWorkGroup)
+                foreach (string gDetail in sUserWorkGroup ?? new string[0])
                 {
                     string[] temps = gDetail.Split('\n');
                     WorkGroupId += temps[0] + ";";
@@ -1578,7 +1578,7 @@ namespace BribeLix
 
             ResponseResult responseResult = new ResponseResult();
             string[] uInfo = GetUserWorkGroupInfo(userNo);
-            foreach (string gDetail in uInfo)
+            foreach (string gDetail in uInfo ?? new string[0])
             {
                 string[] temps = gDetail.Split('\n');
                 string sWorkGroupId = temps[0];
@@ -1657,6 +1657,13 @@ namespace BribeLix
         public void ClientGetMsgList(String userNo, String password)
         {
             ResponseResult responseResult = new ResponseResult();
+            if (User_Access_pass(userNo, password) != 1)
+            {
+                responseResult.ResponseStatus = 0;
+                responseResult.ResponseDetails = "身份验证失败";
+                ResponseDataToClient(responseResult);
+                return;
+            }
             MineVo.MineVo sqlClass = GetDataBaseClass_Msg();
             if (sqlClass == null)
             {
@@ -1678,8 +1685,11 @@ namespace BribeLix
                 return;
             }
 
-            strSQL = "Delete From MsgTempTable Where UserNo =@UserNo";
-            sqlClass.ModifyDataBase(strSQL, fieldName, fieldValue);
+            strSQL = "Delete From MsgTempTable Where MsgId =@MsgId And UserNo =@UserNo";
+            for (int i = 0; i < dt.Rows.Count; i++)
+            {
+                sqlClass.ModifyDataBase(strSQL, new String[] { "MsgId", "UserNo" }, new Object[] { dt.Rows[i]["MsgId"], userNo });
+            }
 
             List<object> TempMsgList = new List<object>();
             for (int i = 0; i < dt.Rows.Count; i++)
@@ -2152,12 +2162,12 @@ namespace BribeLix
 
             ResponseResult responseResult = new ResponseResult();
 
+            if (!IsToken(userNo, token))
+            {
+                return;
+            }
             if (ClientMsgGroupGetUserAdmin(msgGroupId, userNo) == 3)
             {
-                if (!IsToken(userNo, token))
-                {
-                    return;
-                }
                 System.Data.DataTable dt = GetMsgGroupOnlineUserList(msgGroupId);
 
                 String strSQL = "Delete From MsgGroupList Where MsgGroupId =@MsgGroupId";
@@ -2239,7 +2249,7 @@ namespace BribeLix
             {
                 return null;
             }
-            String strSQL = "SELECT MsgGroupUserList.UserNo, UserOnlineList.SubServerName FROM MsgGroupUserList INNER JOIN UserOnlineList ON MsgGroupUserList.UserNo = UserOnlineList.UserNo WHERE MsgGroupUserList.MsgGroupId = @MsgGroupId And (UserOnlineList.UserOnline <> 4 Or UserOnlineList.UserOnline <> 5 Or UserOnlineList.UserOnline <> 6)";
+            String strSQL = "SELECT MsgGroupUserList.UserNo, UserOnlineList.SubServerName FROM MsgGroupUserList INNER JOIN UserOnlineList ON MsgGroupUserList.UserNo = UserOnlineList.UserNo WHERE MsgGroupUserList.MsgGroupId = @MsgGroupId And (UserOnlineList.UserOnline <> 4 And UserOnlineList.UserOnline <> 5 And UserOnlineList.UserOnline <> 6)";
             String[] fieldName = new String[] { "MsgGroupId" };
             Object[] fieldValue = new Object[] { msgGroupId };
             return sqlClass.DTList(strSQL, fieldName, fieldValue);
@@ -2467,6 +2477,10 @@ namespace BribeLix
 
         public void ClientRequestFeekback(String userNo, String detail)
         {
+            if (userNo != null && (userNo.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || userNo == "." || userNo == ".."))
+            {
+                return;
+            }
             String sPath = Path.Combine(GetServerPath, "Feedback", DateTime.Now.ToString("yyyy-MM-dd"), userNo);
 
             Directory.CreateDirectory(sPath);
