@@ -102,9 +102,20 @@ namespace BribeLix
                         this.DoGET(context);
                     }
                 }
+                else
+                {
+                    this.ResponseResultOnlyText(context, "");
+                }
             }
             catch 
             {
+                try
+                {
+                    (obj as HttpListenerContext).Response.Abort();
+                }
+                catch
+                {
+                }
             }
         }
 
@@ -118,7 +129,7 @@ namespace BribeLix
                     ResponseResultOnlyText(context, "POST:ERROR00001");
                     return;
                 }
-                byte[] buffer = new byte[context.Request.ContentLength64];
+                MemoryStream bodyStream = new MemoryStream();
 
                 int readLen;
 
@@ -131,11 +142,12 @@ namespace BribeLix
                         //开始读取数据
                         tbyte = new byte[1024 * 5];//大小个人可以随便修改
                         i = incomingPostStream.Read(tbyte, 0, tbyte.Length);//一次最多充客户端接受1024*5字节的数据
-                        Array.Copy(tbyte, 0, buffer, readLen, i);
+                        bodyStream.Write(tbyte, 0, i);
                         readLen += i;
                     } while (i > 0);
                 }
                 string CommandStr = context.Request.QueryString["Cmd"];
+                byte[] buffer = bodyStream.ToArray();
                 string incomingPostJsonStr = System.Text.Encoding.UTF8.GetString(buffer, 0, buffer.Length);
                 this.DoPostCommand(context, CommandStr, incomingPostJsonStr);
             }
@@ -154,11 +166,11 @@ namespace BribeLix
             {
                 string CommandStr = context.Request.QueryString["Cmd"];
                 string jsontxt=null;
-                NameValueCollection nv=HttpUtility.ParseQueryString(context.Request.RawUrl);
+                NameValueCollection nv=HttpUtility.ParseQueryString(context.Request.Url.Query);
                 for(int i=0;i<nv.Count;i++)
                 {
                     string valuekey = nv.Keys[i];
-                    jsontxt += "\""+ valuekey + "\":\"" + HttpUtility.ParseQueryString(context.Request.RawUrl).Get(valuekey)+"\"";
+                    jsontxt += "\""+ valuekey + "\":\"" + nv.Get(valuekey)+"\"";
                     if (i < nv.Count-1)
                     {
                         jsontxt += ",";
