@@ -32,6 +32,7 @@ namespace BribeLix {
             //注册TCP服务
             if (_StartService() == false) {
                 Stop();
+                return;
             }
 
             //注册HTTP服务
