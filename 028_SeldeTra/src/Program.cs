@@ -126,6 +126,10 @@ namespace SeldeTra
             while (!_IsClose)
             {
                 System.Threading.Thread.Sleep(60 * 1000);
+                if (_IsClose)
+                {
+                    return;
+                }
                 if (Connect())
                 {
                     return;
