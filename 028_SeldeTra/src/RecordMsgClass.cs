@@ -39,7 +39,10 @@ namespace SeldeTra
                 }
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                IxvaVio.IxvaVio.Write_LogFile("RecordMsg:" + ex.ToString());
+            }
         }
     }
 }
