@@ -142,6 +142,10 @@ namespace SeldeTra
             while (!_IsClose)
             {
                 Thread.Sleep(60 * 1000);
+                if (_IsClose)
+                {
+                    return;
+                }
                 if (Connect())
                 {
                     return;
