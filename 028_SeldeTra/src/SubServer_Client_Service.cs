@@ -195,6 +195,13 @@ namespace SeldeTra
                     return;
                 SelnoRex_Msg_Sturct sns = (SelnoRex_Msg_Sturct)tmp;
 
+                if (sns.DataHead != "USNA" && sns.DataHead != "UTCT" && sns.DataHead != "USQT" && sns.DataHead != "USOL")
+                {
+                    UserClientClass boundUser = SstcItem.Obj_Sub as UserClientClass;
+                    if (boundUser == null || !string.Equals(boundUser.UserNo, sns.UserNo, StringComparison.OrdinalIgnoreCase))
+                        return;
+                }
+
                 if (sns.UserNo != sns.ToUserNo)
                 {
                     switch (sns.DataHead)
@@ -325,8 +332,17 @@ namespace SeldeTra
                 }
                 ucc.IsConnected = true;
                 ucc.Initialize();
+                CysabexStudioTcpServerClientItemClass oldClient = ucc.SClient;
                 ucc.SClient = sstt;
                 sstt.Obj_Sub = ucc;
+                if (oldClient != null && oldClient != sstt)
+                {
+                    try
+                    {
+                        oldClient.Close();
+                    }
+                    catch { }
+                }
 
                 //2015年11月14日更新，解决登录时状态为离线问题
                 //以手机端状态为最优先，只要是离线以外的状态，一律改为手机端的状态
