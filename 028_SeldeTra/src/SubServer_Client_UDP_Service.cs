@@ -36,7 +36,15 @@ namespace SeldeTra
                 _UdpClient = new UdpClient(9660);
 
 
-                _UdpClient.JoinMulticastGroup(IPAddress.Parse("224.0.0.1"), 50);
+                try
+                {
+                    _UdpClient.JoinMulticastGroup(IPAddress.Parse("224.0.0.1"), 50);
+                }
+                catch
+                {
+                    _UdpClient.Close();
+                    throw;
+                }
 
                 ThreadPool.QueueUserWorkItem(RecvData);
 
