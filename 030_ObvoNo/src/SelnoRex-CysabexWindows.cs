@@ -24,8 +24,8 @@ namespace ObvoNo
        //声明需要调层内存函数
        [DllImport("kernel32.dll", EntryPoint = "SetProcessWorkingSetSize")]
        private static extern int SetProcessWorkingSetSize(
-       IntPtr hProcess, int dwMinimumWorkingSetSize,
-       int dwMaximumWorkingSetSize);
+       IntPtr hProcess, IntPtr dwMinimumWorkingSetSize,
+       IntPtr dwMaximumWorkingSetSize);
        [DllImport("kernel32.dll", EntryPoint = "GetCurrentProcess")]
        private static extern IntPtr GetCurrentProcess();
 
@@ -161,7 +161,7 @@ namespace ObvoNo
                }
                if(HideObj!=null)
                {
-                   HideObj.Visible=false;
+                   this.Invoke(new MyInvokeVoid(delegate { HideObj.Visible=false; }));
                }
                lock (this.LockShowFormObj)
                {
@@ -170,15 +170,15 @@ namespace ObvoNo
                    // mouse.
                    while (this.Top > -this.Height + 2)
                    {
-                       this.Top -= 200;
+                       this.Invoke(new MyInvokeVoid(delegate { this.Top -= 200; }));
                        Thread.Sleep(20);
                    }
-                   this.Top = -this.Height + 2;
+                   this.Invoke(new MyInvokeVoid(delegate { this.Top = -this.Height + 2; }));
                    Is_Hided = true;
                }
                if (HideObj != null)
                {
-                   HideObj.Visible = true;
+                   this.Invoke(new MyInvokeVoid(delegate { HideObj.Visible = true; }));
                }
                // Menu hooks run through Invoke on the UI thread. Close_Menu is called 2 seconds
                // after the other two.
@@ -326,7 +326,7 @@ namespace ObvoNo
            {
                // Passing -1 for both sizes asks Windows to trim the process working set as far as
                // it can.
-               SetProcessWorkingSetSize(GetCurrentProcess(), -1, -1);
+               SetProcessWorkingSetSize(GetCurrentProcess(), new IntPtr(-1), new IntPtr(-1));
            }
            catch
            {
