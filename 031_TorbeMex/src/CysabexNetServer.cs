@@ -78,11 +78,11 @@ namespace TorbeMex
 
                 if (snui.Room != null)
                 {
-                    snui.Room.Logout(snui);
-
-                    if (snui.Room.UserList.Count == 0)
+                    lock (this.RoomList)
                     {
-                        lock (this.RoomList)
+                        snui.Room.Logout(snui);
+
+                        if (snui.Room.UserList.Count == 0)
                         {
                             this.RoomList.Remove(snui.Room);
                         }
@@ -106,13 +106,10 @@ namespace TorbeMex
                 CysabexNetUserItem old = null;
                 lock (this.UserConnList)
                 {
-                    if (this.UserConnList.Contains(snui))
-                    {
-                        return;
-                    }
+                    bool listed = this.UserConnList.Contains(snui);
                     foreach (CysabexNetUserItem tmp in this.UserConnList)
                     {
-                        if (tmp.UserId == snui.UserId)
+                        if (tmp != snui && tmp.UserId == snui.UserId)
                         {
                             old = tmp;
 
@@ -120,7 +117,10 @@ namespace TorbeMex
                         }
                     }
 
-                    this.UserConnList.Add(snui);
+                    if (!listed)
+                    {
+                        this.UserConnList.Add(snui);
+                    }
                 }
 
                 if (old == null)
