@@ -39,9 +39,15 @@ namespace TorbeMex
 
                 // Binding and listening on TCP with the same number checks that it is free for TCP
                 // as well. A failure goes to the empty catch and is ignored.
-                sck.Bind(new System.Net.IPEndPoint(System.Net.IPAddress.Any, port));
-                sck.Listen(10);
-                sck.Close();
+                try
+                {
+                    sck.Bind(new System.Net.IPEndPoint(System.Net.IPAddress.Any, port));
+                    sck.Listen(10);
+                }
+                finally
+                {
+                    sck.Close();
+                }
             }
             catch
             {
