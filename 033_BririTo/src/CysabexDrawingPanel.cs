@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -29,6 +30,8 @@ namespace BririTo {
             get { return _SourceImage; }
             set {
                 _SourceImage = value;
+                ImgeLists.Clear();
+                NoImgeNum = 0;
                 try {
                     Panel_Image.BackgroundImage = value;
                     if (value == null) {
@@ -97,6 +100,10 @@ namespace BririTo {
 
         private void LoadFonts() {
             try {
+                if (InvokeRequired) {
+                    Invoke(new MethodInvoker(LoadFonts));
+                    return;
+                }
                 listFontSize.SelectedItem = "12";
                 InstalledFontCollection fonts = new InstalledFontCollection();
 
@@ -528,7 +535,7 @@ namespace BririTo {
                     txt.Height += txt.Font.Height;
                 }
                 if (e.KeyCode == Keys.Escape) {
-                    textBox1.Text = "";
+                    txt.Text = "";
                     txt_Leave(sender, e);
                 }
             } catch { }
@@ -593,7 +600,7 @@ namespace BririTo {
                 if (dialog.ShowDialog() != DialogResult.OK) {
                     return;
                 }
-                Panel_Image.BackgroundImage.Save(dialog.FileName);
+                Panel_Image.BackgroundImage.Save(dialog.FileName, ImageFormat.Jpeg);
 
             } catch { }
         }
