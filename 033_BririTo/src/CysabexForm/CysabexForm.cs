@@ -1038,6 +1038,7 @@ namespace BririTo.CysabexForm
                     {
                         btnNormal.MouseLeaveImage = _WindowsNormalMouseLeaveImage;
                         btnNormal.MouseMoveImage = _WindowsNormalMouseMoveImage;
+                        btnNormal.Enabled = true;
                     }
                 }
             }
@@ -1191,7 +1192,7 @@ namespace BririTo.CysabexForm
                 // Example: pure red becomes 0.3 gray. The caller gets a new bitmap, or null if
                 // drawing fails.
                 float[][] mat = {
-                              new float[] {r, r, r, r, r},
+                              new float[] {r, r, r, 0, 0},
                               new float[] {g, g, g, 0, 0},
                               new float[] {b, b, b, 0, 0},
                               new float[] {0, 0, 0, 1, 0},
