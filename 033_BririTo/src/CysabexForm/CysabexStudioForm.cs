@@ -41,11 +41,15 @@ namespace BririTo.CysabexForm
         [DllImport("Kernel32.dll")]
         private static extern int GetLastError();
 
+        [DllImport("User32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         [DllImport("User32.dll", CharSet = CharSet.Auto)]
         public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
         #endregion
 
 
+        private Icon _createdIcon = null;//由小图标生成的窗口图标
         private bool _IsAutoHide = false;//是否自动靠上边
         private int captionTextOffset = 0;//标题文字偏移量
         public bool IsOpenSubForm = false;//是否打开了子窗口
@@ -542,13 +546,29 @@ namespace BririTo.CysabexForm
                         // image that is not a Bitmap makes the cast throw, and the catch leaves
                         // this.Icon as it was.
                         Bitmap tp = (Bitmap)panlIcon.BackgroundImage.Clone();
-                        Icon ic = Icon.FromHandle(tp.GetHicon());
+                        IntPtr hIcon = tp.GetHicon();
+                        Icon tmpIcon = Icon.FromHandle(hIcon);
+                        Icon ic = (Icon)tmpIcon.Clone();
+                        tmpIcon.Dispose();
+                        try
+                        {
+                            DestroyIcon(hIcon);
+                        }
+                        catch (TypeLoadException)
+                        {
+                            // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the handle is left as before
+                        }
+                        Icon oldIcon = _createdIcon;
                         this.Icon = ic;
+                        _createdIcon = ic;
+                        if (oldIcon != null) oldIcon.Dispose();
                         tp.Dispose();
                     }
                     else
                     {
                         this.Icon = null;
+                        if (_createdIcon != null) _createdIcon.Dispose();
+                        _createdIcon = null;
                     }
                     panlIcon.Invalidate();
                 }
