@@ -538,6 +538,8 @@ namespace BririTo.CysabexForm
 		{
 			// Hands the drag to Windows as if the caption were pressed, so the system runs its own
 			// move loop.
+			if (e.Button != MouseButtons.Left)
+				return;
 			ReleaseCapture();
     		SendMessage(this.Handle, WM_NCLBUTTONDOWN, HTCAPTION, 0);
 		}
