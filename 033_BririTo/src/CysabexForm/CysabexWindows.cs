@@ -820,6 +820,7 @@ namespace BririTo.CysabexForm
                     }
                 }
                 catch { }
+                SetControlBoxSize();
             }
             get { return btnClose.MouseMoveImage; }
         }
@@ -1335,7 +1336,7 @@ namespace BririTo.CysabexForm
                 if (smooth > 0)
                 {
                     gp.AddArc(0, 0, smooth, smooth, 180, 90);
-                    gp.AddArc(this.Width - (int)smooth - 1, 0, smooth + 1, smooth + 10, 270, 90);
+                    gp.AddArc(this.Width - (int)smooth - 1, 0, smooth + 1, smooth + 1, 270, 90);
                 }
                 else
 
