@@ -94,7 +94,7 @@ namespace BririTo
             if (backimage != _MouseMoveImage)
             {
                 backimage = _MouseMoveImage;
-                _DrawImage(this.CreateGraphics());
+                using (Graphics g = this.CreateGraphics()) _DrawImage(g);
             }
         }
 
@@ -104,7 +104,7 @@ namespace BririTo
             // If MouseLeaveImage is null, _DrawImage returns early and the hover picture stays
             // visible.
             backimage = _MouseLeaveImage;
-            _DrawImage(this.CreateGraphics());
+            using (Graphics g = this.CreateGraphics()) _DrawImage(g);
         }
     }
 }
