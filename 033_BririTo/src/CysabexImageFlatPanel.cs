@@ -100,8 +100,8 @@ namespace BririTo {
             }
             set {
                 isChecked = value;
-                // Unchecking hides the strips even when CysabexIsShowBorder is true.
-                SetBorderShow ( isChecked );
+                // Unchecking hides the strips unless CysabexIsShowBorder is true.
+                SetBorderShow ( isChecked || isShowBorder );
             }
         }
         [Description ( ("获取或设置标边框颜色") )]
