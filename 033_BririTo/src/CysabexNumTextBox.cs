@@ -38,8 +38,8 @@ namespace BririTo
 
 		private void CysabexNumTextBox_TextChanged(object sender, EventArgs e)
 		{
-			// Empty text is allowed while typing; Leave fills in a zero.
-			if(this.Text != "")
+			// Empty text or a lone minus sign is allowed while typing; Leave fills in a zero.
+			if(this.Text != "" && this.Text != "-")
 			{
 				try
 				{
@@ -63,7 +63,7 @@ namespace BririTo
 
 		private void CysabexNumTextBox_Leave(object sender, EventArgs e)
 		{
-			if(this.Text == "")
+			if(this.Text == "" || this.Text == "-")
 			{
 				if(yn)
 					this.Text = "0";
