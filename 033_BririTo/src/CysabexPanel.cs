@@ -44,7 +44,6 @@ namespace BririTo {
                 // the left.
                 g.DrawRectangle ( jq, offset, offset, this.Width - 1 - offset * 2, this.Height - 1 - offset * 2 );
                 jq.Dispose ();
-                g.Dispose ();
             } catch { }
         }
 
