@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 using System.Drawing.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -195,6 +196,11 @@ namespace BririTo
         {
             try
             {
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new ThreadStart(MovePanel));
+                    return;
+                }
                 // Nothing to do if the pointer has not moved since the last applied step.
                 if (CurrX == me.X && CurrY == me.Y)
                 {
@@ -694,9 +700,9 @@ namespace BririTo
             {
                 if (e.Button == MouseButtons.Left)
                 {
-                    // Only a vertical change starts the thread. Any horizontal change that comes
-                    // with it is still applied by ReWidth.
-                    if (e.Y == CurrY)
+                    // A change on either axis starts the thread. The horizontal part is applied
+                    // by ReWidth.
+                    if (e.Y == CurrY && e.X == CurrX)
                     {
                         return;
                     }
@@ -784,7 +790,7 @@ namespace BririTo
             {
                 if (e.Button == MouseButtons.Left)
                 {
-                    if (e.X == CurrX)
+                    if (e.X == CurrX && e.Y == CurrY)
                     {
                         return;
                     }
@@ -930,7 +936,7 @@ namespace BririTo
                 {
                     try
                     {
-                        images.Save(saveFileDialog.FileName);
+                        images.Save(saveFileDialog.FileName, ImageFormat.Jpeg);
                     }
                     catch
                     {
@@ -1314,7 +1320,13 @@ namespace BririTo
                 brush.Dispose();
                 graphics.Dispose();
 
+                Image oldImage = selectPanel.BackgroundImage;
                 selectPanel.BackgroundImage = pic.GetThumbnailImage(pic.Width, pic.Height, null, new IntPtr());
+                pic.Dispose();
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
             }
             catch { }
             try
@@ -1389,8 +1401,13 @@ namespace BririTo
                 pen.Dispose();
                 brush.Dispose();
                 // The background gets a copy, so disposing pic afterwards does not affect it.
+                Image oldImage = selectPanel.BackgroundImage;
                 selectPanel.BackgroundImage = pic.GetThumbnailImage(pic.Width, pic.Height, null, new IntPtr());
                 pic.Dispose();
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
                 selectPanel.Refresh();
             }
             catch { }
