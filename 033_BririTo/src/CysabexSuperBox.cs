@@ -370,7 +370,7 @@ namespace BririTo
 				//去除开头空段
 
 				int i;
-				if (t!=null && (i=t.IndexOf("<P>&nbsp;</P>"))>=0 && t.Length>=13)
+				if (t!=null && (i=t.IndexOf("<P>&nbsp;</P>"))==0 && t.Length>=13)
 				{
 					t=t.Substring(13);
 				}
@@ -480,6 +480,11 @@ namespace BririTo
 				this.mItem1.Enabled=false;
 				this.mItem3.Enabled=false;
 			}
+			else
+			{
+				this.mItem1.Enabled=true;
+				this.mItem3.Enabled=true;
+			}
 		}
 
 		private void MainMenu_Opening(object sender, System.ComponentModel.CancelEventArgs e)
@@ -529,13 +534,23 @@ namespace BririTo
 				sf.Title="Copyright:ZenroTor(http://www.studio.example)";
 				if (sf.ShowDialog()==DialogResult.OK)
 				{
-					if (File.Exists(sf.FileName))
+					string tmp=Path.GetTempFileName();
+					try
 					{
-						File.Delete(sf.FileName);
+						WebClient wc=new WebClient();
+						wc.DownloadFile(fileName,tmp);
+						wc.Dispose();
+						if (File.Exists(sf.FileName))
+						{
+							File.Delete(sf.FileName);
+						}
+						File.Move(tmp,sf.FileName);
 					}
-					WebClient wc=new WebClient();
-					wc.DownloadFile(fileName,sf.FileName);
-					wc.Dispose();
+					catch(Exception ex)
+					{
+						File.Delete(tmp);
+						MessageBox.Show(ex.Message);
+					}
 				}
 			}
 			catch{}
@@ -642,7 +657,7 @@ namespace BririTo
 				string s=Document.Body.InnerHtml;//去除开头空段
 
 				int i;
-				if (s!=null && (i=s.IndexOf("<P>&nbsp;</P>"))>=0 && s.Length>=13)
+				if (s!=null && (i=s.IndexOf("<P>&nbsp;</P>"))==0 && s.Length>=13)
 				{
 					s=s.Substring(13);
 				}
@@ -671,7 +686,7 @@ namespace BririTo
 				if (fd.ShowDialog()==DialogResult.OK)
 				{
 					StringBuilder sb=new StringBuilder();
-					sb.Append("<img src='file:///"+fd.FileName+"'>");
+					sb.Append("<img src='file:///"+fd.FileName.Replace("'","&#39;")+"'>");
 
 					AddText mys=new AddText(this.AppendTextMethod);
 					this.Invoke(mys,new object[]{sb.ToString()});
