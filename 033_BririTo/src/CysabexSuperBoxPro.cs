@@ -344,7 +344,7 @@ namespace BririTo
             try
             {
                 string body = this.Document.Body.InnerHtml;
-                if (body != null && body.IndexOf("<P>&nbsp;</P>") >= 0 && body.Length >= 13)
+                if (body != null && body.StartsWith("<P>&nbsp;</P>", StringComparison.Ordinal) && body.Length >= 13)
                 {
                     body = body.Substring(13);
                 }
@@ -426,6 +426,11 @@ namespace BririTo
                 this.mItem1.Enabled = false;
                 this.mItem3.Enabled = false;
             }
+            else
+            {
+                this.mItem1.Enabled = true;
+                this.mItem3.Enabled = true;
+            }
         }
         //是否处理图片菜单开启
         private void MainMenu_Opening(object sender, System.ComponentModel.CancelEventArgs e)
@@ -466,13 +471,14 @@ namespace BririTo
                 File.Title = "Copyright:CysabexStudio(http://www.cysabex.example)";
                 if (File.ShowDialog() == DialogResult.OK)
                 {
+                    WebClient Obj = new WebClient();
+                    byte[] data = Obj.DownloadData(url);
+                    Obj.Dispose();
                     if (System.IO.File.Exists(File.FileName))
                     {
                         System.IO.File.Delete(File.FileName);
                     }
-                    WebClient Obj = new WebClient();
-                    Obj.DownloadFile(url, File.FileName);
-                    Obj.Dispose();
+                    System.IO.File.WriteAllBytes(File.FileName, data);
                 }
             }
             catch { }
@@ -704,7 +710,7 @@ namespace BririTo
                     {
                         this.Document.Images[i].Style = "width:96%;height:auto;";
                     }
-                    else
+                    else if (si.Width > 1)
                     {
                         this.Document.Images[i].Style = "width:" + si.Width.ToString() + "px;height:" + si.Height.ToString() + "px;";
                     }
@@ -877,7 +883,7 @@ namespace BririTo
                 string FileIDS = FileID;
                 StringBuilder result = new StringBuilder();
                 result.Append("<img src='" + Application.StartupPath + "\\tanhao.gif'/>");
-                result.Append(TsTxt + ":" + FileName + "&nbsp;" + br.ToString() + RecFile_Text_1);
+                result.Append(TsTxt + ":" + HttpUtility.HtmlEncode(FileName) + "&nbsp;" + br.ToString() + RecFile_Text_1);
                 result.Append("<span id='" + ButtonCancel + "' style='text-decoration:underline; cursor:hand;color: #0000FF ' onclick=\"fileAccepts(this,'" + FileID + "');\">" + RecFile_Text_2 + "</span>  ");
                 result.Append("<span id='" + FileIDS + "' style='text-decoration:underline; cursor:hand;color: #0000FF ' onclick=\"fileCancels(this,'" + ButtonCancel + "','" + FileID + "');\">" + RecFile_Text_3 + "</span>");
                 result.Append("<br>");
