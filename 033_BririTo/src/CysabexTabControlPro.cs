@@ -350,11 +350,12 @@ namespace BririTo
             {
                 if (label._Page == page2)
                 {
-                    // The label is removed but not disposed, and AlignPage builds a new label for
+                    // The label is removed and disposed, and AlignPage builds a new label for
                     // page2. The break right after Remove keeps the foreach enumerator from
                     // running over a modified list.
                     _labelList.Remove(label);
                     pan_Caption.Controls.Remove(label);
+                    label.Dispose();
                     break;
                 }
             }
@@ -363,6 +364,15 @@ namespace BririTo
             // [C,A,B]. The index never exceeds Count after the removal, so Insert accepts it.
             Pages.Insert(page1.Index, page2);
             AlignPage();
+            foreach (CysabexTabControlLabel lab in _labelList)
+            {
+                if (lab._Page == page2)
+                {
+                    _labelList.Remove(lab);
+                    _labelList.Insert(page2.Index, lab);
+                    break;
+                }
+            }
             page2.Activate();
         }
         private void Page_TextChanged(object sender, EventArgs e)
@@ -652,21 +662,29 @@ namespace BririTo
                 // as rectangles.
                 if (IsActived == true)
                 {
-                    e.Graphics.FillPath(new SolidBrush(_BackActivedColor), path);
+                    using (SolidBrush brush = new SolidBrush(_BackActivedColor))
+                        e.Graphics.FillPath(brush, path);
                     _Panel_Icon.BackColor = _BackActivedColor;
                     _Panel_Close.BackColor = _BackActivedColor;
                 }
                 else
                 {
-                    e.Graphics.FillPath(new SolidBrush(this.Back_Color), path);
+                    using (SolidBrush brush = new SolidBrush(this.Back_Color))
+                        e.Graphics.FillPath(brush, path);
                     _Panel_Icon.BackColor = this.Back_Color;
                     _Panel_Close.BackColor = this.Back_Color;
                 }
-                Pen pen = new Pen(new SolidBrush(this.Border_Color), 1F);
+                Pen pen = new Pen(this.Border_Color, 1F);
                 System.Drawing.Region rg = new Region(path1);
                 // The Region is replaced on every paint, so it follows size changes.
+                System.Drawing.Region oldRegion = this.Region;
                 this.Region = rg;
+                if (oldRegion != null)
+                    oldRegion.Dispose();
                 e.Graphics.DrawPath(pen, path);
+                pen.Dispose();
+                path.Dispose();
+                path1.Dispose();
             }
 
         }
