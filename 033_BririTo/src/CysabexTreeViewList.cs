@@ -383,6 +383,10 @@ namespace BririTo
                                 }
                             }
                         }
+                        else if (i.IsExpanded)
+                        {
+                            TreeNode_RePaint(i, g, itemBrush, TextBrush);
+                        }
                     }
                     Stn = (i as CysabexTreeNode);
                     if (Stn != null)
@@ -552,10 +556,14 @@ namespace BririTo
                                 }
                             }
                         }
+                        else if (Nodes[i].IsExpanded && this.Enabled)
+                        {
+                            TreeNode_RePaint(Nodes[i], e.Graphics, itemBrush, brush2);
+                        }
                     }
                 }
-                // The brushes are disposed only inside this branch, so when no selection picture
-                // or selected node exists they are left for the finalizer.
+                // The brushes are disposed after this branch, whether or not a selection picture
+                // or selected node exists.
                 if (selectimage != null && SelectedNode != null)
                 {
                     TreeNode tempTN = SelectedNode;
@@ -616,9 +624,9 @@ namespace BririTo
                         }
                     }
                     
-                    itemBrush.Dispose();
-                    brush2.Dispose();
                 }
+                itemBrush.Dispose();
+                brush2.Dispose();
             }
             catch
             { }
@@ -707,6 +715,7 @@ namespace BririTo
         }
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            base.OnMouseMove(e);
             try
             {
                 // Hit-tests at a fixed x of Indent + 10 instead of the mouse x, so hovering
@@ -775,8 +784,8 @@ namespace BririTo
 
         /// <summary>
         /// Rebuilds the back buffer only when its size differs from the control; a zero width or
-        /// height keeps the old buffer, which WndProc then copies at its old size. base.OnResize is
-        /// never called, so Resize handlers do not fire.
+        /// height keeps the old buffer, which WndProc then copies at its old size. base.OnResize runs
+        /// afterwards, so Resize handlers fire.
         /// </summary>
         protected override void OnResize(EventArgs e)
         {
@@ -794,6 +803,7 @@ namespace BririTo
                     internalGraphics = Graphics.FromImage(internalBitmap);
                 }
             }
+            base.OnResize(e);
         }
         private void InitializeComponent()
         {
