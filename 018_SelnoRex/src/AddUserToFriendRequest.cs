@@ -588,7 +588,8 @@ namespace SelnoRex
             }
             else
             {
-                Icon icon = CysabexImageClass.ImageToIcon(this.PicUserIcon.Image.Clone() as Image);
+                Image clone = this.PicUserIcon.Image.Clone() as Image;
+                Icon icon = CysabexImageClass.ImageToIcon(clone);
                 UserInfoForm_Shortcut shortcut = new UserInfoForm_Shortcut();
                 if (icon != null)
                 {
@@ -605,6 +606,14 @@ namespace SelnoRex
                 shortcut.Name = this._UserNo;
                 shortcut.ShowDialog(this);
                 shortcut.Dispose();
+                if (icon != null)
+                {
+                    icon.Dispose();
+                }
+                if (clone != null)
+                {
+                    clone.Dispose();
+                }
             }
         }
 

@@ -366,7 +366,7 @@ namespace SelnoRex
             //恢复原标题
             try
             {
-                this.Text = ((TreeNode)Stn).Text;
+                this.BeginInvoke(new MethodInvoker(delegate { this.Text = ((TreeNode)Stn).Text; }));
                 if (SetInputInfos_thread != null)
                 {
                     SetInputInfos_thread.Abort();

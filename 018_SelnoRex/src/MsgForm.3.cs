@@ -1027,13 +1027,13 @@ namespace SelnoRex
                         text = "<Font color=#009900>" + m1 + HtmlText(c.ShowText) + "，" + m4 + "</Font><br>";
 
                         // The open link targets _TempFileSavePathName when it is set. Otherwise it
-                        // joins the save folder and ShowTempText, in both cases with backslashes
-                        // turned into ?. Example: _SavePath C:\In and ShowTempText a.txt give
-                        // C:?In?a.txt.
+                        // joins the save folder and the file name part of the sender's ShowTempText,
+                        // in both cases with backslashes turned into ?. Example: _SavePath C:\In and
+                        // ShowTempText a.txt (or ..\a.txt) give C:?In?a.txt.
                         string path=null;
                         if (c._TempFileSavePathName == null)
                         {
-                            path = c._SavePath.Replace("\\", "?") + "?" + c.ShowTempText;
+                            path = c._SavePath.Replace("\\", "?") + "?" + Path.GetFileName(c.ShowTempText.Replace("?", "\\"));
                         }
                         else
                         {

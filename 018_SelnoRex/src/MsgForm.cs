@@ -456,8 +456,8 @@ namespace SelnoRex
         {
             try
             {
-                // History is drawn only on the first completion; every completion starts ReadMsg
-                // on a background thread and subscribes ShowBox_SizeChanged.
+                // History is drawn, ReadMsg started on a background thread and
+                // ShowBox_SizeChanged subscribed only on the first completion.
                 if (Stn == null) { return; }
                 if (!IsLoaded)
                 {
@@ -803,6 +803,7 @@ namespace SelnoRex
                     // picked.
                     _userFaceWindow.RefrashFace(fadd.FaceGroupSelectName);
                 }
+                fadd.Dispose();
             }
             catch (Exception ex)
             {
@@ -942,7 +943,7 @@ namespace SelnoRex
                 OpenFileDialog openfile = new OpenFileDialog();
                 openfile.RestoreDirectory = true;
                 // The first filter lists common image types and the second allows any file; a file
-                // that is not an image fails in InsImage and is skipped without a message.
+                // that is not an image fails in InsImage, which logs it and shows a message.
                 openfile.Filter = "All Image(*.BMP;*.JPG;*.GIF;*.PNG)|*.BMP;*.JPG;*.GIF;*.PNG|All Format (*.*)|*.*";
                 if (openfile.ShowDialog() == DialogResult.OK)
                 {
@@ -993,14 +994,18 @@ namespace SelnoRex
             try
             {
                 // The file is opened only to read its width and height for the insert, then
-                // disposed at once so it is not left locked; an unreadable file throws and nothing
-                // is inserted.
+                // disposed at once so it is not left locked; an unreadable file throws, nothing
+                // is inserted and the user is told.
                 using (System.Drawing.Image simg = System.Drawing.Image.FromFile(filepath))
                 {
                     InputBox.CysabexInsertImage(filepath, simg.Width, simg.Height);
                 }
             }
-            catch { }
+            catch (Exception err)
+            {
+                ClientStaticDataClass.LogWrite("插入图片异常:" + err.ToString());
+                CysabexStudioClass.Dialog.ShowMsgBox("图片插入失败。", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
         }
     }
 }

@@ -38,6 +38,7 @@ namespace SelnoRex
                     }
                 }
                 m_drawing.Dispose();
+                simage.Dispose();
             }
             catch { }
         }
@@ -49,6 +50,7 @@ namespace SelnoRex
                 if (!File.Exists(Filepath)) return;
                 Image simage = Image.FromFile(Filepath);
                 Drawingimage_fun(simage);
+                simage.Dispose();
             }
             catch { }
         }
@@ -102,6 +104,7 @@ namespace SelnoRex
                 if (image == null) return;
                 string strpath = ClientStaticDataClass.GetUserTempFileFolder + "\\" + Guid.NewGuid().ToString("N") + ".jpg";
                 image.Save(strpath, System.Drawing.Imaging.ImageFormat.Jpeg);
+                image.Dispose();
                 System.Threading.Thread.Sleep(50);
                 InsImage(strpath);
             }

@@ -177,9 +177,9 @@ namespace SelnoRex
                         if (myfile != null)
                         { myfile.Dispose(); }
                         CysabexStudioClass.Dialog.ShowMsgBox(ex.Message, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        // One unreadable file shows its error and abandons the whole count with 0,
-                        // not a partial sum.
-                        return 0;
+                        // One unreadable file shows its error and abandons the whole count with
+                        // Int64.MaxValue, not a partial sum.
+                        return Int64.MaxValue;
                     }
                     if (myfile != null)
                     { myfile.Dispose(); }
@@ -209,6 +209,7 @@ namespace SelnoRex
                     return;
                 }
                 this.SendFile(ofdg.FileNames);
+                ofdg.Dispose();
             }
             catch
             {
@@ -230,6 +231,7 @@ namespace SelnoRex
                 string[] _Folder = new string[1] { fldd.SelectedPath };
 
                 this.SendFile(_Folder);
+                fldd.Dispose();
             }
             catch
             {

@@ -294,22 +294,21 @@ namespace SelnoRex
         {
             try
             {
-                MGn.OnRecvMsg += new CysabexMsgGroupTreeNode.OnRecvMsgEventArgsHandler(MGn_OnRecvMsg);
-
-                // IsLoaded makes the earlier messages load only on the first completion, even if
-                // the view's document completes again.
+                // IsLoaded makes the subscriptions, the earlier messages and ReadMsg happen only on
+                // the first completion, even if the view's document completes again.
                 if (!IsLoaded)
                 {
+                    MGn.OnRecvMsg += new CysabexMsgGroupTreeNode.OnRecvMsgEventArgsHandler(MGn_OnRecvMsg);
+
                     this.LoadLastMsgList();
+
+                    // ReadMsg runs on its own background thread, so the UI stays responsive while it
+                    // works.
+                    new Thread(ReadMsg) { IsBackground = true }.Start();
+                    this.ShowBox.SizeChanged += new EventHandler(ShowBox_SizeChanged);
                 }
 
                 IsLoaded = true;
-
-
-                // ReadMsg runs on its own background thread, so the UI stays responsive while it
-                // works.
-                new Thread(ReadMsg) { IsBackground = true }.Start();
-                this.ShowBox.SizeChanged += new EventHandler(ShowBox_SizeChanged);
 
 
             }

@@ -16,8 +16,8 @@ namespace SelnoRex
     public class NotifyFormClass
     {
         /// <summary>
-        /// Ids already announced; an id is removed only when its full window fails to open, so each
-        /// announcement is shown at most once per run.
+        /// Ids already announced; an id is removed only when its window or notice fails to open, so
+        /// each announcement is shown at most once per run.
         /// </summary>
         static List<string> reclist = new List<string>();
         public static MainHome MT;
@@ -40,8 +40,8 @@ namespace SelnoRex
                 {
                     if (!reclist.Contains(dt.DefaultView[r]["NotifyId"].ToString()))
                     {
-                        // The id is recorded before opening; if the full window fails to open the
-                        // id is removed again so a later poll retries it.
+                        // The id is recorded before opening; if the window or notice fails to open
+                        // the id is removed again so a later poll retries it.
                         reclist.Add(dt.DefaultView[r]["NotifyId"].ToString());
                         ClientStaticDataClass.PlaySound(ClientStaticDataClass.SoundType.Notify);
                         // Only 1 opens the full window; other numbers give the small notice, and a
@@ -93,11 +93,22 @@ namespace SelnoRex
                     MT = MT
                 };
                 m.StartToShow(title);
-                BririTo.CysabexForm.CysabexWindows.ShowWindow(m.Handle, 8);
+                try
+                {
+                    BririTo.CysabexForm.CysabexWindows.ShowWindow(m.Handle, 8);
+                }
+                catch (TypeLoadException)
+                {
+                    // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the notice is already shown
+                }
                 // This second sound plays only for small notices.
                 ClientStaticDataClass.PlaySound(ClientStaticDataClass.SoundType.SystemMsg);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                reclist.Remove(id);
+                ClientStaticDataClass.LogWrite("打开公告异常:" + ex.ToString());
+            }
         }
     }
 }

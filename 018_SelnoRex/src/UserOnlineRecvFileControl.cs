@@ -610,6 +610,10 @@ namespace SelnoRex
         {
             try
             {
+                if (this.MT != null)
+                {
+                    this.MT.OnSetLanguage -= new MainHome.OnSetLanguageHandler(this.MT_OnSetLanguage);
+                }
                 ThreadPool.QueueUserWorkItem(new WaitCallback(this.this_Dispose));
             }
             catch
