@@ -37,7 +37,7 @@ namespace SelnoRex
             try
             {
                 IPAddress[] ipAddres = System.Net.Dns.GetHostAddresses(_ServerIp);
-                _ServerIp = ipAddres[0].ToString();    //解析域名
+                _ServerIp = ipAddres[0].AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6 ? "[" + ipAddres[0] + "]" : ipAddres[0].ToString();    //解析域名
             }
             catch { }
 
@@ -83,7 +83,7 @@ namespace SelnoRex
                 try
                 {
                     IPAddress[] ipAddres = System.Net.Dns.GetHostAddresses(serverIp);
-                    _ServerIp = ipAddres[0].ToString();    //解析域名
+                    _ServerIp = ipAddres[0].AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6 ? "[" + ipAddres[0] + "]" : ipAddres[0].ToString();    //解析域名
                 }
                 catch { }
 

@@ -150,7 +150,7 @@ namespace SelnoRex
                 {
                     using (Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
                     {
-                        s.Connect(Dns.GetHostAddresses(ServerIp)[0], 9660);
+                        s.Connect(Array.Find(Dns.GetHostAddresses(ServerIp), a => a.AddressFamily == AddressFamily.InterNetwork), 9660);
                         return ((IPEndPoint)s.LocalEndPoint).Address.ToString();
                     }
                 }

@@ -256,7 +256,7 @@ namespace SelnoRex
                     }
                     CheckInsideFolder(_SavePath, savefilepath);
                 }
-                _tempFileStream = new FileStream(savefilepath, FileMode.OpenOrCreate, FileAccess.Write);
+                _tempFileStream = new FileStream(savefilepath, FileMode.Create, FileAccess.Write);
                 SendData(new object[] { "98" });
             }
             catch

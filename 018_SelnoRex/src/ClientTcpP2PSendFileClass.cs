@@ -100,7 +100,7 @@ namespace SelnoRex
                 string addressv4 = serverip;
                 try
                 {
-                    addressv4 = Dns.GetHostAddresses(serverip)[0].ToString();
+                    addressv4 = Array.Find(Dns.GetHostAddresses(serverip), a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
                 }
                 catch
                 {

@@ -89,7 +89,7 @@ namespace SelnoRex
             string serip = ip;
             try
             {
-                serip = Dns.GetHostAddresses(ip)[0].ToString();
+                serip = Array.Find(Dns.GetHostAddresses(ip), a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
             }
             catch { }
             SendData(sendbyte, new IPEndPoint(IPAddress.Parse(serip), port));

@@ -151,7 +151,7 @@ namespace SelnoRex
                 string serip = serverIp;
                 try
                 {
-                    serip = Dns.GetHostAddresses(serverIp)[0].ToString();
+                    serip = Array.Find(Dns.GetHostAddresses(serverIp), a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
                 }
                 catch { }
                 IPAddress ia = null;

@@ -546,11 +546,14 @@ namespace SelnoRex
                 }
                 catch { }
 
-                // The old file is deleted first, and File.Delete does nothing when the file is
-                // absent. The schema is written with the data so that a later ReadXml into a plain
-                // DataTable can rebuild the columns.
-                File.Delete(userinfopath);
-                dt.WriteXml(userinfopath, XmlWriteMode.WriteSchema);
+                // The file is written to a temp file first, so a failed write keeps the old one. The
+                // schema is written with the data so that a later ReadXml into a plain DataTable can
+                // rebuild the columns.
+                dt.WriteXml(userinfopath + ".tmp", XmlWriteMode.WriteSchema);
+                if (File.Exists(userinfopath))
+                    File.Replace(userinfopath + ".tmp", userinfopath, null);
+                else
+                    File.Move(userinfopath + ".tmp", userinfopath);
                 return dt;
             }
             catch {} 
@@ -866,8 +869,11 @@ namespace SelnoRex
                 // The cached row receives the new FriendRemarkName and is rewritten with its
                 // schema, so SetUserShowInfo shows the remark the next time it reads the cache.
                 string gnpath = Path.Combine(ClientStaticDataClass.GetUserInfoFolder, stn._UserNo + ".xml");
-                File.Delete(gnpath);
-                gnidt.WriteXml(gnpath, XmlWriteMode.WriteSchema);
+                gnidt.WriteXml(gnpath + ".tmp", XmlWriteMode.WriteSchema);
+                if (File.Exists(gnpath))
+                    File.Replace(gnpath + ".tmp", gnpath, null);
+                else
+                    File.Move(gnpath + ".tmp", gnpath);
                 gnidt.Dispose();
                 return true;
             }

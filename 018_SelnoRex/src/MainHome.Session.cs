@@ -650,7 +650,7 @@ namespace SelnoRex
         {
             using (Bitmap b = new Bitmap(img, 16, 16))
             {
-                return Icon.FromHandle(b.GetHicon());
+                return CysabexImageClass.ImageToIcon(b);
             }
         }
 
@@ -668,7 +668,9 @@ namespace SelnoRex
                 }
                 if (type == CysabexMsgTypes.Msg_Outline)
                 {
+                    Icon old = MainMdiIcon.Icon;
                     MainMdiIcon.Icon = ImageToIcon(UsFaceSmallList.Images["下线"]);
+                    old?.Dispose();
                 }
                 else
                 {
@@ -701,7 +703,9 @@ namespace SelnoRex
                         key = "下线";
                         break;
                 }
+                Icon old = MainMdiIcon.Icon;
                 MainMdiIcon.Icon = ImageToIcon(UsFaceSmallList.Images[key]);
+                old?.Dispose();
                 MainMdiIcon.Visible = true;
                 SetFormText();
             }
@@ -742,7 +746,12 @@ namespace SelnoRex
                     try
                     {
                         bool show = on;
-                        Invoke(new MyVoid(delegate { MainMdiIcon.Icon = ImageToIcon(UsFaceSmallList.Images[show ? "消息" : "在线"]); }));
+                        Invoke(new MyVoid(delegate
+                        {
+                            Icon old = MainMdiIcon.Icon;
+                            MainMdiIcon.Icon = ImageToIcon(UsFaceSmallList.Images[show ? "消息" : "在线"]);
+                            old?.Dispose();
+                        }));
                     }
                     catch
                     {

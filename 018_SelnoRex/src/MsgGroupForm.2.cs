@@ -33,8 +33,11 @@ namespace SelnoRex
                 System.IO.Directory.CreateDirectory(ugp);
                 try
                 {
-                    File.Delete(ugp + "\\MsgGroupUserList.xml");
-                    dt.WriteXml(ugp + "\\MsgGroupUserList.xml", XmlWriteMode.WriteSchema);
+                    dt.WriteXml(ugp + "\\MsgGroupUserList.xml.tmp", XmlWriteMode.WriteSchema);
+                    if (File.Exists(ugp + "\\MsgGroupUserList.xml"))
+                        File.Replace(ugp + "\\MsgGroupUserList.xml.tmp", ugp + "\\MsgGroupUserList.xml", null);
+                    else
+                        File.Move(ugp + "\\MsgGroupUserList.xml.tmp", ugp + "\\MsgGroupUserList.xml");
                 }
                 catch { }
 

@@ -16,7 +16,7 @@ namespace SelnoRex
             try
             {
 
-                _FileStream = new FileStream(filepath, FileMode.OpenOrCreate, FileAccess.Write);
+                _FileStream = new FileStream(filepath, FileMode.Create, FileAccess.Write);
                 return true;
             }
             catch

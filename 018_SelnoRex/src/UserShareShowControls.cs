@@ -1477,6 +1477,7 @@ namespace SelnoRex
         }
 
         files = ofd.FileNames;
+        ofd.Dispose();
       }
 
       // Passing null as the folder marks this as a file upload.
@@ -1500,6 +1501,7 @@ namespace SelnoRex
         }
 
         folder = ofd.SelectedPath;
+        ofd.Dispose();
       }
 
       Upload_Fun(null, folder);

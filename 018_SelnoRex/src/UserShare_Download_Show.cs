@@ -356,12 +356,14 @@ namespace SelnoRex
                         saac = ValueD / second;
                     }
 
+                    string text;
                     if (saac > 0.1)
-                        label3.Text = ValueD.ToString("0.00") + "M/" + MaximumD.ToString("0.00") + "M" + "  (" +
+                        text = ValueD.ToString("0.00") + "M/" + MaximumD.ToString("0.00") + "M" + "  (" +
                                       saac.ToString("0.00") + "M/s)";
                     else
-                        label3.Text = ValueD.ToString("0.00") + "M/" + MaximumD.ToString("0.00") + "M" + "  (" +
+                        text = ValueD.ToString("0.00") + "M/" + MaximumD.ToString("0.00") + "M" + "  (" +
                                       (saac * 1024).ToString("0.00") + "K/s)";
+                    label3.BeginInvoke((MethodInvoker)(() => label3.Text = text));
                 }
             }
             catch
@@ -435,7 +437,7 @@ namespace SelnoRex
         {
             try
             {
-                if (!IsMoveform)
+                if (!IsMoveform || e.Button != MouseButtons.Left)
                     return;
 
                 ReleaseCapture();

@@ -354,14 +354,16 @@ namespace SelnoRex
 						saac = hasread1 / ti;//每秒接受量
 					}
 				
+					string text;
 					if(saac > 0.1)//大于0.1兆
 					{
-						label3.Text = hasread1.ToString("0.00") + "M" + "/" + Malllength1.ToString("0.00") + "M" + "  (" + saac.ToString("0.00") + "M/" + "s" + ")";
+						text = hasread1.ToString("0.00") + "M" + "/" + Malllength1.ToString("0.00") + "M" + "  (" + saac.ToString("0.00") + "M/" + "s" + ")";
 					}
 					else
 					{
-						label3.Text = hasread1.ToString("0.00") + "M" + "/" + Malllength1.ToString("0.00") + "M" + "  (" + (saac * 1024d).ToString("0.00") + "K/" + "s" + ")";
+						text = hasread1.ToString("0.00") + "M" + "/" + Malllength1.ToString("0.00") + "M" + "  (" + (saac * 1024d).ToString("0.00") + "K/" + "s" + ")";
 					}
+					label3.BeginInvoke((MethodInvoker)(() => label3.Text = text));
 				}
 			}
 			catch{}
@@ -414,7 +416,7 @@ namespace SelnoRex
 		{	
 			try
 			{
-				if(!IsMoveform)
+				if(!IsMoveform || e.Button != MouseButtons.Left)
 				{
 					return;
 				}
