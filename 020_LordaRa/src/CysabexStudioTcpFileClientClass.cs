@@ -294,7 +294,14 @@ namespace LordaRa
             try
             {
                 NetDataItemClass netitemclass = (NetDataItemClass)ar.AsyncState;
-                netitemclass.detail_RecvLength += _Skt.EndReceive(ar);
+                int recvlen = _Skt.EndReceive(ar);
+                if (recvlen == 0)
+                {
+                    //掉线
+                    OnConnectClose((System.Object)this, new EventArgs());
+                    throw new SocketException((int)SocketError.ConnectionReset);
+                }
+                netitemclass.detail_RecvLength += recvlen;
                 if (netitemclass.detail_RecvLength < netitemclass.detail_byte.Length)
                 {
                     //没有接收完

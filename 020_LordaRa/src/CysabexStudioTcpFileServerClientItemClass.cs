@@ -391,7 +391,7 @@ namespace LordaRa
         private int wait_down_space = 50;
         private void DownloadFile_Fun()
         {
-            if (_DownLoadFileList.Count == 0) return;
+            if (_DownLoadFileList.Count == 0) { recvFinishRecall(3, false); Recv_Head(); return; }
             SendFileDataItemClass sc = new SendFileDataItemClass();
             string name = _DownLoadFileList.Dequeue();
             try

@@ -869,13 +869,20 @@ namespace GalnoTor
     /// <returns></returns>
     public static bool ServerUserModifyWorkGroup(string userNo, string[] WorkGroupId)
     {
-      ServerUserDataBaseModify("Delete From WorkGroupUserList WHERE UserNo ='" + SQLTool.GetDataStr(userNo) + "'", "ServerUserModifyWorkGroup");
-
+      string _WIDS = null;
       foreach (string _WorkGroupId in WorkGroupId)
       {
-        if (!ServerUserDataBaseModify("INSERT INTO WorkGroupUserList(WId,UserNo,WorkGroupId) VALUES ('" + Guid.NewGuid().ToString("N") + "','" + SQLTool.GetDataStr(userNo) + "','" + SQLTool.GetDataStr(_WorkGroupId) + "')", "ServerUserModifyWorkGroup"))
+        string _wid = Guid.NewGuid().ToString("N");
+        if (!ServerUserDataBaseModify("INSERT INTO WorkGroupUserList(WId,UserNo,WorkGroupId) VALUES ('" + _wid + "','" + SQLTool.GetDataStr(userNo) + "','" + SQLTool.GetDataStr(_WorkGroupId) + "')", "ServerUserModifyWorkGroup"))
+        {
+          if (_WIDS != null)
+            ServerUserDataBaseModify("Delete From WorkGroupUserList WHERE WId In (" + _WIDS + ")", "ServerUserModifyWorkGroup");
           return false;
+        }
+        _WIDS += (_WIDS == null ? "'" : ",'") + _wid + "'";
       }
+
+      ServerUserDataBaseModify("Delete From WorkGroupUserList WHERE UserNo ='" + SQLTool.GetDataStr(userNo) + "'" + (_WIDS == null ? "" : " And WId Not In (" + _WIDS + ")"), "ServerUserModifyWorkGroup");
       return true;
     }
 
@@ -1912,7 +1919,7 @@ namespace GalnoTor
     /// <returns></returns>
     public static DataTable ShowUserMsgUserList(string userno, DateTime startdate, DateTime enddate)
     {
-      return ServerUserMsgDataBaseTable("Select DISTINCT UserNo,Sender From MsgTempRecordTable Where (UserNo ='" + SQLTool.GetDataStr(userno) + "' Or Sender ='" + SQLTool.GetDataStr(userno) + "') And (MsgCreateTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgCreateTime <='" + enddate.ToString("yyyy-MM-dd") + "') Order By Sender", "ShowUserMsg");
+      return ServerUserMsgDataBaseTable("Select DISTINCT UserNo,Sender From MsgTempRecordTable Where (UserNo ='" + SQLTool.GetDataStr(userno) + "' Or Sender ='" + SQLTool.GetDataStr(userno) + "') And (MsgCreateTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgCreateTime <'" + enddate.AddDays(1).ToString("yyyy-MM-dd") + "') Order By Sender", "ShowUserMsg");
     }
 
     /// <summary>
@@ -1921,7 +1928,7 @@ namespace GalnoTor
     /// <returns></returns>
     public static int ShowUserMsgCount(string userno, string sender, DateTime startdate, DateTime enddate)
     {
-      string wherestr = "((UserNo ='" + SQLTool.GetDataStr(userno) + "' And Sender ='" + SQLTool.GetDataStr(sender) + "') Or (UserNo ='" + SQLTool.GetDataStr(sender) + "' And Sender ='" + SQLTool.GetDataStr(userno) + "')) And (MsgCreateTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgCreateTime <='" + enddate.ToString("yyyy-MM-dd") + "')";
+      string wherestr = "((UserNo ='" + SQLTool.GetDataStr(userno) + "' And Sender ='" + SQLTool.GetDataStr(sender) + "') Or (UserNo ='" + SQLTool.GetDataStr(sender) + "' And Sender ='" + SQLTool.GetDataStr(userno) + "')) And (MsgCreateTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgCreateTime <'" + enddate.AddDays(1).ToString("yyyy-MM-dd") + "')";
       return ServerUserMsgDataBaseTableCount("MsgTempRecordTable", wherestr, "ShowUserMsgCount");
     }
 
@@ -1940,7 +1947,7 @@ namespace GalnoTor
     /// <returns></returns>
     public static DataTable ShowUserMsg(string userno, string sender, DateTime startdate, DateTime enddate, int startnum, int endnum)
     {
-      return ServerUserMsgDataBaseTable("Select * From MsgTempRecordTable Where ((UserNo ='" + SQLTool.GetDataStr(userno) + "' And Sender ='" + SQLTool.GetDataStr(sender) + "') Or (UserNo ='" + SQLTool.GetDataStr(sender) + "' And Sender ='" + SQLTool.GetDataStr(userno) + "')) And (MsgCreateTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgCreateTime <='" + enddate.ToString("yyyy-MM-dd") + "') Order By MsgCreateTime", startnum, endnum, "ShowUserMsg(分页)");
+      return ServerUserMsgDataBaseTable("Select * From MsgTempRecordTable Where ((UserNo ='" + SQLTool.GetDataStr(userno) + "' And Sender ='" + SQLTool.GetDataStr(sender) + "') Or (UserNo ='" + SQLTool.GetDataStr(sender) + "' And Sender ='" + SQLTool.GetDataStr(userno) + "')) And (MsgCreateTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgCreateTime <'" + enddate.AddDays(1).ToString("yyyy-MM-dd") + "') Order By MsgCreateTime", startnum, endnum, "ShowUserMsg(分页)");
     }
 
     /// <summary>
@@ -1958,7 +1965,7 @@ namespace GalnoTor
     /// <returns></returns>
     public static DataTable ShowMsgGroupMsg(string gropuid, DateTime startdate, DateTime enddate)
     {
-      return ServerUserMsgDataBaseTable("Select * From MsgGroupMessageTable Where MsgGroupId ='" + SQLTool.GetDataStr(gropuid) + "' And (MsgDataTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgDataTime <='" + enddate.ToString("yyyy-MM-dd") + "') Order By MsgDataTime", "ShowMsgGroupMsg");
+      return ServerUserMsgDataBaseTable("Select * From MsgGroupMessageTable Where MsgGroupId ='" + SQLTool.GetDataStr(gropuid) + "' And (MsgDataTime >='" + startdate.ToString("yyyy-MM-dd") + "' And MsgDataTime <'" + enddate.AddDays(1).ToString("yyyy-MM-dd") + "') Order By MsgDataTime", "ShowMsgGroupMsg");
     }
 
     /// <summary>

@@ -19,11 +19,17 @@ namespace IxlaVo
 
                 //建立Socket
                 Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
-                s.Bind(new IPEndPoint(IPAddress.Any, Port));
+                try
+                {
+                    s.Bind(new IPEndPoint(IPAddress.Any, Port));
 
-                //开始监听
-                s.Listen(10);
-                s.Close();
+                    //开始监听
+                    s.Listen(10);
+                }
+                finally
+                {
+                    s.Close();
+                }
             }
             catch
             {

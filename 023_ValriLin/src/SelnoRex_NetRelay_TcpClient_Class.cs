@@ -79,7 +79,7 @@ namespace ValriLin
             _id = id;
             try
             {
-                remoteHost = Dns.GetHostAddresses(remoteHost)[0].ToString();
+                remoteHost = Array.Find(Dns.GetHostAddresses(remoteHost), a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
             }
             catch
             { }

@@ -335,7 +335,7 @@ namespace BribeLix
 
 
                 string[] sUserWorkGroup = GetUserWorkGroupInfo(userNo);
-                foreach (string gDetail in sUserWorkGroup)
+                foreach (string gDetail in sUserWorkGroup ?? new string[0])
                 {
                     string[] temps = gDetail.Split('\n');
                     WorkGroupId += temps[0] + ";";
@@ -392,7 +392,7 @@ namespace BribeLix
                 dt.Dispose();
 
                 string[] sUserWorkGroup = GetUserWorkGroupInfo(userNo);
-                foreach (string gDetail in sUserWorkGroup)
+                foreach (string gDetail in sUserWorkGroup ?? new string[0])
                 {
                     string[] temps = gDetail.Split('\n');
                     WorkGroupId += temps[0] + ";";

@@ -298,7 +298,8 @@ namespace SeldeTra
                     string mainserverip = IxvaVio.IxvaVio.GetConfig("MainServerIp");
                     try
                     {
-                        mainserverip = System.Net.Dns.GetHostAddresses(mainserverip)[0].ToString();
+                        System.Net.IPAddress address = System.Net.Dns.GetHostAddresses(mainserverip)[0];
+                        mainserverip = address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetworkV6 ? "[" + address.ToString() + "]" : address.ToString();
                     }
                     catch { }
                     DorriLix.SelnoRex_Server_RMT_Interface data = (DorriLix.SelnoRex_Server_RMT_Interface)Activator.GetObject(typeof(DorriLix.SelnoRex_Server_RMT_Interface),

@@ -89,6 +89,12 @@ namespace SelnoRex_Mobile_Service
                 if (!(tmp is SelnoRex_Msg_Sturct))
                     return;
                 SelnoRex_Msg_Sturct sns = (SelnoRex_Msg_Sturct)tmp;
+                if (sns.DataHead != "USNA" && sns.DataHead != "USOL" && sns.DataHead != "USQT")
+                {
+                    SelnoRex_Mobile_UserClass boundUser = GetUserMobileClass(sns.UserNo);
+                    if (boundUser == null || boundUser._SClient.ID != sstt.ID)
+                        return;
+                }
                 switch (sns.DataHead)
                 {
                     case "USNA":

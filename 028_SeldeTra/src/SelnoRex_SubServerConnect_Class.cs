@@ -103,7 +103,7 @@ namespace SeldeTra
             string ip=this.SubServerIp;
 
             try{
-               ip= Dns.GetHostAddresses(this.SubServerIp)[0].ToString();
+               ip= Array.Find(Dns.GetHostAddresses(this.SubServerIp), a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
             }catch{}
 
             try

@@ -124,10 +124,18 @@ namespace IxvaVio
                         dt.Rows.Add(newdr);
                     }
                     dt.AcceptChanges();
-                    File.Delete(filepath);
+                    string tmppath = filepath + ".tmp";
                     // The schema is written with the data so that ReadXml later restores the
                     // ItemName and ItemValue columns even for a table with no rows.
-                    dt.WriteXml(filepath, XmlWriteMode.WriteSchema);
+                    dt.WriteXml(tmppath, XmlWriteMode.WriteSchema);
+                    if (File.Exists(filepath))
+                    {
+                        File.Replace(tmppath, filepath, null);
+                    }
+                    else
+                    {
+                        File.Move(tmppath, filepath);
+                    }
                     dt.Dispose();
                 }
             }

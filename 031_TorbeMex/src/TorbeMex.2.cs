@@ -270,8 +270,8 @@ namespace TorbeMex {
 				PMTable.Rows[0]["RoomName"] = RoomName;
 				PMTable.Rows[0]["RoomPass"] = CysabexStudioClass.CysabexJM.MD5String(RoomPass, true);
 				PMTable.Rows[0]["RoomDetail"] = RoomDetail;
-				System.IO.File.Delete(StartPath + "\\RoomInfo.xml");
-				PMTable.WriteXml(StartPath + "\\RoomInfo.xml", XmlWriteMode.WriteSchema);
+				PMTable.WriteXml(StartPath + "\\RoomInfo.xml.tmp", XmlWriteMode.WriteSchema);
+				System.IO.File.Replace(StartPath + "\\RoomInfo.xml.tmp", StartPath + "\\RoomInfo.xml", null);
 
 				return true;
 			} catch {

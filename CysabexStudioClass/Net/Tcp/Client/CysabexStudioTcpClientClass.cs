@@ -53,7 +53,7 @@ namespace CysabexStudioClass.Net.Tcp.Client
             string remoteHost = serverip;
             try
             {
-                remoteHost = Dns.GetHostAddresses(serverip)[0].ToString();
+                remoteHost = Array.Find(Dns.GetHostAddresses(serverip), a => a.AddressFamily == AddressFamily.InterNetwork).ToString();
             }
             catch
             {
