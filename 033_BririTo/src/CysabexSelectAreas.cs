@@ -1124,8 +1124,13 @@ namespace BririTo
                 {
                     using (Graphics g = Graphics.FromImage(pic)) { g.DrawImage(PotgonPanel.BackgroundImage, PotgonPanel.Location); }
                 }
+                Image oldImage = selectPanel.BackgroundImage;
                 selectPanel.BackgroundImage = pic.GetThumbnailImage(pic.Width, pic.Height, null, new IntPtr());
                 pic.Dispose();
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
                 PotgonPanel.Dispose();
                 PotgonPanel = null;
             }
@@ -1498,8 +1503,13 @@ namespace BririTo
                         );
 
 
+                Image oldImage = PotgonPanel.BackgroundImage;
                 PotgonPanel.BackgroundImage = pic.GetThumbnailImage(pic.Width, pic.Height, null, new IntPtr());
                 pic.Dispose();
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
                 g.Dispose();
             }
             catch { }
@@ -1576,8 +1586,13 @@ namespace BririTo
                 // Inset by the pen width on every side. For example, a 100x60 box with LineType 3
                 // gives an ellipse at (3,3) of 94x54.
                 g.DrawEllipse(pen, LineType, LineType, pic.Width - LineType * 2, pic.Height - LineType * 2);
+                Image oldImage = PotgonPanel.BackgroundImage;
                 PotgonPanel.BackgroundImage = pic.GetThumbnailImage(pic.Width, pic.Height, null, new IntPtr());
                 pic.Dispose();
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
                 g.Dispose();
             }
             catch { }

@@ -32,6 +32,9 @@ namespace BririTo.CysabexForm
         [DllImport("Kernel32.dll")]
         private static extern int GetLastError();
 
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
 
@@ -563,6 +566,8 @@ namespace BririTo.CysabexForm
             btnClose.Top = y;
         }
 
+        private Icon _createdIcon = null;
+
         public Image CysabexIcon
         {
             get { return this.panlIcon.BackgroundImage; }
@@ -579,12 +584,30 @@ namespace BririTo.CysabexForm
                         // The cast needs a Bitmap; other image kinds throw, and the catch keeps
                         // the previous icon.
                         Bitmap bmp = (Bitmap)panlIcon.BackgroundImage.Clone();
-                        Icon ico = Icon.FromHandle(bmp.GetHicon());
+                        IntPtr hIcon = bmp.GetHicon();
+                        Icon tmpIcon = Icon.FromHandle(hIcon);
+                        Icon ico = (Icon)tmpIcon.Clone();
+                        tmpIcon.Dispose();
+                        try
+                        {
+                            DestroyIcon(hIcon);
+                        }
+                        catch (TypeLoadException)
+                        {
+                            // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the handle is left as before
+                        }
+                        Icon oldIcon = _createdIcon;
                         this.Icon = ico;
+                        _createdIcon = ico;
+                        if (oldIcon != null) oldIcon.Dispose();
                         bmp.Dispose();
                     }
                     else
+                    {
                         this.Icon = null;
+                        if (_createdIcon != null) _createdIcon.Dispose();
+                        _createdIcon = null;
+                    }
                     panlIcon.Invalidate();
                 }
                 catch { }
@@ -1088,10 +1111,10 @@ namespace BririTo.CysabexForm
             {
                 GraphicsPath path = new GraphicsPath();
                 // The top-left corner is rounded by an arc of size smooth. The top-right arc is
-                // smooth + 1 wide and smooth + 10 high. Closing the path to the bottom leaves the
-                // bottom corners square.
+                // smooth + 1 wide and high. Closing the path to the bottom leaves the bottom
+                // corners square.
                 path.AddArc(0, 0, smooth, smooth, 180, 90);
-                path.AddArc(this.Width - smooth - 1, 0, smooth + 1, smooth + 10, 270, 90);
+                path.AddArc(this.Width - smooth - 1, 0, smooth + 1, smooth + 1, 270, 90);
                 path.AddLine(this.Width, this.Height, 0, this.Height);
                 this.Region = new Region(path);
                 path.Dispose();

@@ -1251,6 +1251,7 @@ namespace BririTo.CysabexForm
                     {
                         btnNormal.MouseLeaveImage = _WindowsNormalMouseLeaveImage;
                         btnNormal.MouseMoveImage = _WindowsNormalMouseMoveImage;
+                        btnNormal.Enabled = true;
                     }
                 }
             }
@@ -1295,12 +1296,12 @@ namespace BririTo.CysabexForm
                 System.Drawing.Drawing2D.GraphicsPath objPath = null;
                 objPath = new GraphicsPath();
                 // Only the top corners are rounded: a smooth-sized arc on the left, a smooth+1 by
-                // smooth+10 arc on the right, then a straight bottom edge, and the figure closes
+                // smooth+1 arc on the right, then a straight bottom edge, and the figure closes
                 // back to the first arc. With smooth 2 and Width 200 the right arc's box spans x
-                // 197 to 200 and y 0 to 12. If building the path throws, the catch keeps the
+                // 197 to 200 and y 0 to 3. If building the path throws, the catch keeps the
                 // previous Region.
                 objPath.AddArc(0, 0, smooth, smooth, 180, 90);//增加弧形
-                objPath.AddArc(this.Width - smooth - 1, 0, smooth + 1, smooth + 10, 270, 90);
+                objPath.AddArc(this.Width - smooth - 1, 0, smooth + 1, smooth + 1, 270, 90);
                 objPath.AddLine(this.Width, this.Height, 0, this.Height);
                 this.Region = new Region(objPath);
                 objPath.Dispose();
