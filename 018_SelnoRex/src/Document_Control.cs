@@ -95,6 +95,8 @@ namespace SelnoRex
         }
         //监视文件改变
         private List<FileSystemWatcher> FileSystemWatcherList = new List<FileSystemWatcher>();
+        //拖出文件是否还等待下载
+        private bool _DragDownloadPending = false;
         public event OnCloseHandler OnClose;
         public delegate void OnCloseHandler(object sender, EventArgs e);
         private void Document_Control_OnClose(object sender, EventArgs e)
@@ -226,6 +228,10 @@ namespace SelnoRex
                     rootNode.SelectedImageKey = rootNode.ImageKey;
                     treeFolderList.Nodes.Add(rootNode);
                 }
+                // Old top-level folders are dropped, so the rebuild shows only the folders the
+                // server returns.
+                treeFolderList.Nodes.Clear();
+                treeFolderList.Nodes.Add(rootNode);
 
                 if (DocumentRootId != null)
                 {
@@ -524,11 +530,11 @@ namespace SelnoRex
                 string fromPath = null;
                 // The source folder is the one still selected, which is the folder whose listing
                 // the drag started from.
-                if (treeFolderList.SelectedNode.Name == "..")
+                if (treeFolderList.SelectedNode != null && treeFolderList.SelectedNode.Name == "..")
                 {
                     fromPath = "";
                 }
-                else
+                else if (treeFolderList.SelectedNode != null)
                 {
                     fromPath = treeFolderList.SelectedNode.FullPath;
                 }
@@ -894,6 +900,7 @@ namespace SelnoRex
 
                     }
                 }
+                up.Dispose();
 
                 // After a file upload, the selection handler runs again to reload the listing.
                 // After a folder upload, the tree is rebuilt from the root, or refreshed under the
@@ -925,6 +932,7 @@ namespace SelnoRex
         {
             // Clearing old watchers first keeps at most one set active.
             StopWatcher();
+            _DragDownloadPending = true;
             // One recursive watcher is created for each path returned by DriveList, so a
             // placeholder landing anywhere below those paths is seen.
             Queue<string> robj = CysabexStudioClass.CysabexTools.DriveList();
@@ -984,6 +992,10 @@ namespace SelnoRex
                     this.Invoke(new FileSystemEventHandler(Fsw_Changed), sender, e);
                     return;
                 }
+                // Created and Changed both fire for the placeholder, so only the first event
+                // starts the download.
+                if (!_DragDownloadPending) return;
+                _DragDownloadPending = false;
                 DownloadFile_fun(Path.GetDirectoryName(e.FullPath));
             }
             catch (Exception er)
@@ -994,8 +1006,8 @@ namespace SelnoRex
         //拖动文件
         private void DownloadFile_fun(object obj)
         {
-            // Stopping the watchers first means the Created and Changed events for the same file
-            // trigger only one download.
+            // The watchers are stopped once the first event has arrived; Fsw_Changed lets only
+            // that first event through.
             StopWatcher();
             if (lv_doc_FileList.SelectedItems.Count == 0) return;
             String[] files = new String[lv_doc_FileList.SelectedItems.Count];
@@ -1101,7 +1113,7 @@ namespace SelnoRex
                     string ExtName = Path.GetExtension(lv_doc_FileList.SelectedItems[0].Text);
                     // The filter is narrowed to the first selected file's extension, so the
                     // suggested name keeps that extension.
-                    op.Filter = ExtName + "|" + ExtName;
+                    op.Filter = "*" + ExtName + "|*" + ExtName;
                     if (op.ShowDialog() != DialogResult.OK) return;
                     try
                     {
@@ -1202,7 +1214,9 @@ namespace SelnoRex
 
             // Cancelling or failing the dialog shows the failure message and skips the success
             // message.
-            if (down.ShowDialog(this) != DialogResult.OK)
+            DialogResult dr = down.ShowDialog(this);
+            down.Dispose();
+            if (dr != DialogResult.OK)
             {
                 this.Invoke(new MainHome.MyShowMsgBox(MyShowMsgBox_Fun), Info, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -1295,7 +1309,10 @@ namespace SelnoRex
             if (!_DocumentClass.ModifyFolder(e.Node.Text, e.Label.Trim(), path, ClientStaticDataClass.UserNo, DocumentType))
             {
                 e.CancelEdit = true;
+                return;
             }
+            // Name takes the trimmed name the server stored, so later key lookups find this node.
+            e.Node.Name = e.Label.Trim();
         }
         //文件编辑完毕
         private void lv_doc_FileList_AfterLabelEdit(object sender, LabelEditEventArgs e)

@@ -796,11 +796,15 @@ namespace SelnoRex
                     gnidt.Dispose();
                     return;
                 }
-                //清空并保存本机上获取的用户资料
-                File.Delete(gnpath);
+                //保存本机上获取的用户资料
                 // Unlike GetUserRemoteInfo, nothing is returned; callers read the fresh file back
-                // with GetUserLocalData, as UpdateUserListInfos does.
-                gnidt.WriteXml(gnpath, XmlWriteMode.WriteSchema);
+                // with GetUserLocalData, as UpdateUserListInfos does. The file is written to a temp
+                // file first, so a failed write keeps the old one.
+                gnidt.WriteXml(gnpath + ".tmp", XmlWriteMode.WriteSchema);
+                if (File.Exists(gnpath))
+                    File.Replace(gnpath + ".tmp", gnpath, null);
+                else
+                    File.Move(gnpath + ".tmp", gnpath);
                 gnidt.Dispose();
             }
             catch (Exception e)
