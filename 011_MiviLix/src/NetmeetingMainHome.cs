@@ -6,7 +6,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using MiviLix;
 using CysabexStudioClass;
@@ -365,19 +364,7 @@ namespace MiviLix
             Bitmap bimg = this.imageList1.Images[rtn.ImageKey] as Bitmap;
             if (bimg != null)
             {
-                IntPtr hicon = bimg.GetHicon();
-                using (Icon tmp = Icon.FromHandle(hicon))
-                {
-                    rtn._RNMF.Icon = (Icon)tmp.Clone();
-                }
-                try
-                {
-                    DestroyIcon(hicon);
-                }
-                catch (TypeLoadException)
-                {
-                    // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the handle is left as before
-                }
+                rtn._RNMF.Icon = CysabexStudioClass.Drawing.ImageConvert.BitmapToIcon(bimg);
             }
             // Clearing RMF on close is what lets another room be entered.
             rtn._RNMF.FormClosed += new FormClosedEventHandler(this._RNMF_FormClosed);
@@ -487,9 +474,6 @@ namespace MiviLix
         {
             this.RMF = null;
         }
-
-        [DllImport("user32.dll")]
-        private static extern bool DestroyIcon(IntPtr hIcon);
 
         /// <summary>
         /// UserState is not read, so any online-state change is passed to the open room as a leave

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Drawing.Drawing2D;
-using System.Runtime.InteropServices;
 
 namespace SelnoRex
 {
@@ -88,9 +87,6 @@ namespace SelnoRex
             return CysabexStudioClass.Drawing.ImageConvert.ByteToImage(bytes);
         }
 
-        [DllImport("user32.dll")]
-        private static extern bool DestroyIcon(IntPtr hIcon);
-
         //转Icon类型
         public static System.Drawing.Icon ImageToIcon(System.Drawing.Image img)
         {
@@ -100,22 +96,7 @@ namespace SelnoRex
                 System.Drawing.Bitmap bmp = img as Bitmap;
                 if (bmp != null)
                 {
-                    IntPtr hIcon = bmp.GetHicon();
-                    try
-                    {
-                        convertedIcon = (Icon)Icon.FromHandle(hIcon).Clone();
-                    }
-                    finally
-                    {
-                        try
-                        {
-                            DestroyIcon(hIcon);
-                        }
-                        catch (TypeLoadException)
-                        {
-                            // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the handle is left as before
-                        }
-                    }
+                    convertedIcon = CysabexStudioClass.Drawing.ImageConvert.BitmapToIcon(bmp);
                 }
                 return convertedIcon;
             }

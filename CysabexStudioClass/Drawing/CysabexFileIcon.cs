@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
-using System.Runtime.InteropServices;
 
 namespace CysabexStudioClass.Drawing
 {
@@ -30,29 +29,6 @@ namespace CysabexStudioClass.Drawing
         private static readonly Color[] ExtensionColors = new Color[] {
             Color.SteelBlue, Color.SeaGreen, Color.Firebrick, Color.DarkOrange,
             Color.MediumPurple, Color.Teal, Color.SlateGray, Color.Goldenrod };
-
-        [DllImport("user32.dll")]
-        private static extern bool DestroyIcon(IntPtr hIcon);
-
-        private static Icon ToIcon(Bitmap bmp)
-        {
-            IntPtr hIcon = bmp.GetHicon();
-            try
-            {
-                return (Icon)Icon.FromHandle(hIcon).Clone();
-            }
-            finally
-            {
-                try
-                {
-                    DestroyIcon(hIcon);
-                }
-                catch (TypeLoadException)
-                {
-                    // no user32 (Mono: DllNotFound or EntryPointNotFound): the handle is left as before
-                }
-            }
-        }
 
         private static int Pixels(IconSize size)
         {
@@ -119,7 +95,7 @@ namespace CysabexStudioClass.Drawing
                     }
                 }
             }
-            return ToIcon(bmp);
+            return ImageConvert.BitmapToIcon(bmp);
         }
 
         /// <summary>
@@ -156,7 +132,7 @@ namespace CysabexStudioClass.Drawing
                 g.FillPolygon(front, flap);
                 g.DrawPolygon(edge, flap);
             }
-            return ToIcon(bmp);
+            return ImageConvert.BitmapToIcon(bmp);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace CysabexStudioClass.Drawing
 {
@@ -11,6 +12,32 @@ namespace CysabexStudioClass.Drawing
     /// </summary>
     public static class ImageConvert
     {
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
+        /// <summary>
+        /// 位图转为图标：图标是句柄图标的副本，句柄随即销毁
+        /// </summary>
+        public static Icon BitmapToIcon(Bitmap bmp)
+        {
+            IntPtr hIcon = bmp.GetHicon();
+            try
+            {
+                return (Icon)Icon.FromHandle(hIcon).Clone();
+            }
+            finally
+            {
+                try
+                {
+                    DestroyIcon(hIcon);
+                }
+                catch (TypeLoadException)
+                {
+                    // no user32 (Mono: DllNotFound or EntryPointNotFound): the handle is left as before
+                }
+            }
+        }
+
         /// <summary>
         /// 字节数组（图片文件内容）转为图片
         /// </summary>

@@ -32,9 +32,6 @@ namespace BririTo.CysabexForm
         [DllImport("Kernel32.dll")]
         private static extern int GetLastError();
 
-        [DllImport("user32.dll")]
-        private static extern bool DestroyIcon(IntPtr hIcon);
-
         [DllImport("user32.dll", CharSet = CharSet.Auto)]
         public static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
 
@@ -584,18 +581,7 @@ namespace BririTo.CysabexForm
                         // The cast needs a Bitmap; other image kinds throw, and the catch keeps
                         // the previous icon.
                         Bitmap bmp = (Bitmap)panlIcon.BackgroundImage.Clone();
-                        IntPtr hIcon = bmp.GetHicon();
-                        Icon tmpIcon = Icon.FromHandle(hIcon);
-                        Icon ico = (Icon)tmpIcon.Clone();
-                        tmpIcon.Dispose();
-                        try
-                        {
-                            DestroyIcon(hIcon);
-                        }
-                        catch (TypeLoadException)
-                        {
-                            // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the handle is left as before
-                        }
+                        Icon ico = CysabexStudioForm.IconFromBitmap(bmp);
                         Icon oldIcon = _createdIcon;
                         this.Icon = ico;
                         _createdIcon = ico;

@@ -50,6 +50,26 @@ namespace BririTo.CysabexForm
 
 
         private Icon _createdIcon = null;//由小图标生成的窗口图标
+
+        /// <summary>
+        /// 位图转为窗口图标：图标是句柄图标的副本，句柄随即销毁
+        /// </summary>
+        internal static Icon IconFromBitmap(Bitmap bmp)
+        {
+            IntPtr hIcon = bmp.GetHicon();
+            Icon tmpIcon = Icon.FromHandle(hIcon);
+            Icon icon = (Icon)tmpIcon.Clone();
+            tmpIcon.Dispose();
+            try
+            {
+                DestroyIcon(hIcon);
+            }
+            catch (TypeLoadException)
+            {
+                // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the handle is left as before
+            }
+            return icon;
+        }
         private bool _IsAutoHide = false;//是否自动靠上边
         private int captionTextOffset = 0;//标题文字偏移量
         public bool IsOpenSubForm = false;//是否打开了子窗口
@@ -546,18 +566,7 @@ namespace BririTo.CysabexForm
                         // image that is not a Bitmap makes the cast throw, and the catch leaves
                         // this.Icon as it was.
                         Bitmap tp = (Bitmap)panlIcon.BackgroundImage.Clone();
-                        IntPtr hIcon = tp.GetHicon();
-                        Icon tmpIcon = Icon.FromHandle(hIcon);
-                        Icon ic = (Icon)tmpIcon.Clone();
-                        tmpIcon.Dispose();
-                        try
-                        {
-                            DestroyIcon(hIcon);
-                        }
-                        catch (TypeLoadException)
-                        {
-                            // no user32 (Mono on X11: DllNotFound or EntryPointNotFound): the handle is left as before
-                        }
+                        Icon ic = IconFromBitmap(tp);
                         Icon oldIcon = _createdIcon;
                         this.Icon = ic;
                         _createdIcon = ic;
