@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Text;
 using Stubs;
@@ -21,6 +22,22 @@ namespace CysabexStudioClass
             45217, 45253, 45761, 46318, 46826, 47010, 47297, 47614, 48119, 49062, 49324, 49896,
             50371, 50614, 50622, 50906, 51387, 51446, 52218, 52698, 52980, 53689, 54481, 55290 };
         private const string ChineseCodeLetters = "ABCDEFGHJKLMNOPQRSTWXYZ";
+
+        /// <summary>
+        /// 表连同架构写入 XML 文件：先写入临时文件再替换原文件，写入失败时原文件保留
+        /// </summary>
+        public static void WriteXmlReplace(DataTable dt, string path)
+        {
+            dt.WriteXml(path + ".tmp", XmlWriteMode.WriteSchema);
+            if (File.Exists(path))
+            {
+                File.Replace(path + ".tmp", path, null);
+            }
+            else
+            {
+                File.Move(path + ".tmp", path);
+            }
+        }
 
         /// <summary>
         /// 本机可用的固定盘和移动盘的根目录

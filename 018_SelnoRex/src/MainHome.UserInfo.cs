@@ -549,11 +549,7 @@ namespace SelnoRex
                 // The file is written to a temp file first, so a failed write keeps the old one. The
                 // schema is written with the data so that a later ReadXml into a plain DataTable can
                 // rebuild the columns.
-                dt.WriteXml(userinfopath + ".tmp", XmlWriteMode.WriteSchema);
-                if (File.Exists(userinfopath))
-                    File.Replace(userinfopath + ".tmp", userinfopath, null);
-                else
-                    File.Move(userinfopath + ".tmp", userinfopath);
+                CysabexStudioClass.CysabexTools.WriteXmlReplace(dt, userinfopath);
                 return dt;
             }
             catch {} 
@@ -800,11 +796,7 @@ namespace SelnoRex
                 // Unlike GetUserRemoteInfo, nothing is returned; callers read the fresh file back
                 // with GetUserLocalData, as UpdateUserListInfos does. The file is written to a temp
                 // file first, so a failed write keeps the old one.
-                gnidt.WriteXml(gnpath + ".tmp", XmlWriteMode.WriteSchema);
-                if (File.Exists(gnpath))
-                    File.Replace(gnpath + ".tmp", gnpath, null);
-                else
-                    File.Move(gnpath + ".tmp", gnpath);
+                CysabexStudioClass.CysabexTools.WriteXmlReplace(gnidt, gnpath);
                 gnidt.Dispose();
             }
             catch (Exception e)
@@ -873,11 +865,7 @@ namespace SelnoRex
                 // The cached row receives the new FriendRemarkName and is rewritten with its
                 // schema, so SetUserShowInfo shows the remark the next time it reads the cache.
                 string gnpath = Path.Combine(ClientStaticDataClass.GetUserInfoFolder, stn._UserNo + ".xml");
-                gnidt.WriteXml(gnpath + ".tmp", XmlWriteMode.WriteSchema);
-                if (File.Exists(gnpath))
-                    File.Replace(gnpath + ".tmp", gnpath, null);
-                else
-                    File.Move(gnpath + ".tmp", gnpath);
+                CysabexStudioClass.CysabexTools.WriteXmlReplace(gnidt, gnpath);
                 gnidt.Dispose();
                 return true;
             }

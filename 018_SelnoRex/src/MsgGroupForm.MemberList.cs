@@ -33,11 +33,7 @@ namespace SelnoRex
                 System.IO.Directory.CreateDirectory(ugp);
                 try
                 {
-                    dt.WriteXml(ugp + "\\MsgGroupUserList.xml.tmp", XmlWriteMode.WriteSchema);
-                    if (File.Exists(ugp + "\\MsgGroupUserList.xml"))
-                        File.Replace(ugp + "\\MsgGroupUserList.xml.tmp", ugp + "\\MsgGroupUserList.xml", null);
-                    else
-                        File.Move(ugp + "\\MsgGroupUserList.xml.tmp", ugp + "\\MsgGroupUserList.xml");
+                    CysabexStudioClass.CysabexTools.WriteXmlReplace(dt, ugp + "\\MsgGroupUserList.xml");
                 }
                 catch { }
 

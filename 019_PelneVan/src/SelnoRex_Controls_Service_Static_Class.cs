@@ -102,18 +102,9 @@ namespace PelneVan
                     applicationChildeTable.AcceptChanges();
 
                     //保存参数文件
-                    string file_tempPath = file_personAbsolutePath + ".tmp";
                     // The schema is written with the data so ReadXml can rebuild the table name
                     // and columns on the next read.
-                    applicationChildeTable.WriteXml(file_tempPath, XmlWriteMode.WriteSchema);
-                    if (File.Exists(file_personAbsolutePath))
-                    {
-                        File.Replace(file_tempPath, file_personAbsolutePath, null);
-                    }
-                    else
-                    {
-                        File.Move(file_tempPath, file_personAbsolutePath);
-                    }
+                    CysabexStudioClass.CysabexTools.WriteXmlReplace(applicationChildeTable, file_personAbsolutePath);
                     applicationChildeTable.Dispose();
                 }
             }

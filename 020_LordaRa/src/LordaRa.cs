@@ -111,16 +111,7 @@ namespace LordaRa
                         dt.Rows.Add(row);
                     }
                     dt.AcceptChanges();
-                    string tmpPath = path + ".tmp";
-                    dt.WriteXml(tmpPath, System.Data.XmlWriteMode.WriteSchema);
-                    if (System.IO.File.Exists(path))
-                    {
-                        System.IO.File.Replace(tmpPath, path, null);
-                    }
-                    else
-                    {
-                        System.IO.File.Move(tmpPath, path);
-                    }
+                    CysabexStudioClass.CysabexTools.WriteXmlReplace(dt, path);
                     dt.Dispose();
                 }
             }

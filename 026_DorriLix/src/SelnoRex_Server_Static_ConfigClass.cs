@@ -92,18 +92,9 @@ namespace DorriLix
                     systemconfig.AcceptChanges();
                     // The new content is written to a temporary file first and then swapped in, so
                     // a failed write leaves the old file in place.
-                    string TempFileName = FileName + ".tmp";
                     // The schema is written so a later ReadXml can rebuild the columns before any
                     // rows load.
-                    systemconfig.WriteXml(TempFileName, XmlWriteMode.WriteSchema);
-                    if (File.Exists(FileName))
-                    {
-                        File.Replace(TempFileName, FileName, null);
-                    }
-                    else
-                    {
-                        File.Move(TempFileName, FileName);
-                    }
+                    CysabexStudioClass.CysabexTools.WriteXmlReplace(systemconfig, FileName);
                     systemconfig.Dispose();
                 }
             }

@@ -124,18 +124,9 @@ namespace IxvaVio
                         dt.Rows.Add(newdr);
                     }
                     dt.AcceptChanges();
-                    string tmppath = filepath + ".tmp";
                     // The schema is written with the data so that ReadXml later restores the
                     // ItemName and ItemValue columns even for a table with no rows.
-                    dt.WriteXml(tmppath, XmlWriteMode.WriteSchema);
-                    if (File.Exists(filepath))
-                    {
-                        File.Replace(tmppath, filepath, null);
-                    }
-                    else
-                    {
-                        File.Move(tmppath, filepath);
-                    }
+                    CysabexStudioClass.CysabexTools.WriteXmlReplace(dt, filepath);
                     dt.Dispose();
                 }
             }

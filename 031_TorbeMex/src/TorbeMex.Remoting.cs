@@ -270,8 +270,7 @@ namespace TorbeMex {
 				PMTable.Rows[0]["RoomName"] = RoomName;
 				PMTable.Rows[0]["RoomPass"] = CysabexStudioClass.CysabexJM.MD5String(RoomPass, true);
 				PMTable.Rows[0]["RoomDetail"] = RoomDetail;
-				PMTable.WriteXml(StartPath + "\\RoomInfo.xml.tmp", XmlWriteMode.WriteSchema);
-				System.IO.File.Replace(StartPath + "\\RoomInfo.xml.tmp", StartPath + "\\RoomInfo.xml", null);
+				CysabexStudioClass.CysabexTools.WriteXmlReplace(PMTable, StartPath + "\\RoomInfo.xml");
 
 				return true;
 			} catch {
