@@ -200,7 +200,7 @@ namespace SelnoRex
         /// match literally instead of acting as wildcards, and single quotes are doubled. For
         /// example, a%b' becomes a[%]b''.
         /// </summary>
-        private static string EscapeLikeValue(string value)
+        internal static string EscapeLikeValue(string value)
         {
             if (value == null)
             {

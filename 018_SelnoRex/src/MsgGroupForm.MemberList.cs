@@ -398,7 +398,7 @@ namespace SelnoRex
                     dr["UserPLName"] = CysabexTools.GetChineseCode(tn._UserTName) + CysabexTools.GetChineseCode(tn.Text);
                     dt.Rows.Add(dr);
                 }
-                str = EscapeLikeValue(str);
+                str = FindFriendPanel.EscapeLikeValue(str);
                 System.Data.DataRow[] drs = dt.Select("UserNo Like '%" + str + "%' Or UserTName Like '%" + str + "%' Or UserPLName Like '%" + str + "%'", "UserTName");
                 if (drs.Length == 0)
                 {
@@ -413,34 +413,6 @@ namespace SelnoRex
             {
                 ClientStaticDataClass.LogWrite("群组搜索用户异常:" + ex.ToString());
             }
-        }
-        /// <summary>
-        /// 转义筛选表达式中的Like值
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        private static string EscapeLikeValue(string value)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder(value.Length);
-            foreach (char c in value)
-            {
-                switch (c)
-                {
-                    case '[':
-                    case ']':
-                    case '%':
-                    case '*':
-                        sb.Append('[').Append(c).Append(']');
-                        break;
-                    case '\'':
-                        sb.Append("''");
-                        break;
-                    default:
-                        sb.Append(c);
-                        break;
-                }
-            }
-            return sb.ToString();
         }
         /// <summary>
         /// 根据用户编号查找群组中的节点

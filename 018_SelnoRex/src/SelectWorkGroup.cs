@@ -272,7 +272,7 @@ namespace SelnoRex
                 System.Collections.Generic.Queue<ListViewItem> qlist = new System.Collections.Generic.Queue<ListViewItem>();
                 // Doubling single quotes keeps the user's text inside the quoted literal of the
                 // DataTable filter expression.
-                string key = System.Text.RegularExpressions.Regex.Replace(this.txt_Serach.Text, @"[\[\]*%]", "[$0]").Replace("'", "''");
+                string key = FindFriendPanel.EscapeLikeValue(this.txt_Serach.Text);
                 DataRow[] rowArray = dataTable.Select("WorkGroupName Like '%" + key + "%' Or WorkGroupId Like '%" + key + "%'", "SortNum,WorkGroupName");
                 // A scratch table is used only to re-sort the matches by their computed path,
                 // which the source table has no column for.

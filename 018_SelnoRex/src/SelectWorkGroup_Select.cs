@@ -335,23 +335,6 @@ namespace SelnoRex
             CysabexSetLanguage.SetControlText(this.BtnCancel, 0x110);
         }
 
-        private static string EscapeLikeValue(string value)
-        {
-            System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            foreach (char c in value)
-            {
-                if (c == '[' || c == ']' || c == '*' || c == '%')
-                {
-                    sb.Append('[').Append(c).Append(']');
-                }
-                else
-                {
-                    sb.Append(c);
-                }
-            }
-            return sb.ToString();
-        }
-
         private void Search()
         {
             // An empty box becomes LIKE '%%', which matches every row, so the first row by SortNum
@@ -359,7 +342,7 @@ namespace SelnoRex
             DataTable dataTable = this.MT.GetWorkGroupDataTable().Copy();
             if (dataTable != null)
             {
-                string key = EscapeLikeValue(this.txt_Serach.Text.Replace("'", "''"));
+                string key = FindFriendPanel.EscapeLikeValue(this.txt_Serach.Text);
                 DataRow[] rowArray = dataTable.Select("WorkGroupName Like '%" + key + "%' Or WorkGroupId Like '%" + key + "%'", "SortNum,WorkGroupName");
                 if (rowArray.Length != 0)
                 {
