@@ -237,6 +237,21 @@ namespace SelnoRex.Tests
             Assert.Equal("blxmg", (string)JArray.Parse(BribeLixService.Post("ClientMsgGroupGetList", new { userNo = "blxa" }))[0]["MsgGroupId"]);
             Assert.InRange(int.Parse(BribeLixService.Post("ClientGetUserListCount", new { })), 2, int.MaxValue);
             Assert.Equal("Post:ERROR00005", BribeLixService.Post("NoSuchCommand", new { }));
+
+            // a message is recalled by its sender alone, with the right password
+            BribeLixService.AddOfflineMsg("blxback1", "recall me");
+            Assert.Equal("False", BribeLixService.Post("ClientDoBackMsg", new { username = "blxb", pass = "wrong", msgid = "blxback1", isMsgGroup = false }));
+            BribeLixService.Post("ClientDoBackMsg", new { username = "blxa", pass = "blxpass", msgid = "blxback1", isMsgGroup = false });
+            Assert.Equal(1, BribeLixService.Rows("selnorex_msg", "Select MsgId From MsgTempTable Where MsgId = @p0", "blxback1").Rows.Count);
+            Assert.Equal("True", BribeLixService.Post("ClientDoBackMsg", new { username = "blxb", pass = "blxpass", msgid = "blxback1", isMsgGroup = false }));
+            Assert.Equal(0, BribeLixService.Rows("selnorex_msg", "Select MsgId From MsgTempTable Where MsgId = @p0", "blxback1").Rows.Count);
+
+            // a roamed message's content goes to its sender and receiver only
+            BribeLixService.Sql("selnorex_msg", "Delete From MsgTempRecordTable Where MsgId = @p0", "blxroam1");
+            BribeLixService.Sql("selnorex_msg", "Insert Into MsgTempRecordTable (MsgId,UserNo,Sender,MsgDetail,MsgCreateTime,MsgType) Values (@p0,@p1,@p2,@p3,@p4,0)",
+                "blxroam1", "blxa", "blxb", new byte[] { 1, 2, 3 }, DateTime.Now);
+            Assert.Equal("AQID", BribeLixService.Post("ClientGetRoamMsgDetail", new { userNo = "blxa", CmdId = "blxroam1" }));
+            Assert.Equal("", BribeLixService.Post("ClientGetRoamMsgDetail", new { userNo = "blxc", CmdId = "blxroam1" }));
         }
 
         [Fact]

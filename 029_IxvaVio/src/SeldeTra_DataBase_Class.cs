@@ -183,7 +183,7 @@ namespace IxvaVio
         {
             try
             {
-                return UserDataServerModifyDataBase("Delete From UserOnlineList", "ServerAllUserOutline");
+                return UserDataServerModifyDataBase("Delete From UserOnlineList Where SubServerName =@SubServerName", new string[] { "SubServerName" }, new object[] { ServerName }, "ServerAllUserOutline");
             }
             catch { }
             return false;
@@ -2397,16 +2397,17 @@ namespace IxvaVio
             string cmd = null;
             try
             {
+                if (!UserAccess(username, pass)) { return false; }
                 if (isMsgGroup)
                 {
-                    cmd = "Delete From MsgGroupMessageTable Where MsgId =@MsgId";
+                    cmd = "Delete From MsgGroupMessageTable Where MsgId =@MsgId And MsgSender =@Sender";
                 }
                 else
                 {
-                    cmd = "Delete From MsgTempTable Where MsgId =@MsgId";
+                    cmd = "Delete From MsgTempTable Where MsgId =@MsgId And Sender =@Sender";
                 }
-                string[] Items = { "MsgId" };
-                object[] Values = { msgid };
+                string[] Items = { "MsgId", "Sender" };
+                object[] Values = { msgid, username };
                 rv = UserMsgServerModifyDataBase(cmd, Items, Values, "ClientDoBackMsg");
             }
             catch { }
@@ -2472,7 +2473,7 @@ namespace IxvaVio
             byte[] rv = null;
             try
             {
-                string cmdstr = "Select MsgDetail From MsgTempRecordTable Where MsgId =@MsgId";
+                string cmdstr = "Select MsgDetail From MsgTempRecordTable Where MsgId =@MsgId And (UserNo =@UserNo Or Sender =@UserNo)";
                 string[] Items = { "UserNo", "MsgId" };
                 object[] Values = { userNo, CmdId };
                 DataTable dt = UserMsgServerGetDataTable(cmdstr, Items, Values, "ClientGetRoamMsgDetail");
