@@ -53,7 +53,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
         UserFilePath = (((this.GetDocumentPath() + (System.IO.Path.DirectorySeparatorChar + "OutlineFiles" + System.IO.Path.DirectorySeparatorChar + userno)) 
                     + (System.IO.Path.DirectorySeparatorChar + sender)) 
                     + (System.IO.Path.DirectorySeparatorChar + id));
-        if ((this.IsUnderOutlineFiles(UserFilePath) == false)) {
+        if ((this.IsUnderOutlineFiles(UserFilePath, (userno + (System.IO.Path.DirectorySeparatorChar + sender))) == false)) {
             return;
         }
         if ((System.IO.Directory.Exists(UserFilePath) == false)) {
@@ -153,17 +153,21 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
         if ((System.IO.File.Exists(this.treeFolderList.SelectedNode.ToolTip) == false)) {
             return;
         }
-        if ((this.IsUnderOutlineFiles(this.treeFolderList.SelectedNode.ToolTip) == false)) {
+        if ((this.IsUnderOutlineFiles(this.treeFolderList.SelectedNode.ToolTip, "") == false)) {
             return;
         }
         this.DownloadFile(this.treeFolderList.SelectedNode.ToolTip);
     }
     
-    private bool IsUnderOutlineFiles(string path) {
+    /// <summary>
+    /// path 是否在 OutlineFiles 下的 folder 目录中(folder 须为 OutlineFiles 下的原样子目录,如 用户\发送者)
+    /// </summary>
+    private bool IsUnderOutlineFiles(string path, string folder) {
         try {
-            string basePath = System.IO.Path.GetFullPath(System.IO.Path.Combine(this.GetDocumentPath(), "OutlineFiles")).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            string outlinePath = System.IO.Path.GetFullPath(System.IO.Path.Combine(this.GetDocumentPath(), "OutlineFiles")).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            string basePath = System.IO.Path.GetFullPath(outlinePath + folder).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
             string fullPath = System.IO.Path.GetFullPath(path).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
-            return fullPath.StartsWith(basePath, System.StringComparison.OrdinalIgnoreCase);
+            return (basePath == (outlinePath + folder).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar) && fullPath.StartsWith(basePath, System.StringComparison.OrdinalIgnoreCase);
         }
         catch {
             return false;

@@ -43,8 +43,9 @@ public class Documents_DownloadFile : System.Web.UI.Page
     private void LoadFileList(string userno, string sender, string id)
     {
         string basePath = Path.Combine(Server.MapPath("."), "OutlineFiles");
-        string path = basePath + Path.DirectorySeparatorChar + userno + Path.DirectorySeparatorChar + sender + Path.DirectorySeparatorChar + id;
-        if (!IsInsideFolder(basePath, path))
+        string userPath = basePath + Path.DirectorySeparatorChar + userno + Path.DirectorySeparatorChar + sender;
+        string path = userPath + Path.DirectorySeparatorChar + id;
+        if (!IsInsideFolder(userPath, path) || Path.GetFullPath(userPath) != userPath)
         {
             return;
         }
