@@ -280,6 +280,9 @@ namespace SelnoRex.Tests
             Assert.NotEqual("", key);
             Assert.Equal("hello", File.ReadAllText(Path.Combine(web.Site, "Documents", "OutlineFiles", "wpu2", "wpu1", key, "hello.txt")));
             Assert.Contains(">hello.txt<", web.Send("Documents/ShowOfflineFile.aspx?UserNo=wpu2&Sender=wpu1&Id=" + key + "&UserTName=Tom").Body);
+            var quoted = web.PostBack("Msg/MsgShow.aspx", page.Body, new Dictionary<string, string> { { "MyUserNo", "wpu1" }, { "btn_UploadFilePro", "Send" } },
+                "SendFileObj", "Tom's.txt", Encoding.UTF8.GetBytes("hello"));
+            Assert.Matches("SendFileFinish\\('\\w+','Tom\\\\u0027s.txt'\\);", quoted.Body);
         }
 
         [Fact]

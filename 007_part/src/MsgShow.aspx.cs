@@ -48,7 +48,7 @@ public partial class Msg_MsgShow : System.Web.UI.Page
             if (!filePath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase)) return;
             Directory.CreateDirectory(Path.GetDirectoryName(filePath)); 
             SendFileObj.SaveAs(filePath); 
-            ClientScript.RegisterStartupScript(this.GetType(), "SelnoRex", "<script>SendFileFinish('" + filekey + "','" + SendFileObj.FileName.ToString() + "');</script>");
+            ClientScript.RegisterStartupScript(this.GetType(), "SelnoRex", "<script>SendFileFinish('" + filekey + "','" + HttpUtility.JavaScriptStringEncode(SendFileObj.FileName.ToString()) + "');</script>");
         }
         catch
         {
