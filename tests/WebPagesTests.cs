@@ -290,8 +290,10 @@ namespace SelnoRex.Tests
         {
             web.PutOfflineFile("wpu2", "wpu1", "wpkey1", "a.txt", "offline A");
             web.PutOfflineFile("wpu2", "wpu1", "wpkey1/sub", "c.txt", "in a folder");
+            web.PutOfflineFile("wpu2", "wpu1", "wpkey1", "Tom's.txt", "quoted");
             var page = web.Send("Documents/ShowOfflineFile.aspx?UserNo=wpu2&Sender=wpu1&Id=wpkey1&UserTName=Tom");
             Assert.Equal(200, page.Status);
+            Assert.Contains(">Tom&#39;s.txt<", page.Body);
             AssertPicturesLoad("Documents/ShowOfflineFile.aspx", page.Body);
             var link = Regex.Match(page.Body, "__doPostBack\\(&#39;treeFolderList&#39;,&#39;([^&]*)&#39;\\)\"[^>]*>a.txt<");
             Assert.True(link.Success, page.Body);
@@ -306,9 +308,11 @@ namespace SelnoRex.Tests
         {
             web.PutOfflineFile("wpu2", "wpu1", "wpkey2", "b.txt", "offline B");
             web.PutOfflineFile("wpu2", "wpu1", "wpkey2/sub", "c.txt", "in a folder");
+            web.PutOfflineFile("wpu2", "wpu1", "wpkey2", "Tom's.txt", "quoted");
             var page = web.Send("Documents/DownloadFile.aspx?UserNo=wpu2&Sender=wpu1&Id=wpkey2");
             Assert.Equal(200, page.Status);
             Assert.Contains("<a href='OutlineFiles/wpu2/wpu1/wpkey2/b.txt'>b.txt</a>", page.Body);
+            Assert.Contains("<a href='OutlineFiles/wpu2/wpu1/wpkey2/Tom&#39;s.txt'>Tom&#39;s.txt</a>", page.Body);
             AssertPicturesLoad("Documents/DownloadFile.aspx", page.Body);
             Assert.Equal("offline B", web.Send("Documents/OutlineFiles/wpu2/wpu1/wpkey2/b.txt").Body);
         }

@@ -83,7 +83,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
                 }
             }
             if ((parentNode == null)) {
-                parentNode = new System.Web.UI.WebControls.TreeNode(rootDir[0]);
+                parentNode = new System.Web.UI.WebControls.TreeNode(System.Web.HttpUtility.HtmlEncode(rootDir[0]));
                 parentNode.ToolTip = rootDir[0];
                 parentNode.ImageUrl ="../Images/folder.png";
                 this.treeFolderList.Nodes.Add(parentNode);
@@ -97,7 +97,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
                     }
                 }
                 if ((currentNode == null)) {
-                    currentNode = new System.Web.UI.WebControls.TreeNode(rootDir[itemIndex]);
+                    currentNode = new System.Web.UI.WebControls.TreeNode(System.Web.HttpUtility.HtmlEncode(rootDir[itemIndex]));
                     currentNode.ToolTip = rootDir[itemIndex];
                     currentNode.ImageUrl ="../Images/folder.png";
                     parentNode.ChildNodes.Add(currentNode);
@@ -109,7 +109,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
             subFileList = System.IO.Directory.GetFiles(System.IO.Path.Combine(UserFilePath, Dir[i]), "*.*", System.IO.SearchOption.TopDirectoryOnly);
             for (fileIndex = 0; (fileIndex < subFileList.Length); fileIndex = (fileIndex + 1)) {
                 fileInfo = new System.IO.FileInfo(subFileList[fileIndex]);
-                fileNode = new System.Web.UI.WebControls.TreeNode(fileInfo.Name);
+                fileNode = new System.Web.UI.WebControls.TreeNode(System.Web.HttpUtility.HtmlEncode(fileInfo.Name));
                 fileNode.ToolTip = subFileList[fileIndex];
                 fileNode.ImageUrl = this.FileNameImagePath(fileInfo.Name);
                 parentNode.ChildNodes.Add(fileNode);
@@ -121,7 +121,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
             System.IO.FileInfo fileInfo;
             System.Web.UI.WebControls.TreeNode fileNode;
             fileInfo = new System.IO.FileInfo(subFile[i]);
-            fileNode = new System.Web.UI.WebControls.TreeNode(fileInfo.Name);
+            fileNode = new System.Web.UI.WebControls.TreeNode(System.Web.HttpUtility.HtmlEncode(fileInfo.Name));
             fileNode.ToolTip = subFile[i];
             fileNode.ImageUrl = this.FileNameImagePath(fileInfo.Name);
             this.treeFolderList.Nodes.Add(fileNode);

@@ -112,7 +112,7 @@ public class Documents_DownloadFile : System.Web.UI.Page
                     }
                     if (currentTreeNode == null)
                     {
-                        currentTreeNode = new TreeNode(dirdetail[0]);
+                        currentTreeNode = new TreeNode(HttpUtility.HtmlEncode(dirdetail[0]));
                         currentTreeNode.ToolTip = ((dirdetail[0]));
                         currentTreeNode.ImageUrl = "Images/folder.png";
                         treeFolderList.Nodes.Add(currentTreeNode);
@@ -131,7 +131,7 @@ public class Documents_DownloadFile : System.Web.UI.Page
                         }
                         if (tmpNode == null)
                         {
-                            tmpNode = new TreeNode(dirdetail[j]);
+                            tmpNode = new TreeNode(HttpUtility.HtmlEncode(dirdetail[j]));
                             tmpNode.ToolTip = ((dirdetail[j]));
                             tmpNode.ImageUrl = "Images/folder.png";
                             currentTreeNode.ChildNodes.Add(tmpNode);
@@ -149,7 +149,7 @@ public class Documents_DownloadFile : System.Web.UI.Page
                         FileInfo info = new FileInfo(remoteFileNames[j]);
 
                         string title = remoteFileNames[j].Replace(Server.MapPath(".") + Path.DirectorySeparatorChar, "").Replace("\\", "/");
-                        TreeNode node = new TreeNode("<a href='" + title + "'>" + info.Name + "</a>");
+                        TreeNode node = new TreeNode("<a href='" + HttpUtility.HtmlAttributeEncode(title) + "'>" + HttpUtility.HtmlEncode(info.Name) + "</a>");
                         node.ToolTip = (remoteFileNames[j]);
                         node.ImageUrl = (FileNameImagePath(info.Name))
                             ; currentTreeNode.ChildNodes.Add(node);
@@ -164,7 +164,7 @@ public class Documents_DownloadFile : System.Web.UI.Page
                     continue;
                 FileInfo info = new FileInfo(folderslist[j]);
                 string title = folderslist[j].Replace(Server.MapPath(".") + Path.DirectorySeparatorChar, "").Replace("\\", "/");
-                TreeNode node = new TreeNode("<a href='" + title + "'>" + info.Name + "</a>"); node.ToolTip = (folderslist[j]);
+                TreeNode node = new TreeNode("<a href='" + HttpUtility.HtmlAttributeEncode(title) + "'>" + HttpUtility.HtmlEncode(info.Name) + "</a>"); node.ToolTip = (folderslist[j]);
                 node.ImageUrl = (FileNameImagePath(info.Name));
                 treeFolderList.Nodes.Add(node);
             }
