@@ -53,7 +53,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
         UserFilePath = (((this.GetDocumentPath() + (System.IO.Path.DirectorySeparatorChar + "OutlineFiles" + System.IO.Path.DirectorySeparatorChar + userno)) 
                     + (System.IO.Path.DirectorySeparatorChar + sender)) 
                     + (System.IO.Path.DirectorySeparatorChar + id));
-        if ((this.IsUnderOutlineFiles(UserFilePath) == false)) {
+        if ((this.IsUnderOutlineFiles(UserFilePath, (userno + (System.IO.Path.DirectorySeparatorChar + sender))) == false)) {
             return;
         }
         if ((System.IO.Directory.Exists(UserFilePath) == false)) {
@@ -83,7 +83,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
                 }
             }
             if ((parentNode == null)) {
-                parentNode = new System.Web.UI.WebControls.TreeNode(rootDir[0]);
+                parentNode = new System.Web.UI.WebControls.TreeNode(System.Web.HttpUtility.HtmlEncode(rootDir[0]));
                 parentNode.ToolTip = rootDir[0];
                 parentNode.ImageUrl ="../Images/folder.png";
                 this.treeFolderList.Nodes.Add(parentNode);
@@ -97,7 +97,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
                     }
                 }
                 if ((currentNode == null)) {
-                    currentNode = new System.Web.UI.WebControls.TreeNode(rootDir[itemIndex]);
+                    currentNode = new System.Web.UI.WebControls.TreeNode(System.Web.HttpUtility.HtmlEncode(rootDir[itemIndex]));
                     currentNode.ToolTip = rootDir[itemIndex];
                     currentNode.ImageUrl ="../Images/folder.png";
                     parentNode.ChildNodes.Add(currentNode);
@@ -109,7 +109,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
             subFileList = System.IO.Directory.GetFiles(System.IO.Path.Combine(UserFilePath, Dir[i]), "*.*", System.IO.SearchOption.TopDirectoryOnly);
             for (fileIndex = 0; (fileIndex < subFileList.Length); fileIndex = (fileIndex + 1)) {
                 fileInfo = new System.IO.FileInfo(subFileList[fileIndex]);
-                fileNode = new System.Web.UI.WebControls.TreeNode(fileInfo.Name);
+                fileNode = new System.Web.UI.WebControls.TreeNode(System.Web.HttpUtility.HtmlEncode(fileInfo.Name));
                 fileNode.ToolTip = subFileList[fileIndex];
                 fileNode.ImageUrl = this.FileNameImagePath(fileInfo.Name);
                 parentNode.ChildNodes.Add(fileNode);
@@ -121,7 +121,7 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
             System.IO.FileInfo fileInfo;
             System.Web.UI.WebControls.TreeNode fileNode;
             fileInfo = new System.IO.FileInfo(subFile[i]);
-            fileNode = new System.Web.UI.WebControls.TreeNode(fileInfo.Name);
+            fileNode = new System.Web.UI.WebControls.TreeNode(System.Web.HttpUtility.HtmlEncode(fileInfo.Name));
             fileNode.ToolTip = subFile[i];
             fileNode.ImageUrl = this.FileNameImagePath(fileInfo.Name);
             this.treeFolderList.Nodes.Add(fileNode);
@@ -153,17 +153,21 @@ public class Documents_ShowOfflineFile: System.Web.UI.Page, System.Web.SessionSt
         if ((System.IO.File.Exists(this.treeFolderList.SelectedNode.ToolTip) == false)) {
             return;
         }
-        if ((this.IsUnderOutlineFiles(this.treeFolderList.SelectedNode.ToolTip) == false)) {
+        if ((this.IsUnderOutlineFiles(this.treeFolderList.SelectedNode.ToolTip, "") == false)) {
             return;
         }
         this.DownloadFile(this.treeFolderList.SelectedNode.ToolTip);
     }
     
-    private bool IsUnderOutlineFiles(string path) {
+    /// <summary>
+    /// path 是否在 OutlineFiles 下的 folder 目录中(folder 须为 OutlineFiles 下的原样子目录,如 用户\发送者)
+    /// </summary>
+    private bool IsUnderOutlineFiles(string path, string folder) {
         try {
-            string basePath = System.IO.Path.GetFullPath(System.IO.Path.Combine(this.GetDocumentPath(), "OutlineFiles")).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            string outlinePath = System.IO.Path.GetFullPath(System.IO.Path.Combine(this.GetDocumentPath(), "OutlineFiles")).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            string basePath = System.IO.Path.GetFullPath(outlinePath + folder).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
             string fullPath = System.IO.Path.GetFullPath(path).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
-            return fullPath.StartsWith(basePath, System.StringComparison.OrdinalIgnoreCase);
+            return (basePath == (outlinePath + folder).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar) && fullPath.StartsWith(basePath, System.StringComparison.OrdinalIgnoreCase);
         }
         catch {
             return false;
