@@ -303,6 +303,14 @@ namespace SelnoRex.Tests
             Assert.True(got.TryTake(out next, 10000));
             Assert.Equal("open locb", next);
 
+            using (WebClient page = new WebClient())
+            {
+                // a web page's request (it carries an Origin) does nothing
+                page.Headers["Origin"] = "http://example.com";
+                page.UploadString("http://127.0.0.1:49876/SelnoRex_MsgService/", "{\"Cmd\":\"msg\",\"ToUserNo\":\"locb\",\"Msg\":\"from a page\"}");
+                Assert.Null(page.ResponseHeaders["Access-Control-Allow-Origin"]);
+                Assert.False(got.TryTake(out next, 2000));
+            }
             using (WebClient web = new WebClient())
             {
                 Assert.Equal("0", web.UploadString("http://127.0.0.1:49876/SelnoRex_MsgService/", "{\"Cmd\":\"msg\",\"ToUserNo\":\"locb\",\"Msg\":\"hello\"}"));

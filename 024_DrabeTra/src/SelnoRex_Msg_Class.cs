@@ -80,7 +80,7 @@ namespace DrabeTra
             {
                 var context = obj as HttpListenerContext;
                 string methodtype = context.Request.HttpMethod.ToUpper();
-                if (methodtype == "POST")
+                if (methodtype == "POST" && context.Request.Headers["Origin"] == null)//网页（带 Origin）发来的命令不执行
                 {
                     DoPOST(context);
                     return;
@@ -179,7 +179,6 @@ namespace DrabeTra
             try
             {
                 if (value == null) { value = ""; }
-                context.Response.Headers.Add("Access-Control-Allow-Origin", "*");
                 context.Response.ContentType = "application/Json";
                 context.Response.ContentEncoding = System.Text.Encoding.UTF8;
                 context.Response.StatusCode = (int)HttpStatusCode.OK;
