@@ -244,6 +244,10 @@ namespace SelnoRex.Tests
         {
             byte[] bytes = new WebClient().DownloadData(BribeLixService.HttpBase + "SelnoRex-Mobile-WebService/android.txt");
             Assert.Equal("2.5.1\nhttp://example.invalid/app.apk", Encoding.UTF8.GetString(bytes));
+            // the service's own settings and the sign-on tokens are not files it serves
+            BribeLixService.Get("Cmd=Login&userNo=blxa&userPass=blxpass");
+            Assert.Equal("Get:ERROR00004", new WebClient().DownloadString(BribeLixService.HttpBase + "SubConfig/SubConfig.xml"));
+            Assert.Equal("Get:ERROR00004", new WebClient().DownloadString(BribeLixService.HttpBase + "SelnoRex-Mobile-WebService/UserTemp/blxa.txt"));
         }
     }
 }

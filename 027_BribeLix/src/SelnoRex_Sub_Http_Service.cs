@@ -92,8 +92,9 @@ namespace BribeLix
                 {
                     string relativePath = context.Request.RawUrl.Replace("/SelnoRex_WebService/", "").Split("?".ToCharArray())[0];
                     relativePath = HttpUtility.UrlDecode(relativePath);
+                    string folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SelnoRex-Mobile-WebService");
                     string path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, relativePath);
-                    if (IsInsideFolder(AppDomain.CurrentDomain.BaseDirectory, path) && File.Exists(path))
+                    if (IsInsideFolder(folder, path) && !IsInsideFolder(Path.Combine(folder, "UserTemp"), path) && File.Exists(path))
                     {
                         this.DoDownload(context, path);
                     }
