@@ -211,6 +211,10 @@ namespace SelnoRex.Tests
             Assert.Equal("2.5.1\nhttp://example.invalid/app.apk", (string)BribeLixService.Get("Cmd=GetVersion&platform=android")["ResponseDetails"]);
             Assert.Equal(1, (int)BribeLixService.Get("Cmd=ClientSigninDoSign&userNo=blxa&signinfo=" + Uri.EscapeDataString("blxa\n1\ns1\n正常\n30.1,120.2\n10.0.0.9\nat work"))["ResponseStatus"]);
             Assert.Equal("s1", BribeLixService.Rows("selnorex_user", "Select Sid From UserSigninTable Where UserNo = @p0", "blxa").Rows[0]["Sid"]);
+            // blxb signing off with blxa's record id leaves blxa's record as it was
+            string cid = (string)BribeLixService.Rows("selnorex_user", "Select Cid From UserSigninTable Where UserNo = @p0", "blxa").Rows[0]["Cid"];
+            BribeLixService.Get("Cmd=ClientSigninDoSign&userNo=blxb&signinfo=" + Uri.EscapeDataString("blxb\n" + cid + "\ns1\n正常\n30.1,120.2\n10.0.0.9\nleaving"));
+            Assert.Equal(DBNull.Value, BribeLixService.Rows("selnorex_user", "Select SigninDetailDown From UserSigninTable Where Cid = @p0", cid).Rows[0]["SigninDetailDown"]);
 
             Assert.Equal(0, (int)BribeLixService.Get("Cmd=MsgInterface&userNo=blxa&password=wrong&touserno=blxb&msg=hi")["ResponseStatus"]);
             Assert.Equal(1, (int)BribeLixService.Get("Cmd=MsgInterface&userNo=blxa&password=blxpass&touserno=blxb&msg=hi")["ResponseStatus"]);

@@ -2877,9 +2877,9 @@ namespace BribeLix
                 }
                 else
                 {
-                    strSQL = "Update UserSigninTable set SigninPositionDown=@SigninPositionDown,SigninState=@SigninState,SigninDateTimeDown=@SigninDateTimeDown,SigninDetailDown = @SigninDetailDown Where Cid=@Cid";
-                    String[] fieldName = new String[] { "SigninPositionDown", "SigninState", "SigninDateTimeDown", "SigninDetailDown", "Cid" };
-                    Object[] fieldValue = new Object[] { sPosition + ";" + sSigninIP, sSigninState, sDateTime, sSigninDetail, sCid };
+                    strSQL = "Update UserSigninTable set SigninPositionDown=@SigninPositionDown,SigninState=@SigninState,SigninDateTimeDown=@SigninDateTimeDown,SigninDetailDown = @SigninDetailDown Where Cid=@Cid And UserNo=@UserNo";
+                    String[] fieldName = new String[] { "SigninPositionDown", "SigninState", "SigninDateTimeDown", "SigninDetailDown", "Cid", "UserNo" };
+                    Object[] fieldValue = new Object[] { sPosition + ";" + sSigninIP, sSigninState, sDateTime, sSigninDetail, sCid, userNo };
 
                     b = sqlMsgClass.ModifyDataBase(strSQL, fieldName, fieldValue);
                 }
