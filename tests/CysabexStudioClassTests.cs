@@ -94,6 +94,20 @@ namespace SelnoRex.Tests
         }
 
         [Fact]
+        public void ObjectConvert_ReadsSentTypes_AndGivesNullForTypeTheSuiteNeverSends()
+        {
+            System.Data.DataTable members = new System.Data.DataTable("Members");
+            members.Columns.Add("UserNo");
+            members.Rows.Add("u1");
+            BelreRio.SelnoRex_UserMsg_Sturct um = new BelreRio.SelnoRex_UserMsg_Sturct { Detail = "hi", ImagePathList = new List<string> { "a.png" }, OtherData = 11 };
+            object[] back = Assert.IsType<object[]>(ObjectConvert.BytesToObject(ObjectConvert.ObjectToBytes(new object[] { "2", members, um })));
+            Assert.Equal("u1", ((System.Data.DataTable)back[1]).Rows[0]["UserNo"]);
+            Assert.Equal("a.png", ((BelreRio.SelnoRex_UserMsg_Sturct)back[2]).ImagePathList[0]);
+            um.OtherData = new System.Collections.ArrayList { "x" };
+            Assert.Null(ObjectConvert.BytesToObject(ObjectConvert.ObjectToBytes(um)));
+        }
+
+        [Fact]
         public void JM_RoundTripsWithKey_FailsWithOtherKey()
         {
             string conn = "Server=127.0.0.1;Database=selnorex_user;Uid=selnorex;Pwd=selnorex;";
