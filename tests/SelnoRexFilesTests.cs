@@ -563,9 +563,15 @@ namespace SelnoRex.Tests
 
             A.Call("srxb", null, "SendFile", (object)new[] { Local("c.txt", "cancelled c") });
             Assert.True(Wait(() => B.Items("srxa") == "UserOnlineRecvFileControl"));
+            // in English the cancel link reads Cancel
+            B.CallStatic("SelnoRex.CysabexSetLanguage", "SelectLanguage", Path.Combine(F.Stack.ClientDir, "Language", "English.xml"), "English");
+            B.Call("srxa", "UserOnlineRecvFileControl", "SetLanguage");
+            string cancel = B.Get("srxa", "UserOnlineRecvFileControl", "btn_Cancel");
+            B.CallStatic("SelnoRex.CysabexSetLanguage", "SelectLanguage", Path.Combine(F.Stack.ClientDir, "Language", "简体中文.xml"), "简体中文");
             B.Call("srxa", "UserOnlineRecvFileControl", "btn_Cancel_MouseClick", null, null);
             Assert.True(Wait(() => A.Items("srxb") == "" && B.Items("srxa") == ""), "cancel: " + A.Items("srxb") + " / " + B.Items("srxa"));
             Assert.Null(Received("c.txt"));
+            Assert.EndsWith("Text: Cancel", cancel);
         }
 
         static int Count(string items, string type)

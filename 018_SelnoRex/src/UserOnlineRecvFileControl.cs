@@ -502,7 +502,7 @@ namespace SelnoRex
             {
                 CysabexSetLanguage.SetControlText(this.btn_Recv, 0x2fd);
                 CysabexSetLanguage.SetControlText(this.btn_SaveAs, 0x231);
-                CysabexSetLanguage.SetControlText(this.btn_Cancel, 0x231);
+                CysabexSetLanguage.SetControlText(this.btn_Cancel, 0x110);
             }
             catch
             {

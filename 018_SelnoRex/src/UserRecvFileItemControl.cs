@@ -725,7 +725,7 @@ namespace SelnoRex
                 CysabexSetLanguage.SetControlText(btn_Close, 764); //关闭
                 CysabexSetLanguage.SetControlText(btn_Recv, 765); //接收
                 CysabexSetLanguage.SetControlText(btn_SaveAs, 561); //另存为
-                CysabexSetLanguage.SetControlText(btn_Cancel, 561);
+                CysabexSetLanguage.SetControlText(btn_Cancel, 415); //拒绝
             }
             catch { }
         }
