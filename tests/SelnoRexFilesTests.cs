@@ -686,6 +686,15 @@ namespace SelnoRex.Tests
             Assert.True(Directory.Exists(Path.Combine(share, "in", "done")) && !Directory.Exists(Path.Combine(share, "in", "made")));
             B.Call("srxa", ui, "删除ToolStripMenuItem_Click", null, EventArgs.Empty);
             Assert.False(Directory.Exists(Path.Combine(share, "in", "done")));
+
+            // asked by its id, a share not shared with srxb still lists nothing to srxb
+            A.CallStatic("SelnoRex.ClientUserDataBaseClass", "ShareAdd", "hid" + name, "hidden" + name, hidden, "(srxz)\t", "", 1);
+            System.Data.DataTable t = new System.Data.DataTable();
+            t.Columns.Add("ShareId"); t.Columns.Add("ShareFolderShowName"); t.Columns.Add("ShareType");
+            t.Rows.Add("hid" + name, "hidden" + name, "1");
+            B.Call("srxa", ui, "LoadShareList", t);
+            B.Node("srxa", ui, "treeFolderList", "hidden" + name, "treeFolderList_NodeMouseClick");
+            Assert.False(Wait(() => B.ListTexts("srxa", ui, "lv_doc_FileList") != "", 5), "files: " + B.ListTexts("srxa", ui, "lv_doc_FileList"));
         }
     }
 }

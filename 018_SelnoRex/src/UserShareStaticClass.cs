@@ -261,7 +261,7 @@ namespace SelnoRex
                 DataTable sdt2 = ClientUserDataBaseClass.ShareGetInfo(folderid);
                 if (sdt2 == null)
                     return;
-                if (sdt2.Rows.Count == 0)
+                if (sdt2.Rows.Count == 0 || ShareForUser(sdt2, sns.UserNo) == false)
                 {
                     sdt2.Dispose();
                     return;
@@ -306,7 +306,7 @@ namespace SelnoRex
                 DataTable sdt = ClientUserDataBaseClass.ShareGetInfo(sns.Id);
                 if (sdt == null)
                     return;
-                if (sdt.Rows.Count == 0)
+                if (sdt.Rows.Count == 0 || ShareForUser(sdt, sns.UserNo) == false)
                 {
                     sdt.Dispose();
                     return;
@@ -366,7 +366,7 @@ namespace SelnoRex
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
                     return;
                 }
-                if (sdt.Rows.Count == 0)
+                if (sdt.Rows.Count == 0 || ShareForUser(sdt, sns.UserNo) == false)
                 {
                     sdt.Dispose();
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
@@ -412,7 +412,7 @@ namespace SelnoRex
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
                     return;
                 }
-                if (sdt.Rows.Count == 0)
+                if (sdt.Rows.Count == 0 || ShareForUser(sdt, sns.UserNo) == false)
                 {
                     sdt.Dispose();
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
@@ -461,7 +461,7 @@ namespace SelnoRex
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
                     return;
                 }
-                if (sdt.Rows.Count == 0)
+                if (sdt.Rows.Count == 0 || ShareForUser(sdt, sns.UserNo) == false)
                 {
                     sdt.Dispose();
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
@@ -526,7 +526,7 @@ namespace SelnoRex
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
                     return;
                 }
-                if (sdt.Rows.Count == 0)
+                if (sdt.Rows.Count == 0 || ShareForUser(sdt, sns.UserNo) == false)
                 {
                     sdt.Dispose();
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
@@ -574,7 +574,7 @@ namespace SelnoRex
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
                     return;
                 }
-                if (sdt.Rows.Count == 0)
+                if (sdt.Rows.Count == 0 || ShareForUser(sdt, sns.UserNo) == false)
                 {
                     sdt.Dispose();
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
@@ -638,7 +638,7 @@ namespace SelnoRex
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
                     return;
                 }
-                if (sdt.Rows.Count == 0)
+                if (sdt.Rows.Count == 0 || ShareForUser(sdt, sns.UserNo) == false)
                 {
                     sdt.Dispose();
                     DoCommand_ReCallback(sns, UserShareCommand.ReCommand, false);
@@ -680,6 +680,17 @@ namespace SelnoRex
             {
                 ClientStaticDataClass.LogWrite("请求移动文件夹异常:" + err.ToString());
             }
+        }
+        /// <summary>
+        /// 判断共享目录是否共享给了请求的用户（ShareUsers 为 "(用户编号)\t" 的列表，空为所有人）
+        /// </summary>
+        /// <param name="sdt"></param>
+        /// <param name="userno"></param>
+        /// <returns></returns>
+        private static bool ShareForUser(DataTable sdt, string userno)
+        {
+            string users = sdt.Rows[0]["ShareUsers"].ToString();
+            return users.Length == 0 || users.IndexOf("(" + userno + ")\t", StringComparison.OrdinalIgnoreCase) >= 0;
         }
         /// <summary>
         /// 判断相对路径是否位于共享目录之内
@@ -821,7 +832,7 @@ namespace SelnoRex
                 DataTable sdt = ClientUserDataBaseClass.ShareGetInfo(folderid);
                 if (sdt == null)
                     return;
-                if (sdt.Rows.Count == 0)
+                if (sdt.Rows.Count == 0 || ShareForUser(sdt, sns.UserNo) == false)
                 {
                     sdt.Dispose();
                     return;
@@ -861,7 +872,7 @@ namespace SelnoRex
                 DataTable sdt = ClientUserDataBaseClass.ShareGetInfo(folderid);
                 if (sdt == null)
                     return;
-                if (sdt.Rows.Count == 0)
+                if (sdt.Rows.Count == 0 || ShareForUser(sdt, sns.UserNo) == false)
                 {
                     sdt.Dispose();
                     return;
