@@ -482,11 +482,18 @@ namespace SelnoRex.Tests
             OnUi(f, () => typeof(MsgForm).GetMethod("InputBox_PreviewKeyDown", Any).Invoke(f, new object[] { null, new PreviewKeyDownEventArgs(Keys.A) }));
         }
 
-        /// <summary>The tool-bar command "FlashScreen" (nudge).</summary>
-        public void Nudge(string user)
+        /// <summary>The tool-bar command "FlashScreen" (nudge); gives the nudge button's Enabled changes during the shake, "!" marking one made off the window's thread.</summary>
+        public string Nudge(string user)
         {
             MsgForm f = Chat(user);
-            OnUi(f, () => typeof(MsgForm).GetMethod("FlashScreenSend", Any).Invoke(f, null));
+            ToolStripItem b = (ToolStripItem)Field(f, "btn_SendFlashScreen");
+            string seen = "";
+            EventHandler h = delegate { seen += (f.InvokeRequired ? "!" : "") + b.Enabled + " "; };
+            SpinWait.SpinUntil(() => b.Enabled, 10000);
+            OnUi(f, () => { b.EnabledChanged += h; return typeof(MsgForm).GetMethod("FlashScreenSend", Any).Invoke(f, null); });
+            SpinWait.SpinUntil(() => seen.Contains("True"), 10000);
+            OnUi(f, () => { b.EnabledChanged -= h; return 0; });
+            return seen;
         }
 
         public int SignRequests(string user)
@@ -846,7 +853,7 @@ namespace SelnoRex.Tests
                 Assert.True(Wait(() => a.Title("srxb").EndsWith("正在输入...")), "typing");
                 a.Type("srxb");
                 b.Expect("UINP", m => m.UserNo == "srxa", 10000);
-                a.Nudge("srxb");
+                Assert.Equal("False True ", a.Nudge("srxb"));
                 b.Expect("FLSH", m => m.UserNo == "srxa", 10000);
                 string id = Say(b, "take this back");
                 Assert.True(Wait(() => a.History("srxb").Contains("take this back")), "not in history");

@@ -501,10 +501,13 @@ namespace SelnoRex
         /// </summary>
         private void _windowflash()
         {
-            this.WindowState = System.Windows.Forms.FormWindowState.Normal;
-            btn_SendFlashScreen.Enabled = false;
             try
             {
+                this.Invoke(new MethodInvoker(delegate
+                {
+                    this.WindowState = System.Windows.Forms.FormWindowState.Normal;
+                    btn_SendFlashScreen.Enabled = false;
+                }));
                 int hLeft = this.Left;
                 int tTop = this.Top;
                 System.Random rnd = new Random();
@@ -512,30 +515,34 @@ namespace SelnoRex
                 {
                     int xs = 9;
                     int ys = 9;
-                    if ((xs % 2) == 0)
+                    this.Invoke(new MethodInvoker(delegate
                     {
-                        this.Left += xs;
-                    }
-                    else
-                    {
-                        this.Left -= xs;
-                    }
-                    if ((ys % 2) == 0)
-                    {
-                        this.Top += ys;
-                    }
-                    else
-                    {
-                        this.Top -= ys;
-                    }
-                    this.Left = hLeft;
-                    this.Top = tTop;
+                        if ((xs % 2) == 0)
+                        {
+                            this.Left += xs;
+                        }
+                        else
+                        {
+                            this.Left -= xs;
+                        }
+                        if ((ys % 2) == 0)
+                        {
+                            this.Top += ys;
+                        }
+                        else
+                        {
+                            this.Top -= ys;
+                        }
+                        this.Left = hLeft;
+                        this.Top = tTop;
+                    }));
                     System.Threading.Thread.Sleep(5);
                 }
                 System.Threading.Thread.Sleep(3000);
             }
             catch { }
-            btn_SendFlashScreen.Enabled = true;
+            try { this.Invoke(new MethodInvoker(delegate { btn_SendFlashScreen.Enabled = true; })); }
+            catch { }
         }
         #endregion
         #region 消息签收
