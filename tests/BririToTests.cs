@@ -338,6 +338,7 @@ namespace SelnoRex.Tests
             f.Controls.Add(bar);
             f.Show();
             Pump(100);
+            bool check = Control.CheckForIllegalCrossThreadCalls;
             try
             {
                 Control fill = Find(bar, "panel_ProgressBar");
@@ -352,6 +353,8 @@ namespace SelnoRex.Tests
                 Assert.Equal(0, fill.Width);
 
                 bar.MarqueeSpeed = 20;
+                // the marquee's worker must move the block on the window's thread
+                Control.CheckForIllegalCrossThreadCalls = true;
                 bar.Style = ProgressBarStyle.Marquee;
                 Pump(300);
                 Assert.Equal(bar.Width / 5, fill.Width);
@@ -362,6 +365,7 @@ namespace SelnoRex.Tests
             }
             finally
             {
+                Control.CheckForIllegalCrossThreadCalls = check;
                 f.Dispose();
             }
         }

@@ -368,31 +368,45 @@ namespace BririTo
                 {
                     // MarqueeSpeed is the delay in milliseconds between moves.
                     Thread.Sleep(_MarqueeSpeed);
-                    if (this.Visible)
+                    // The panel is changed on the UI thread; without a window there is nothing to move.
+                    if (this.IsHandleCreated)
                     {
-                        // Undocked so that Left can be moved freely.
-                        panel_ProgressBar.Dock = DockStyle.None;
-                        panel_ProgressBar.Height = this.Height - 2;
-                        // Block width is the control width divided by MarqueeWidth, e.g. 169 / 5 =
-                        // 33 px.
-                        panel_ProgressBar.Width = this.Width / _MarqueeWidth;
-                        panel_ProgressBar.Top = 1;
-                        // Moves MarqueeStep pixels per tick. Past the right edge, it restarts just
-                        // hidden off the left side.
-                        if (panel_ProgressBar.Left < this.Width - 1)
+                        this.BeginInvoke(new MethodInvoker(delegate
                         {
-                            panel_ProgressBar.Left = panel_ProgressBar.Left + _MarqueeStep;
-                        }
-                        else
-                        {
-                            panel_ProgressBar.Left = -panel_ProgressBar.Width;
-                        }
+                            if (this.Visible)
+                            {
+                                // Undocked so that Left can be moved freely.
+                                panel_ProgressBar.Dock = DockStyle.None;
+                                panel_ProgressBar.Height = this.Height - 2;
+                                // Block width is the control width divided by MarqueeWidth, e.g. 169 / 5 =
+                                // 33 px.
+                                panel_ProgressBar.Width = this.Width / _MarqueeWidth;
+                                panel_ProgressBar.Top = 1;
+                                // Moves MarqueeStep pixels per tick. Past the right edge, it restarts just
+                                // hidden off the left side.
+                                if (panel_ProgressBar.Left < this.Width - 1)
+                                {
+                                    panel_ProgressBar.Left = panel_ProgressBar.Left + _MarqueeStep;
+                                }
+                                else
+                                {
+                                    panel_ProgressBar.Left = -panel_ProgressBar.Width;
+                                }
+                            }
+                        }));
                     }
                 }
                 // Docking is restored and the width is recomputed from Value once marquee mode
                 // ends.
-                panel_ProgressBar.Dock = DockStyle.Left;
-                GoProgress();
+                MethodInvoker restore = delegate
+                {
+                    panel_ProgressBar.Dock = DockStyle.Left;
+                    GoProgress();
+                };
+                if (this.IsHandleCreated)
+                    this.BeginInvoke(restore);
+                else
+                    restore();
             }
             catch { }
         }
