@@ -563,9 +563,15 @@ namespace SelnoRex.Tests
 
             A.Call("srxb", null, "SendFile", (object)new[] { Local("c.txt", "cancelled c") });
             Assert.True(Wait(() => B.Items("srxa") == "UserOnlineRecvFileControl"));
+            // in English the cancel link reads Cancel
+            B.CallStatic("SelnoRex.CysabexSetLanguage", "SelectLanguage", Path.Combine(F.Stack.ClientDir, "Language", "English.xml"), "English");
+            B.Call("srxa", "UserOnlineRecvFileControl", "SetLanguage");
+            string cancel = B.Get("srxa", "UserOnlineRecvFileControl", "btn_Cancel");
+            B.CallStatic("SelnoRex.CysabexSetLanguage", "SelectLanguage", Path.Combine(F.Stack.ClientDir, "Language", "简体中文.xml"), "简体中文");
             B.Call("srxa", "UserOnlineRecvFileControl", "btn_Cancel_MouseClick", null, null);
             Assert.True(Wait(() => A.Items("srxb") == "" && B.Items("srxa") == ""), "cancel: " + A.Items("srxb") + " / " + B.Items("srxa"));
             Assert.Null(Received("c.txt"));
+            Assert.EndsWith("Text: Cancel", cancel);
         }
 
         static int Count(string items, string type)
@@ -680,6 +686,15 @@ namespace SelnoRex.Tests
             Assert.True(Directory.Exists(Path.Combine(share, "in", "done")) && !Directory.Exists(Path.Combine(share, "in", "made")));
             B.Call("srxa", ui, "删除ToolStripMenuItem_Click", null, EventArgs.Empty);
             Assert.False(Directory.Exists(Path.Combine(share, "in", "done")));
+
+            // asked by its id, a share not shared with srxb still lists nothing to srxb
+            A.CallStatic("SelnoRex.ClientUserDataBaseClass", "ShareAdd", "hid" + name, "hidden" + name, hidden, "(srxz)\t", "", 1);
+            System.Data.DataTable t = new System.Data.DataTable();
+            t.Columns.Add("ShareId"); t.Columns.Add("ShareFolderShowName"); t.Columns.Add("ShareType");
+            t.Rows.Add("hid" + name, "hidden" + name, "1");
+            B.Call("srxa", ui, "LoadShareList", t);
+            B.Node("srxa", ui, "treeFolderList", "hidden" + name, "treeFolderList_NodeMouseClick");
+            Assert.False(Wait(() => B.ListTexts("srxa", ui, "lv_doc_FileList") != "", 5), "files: " + B.ListTexts("srxa", ui, "lv_doc_FileList"));
         }
     }
 }
