@@ -255,6 +255,14 @@ namespace SelnoRex.Tests
             Loaded(GroupChat(id));
         }
 
+        /// <summary>Closes the group's window; true while the main window's skin or language event still holds it.</summary>
+        public bool CloseGroupStillHooked(string id)
+        {
+            MsgGroupForm f = GroupChat(id);
+            OnUi(f, () => { f.Close(); return 0; });
+            return OnUi(Main, () => new[] { "OnSkin", "OnSetLanguage" }.Any(e => ((Delegate)typeof(MainHome).GetField(e, Any).GetValue(Main)).GetInvocationList().Any(d => d.Target == f)));
+        }
+
         /// <summary>A contact dropped onto the member list.</summary>
         public bool AddMember(string id, string user)
         {
@@ -753,6 +761,7 @@ namespace SelnoRex.Tests
                 a.RemoveMember(id, "srxb");
                 b.Expect("UGOT", m => m.Id == id, 10000);
                 Assert.True(Wait(() => !a.Members(id).Contains("srxb")), "still listed");
+                Assert.False(a.CloseGroupStillHooked(id), "the closed window still gets skin or language changes");
             }
         }
 

@@ -231,6 +231,8 @@ namespace SelnoRex
                 MGn.OnRecvMsg -= new CysabexMsgGroupTreeNode.OnRecvMsgEventArgsHandler(MGn_OnRecvMsg);
 
                 MT.OnUserUpdate -= new MainHome.OnUserUpdateHandler(MT_OnUserUpdate);
+                MT.OnSkin -= new MainHome.OnSkinCHandler(MT_OnSkin);
+                MT.OnSetLanguage -= new MainHome.OnSetLanguageHandler(MT_OnSetLanguage);
 
                 // Stops the member loader if it is still running, so it cannot Invoke on a form
                 // that is being torn down.
@@ -691,9 +693,9 @@ namespace SelnoRex
                 return;
             }
 
-            LoadMsgGroupInfo();
+            this.Invoke(new MainHome.MyVoid(LoadMsgGroupInfo));
 
-            this.LoadUserList();
+            this.Invoke(new MainHome.MyVoid(this.LoadUserList));
 
             // Members may upload group documents only when the current user's role item "群发" is
             // true.
@@ -898,7 +900,7 @@ namespace SelnoRex
 
                                 // Only the owner's own row enables title editing, so only owners
                                 // can rename the group.
-                                this.txtSetTitle.Enabled = true;
+                                this.Invoke(new MethodInvoker(delegate { this.txtSetTitle.Enabled = true; }));
                             }
                             break;
                         default:
@@ -916,8 +918,11 @@ namespace SelnoRex
                         // administrators and owners; they are never hidden here.
                         if (this.MyNode.ToolTipText == "2" || this.MyNode.ToolTipText == "3")
                         {
-                            this.群组用户设置ToolStripMenuItem.Visible = true;
-                            this.用户群组名片设置ToolStripMenuItem.Visible = true;
+                            this.Invoke(new MethodInvoker(delegate
+                            {
+                                this.群组用户设置ToolStripMenuItem.Visible = true;
+                                this.用户群组名片设置ToolStripMenuItem.Visible = true;
+                            }));
                         }
                     }
 
