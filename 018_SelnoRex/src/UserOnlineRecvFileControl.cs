@@ -542,16 +542,19 @@ namespace SelnoRex
                         num2 = 0;
                         this.saac = ((double) num4) / ((double) num);
                     }
-                    this.label3.Text = num4.ToString("0.00") + "M/" + num3.ToString("0.00") + "M";
-                    // Below 0.1 MB/s the speed is shown in KB/s, so 0.05 MB/s reads "51.20K/s".
-                    if (this.saac > 0.1)
+                    base.Invoke(new MethodInvoker(delegate
                     {
-                        this.label4.Text = str + ":" + this.saac.ToString("0.00") + "M/s";
-                    }
-                    else
-                    {
-                        this.label4.Text = str + ":" + (this.saac * 1024.0).ToString("0.00") + "K/s";
-                    }
+                        this.label3.Text = num4.ToString("0.00") + "M/" + num3.ToString("0.00") + "M";
+                        // Below 0.1 MB/s the speed is shown in KB/s, so 0.05 MB/s reads "51.20K/s".
+                        if (this.saac > 0.1)
+                        {
+                            this.label4.Text = str + ":" + this.saac.ToString("0.00") + "M/s";
+                        }
+                        else
+                        {
+                            this.label4.Text = str + ":" + (this.saac * 1024.0).ToString("0.00") + "K/s";
+                        }
+                    }));
                 }
             }
             catch

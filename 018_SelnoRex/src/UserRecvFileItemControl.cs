@@ -579,16 +579,19 @@ namespace SelnoRex
                         saac = _ValueLength / _i;
                     }
 
-                    label3.Text = _ValueLength.ToString("0.00") + "M/" + _MaxLength.ToString("0.00") + "M";
+                    this.Invoke(new MethodInvoker(delegate
+                    {
+                        label3.Text = _ValueLength.ToString("0.00") + "M/" + _MaxLength.ToString("0.00") + "M";
 
-                    if (saac > 0.1)
-                    {
-                        label4.Text = _line1 + ":" + saac.ToString("0.00") + "M/s";
-                    }
-                    else
-                    {
-                        label4.Text = _line1 + ":" + (saac * 1024).ToString("0.00") + "K/s";
-                    }
+                        if (saac > 0.1)
+                        {
+                            label4.Text = _line1 + ":" + saac.ToString("0.00") + "M/s";
+                        }
+                        else
+                        {
+                            label4.Text = _line1 + ":" + (saac * 1024).ToString("0.00") + "K/s";
+                        }
+                    }));
                 }
             }
             catch (Exception) { }
@@ -725,7 +728,7 @@ namespace SelnoRex
                 CysabexSetLanguage.SetControlText(btn_Close, 764); //关闭
                 CysabexSetLanguage.SetControlText(btn_Recv, 765); //接收
                 CysabexSetLanguage.SetControlText(btn_SaveAs, 561); //另存为
-                CysabexSetLanguage.SetControlText(btn_Cancel, 415); //拒绝
+                if (this._CancelButtonText == null) CysabexSetLanguage.SetControlText(btn_Cancel, 415); //拒绝
             }
             catch { }
         }
