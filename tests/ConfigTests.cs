@@ -55,7 +55,22 @@ namespace SelnoRex.Tests
         [Fact]
         public void PelneVan_SaveConfigThenGetConfig_RoundTripsThroughControlConfigXml()
         {
-            AssertRoundTrip(Path.Combine(Dir, "ControlConfig", "ControlConfig.xml"), PelneVan.SelnoRex_Controls_Service_Static_Class.SaveConfig, PelneVan.SelnoRex_Controls_Service_Static_Class.GetConfig);
+            string file = Path.Combine(Dir, "ControlConfig", "ControlConfig.xml"), log = Path.Combine(Dir, "SystemLog", "Control" + Day + ".log");
+            AssertRoundTrip(file, PelneVan.SelnoRex_Controls_Service_Static_Class.SaveConfig, PelneVan.SelnoRex_Controls_Service_Static_Class.GetConfig);
+
+            // a config file that can't be read: the failed save is written to the day's log
+            string old = File.Exists(file) ? File.ReadAllText(file) : null;
+            int logged = File.Exists(log) ? File.ReadAllText(log).Split(new[] { "保存控件设置参数失败" }, StringSplitOptions.None).Length : 1;
+            File.WriteAllText(file, "not xml");
+            try
+            {
+                PelneVan.SelnoRex_Controls_Service_Static_Class.SaveConfig("SelnoRexTestItem", "3");
+                Assert.Equal(logged + 1, File.ReadAllText(log).Split(new[] { "保存控件设置参数失败" }, StringSplitOptions.None).Length);
+            }
+            finally
+            {
+                if (old == null) File.Delete(file); else File.WriteAllText(file, old);
+            }
         }
 
         [Fact]

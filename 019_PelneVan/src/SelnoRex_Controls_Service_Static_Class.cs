@@ -108,8 +108,9 @@ namespace PelneVan
                     applicationChildeTable.Dispose();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Write_LogFile("保存控件设置参数失败:" + ex.Message);
             }
         }
 
