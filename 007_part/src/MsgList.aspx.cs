@@ -140,7 +140,7 @@ public partial class Msg_MsgList : System.Web.UI.Page
     /// /取留言详细
     /// </summary>
     /// <param name="DbClass">数据库操作类</param>
-    public void ClientGetMsgDetail(MineVo.MineVo DbClass, string CmdId)
+    public object ClientGetMsgDetail(MineVo.MineVo DbClass, string CmdId)
     {
         try
         {
@@ -149,16 +149,16 @@ public partial class Msg_MsgList : System.Web.UI.Page
 
             object[] ov = { CmdId };
             DataTable dt = DbClass.DTList(sqlstr, str, ov);
-            if (dt == null) return;
+            if (dt == null) return null;
             if (dt.Columns.Count == 0)
             {
                 dt.Dispose();
-                return;
+                return null;
             }
             if (dt.Rows.Count == 0)
             {
                 dt.Dispose();
-                return;
+                return null;
             }
             object tmsg = dt.Rows[0]["MsgDetail"];
             dt.Dispose();
@@ -167,10 +167,12 @@ public partial class Msg_MsgList : System.Web.UI.Page
             str[0] = "MsgId";
             ov[0] = CmdId;
             DbClass.ModifyDataBase(sqlstr, str, ov);
+            return tmsg;
         }
         catch (Exception)
         {
         }
+        return null;
     }
     #endregion
 
