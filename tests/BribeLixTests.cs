@@ -256,6 +256,12 @@ namespace SelnoRex.Tests
                 "blxroam1", "blxa", "blxb", new byte[] { 1, 2, 3 }, DateTime.Now);
             Assert.Equal("AQID", BribeLixService.Post("ClientGetRoamMsgDetail", new { userNo = "blxa", CmdId = "blxroam1" }));
             Assert.Equal("", BribeLixService.Post("ClientGetRoamMsgDetail", new { userNo = "blxc", CmdId = "blxroam1" }));
+
+            // a receipt for a file sent to several users clears the receiver's own entry only
+            BribeLixService.Sql("selnorex_msg", "Delete From SendFileTempTable Where SendIdGroup = @p0", "blxgrpf1");
+            Assert.Equal("True", BribeLixService.Post("ClientUserSendFileToGroupUser", new { sendid = "blxgrpf1", ShowText = "f.txt", UserNo = new[] { "blxa", "blxb" }, FromUserNo = "blxc" }));
+            BribeLixService.Post("ClientUserSendFileRecv", new { sendid = "blxgrpf1", UserNo = "blxa" });
+            Assert.Equal(new[] { "blxb" }, BribeLixService.Rows("selnorex_msg", "Select UserNo From SendFileTempTable Where SendIdGroup = @p0", "blxgrpf1").Rows.Cast<DataRow>().Select(r => r[0].ToString()));
         }
 
         [Fact]

@@ -2702,7 +2702,7 @@ namespace IxvaVio
         /// <returns></returns>
         public static bool ClientUserSendFileRecv(string sendid, string UserNo)
         {
-            string cmdstr = "Delete From SendFileTempTable Where (UserNo =@UserNo And SendFileId =@SendFileId) Or SendIdGroup =@SendIdGroup";
+            string cmdstr = "Delete From SendFileTempTable Where UserNo =@UserNo And (SendFileId =@SendFileId Or SendIdGroup =@SendIdGroup)";
             string[] Items = { "UserNo", "SendFileId", "SendIdGroup" };
             object[] Values = { UserNo, sendid, sendid };
             return UserMsgServerModifyDataBase(cmdstr, Items, Values, "ClientUserSendFileRecv");
