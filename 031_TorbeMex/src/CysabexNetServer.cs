@@ -148,6 +148,7 @@ namespace TorbeMex
                         {
                             snui.Room = tsrc;
                             snui.Room.Login(snui);
+                            snui.SendInfo(ObjectConvert.ObjectToBytes(new string[] { "LRM", snui.UserId }));
                             return;
                         }
                     }
