@@ -207,6 +207,26 @@ namespace SelnoRex.Tests
                 dp.OnOK += () => ok = true;
                 Raise(board, "OnMouseDoubleClick", Left(10, 10, 2));
                 Assert.True(ok);
+
+                // a panel with no image has nothing to save: the user is told so
+                CysabexDrawingPanel empty = new CysabexDrawingPanel();
+                Form f2 = Show(empty, 300, 200);
+                string told = null;
+                System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 200 };
+                t.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name == "MessageBoxForm");
+                    if (box == null) return;
+                    t.Stop();
+                    told = box.Text;
+                    box.Close();
+                };
+                t.Start();
+                AnswerSaveDialog(path + ".empty.jpg");
+                Raise(Find(empty, "btn_SaveAs"), "OnMouseClick", Left(1, 1));
+                t.Stop();
+                f2.Dispose();
+                Assert.NotNull(told);
             }
             finally
             {

@@ -602,7 +602,9 @@ namespace BririTo {
                 }
                 Panel_Image.BackgroundImage.Save(dialog.FileName, ImageFormat.Jpeg);
 
-            } catch { }
+            } catch (Exception ex) {
+                MessageBox.Show(ex.Message);
+            }
         }
         /// <summary>
         /// 设置为短面板
