@@ -331,10 +331,6 @@ namespace SelnoRex
                             fs.Dispose();
                         }
                     }
-                    if (fs != null) 
-                    {
-                        fs.Dispose(); 
-                    }
                 }
                 sendobj = new object[2];
                 sendobj[0] = "99";//标识

@@ -655,6 +655,16 @@ namespace SelnoRex
         }
 
         /// <summary>
+        /// 托盘图标换为状态图标列表中的指定图标，并释放换下的图标
+        /// </summary>
+        private void SetTrayIcon(string key)
+        {
+            Icon old = MainMdiIcon.Icon;
+            MainMdiIcon.Icon = ImageToIcon(UsFaceSmallList.Images[key]);
+            old?.Dispose();
+        }
+
+        /// <summary>
         /// 托盘图标：正常时为当前状态图标，离线时为离线图标
         /// </summary>
         private void SetMainMdiIcon(CysabexMsgTypes type)
@@ -668,9 +678,7 @@ namespace SelnoRex
                 }
                 if (type == CysabexMsgTypes.Msg_Outline)
                 {
-                    Icon old = MainMdiIcon.Icon;
-                    MainMdiIcon.Icon = ImageToIcon(UsFaceSmallList.Images["下线"]);
-                    old?.Dispose();
+                    SetTrayIcon("下线");
                 }
                 else
                 {
@@ -703,9 +711,7 @@ namespace SelnoRex
                         key = "下线";
                         break;
                 }
-                Icon old = MainMdiIcon.Icon;
-                MainMdiIcon.Icon = ImageToIcon(UsFaceSmallList.Images[key]);
-                old?.Dispose();
+                SetTrayIcon(key);
                 MainMdiIcon.Visible = true;
                 SetFormText();
             }
@@ -746,12 +752,7 @@ namespace SelnoRex
                     try
                     {
                         bool show = on;
-                        Invoke(new MyVoid(delegate
-                        {
-                            Icon old = MainMdiIcon.Icon;
-                            MainMdiIcon.Icon = ImageToIcon(UsFaceSmallList.Images[show ? "消息" : "在线"]);
-                            old?.Dispose();
-                        }));
+                        Invoke(new MyVoid(delegate { SetTrayIcon(show ? "消息" : "在线"); }));
                     }
                     catch
                     {

@@ -352,11 +352,11 @@ namespace SelnoRex
                     {
                         dt.Dispose();
                         dt = remotedt;
-                    }
-                    if (remotedt != null && dt.Rows[0]["UserIcon"].ToString() != iconid)
-                    {
-                        GetRemoteUserIcon(ClientStaticDataClass.UserNode);
-                        GetRemoteUserPhoto(ClientStaticDataClass.UserNode);
+                        if (dt.Rows[0]["UserIcon"].ToString() != iconid)
+                        {
+                            GetRemoteUserIcon(ClientStaticDataClass.UserNode);
+                            GetRemoteUserPhoto(ClientStaticDataClass.UserNode);
+                        }
                     }
                 }
                 // A failed server read with no local copy leaves dt null and ends the method here;
